@@ -1,0 +1,15 @@
+using UnityEngine;
+using fentaNor;
+using Data;
+using V2Load;
+using Scenario;
+
+/// <summary>
+/// Its single method has an empty body.
+/// </summary>
+public class ToStory : MonoBehaviour
+{
+    public void SetToStroty()
+    {
+    }
+}

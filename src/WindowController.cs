@@ -1,0 +1,11 @@
+using UnityEngine;
+using cilico.ui;
+
+/// <summary>
+/// Declares no members, so it offers nothing to call.
+/// </summary>
+public class WindowController : MonoBehaviour {
+
+
+
+}
