@@ -2,9 +2,6 @@ using UnityEngine;
 
 using DG.Tweening;
 using fentaNor;
-using LovePlus;
-using Cinderella;
-using TRA;
 using V2Load;
 
 /// <summary>ユニット名変更可能欄の矢印ボタンの挙動を司る</summary>

@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using fentaNor;
-using LovePlus;
-using Cinderella;
-using TRA;
 using V2Load;
 
 /// <summary>オーディションユニット画面左下にある3つのパラメータ表示の処理を担当する</summary>

@@ -1,8 +1,4 @@
-using TMPro;
 using UnityEngine;
-using Research;
-using LeapDiaLogSystem;
-using V2Shopping;
 
 /// <summary>
 /// Holds no members.

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using fentaNor;
-using fentaNor.Scenario;
 using Data;
 
 /// <summary>

@@ -4,10 +4,7 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using fentaNor;
-using fentaNor.Layer;
-using fentaNor.Sound;
 using Data;
-using fentaNor.Scenario;
 
 /// <summary>
 /// Carousel of CHARACOUNT scroll views where only the centered one is active; dragging past Power

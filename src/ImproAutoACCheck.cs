@@ -2,7 +2,6 @@ using fentaNor;
 using Data;
 using DG.Tweening;
 using Network;
-using sound;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

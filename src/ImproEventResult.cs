@@ -1,16 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using I2.Loc;
 using fentaNor;
-using Research;
 using UniRx;
-using LeapDiaLogSystem;
-using V2Shopping;
-using V2AdvSystem;
-using SimpleExrateSystem;
 
 public class ImproEventResult : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using System.Collections.Generic;
-using TMPro;
 
 /// <summary>
 /// Drives the lesson result: a timed particle and note animation, then a points readout built from

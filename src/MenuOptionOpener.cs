@@ -1,6 +1,5 @@
 using UnityEngine;
 using fentaNor;
-using OnAirEnum;
 using AudioSystem;
 using V2Load;
 using Data;

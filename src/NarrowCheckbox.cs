@@ -1,10 +1,7 @@
 using UnityEngine;
 
 using fentaNor;
-using Cinderella;
-using LovePlus;
 using V2Load;
-using TRA;
 using AudioSystem;
 
 /// <summary>絞り込みの各条件ボタンのクラス</summary>

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Data;
 using System.Linq;
-using V2Invitation;
 
 /// <summary>
 /// 各種ミッション画面

@@ -1,9 +1,7 @@
-using Ryu_examples;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using V2Load;
-using V2ResourceWCFX;
 using fentaNor;
 
 public class NotificationDetailElement : MonoBehaviour

@@ -4,13 +4,8 @@ using System.Linq;
 using Data;
 using UnityEngine;
 using UnityEngine.UI;
-using Talnoren;
-using TMPro;
-using V2ResourceWCFX;
 using fentaNor;
 using Rect = UnityEngine.Rect;
-using Stores;
-using Manager.WCFX;
 using System;
 using V2Load;
 

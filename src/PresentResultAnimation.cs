@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
 using UniRx;
-using TMPro;
 
 /// <summary>
 /// Plays the post-gift animation: affection hearts fill in 1000-point segments, and the voice, act

@@ -3,7 +3,6 @@ using UnityEngine.Purchasing;
 using System;
 using System.Collections;
 using fentaNor;
-using OnAirEnum;
 
 /// <summary>
 /// Store listener for the crystal packs; it registers products with Unity IAP and hands every

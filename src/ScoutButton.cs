@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using TMPro;
  
 /// <summary>
 /// One scout button: fades out, restyles from a TabButton (colour scheme, cost icon, digit sprites,

@@ -1,14 +1,8 @@
 using System.Collections.Generic;
 using System;
-using TMPro;
 using UnityEngine;
 using fentaNor;
-using Research;
 using UniRx;
-using LeapDiaLogSystem;
-using V2Shopping;
-using V2AdvSystem;
-using SimpleExrateSystem;
 
 public class SeasonDays : MonoBehaviour
 {

@@ -2,10 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using fentaNor;
-using Cinderella;
-using LovePlus;
 using V2Load;
-using TRA;
 
 /// <summary>選択アイコンリストにおいて、セットされたカードの挙動を司る</summary>
 public class SelectedCardIcon : MonoBehaviour {

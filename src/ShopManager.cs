@@ -7,7 +7,6 @@ using fentaNor;
 using AudioSystem;
 using V2Load;
 using Data;
-using General;
 using com.adjust.sdk;
 
 /// <summary>

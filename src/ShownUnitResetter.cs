@@ -1,9 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using fentaNor;
-using Cinderella;
-using LovePlus;
-using TRA;
 using V2Load;
 
 /// <summary>育成ユニットの最合成解除確認画面にある解除ボタンの挙動を司る</summary>

@@ -7,7 +7,6 @@ using DG.Tweening;
 using fentaNor;
 using V2Load;
 using Network;
-using DefineCommon;
 using Data;
 using Effect;
 

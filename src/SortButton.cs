@@ -1,10 +1,7 @@
 using UnityEngine;
 
 using fentaNor;
-using Cinderella;
-using LovePlus;
 using V2Load;
-using TRA;
 using AudioSystem;
 
 /// <summary>並び替え方法を選択するボタンの挙動を司るクラス</summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LovePlus;
 using DG.Tweening;
 using fentaNor;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using ExTween;
-using LovePlus;
 using fentaNor;
 
 /// <summary>並び替えの状態を保持する</summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using LovePlus;
 using fentaNor;
 
 /// <summary>並び替えと絞り込みのタブ挙動を制御するクラス</summary>

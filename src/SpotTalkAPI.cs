@@ -7,18 +7,9 @@ using fentaNor;
 using Data;
 using AudioSystem;
 using V2Load;
-using NodeCanvas.Tasks.Conditions;
-using Hiragana;
-using NodeCanvas.Tasks.Actions;
 using UnityEngine.UI;
 using System;
-using Scenario;
-using Scenario.Custom;
-using Scenario.ScenarioTag;
-using TutorialSystem.Kirinuki;
 using DG.Tweening.Core;
-using CustomComponent;
-using NodeCanvas.Tasks.Actions.DirectorActions;
 
 
 /// <summary>

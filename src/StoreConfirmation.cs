@@ -1,13 +1,7 @@
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using fentaNor;
-using Research;
 using UniRx;
-using LeapDiaLogSystem;
-using V2Shopping;
-using V2AdvSystem;
-using SimpleExrateSystem;
 
 public class StoreConfirmation : MonoBehaviour
 {

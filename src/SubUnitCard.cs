@@ -1,10 +1,7 @@
 using UnityEngine;
 
 using fentaNor;
-using Cinderella;
-using LovePlus;
 using V2Load;
-using TRA;
 
 /// <summary>ユニット編成時に左下にあるユニット編成アシスト時の活性した状態を表すカード</summary>
 public class SubUnitCard : MonoBehaviour {

@@ -2,7 +2,6 @@ using UnityEngine;
 using fentaNor;
 using Data;
 using V2Load;
-using Scenario;
 
 /// <summary>
 /// Its single method has an empty body.

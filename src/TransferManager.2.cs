@@ -5,10 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
 using fentaNor;
-using Common;
 using Data;
 using Network;
-using Scene;
 //--------------------------------------------------
 public partial class TransferManager : MonoBehaviour
 {

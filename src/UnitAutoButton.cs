@@ -2,9 +2,6 @@ using UnityEngine;
 
 using DG.Tweening;
 using fentaNor;
-using LovePlus;
-using Cinderella;
-using TRA;
 using V2Load;
 
 /// <summary>おすすめユニットへ並び替えの挙動を司る</summary>

@@ -2,10 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using fentaNor;
-using Cinderella;
-using LovePlus;
 using V2Load;
-using TRA;
 
 /// <summary>ユニット編成時の「戻る」ボタンの挙動を司る</summary>
 public class UnitBackButton : MonoBehaviour {

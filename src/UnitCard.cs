@@ -4,10 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using fentaNor;
-using Cinderella;
-using LovePlus;
 using V2Load;
-using TRA;
 using AudioSystem;
 
 /// <summary>ユニット編成時の左下にあるユニットの1人を司る</summary>

@@ -9,7 +9,6 @@ using fentaNor;
 using Data;
 using UniRx;
 using DG.Tweening.Plugins.Options;
-using FTUE;
 
 public class WalkAPIController : MonoBehaviour
 {

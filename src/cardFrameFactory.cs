@@ -1,14 +1,7 @@
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using I2.Loc;
 using fentaNor;
-using Research;
 using UniRx;
-using LeapDiaLogSystem;
-using V2Shopping;
-using V2AdvSystem;
-using SimpleExrateSystem;
 
 public class cardFrameFactory : MonoBehaviour
 {

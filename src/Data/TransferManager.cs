@@ -6,8 +6,6 @@ namespace Data
 	using UnityEngine.UI;
 	using DG.Tweening;
 
-	using timeScale = fentaNor.GlobalDefine.timeScale;
-	using panelColor = fentaNor.GlobalDefine.panelColor;
 
 using System.Collections;
 

@@ -7,7 +7,6 @@ using UnityEngine.Video;
 using fentaNor;
 using V2Load;
 using DG.Tweening;
-using TMPro;
 
 namespace Effect
 {

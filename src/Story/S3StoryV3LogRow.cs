@@ -1,13 +1,10 @@
 using fentaNor;
 using UnityEngine;
 using UnityEngine.UI;
-using I2.Loc;
 using System;
 using V2Load;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using ScenarsGameLib;
-using Datas;
 
 namespace Story
 {

@@ -7,8 +7,6 @@ using DG.Tweening;
 using UnityEngine.Video;
 using fentaNor;
 using Data;
-using TaltetroLib.vol2;
-using Tween;
 using V2Load;
 
 namespace Story

@@ -1,13 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Stores;
 using fentaNor;
 using AudioSystem;
-using Debuginfo;
-using Stage;
 using Story;
-using Newbie.Behaviour;
 
 namespace Story
 {

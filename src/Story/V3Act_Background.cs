@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using V2Load;
-using CodeStage.AntiCheat.ObscuredTypes;
 using fentaNor;
 using System.Collections.Generic;
 using System;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Data;
 using DG.Tweening;
 using UnityEngine;
-using V2Manager;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 using UnityEngine.UI;

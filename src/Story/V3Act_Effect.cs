@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using V2;
-using V2.Formats;
 
 namespace Story
 {

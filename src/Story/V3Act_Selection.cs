@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using DG.Tweening;
-using Stores;
 using System.Collections.Generic;
 using Data;
 

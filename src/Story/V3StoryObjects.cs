@@ -7,7 +7,6 @@ using UnityEngine.Video;
 using UnityEngine.SceneManagement;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using V3StoryUI;
 
 namespace Story
 {
