@@ -9,7 +9,6 @@ using AudioSystem;
 using Effect;
 using DG.Tweening;
 using System;
-using DG.Tweening.Core.Enums;
 
 /// <summary>
 /// Drives the whole contest scene: load data, play five rounds, report the result once, then show

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using fentaNor;
 using Data;
 using UniRx;
-using DG.Tweening.Plugins.Options;
 
 public class WalkAPIController : MonoBehaviour
 {

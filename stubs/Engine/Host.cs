@@ -65,11 +65,15 @@ namespace EngineStandIn
         // Plug-ins that run every frame after Update (tweens, timers) hook in here.
         public static event Action Updated;
 
+        // Plug-ins that keep state across frames (tweens, timers) drop it here, as a new boot starts afresh.
+        public static event Action Booted;
+
         internal static IEnumerable<UnityEngine.Object> LiveObjects { get { return live; } }
 
         // Starts a fresh engine: no objects, clock at zero, the given scenes and prefabs.
         public static void Boot(Assembly game, IDictionary<string, ObjectSpec[]> scenes, IDictionary<string, ObjectSpec> prefabs, string[] sceneOrder)
         {
+            Booted?.Invoke();
             foreach (var o in live.ToArray()) o.destroyed = true;
             live.Clear();
             running.Clear();
