@@ -93,6 +93,9 @@ namespace EngineStandIn
             Time.timeScale = 1f;
             Time.levelLoadTime = 0f;
             ActiveScene = new Scene(nextSceneHandle++, "");
+            UnityEngine.Random.InitState(0);
+            Debug.unityLogger.logEnabled = true;
+            PlayerPrefs.Reload();
         }
 
         public static int SceneIndex(string name) { return Array.IndexOf(SceneOrder, name); }

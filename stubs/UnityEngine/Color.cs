@@ -1,4 +1,4 @@
-// Stand-ins for Unity's Color, Color32 and Vector4: plain values.
+// Stand-ins for Unity's Color, Color32, Vector4 and ColorUtility: plain values, and real parsing of HTML colours.
 using System;
 
 namespace UnityEngine
@@ -66,5 +66,62 @@ namespace UnityEngine
 
         public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
         public static Vector4 one { get { return new Vector4(1f, 1f, 1f, 1f); } }
+    }
+}
+
+namespace UnityEngine
+{
+    public static class ColorUtility
+    {
+        // "#RGB", "#RGBA", "#RRGGBB", "#RRGGBBAA" or one of the colour names that Unity knows.
+        public static bool TryParseHtmlString(string htmlString, out Color color)
+        {
+            color = new Color(0f, 0f, 0f, 1f);
+            if (string.IsNullOrEmpty(htmlString)) return false;
+            if (htmlString[0] != '#') return Named(htmlString.ToLowerInvariant(), out color);
+            var hex = htmlString.Substring(1);
+            foreach (var ch in hex)
+                if (!Uri.IsHexDigit(ch)) return false;
+            if (hex.Length == 3 || hex.Length == 4)
+            {
+                var full = "";
+                foreach (var ch in hex) full += new string(ch, 2);
+                hex = full;
+            }
+            if (hex.Length != 6 && hex.Length != 8) return false;
+            var v = Convert.ToUInt32(hex.Length == 6 ? hex + "FF" : hex, 16);
+            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+            return true;
+        }
+
+        static bool Named(string name, out Color color)
+        {
+            string hex;
+            switch (name)
+            {
+                case "red": hex = "#FF0000"; break;
+                case "cyan": case "aqua": hex = "#00FFFF"; break;
+                case "blue": hex = "#0000FF"; break;
+                case "darkblue": hex = "#0000A0"; break;
+                case "lightblue": hex = "#ADD8E6"; break;
+                case "purple": hex = "#800080"; break;
+                case "yellow": hex = "#FFFF00"; break;
+                case "lime": hex = "#00FF00"; break;
+                case "fuchsia": case "magenta": hex = "#FF00FF"; break;
+                case "white": hex = "#FFFFFF"; break;
+                case "silver": hex = "#C0C0C0"; break;
+                case "grey": case "gray": hex = "#808080"; break;
+                case "black": hex = "#000000"; break;
+                case "orange": hex = "#FFA500"; break;
+                case "brown": hex = "#A52A2A"; break;
+                case "maroon": hex = "#800000"; break;
+                case "green": hex = "#008000"; break;
+                case "olive": hex = "#808000"; break;
+                case "navy": hex = "#000080"; break;
+                case "teal": hex = "#008080"; break;
+                default: color = new Color(0f, 0f, 0f, 1f); return false;
+            }
+            return TryParseHtmlString(hex, out color);
+        }
     }
 }

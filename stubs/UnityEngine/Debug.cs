@@ -1,4 +1,4 @@
-// Stand-in for Unity's Debug: each message goes to standard output with its level.
+// Stand-in for Unity's Debug: each message goes to standard output with its level, unless the logger is off.
 using System;
 
 namespace UnityEngine
@@ -8,8 +8,12 @@ namespace UnityEngine
         // The start and the tests may listen to what is logged (level, text).
         public static event Action<string, string> Logged;
 
+        // Off, it drops every message, as Unity's logger does.
+        public static ILogger unityLogger { get; } = new Logger();
+
         static void Write(string level, object message)
         {
+            if (!unityLogger.logEnabled) return;
             var text = message == null ? "Null" : message.ToString();
             Console.Out.WriteLine("[" + level + "] " + text);
             Logged?.Invoke(level, text);
@@ -31,5 +35,15 @@ namespace UnityEngine
         public static void Break() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
+    }
+
+    public interface ILogger
+    {
+        bool logEnabled { get; set; }
+    }
+
+    public class Logger : ILogger
+    {
+        public bool logEnabled { get; set; } = true;
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         internal bool placeholder;   // built by the stand-in where a scene or prefab would have held it
         internal bool isAsset;       // a prefab: never awoken, never found
         internal Scene sceneOf;
-        bool active = true;
+        bool activeSelfValue = true;
 
         public GameObject() : this("New Game Object") { }
 
@@ -40,13 +40,13 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool activeSelf { get { return active; } }
+        public bool activeSelf { get { return activeSelfValue; } }
 
         public bool activeInHierarchy
         {
             get
             {
-                if (destroyed || !active) return false;
+                if (destroyed || !activeSelfValue) return false;
                 var p = transform.parent;
                 return p == null ? !isAsset : p.gameObject.activeInHierarchy;
             }
@@ -54,13 +54,16 @@ namespace UnityEngine
 
         public bool isStatic { get; set; }
 
+        // The old form of SetActive.
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
         public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
         {
-            if (active == value || destroyed) return;
+            if (activeSelfValue == value || destroyed) return;
             bool was = activeInHierarchy;
-            active = value;
+            activeSelfValue = value;
             bool now = activeInHierarchy;
             if (was != now) Lifecycle.HierarchyActiveChanged(this, now);
         }

@@ -1,8 +1,13 @@
 // Stand-in for Unity's Resources, TextAsset and ScriptableObject. A prefab comes from the start's prefab list (or
 // is blank); a text file comes from the Resources/ folder shipped beside the game; any other asset is blank.
+// An ask that names no type (Resources.Load(path), AssetBundle.LoadAllAssets()) is answered here, in one place
+// (BlankUntyped): a text file is a TextAsset, a prefab of the start's list a GameObject; else the asset's name
+// decides by the Kinds table below, read off how the code uses what it loads (its casts); any other name is a
+// sound (a blank AudioClip), as nearly all the code's untyped loads are (voices, SEs, BGMs cast to AudioClip).
 using System;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using EngineStandIn;
 
 namespace UnityEngine
@@ -34,6 +39,15 @@ namespace UnityEngine
 
     public static class Resources
     {
+        // Asset names (without folder) -> the type that the code takes them as. The first match wins.
+        public static readonly (Regex name, string type)[] Kinds =
+        {
+            (new Regex("_mat$"), "UnityEngine.Material"),
+            (new Regex("(_par|_par_low_?end|_effect_start|_effect_end)$"), "UnityEngine.GameObject"),
+            (new Regex("(_non|_non_one|^impro_adlib_fail_manpu(_down)?)$"), "UnityEngine.Video.VideoClip"),
+            (new Regex("(_mask|_mask_\\d+|_loop_bg|_flash|_ef_add_\\d+|_flash_add)$"), "UnityEngine.Texture2D"),
+        };
+
         // The folder of text assets: a setting (UNITY_RESOURCES) or Resources/ beside the program.
         public static string Folder
         {
@@ -55,8 +69,7 @@ namespace UnityEngine
         {
             var file = FileFor(path);
             if (file != null) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
-            if (Host.Prefabs.ContainsKey(path)) return Host.Prefab(path);
-            return null;
+            return BlankUntyped(path);
         }
 
         public static Object Load(string path, Type type)
@@ -67,9 +80,33 @@ namespace UnityEngine
                 var file = FileFor(path);
                 return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
             }
-            if (type.IsAbstract) return null;
+            return Blank(type, path);
+        }
+
+        // Unloading frees memory that the stand-in does not hold.
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+        internal static Object BlankUntyped(string path)
+        {
+            if (Host.Prefabs.ContainsKey(path)) return Host.Prefab(path);
+            var name = Path.GetFileName(path ?? "");
+            foreach (var kind in Kinds)
+            {
+                if (!kind.name.IsMatch(name)) continue;
+                var type = Host.FindType(kind.type);
+                if (type != null) return Blank(type, path);
+            }
+            return Blank(typeof(AudioClip), path);
+        }
+
+        internal static Object Blank(Type type, string path)
+        {
+            if (type == typeof(GameObject)) return Host.Prefab(path);
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)) return null;
             var asset = (Object)Activator.CreateInstance(type, true);
-            asset.name = Path.GetFileName(path);
+            asset.name = Path.GetFileName(path ?? "");
             return asset;
         }
     }

@@ -30,6 +30,7 @@ namespace UnityEngine
         public void Set(float x, float y) { this.x = x; this.y = y; }
 
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
+        public static float SqrMagnitude(Vector2 a) { return a.sqrMagnitude; }
         public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) { return a + (b - a) * t; }
@@ -95,6 +96,7 @@ namespace UnityEngine
         }
 
         public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public void Normalize() { this = normalized; }
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
