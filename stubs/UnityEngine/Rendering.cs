@@ -1,5 +1,5 @@
-// Stand-ins for Unity's cameras, canvases, renderers, meshes, lights and render textures: plain holders of their
-// state; nothing is drawn.
+// Stand-ins for Unity's cameras, canvases, renderers, meshes and lights: plain holders of their state; nothing is
+// drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -199,19 +199,6 @@ namespace UnityEngine
     public sealed class Light : Behaviour
     {
         public float range { get; set; } = 10f;
-    }
-
-    public enum RenderTextureFormat { ARGB32 = 0 }
-
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        public bool Create() { return true; }
     }
 
     // The old GUI layer's texture: holds its colour; a screen point is on it inside its pixel rectangle.

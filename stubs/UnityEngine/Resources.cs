@@ -6,6 +6,8 @@
 // sound (a blank AudioClip), as nearly all the code's untyped loads are (voices, SEs, BGMs cast to AudioClip).
 using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using EngineStandIn;
@@ -105,7 +107,9 @@ namespace UnityEngine
         {
             if (type == typeof(GameObject)) return Host.Prefab(path);
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)) return null;
-            var asset = (Object)Activator.CreateInstance(type, true);
+            var asset = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? (Object)Activator.CreateInstance(type, true)
+                : (Object)RuntimeHelpers.GetUninitializedObject(type);
             asset.name = Path.GetFileName(path ?? "");
             return asset;
         }
