@@ -281,7 +281,7 @@ namespace Story
 
                                 // A string cell holding END_OF_FILE in the first used column ends
                                 // this sheet. Rows below it are ignored.
-                                if (Cell_temp != null && Cell_temp.CellType == CellType.STRING && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
+                                if (Cell_temp != null && Cell_temp.CellType == CellType.String && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
                                 { Debug.Log("************SUCCEED TO END THE READ of the sheet*****************"); break; }
 
                                 // Rows with an empty first column are skipped. This also keeps
@@ -312,7 +312,7 @@ namespace Story
 
                                 ICell Cell_temp = row.GetCell(row.FirstCellNum);
 
-                                if (Cell_temp != null && Cell_temp.CellType == CellType.STRING && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
+                                if (Cell_temp != null && Cell_temp.CellType == CellType.String && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
                                 { Debug.Log("************SUCCEED TO END THE READ of the sheet*****************"); break; }
 
                                 if (string.IsNullOrEmpty(DealCell(row.GetCell(0)))) continue;
@@ -345,7 +345,7 @@ namespace Story
 
                                 ICell Cell_temp = row.GetCell(row.FirstCellNum);
 
-                                if (Cell_temp != null && Cell_temp.CellType == CellType.STRING && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
+                                if (Cell_temp != null && Cell_temp.CellType == CellType.String && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
                                 { Debug.Log("************SUCCEED TO END THE READ of the sheet*****************"); break; }
 
                                 if (string.IsNullOrEmpty(DealCell(row.GetCell(0)))) continue;
@@ -373,7 +373,7 @@ namespace Story
 
                                 ICell Cell_temp = row.GetCell(row.FirstCellNum);
 
-                                if (Cell_temp != null && Cell_temp.CellType == CellType.STRING && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
+                                if (Cell_temp != null && Cell_temp.CellType == CellType.String && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
                                 { Debug.Log("************SUCCEED TO END THE READ of the sheet*****************"); break; }
 
                                 if (string.IsNullOrEmpty(DealCell(row.GetCell(0)))) continue;
@@ -399,7 +399,7 @@ namespace Story
 
                                 ICell Cell_temp = row.GetCell(row.FirstCellNum);
 
-                                if (Cell_temp != null && Cell_temp.CellType == CellType.STRING && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
+                                if (Cell_temp != null && Cell_temp.CellType == CellType.String && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
                                 { Debug.Log("************SUCCEED TO END THE READ of the sheet*****************"); break; }
 
                                 if (string.IsNullOrEmpty(DealCell(row.GetCell(0)))) continue;
@@ -433,7 +433,7 @@ namespace Story
 
                                 ICell Cell_temp=row.GetCell(row.FirstCellNum);
                             
-                                if(Cell_temp!=null && Cell_temp.CellType==CellType.STRING && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE")==0)
+                                if(Cell_temp!=null && Cell_temp.CellType==CellType.String && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE")==0)
                                 { Debug.Log("************SUCCEED TO END THE READ of the sheet*****************"); break; }
 
                                 if (string.IsNullOrEmpty(DealCell(row.GetCell(0)))) continue;
@@ -528,7 +528,7 @@ namespace Story
 
                                 ICell Cell_temp = row.GetCell(row.FirstCellNum);
 
-                                if (Cell_temp != null && Cell_temp.CellType == CellType.STRING && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
+                                if (Cell_temp != null && Cell_temp.CellType == CellType.String && string.Compare(Cell_temp.StringCellValue, "END_OF_FILE") == 0)
                                 { Debug.Log("************SUCCEED TO END THE READ of the sheet*****************"); break; }
 
                                 if (string.IsNullOrEmpty(DealCell(row.GetCell(0)))) continue;

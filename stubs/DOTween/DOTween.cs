@@ -149,10 +149,6 @@ namespace DG.Tweening
             Kill();
         }
 
-        public void Play() { if (active) playing = true; }
-
-        public void Pause() { playing = false; }
-
         public bool IsPlaying() { return active && playing && !completed; }
 
         public CustomYieldInstruction WaitForCompletion() { return new WaitForTween(this); }
@@ -405,12 +401,39 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        public static T Play<T>(this T t) where T : Tween
+        {
+            if (t.active) t.playing = true;
+            return t;
+        }
+
+        public static T Pause<T>(this T t) where T : Tween
+        {
+            t.playing = false;
+            return t;
+        }
+    }
+
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             t.ease = ease;
             t.customEase = null;
+            return t;
+        }
+
+        // The curve is read over its own length of time; a scene would have held one, so none runs straight.
+        public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween
+        {
+            t.customEase = x =>
+            {
+                if (curve == null) return x;
+                var keys = curve.keys;
+                return curve.Evaluate(keys.Length > 0 ? x * keys[keys.Length - 1].time : x);
+            };
             return t;
         }
 

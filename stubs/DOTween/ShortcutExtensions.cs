@@ -1,6 +1,6 @@
 // Stand-in for DOTween's shortcuts on the engine's transforms (DOMove, DOScale, DORotate, DOLocalPath...) and
-// DOKill: each makes a tween that sets the transform's value, with the component as its target. A tween on one
-// axis sets that axis only, each frame.
+// materials (DOFloat), and DOKill: each makes a tween that sets the value, with the component or material as its
+// target. A tween on one axis sets that axis only, each frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -197,6 +197,11 @@ namespace DG.Tweening
         {
             float u2 = u * u, u3 = u2 * u;
             return 0.5f * ((2f * p1) + (p2 - p0) * u + (2f * p0 - 5f * p1 + 4f * p2 - p3) * u2 + (3f * p1 - p0 - 3f * p2 + p3) * u3);
+        }
+
+        public static Tweener DOFloat(this Material target, float endValue, string property, float duration)
+        {
+            return Tweener.Of(target, () => target.GetFloat(property), v => target.SetFloat(property, v), s => endValue, duration, Lerp);
         }
 
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
