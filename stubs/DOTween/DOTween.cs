@@ -375,14 +375,14 @@ namespace DG.Tweening
             return list.Count();
         }
 
-        public static int KillAll(bool complete = false)
+        public static int KillAll()
         {
             var list = tweens.ToArray();
-            foreach (var t in list) t.Kill(complete);
+            foreach (var t in list) t.Kill();
             return list.Length;
         }
 
-        public static int CompleteAll(bool withCallbacks = false)
+        public static int CompleteAll()
         {
             var list = tweens.ToArray();
             foreach (var t in list) t.Complete();
@@ -486,7 +486,6 @@ namespace DG.Tweening
             {
                 case Ease.Linear: return x;
                 case Ease.InSine: return 1f - (float)Math.Cos(x * pi / 2f);
-                case Ease.OutSine: return (float)Math.Sin(x * pi / 2f);
                 case Ease.InOutSine: return -((float)Math.Cos(pi * x) - 1f) / 2f;
                 case Ease.InQuad: return x * x;
                 case Ease.OutQuad: return 1f - (1f - x) * (1f - x);
@@ -495,7 +494,6 @@ namespace DG.Tweening
                 case Ease.OutCubic: return 1f - Pow(1f - x, 3);
                 case Ease.InOutCubic: return x < 0.5f ? 4f * x * x * x : 1f - Pow(-2f * x + 2f, 3) / 2f;
                 case Ease.InQuart: return x * x * x * x;
-                case Ease.OutQuart: return 1f - Pow(1f - x, 4);
                 case Ease.InOutQuart: return x < 0.5f ? 8f * x * x * x * x : 1f - Pow(-2f * x + 2f, 4) / 2f;
                 case Ease.InCirc: return 1f - Sqrt(1f - x * x);
                 case Ease.OutCirc: return Sqrt(1f - (x - 1f) * (x - 1f));
@@ -510,18 +508,9 @@ namespace DG.Tweening
                             ? (Pow(2f * x, 2) * ((c + 1f) * 2f * x - c)) / 2f
                             : (Pow(2f * x - 2f, 2) * ((c + 1f) * (2f * x - 2f) + c) + 2f) / 2f;
                     }
-                case Ease.InElastic:
-                    if (x <= 0f || x >= 1f) return x <= 0f ? 0f : 1f;
-                    return -(float)Math.Pow(2, 10 * x - 10) * (float)Math.Sin((x * 10f - 10.75f) * (2f * pi / 3f));
                 case Ease.OutElastic:
                     if (x <= 0f || x >= 1f) return x <= 0f ? 0f : 1f;
                     return (float)Math.Pow(2, -10 * x) * (float)Math.Sin((x * 10f - 0.75f) * (2f * pi / 3f)) + 1f;
-                case Ease.InOutElastic:
-                    {
-                        if (x <= 0f || x >= 1f) return x <= 0f ? 0f : 1f;
-                        var s = (float)Math.Sin((20f * x - 11.125f) * (2f * pi / 4.5f));
-                        return x < 0.5f ? -(float)Math.Pow(2, 20 * x - 10) * s / 2f : (float)Math.Pow(2, -20 * x + 10) * s / 2f + 1f;
-                    }
                 default: return 1f - (1f - x) * (1f - x);
             }
         }
@@ -534,12 +523,12 @@ namespace DG.Tweening
     public enum Ease
     {
         Unset, Linear,
-        InSine, OutSine, InOutSine,
+        InSine, InOutSine,
         InQuad, OutQuad, InOutQuad,
         InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart,
+        InQuart, InOutQuart,
         InCirc, OutCirc, InOutCirc,
-        InElastic, OutElastic, InOutElastic,
+        OutElastic,
         InBack, OutBack, InOutBack
     }
 }

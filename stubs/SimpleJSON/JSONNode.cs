@@ -4,7 +4,7 @@
 // - a missing key or position gives a node that compares == null, whose ToString() is empty and whose string value
 //   is null;
 // - a JSON null is read as the string "null" (its ToString() is "\"null\"");
-// - comparing a node with a plain value (node == 1) compares their values, through the implicit conversion;
+// - comparing a node with a plain value (node == 1) compares their values (a number with a number...);
 // - text that does not parse as JSON gives null.
 using System;
 using System.Collections;
@@ -17,58 +17,23 @@ namespace SimpleJSON
 {
     public abstract class JSONNode : IEnumerable
     {
-        public virtual JSONNode this[string key]
-        {
-            get { return new JSONMissing(); }
-            set { }
-        }
+        public virtual JSONNode this[string key] { get { return new JSONMissing(); } }
 
-        public virtual JSONNode this[int index]
-        {
-            get { return new JSONMissing(); }
-            set { }
-        }
+        public virtual JSONNode this[int index] { get { return new JSONMissing(); } }
 
-        public virtual string Value
-        {
-            get { return ""; }
-            set { }
-        }
+        // The scalar's text (a string unquoted); empty for the rest.
+        public virtual string Value { get { return ""; } }
 
         public virtual int Count { get { return 0; } }
 
-        public virtual IEnumerable<JSONNode> Children { get { yield break; } }
+        internal virtual IEnumerable<JSONNode> Children { get { yield break; } }
 
         // The keys of an object's members, in their order.
         public virtual IEnumerable<string> KeyofChilds { get { yield break; } }
 
-        public virtual void Add(string key, JSONNode item) { }
-
-        public virtual void Add(JSONNode item) { Add("", item); }
+        internal virtual void Add(string key, JSONNode item) { }
 
         public virtual JSONArray AsArray { get { return this as JSONArray; } }
-
-        public virtual int AsInt { get { return (int)AsDouble; } }
-
-        public virtual float AsFloat { get { return (float)AsDouble; } }
-
-        public virtual double AsDouble
-        {
-            get
-            {
-                double d;
-                return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0.0;
-            }
-        }
-
-        public virtual bool AsBool
-        {
-            get
-            {
-                bool b;
-                return bool.TryParse(Value, out b) ? b : !string.IsNullOrEmpty(Value);
-            }
-        }
 
         public IEnumerator GetEnumerator() { return Children.GetEnumerator(); }
 
@@ -82,12 +47,7 @@ namespace SimpleJSON
 
         internal abstract void Write(StringBuilder sb);
 
-        public static implicit operator JSONNode(string s) { return new JSONString(s); }
         public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
-        public static implicit operator JSONNode(int n) { return new JSONNumber(n.ToString(CultureInfo.InvariantCulture)); }
-        public static implicit operator JSONNode(float n) { return new JSONNumber(n.ToString("R", CultureInfo.InvariantCulture)); }
-        public static implicit operator JSONNode(double n) { return new JSONNumber(n.ToString("R", CultureInfo.InvariantCulture)); }
-        public static implicit operator JSONNode(bool b) { return new JSONBool(b); }
 
         static bool IsNull(object o) { return o == null || o is JSONMissing; }
 
@@ -95,20 +55,14 @@ namespace SimpleJSON
         {
             if (ReferenceEquals(a, b)) return true;
             if (IsNull(a) || IsNull(b)) return IsNull(a) && IsNull(b);
-            if (b is JSONNode) return false;
-            JSONNode other;
-            if (b is int) other = (int)b;
-            else if (b is float) other = (float)b;
-            else if (b is double) other = (double)b;
-            else if (b is bool) other = (bool)b;
-            else if (b is string) other = (string)b;
-            else return false;
-            return a.GetType() == other.GetType() && a.SameValue(other);
+            if (b is string) return a is JSONString && a.Value == (string)b;
+            if (b is bool) return a is JSONBool && a.Value == ((bool)b ? "true" : "false");
+            if (b is int || b is long || b is float || b is double)
+                return a is JSONNumber && ((JSONNumber)a).Number == Convert.ToDouble(b, CultureInfo.InvariantCulture);
+            return false;
         }
 
         public static bool operator !=(JSONNode a, object b) { return !(a == b); }
-
-        internal virtual bool SameValue(JSONNode other) { return Value == other.Value; }
 
         public override bool Equals(object obj) { return ReferenceEquals(this, obj); }
 
@@ -227,7 +181,7 @@ namespace SimpleJSON
                 if (!AtEnd && text[pos] == ']') { pos++; return node; }
                 while (true)
                 {
-                    node.Add(ReadValue());
+                    node.Add("", ReadValue());
                     SkipSpace();
                     var c = Next();
                     if (c == ']') return node;
@@ -282,18 +236,13 @@ namespace SimpleJSON
         public override JSONNode this[int index]
         {
             get { return index >= 0 && index < items.Count ? items[index] : new JSONMissing(); }
-            set
-            {
-                if (index >= 0 && index < items.Count) items[index] = value;
-                else items.Add(value);
-            }
         }
 
         public override int Count { get { return items.Count; } }
 
-        public override IEnumerable<JSONNode> Children { get { return items.ToList(); } }
+        internal override IEnumerable<JSONNode> Children { get { return items.ToList(); } }
 
-        public override void Add(string key, JSONNode item) { items.Add(item); }
+        internal override void Add(string key, JSONNode item) { items.Add(item); }
 
         internal override void Write(StringBuilder sb)
         {
@@ -307,7 +256,7 @@ namespace SimpleJSON
         }
     }
 
-    public sealed class JSONObject : JSONNode
+    sealed class JSONObject : JSONNode
     {
         readonly List<KeyValuePair<string, JSONNode>> members = new List<KeyValuePair<string, JSONNode>>();
 
@@ -320,30 +269,24 @@ namespace SimpleJSON
                 var i = IndexOf(key);
                 return i >= 0 ? members[i].Value : new JSONMissing();
             }
-            set { Add(key, value); }
         }
 
         public override JSONNode this[int index]
         {
             get { return index >= 0 && index < members.Count ? members[index].Value : new JSONMissing(); }
-            set
-            {
-                if (index >= 0 && index < members.Count) members[index] = new KeyValuePair<string, JSONNode>(members[index].Key, value);
-                else Add("", value);
-            }
         }
 
         public override int Count { get { return members.Count; } }
 
-        public override IEnumerable<JSONNode> Children { get { return members.Select(m => m.Value).ToList(); } }
+        internal override IEnumerable<JSONNode> Children { get { return members.Select(m => m.Value).ToList(); } }
 
         public override IEnumerable<string> KeyofChilds { get { return members.Select(m => m.Key).ToList(); } }
 
-        // A key that is there already gets the new value in its place.
-        public override void Add(string key, JSONNode item)
+        // A key that comes twice keeps the later value, in the first one's place.
+        internal override void Add(string key, JSONNode item)
         {
-            var i = string.IsNullOrEmpty(key) ? -1 : IndexOf(key);
-            var pair = new KeyValuePair<string, JSONNode>(key ?? "", item);
+            var i = IndexOf(key);
+            var pair = new KeyValuePair<string, JSONNode>(key, item);
             if (i >= 0) members[i] = pair;
             else members.Add(pair);
         }
@@ -362,43 +305,37 @@ namespace SimpleJSON
         }
     }
 
-    public sealed class JSONString : JSONNode
+    sealed class JSONString : JSONNode
     {
-        string value;
+        readonly string value;
 
-        public JSONString(string value) { this.value = value ?? ""; }
+        internal JSONString(string value) { this.value = value; }
 
-        public override string Value { get { return value; } set { this.value = value ?? ""; } }
+        public override string Value { get { return value; } }
 
         internal override void Write(StringBuilder sb) { WriteString(sb, value); }
     }
 
-    public sealed class JSONNumber : JSONNode
+    sealed class JSONNumber : JSONNode
     {
-        string text;
+        readonly string text;
 
-        public JSONNumber(string text) { this.text = text; }
+        internal JSONNumber(string text) { this.text = text; }
 
-        public override string Value { get { return text; } set { text = value; } }
+        public override string Value { get { return text; } }
 
-        internal override bool SameValue(JSONNode other) { return AsDouble == other.AsDouble; }
+        internal double Number { get { return double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture); } }
 
         internal override void Write(StringBuilder sb) { sb.Append(text); }
     }
 
-    public sealed class JSONBool : JSONNode
+    sealed class JSONBool : JSONNode
     {
-        bool value;
+        readonly bool value;
 
-        public JSONBool(bool value) { this.value = value; }
+        internal JSONBool(bool value) { this.value = value; }
 
-        public override string Value
-        {
-            get { return value ? "true" : "false"; }
-            set { bool.TryParse(value, out this.value); }
-        }
-
-        public override bool AsBool { get { return value; } }
+        public override string Value { get { return value ? "true" : "false"; } }
 
         internal override void Write(StringBuilder sb) { sb.Append(Value); }
     }
