@@ -9,6 +9,8 @@ using System.Reflection;
 using System.Text;
 using EngineStandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Player
 {
@@ -81,20 +83,42 @@ namespace Player
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
         }
 
-        static Component Find(string objectName, string componentType)
+        // The active, enabled component T of the object of that name (GetComponents: a lookup adds nothing).
+        static T Find<T>(string objectName) where T : Behaviour
         {
             return Active().Where(g => g.name == objectName)
-                .SelectMany(g => g.GetComponents<Component>())
-                .FirstOrDefault(c => c.GetType().Name == componentType);
+                .SelectMany(g => g.GetComponents<T>())
+                .FirstOrDefault(c => c.isActiveAndEnabled);
         }
 
-        // Taps the active button of that name; says whether there was one.
+        // A touch handler's exception is logged, not thrown, as Unity's event system does.
+        static void Touch(Action touch)
+        {
+            try
+            {
+                touch();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
+        // Taps the active button (or toggle, or object that takes touches) of that name, as a finger would: press,
+        // release, then the click. A button or toggle that is not interactable ignores the click, as on a phone.
+        // Says whether there was such an object.
         public static bool Tap(string name)
         {
-            var button = Find(name, "Button");
-            if (button == null) return false;
-            var onClick = button.GetType().GetProperty("onClick").GetValue(button);
-            onClick.GetType().GetMethod("Invoke", Type.EmptyTypes).Invoke(onClick, null);
+            var target = Active().FirstOrDefault(g => g.name == name && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
+                && (c is Button || c is Toggle || c is IPointerDownHandler || c is IPointerUpHandler)));
+            if (target == null) return false;
+            var pointer = new PointerEventData { position = target.transform.position };
+            foreach (var h in target.GetComponents<IPointerDownHandler>()) Touch(() => h.OnPointerDown(pointer));
+            foreach (var h in target.GetComponents<IPointerUpHandler>()) Touch(() => h.OnPointerUp(pointer));
+            var button = target.GetComponents<Button>().FirstOrDefault(b => b.isActiveAndEnabled);
+            if (button != null && button.interactable) Touch(() => button.onClick.Invoke());
+            var toggle = target.GetComponents<Toggle>().FirstOrDefault(t => t.isActiveAndEnabled);
+            if (toggle != null && toggle.interactable && (toggle.group == null || !toggle.isOn)) Touch(() => toggle.isOn = !toggle.isOn);
             Host.RunSeconds(0.5f);
             return true;
         }
@@ -102,31 +126,33 @@ namespace Player
         // Types into the active input field of that name and ends the edit; says whether there was one.
         public static bool TypeInto(string name, string text)
         {
-            var field = Find(name, "InputField");
+            var field = Find<InputField>(name);
             if (field == null) return false;
-            field.GetType().GetProperty("text").SetValue(field, text);
-            var onEndEdit = field.GetType().GetProperty("onEndEdit").GetValue(field);
-            onEndEdit.GetType().GetMethod("Invoke", new[] { typeof(string) }).Invoke(onEndEdit, new object[] { text });
+            if (field.interactable)
+            {
+                field.text = text;
+                Touch(() => field.onEndEdit.Invoke(field.text));
+            }
             Host.RunSeconds(0.5f);
             return true;
         }
 
-        // What the screen shows now: the scene, the active texts and the active buttons.
+        // What the screen shows now: the scene, the active texts, buttons, toggles and input fields.
         public static string Look()
         {
             var sb = new StringBuilder();
             sb.AppendLine("scene: " + SceneName);
             foreach (var go in Active())
             {
-                foreach (var c in go.GetComponents<Component>())
+                foreach (var c in go.GetComponents<Behaviour>().Where(c => c.isActiveAndEnabled))
                 {
-                    var type = c.GetType().Name;
-                    if (type == "Text")
+                    if (c is Text text)
                     {
-                        var text = c.GetType().GetProperty("text").GetValue(c) as string;
-                        if (!string.IsNullOrEmpty(text)) sb.AppendLine("text " + go.name + ": " + text.Replace("\n", " "));
+                        if (text.text.Length > 0) sb.AppendLine("text " + go.name + ": " + text.text.Replace("\n", " "));
                     }
-                    else if (type == "Button") sb.AppendLine("button " + go.name);
+                    else if (c is Button button) sb.AppendLine("button " + go.name + (button.interactable ? "" : " (not interactable)"));
+                    else if (c is Toggle toggle) sb.AppendLine("toggle " + go.name + ": " + (toggle.isOn ? "on" : "off"));
+                    else if (c is InputField field) sb.AppendLine("field " + go.name + ": " + field.text);
                 }
             }
             return sb.ToString();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Playables;
 using UnityEngine.Events;
 using DG.Tweening;
 using AudioSystem;

@@ -7,7 +7,6 @@ using DG.Tweening;
 using UnityEngine.Events;
 using System.Collections.Generic;
 using AudioSystem;
-using UnityEngine.Purchasing.MiniJSON;
 using System;
 using V2Load;
 using Effect;

@@ -8,7 +8,6 @@ namespace Effect
     using UnityEngine;
     using UnityEngine.Events;
     using UnityEngine.UI;
-    using UnityEngine.Assertions;
     using V2Load;
 
     /// <summary>
