@@ -8,12 +8,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using SimpleJSON;
-using UnityEngine.SocialPlatforms;
 using Asset;
 using UnityEngine.UI;
 using Master;
 using static DroppableItem;
-using UnityEngine.Windows;
 
 public class ErrorManager : SingletonMonoBehaviour<ErrorManager>
 {
