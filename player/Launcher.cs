@@ -105,20 +105,29 @@ namespace Player
         }
 
         // Taps the active button (or toggle, or object that takes touches) of that name, as a finger would: press,
-        // release, then the click. A button or toggle that is not interactable ignores the click, as on a phone.
-        // Says whether there was such an object.
+        // release, then the click. A button or toggle that is not interactable (itself or by its canvas groups) ignores
+        // the click, as on a phone. Says whether there was such an object.
         public static bool Tap(string name)
         {
             var target = Active().FirstOrDefault(g => g.name == name && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
                 && (c is Button || c is Toggle || c is IPointerDownHandler || c is IPointerUpHandler)));
             if (target == null) return false;
+            // Under a canvas group that blocks no touches, nothing is hit; under one that is not interactable,
+            // nothing is clickable.
+            var groups = target.GetComponentsInParent<CanvasGroup>().Where(g => g.enabled).ToArray();
+            if (groups.Any(g => !g.blocksRaycasts))
+            {
+                Host.RunSeconds(0.5f);
+                return true;
+            }
+            bool clickable = groups.All(g => g.interactable);
             var pointer = new PointerEventData { position = target.transform.position };
             foreach (var h in target.GetComponents<IPointerDownHandler>()) Touch(() => h.OnPointerDown(pointer));
             foreach (var h in target.GetComponents<IPointerUpHandler>()) Touch(() => h.OnPointerUp(pointer));
             var button = target.GetComponents<Button>().FirstOrDefault(b => b.isActiveAndEnabled);
-            if (button != null && button.interactable) Touch(() => button.onClick.Invoke());
+            if (button != null && button.interactable && clickable) Touch(() => button.onClick.Invoke());
             var toggle = target.GetComponents<Toggle>().FirstOrDefault(t => t.isActiveAndEnabled);
-            if (toggle != null && toggle.interactable && (toggle.group == null || !toggle.isOn)) Touch(() => toggle.isOn = !toggle.isOn);
+            if (toggle != null && toggle.interactable && clickable && (toggle.group == null || !toggle.isOn)) Touch(() => toggle.isOn = !toggle.isOn);
             Host.RunSeconds(0.5f);
             return true;
         }
@@ -128,7 +137,7 @@ namespace Player
         {
             var field = Find<InputField>(name);
             if (field == null) return false;
-            if (field.interactable)
+            if (field.interactable && field.GetComponentsInParent<CanvasGroup>().All(g => !g.enabled || (g.interactable && g.blocksRaycasts)))
             {
                 field.text = text;
                 Touch(() => field.onEndEdit.Invoke(field.text));
