@@ -1,6 +1,5 @@
 using System;
 
-using RO;
 using fentaNor;
 
 using Data;

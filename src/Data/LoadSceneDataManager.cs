@@ -1,7 +1,6 @@
 using Data;
 using V2Load;
 using fentaNor;
-using Stores;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,9 +9,7 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using System.Diagnostics;
 using Debug = UnityEngine.Debug;
-using Logger = IF.Logger;
 using UnityEngine.Networking;
-using ScoutCard;
 
 namespace Data
 {

@@ -1,7 +1,6 @@
 using fentaNor;
 using LitJson;
 using V2Data;
-using WebAPI;
 
 namespace Data
 

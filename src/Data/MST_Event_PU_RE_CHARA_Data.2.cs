@@ -5,7 +5,7 @@ namespace Data
     /// with face and emotion codes, plus nine text and voice pairs. The numbered slots are separate
     /// columns, so adding a slot means adding properties that match the CSV header.
     /// </summary>
-    public class MST_Event_PU_RE_CHARA_Data : MasterBase
+    public partial class MST_Event_PU_RE_CHARA_Data : MasterBase
     {
         /// <summary>
         /// Looked up by row_id only. No table class for this row type appears alongside it, so the

@@ -40,11 +40,10 @@ namespace Data
     }
 
     // 実際のデータ
-    public class MST_Event_PU_RE_CHARA_Data : MasterBase
+    public partial class MST_Event_PU_RE_CHARA_Data : MasterBase
     {
         public MST_Event_PU_RE_CHARA_Data() { }
 
-        public int row_id        { get; private set; }
         public int character_id  { get; private set; }
         public int release_scenario_id     { get; private set; }
     }

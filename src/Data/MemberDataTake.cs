@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using fentaNor;
-using MDSP;
-using static MDSP.TRAININGMENU;
-using static MDSP.TRAININGMENU.SuccessRateCalc;
 using V2Data;
 
 

@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using RD_Resolution;
-using DirectorLab;
-using DirectorLab.ImageReplace;
 using UnityEngine.UI;
-using TMPro;
 using fentaNor;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using Data.Constant;
 using Data;
 using V2Data;
 using LitJson;

@@ -1,5 +1,4 @@
 using fentaNor;
-using MiniJSON;
 
 namespace Data
 {

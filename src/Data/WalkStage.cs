@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using fentaNor;
-using MiniJSON;
 using UnityEngine;
 
 namespace Data

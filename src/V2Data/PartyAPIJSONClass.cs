@@ -1,7 +1,6 @@
 using Data;
 using System.Collections.Generic;
 using UnityEngine;
-using MiniJSON;
 
 namespace V2Data
 {
