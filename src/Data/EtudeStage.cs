@@ -12,7 +12,11 @@ namespace Data{
     public class EtudeStage
     {
         public int StageID;
-        public int StageStatus;
+        /// <summary>
+        /// The server's stageStatus: 1 once the stage is open and its progress is sent.
+        /// </summary>
+        public enum StageStatus { FIXED = 1 }
+        public int StageStatusCode;
         public int EpisodeID;
         public int Proficiency;
         public int ClearCount;
@@ -22,7 +26,7 @@ namespace Data{
 		
         public EtudeStage(){
             StageID  = 0;
-            StageStatus = 0;
+            StageStatusCode = 0;
             EpisodeID  = 0;
             Proficiency  = 0;
             ClearCount  = 0;
@@ -58,10 +62,10 @@ namespace Data{
         }
 		
         public void SetStageStatus(int inStageStatus){
-            StageStatus = inStageStatus;
+            StageStatusCode = inStageStatus;
         }
         public int GetStageStatus( ){
-            return(StageStatus);
+            return(StageStatusCode);
         }
 		
         public void SetEpisodeID(int inEpisodeID){

@@ -16,6 +16,11 @@ namespace Data
     /// </summary>
     public class ScenarioDataManager : SingletonMonoBehaviour<ScenarioDataManager>
     {
+        /// <summary>
+        /// What a story read from the card scene passes as Flag_NoSound: with voice, or without.
+        /// </summary>
+        public enum type { BACK_CHARACTER_SELECT = 0, GO_NOVEL_AND_BACK_CHARACTER_SELECT = 1 }
+
         //========================================================
         //==========================Flags=========================
         //========================================================
