@@ -1,18 +1,13 @@
-using Common;
 using fentaNor;
 using Data;
 using LitJson;
-using Networking;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using SimpleJSON;
 using UnityEngine.SocialPlatforms;
-using Asset;
 using UnityEngine.UI;
-using Master;
-using static DroppableItem;
 using UnityEngine.Windows;
 
 public class ErrorManager : SingletonMonoBehaviour<ErrorManager>

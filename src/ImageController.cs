@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using cilico.ui;
-using uGifHandle;
 using UnityEngine.Events;
 
 /// <summary>

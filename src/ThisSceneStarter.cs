@@ -9,7 +9,6 @@ using DG.Tweening;
 using fentaNor;
 
 using Data;
-using ClientSituation;
 using Network;
 
 using V2Load;

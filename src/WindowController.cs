@@ -1,5 +1,4 @@
 using UnityEngine;
-using cilico.ui;
 
 /// <summary>
 /// Declares no members, so it offers nothing to call.

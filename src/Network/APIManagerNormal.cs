@@ -6,9 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using V2Load;
 using fentaNor;
-using Network.RetrofitCallback;
 using Data;
-using Cute;
 using SimpleJSON;
 
 namespace Network

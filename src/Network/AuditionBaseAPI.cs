@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Definitions;
 using fentaNor;
 using Data;
 using SimpleJSON;

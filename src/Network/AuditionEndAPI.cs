@@ -2,11 +2,9 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Definitions;
 using fentaNor;
 using V2Load;
 using Data;
-using Cute;
 using SimpleJSON;
 
 namespace Network

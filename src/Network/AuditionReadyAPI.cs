@@ -1,11 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Definitions;
 using fentaNor;
 using Data;
 using SimpleJSON;
-using Network.RetrofitCallback;
 
 
 namespace Network

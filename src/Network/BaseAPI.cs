@@ -39,7 +39,7 @@ namespace Network
         private JsonData DataRecieved;
 
         /// <summary>
-        /// These are the record and field separators for the packed myCard string in sasaCardtest.
+        /// These are the record and field separators for the packed myCard string in lordetecCardtest.
         /// </summary>
         private readonly char[] sasa_letter = new[] { '.', ',' };
         /// <summary>
@@ -1126,7 +1126,7 @@ namespace Network
             return 0;
         }
 
-        public bool sasaCardtest(JsonData data, bool FlagInitialize)
+        public bool lordetecCardtest(JsonData data, bool FlagInitialize)
         {
             // Clearing happens before parsing. If parsing fails, the card list stays partly filled
             // or empty.

@@ -1,5 +1,4 @@
 using System;
-using MiniJSON;
 using LitJson;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DialogSpace;
 using UnityEngine.Networking;
 using fentaNor;
 using System.IO;

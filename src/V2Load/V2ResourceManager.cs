@@ -34,6 +34,8 @@ namespace V2Load
         float downloadProgress;
         float single_progress;
         public const string downloaded_filelist_name = "notend_download.txt";
+        // The first argument of LoadAllResourcesbyList is the index that the loading starts at.
+        public static class ManageType { public const int CommonResourceManager = 0; }
         private Dictionary<string, Sprite> PermSprite = new Dictionary<string, Sprite>();
         private Dictionary<string, UnityEngine.Object> PermObject = new Dictionary<string, UnityEngine.Object>();
         private Dictionary<string, Sprite> ActualSceneSprite = new Dictionary<string, Sprite>();
