@@ -12,6 +12,9 @@ namespace Player
         // The over-scene managers: one object that keeps itself across scenes, with a child a manager.
         static ObjectSpec OverScenes()
         {
+            // The scene change's curtain (LoadSceneDataManager.visualizer) is a child of its manager.
+            var loadScene = ObjectSpec.Of("Data.LoadSceneDataManager");
+            loadScene.Children = new[] { ObjectSpec.Of("KyaraLoadVisualizer") };
             return new ObjectSpec("OverScenes", "OverScenes")
             {
                 Children = new[]
@@ -22,7 +25,7 @@ namespace Player
                     "Data.PuReDataManager", "Data.EventDataManager", "Data.WalkDataManager", "Data.GachaDataManager",
                     "Data.ShopDataManager", "Data.CodeDefManager", "Data.TwiineDataManager", "LocalNotificationController",
                     "ShopManager", "AudioSystem.AudioManager", "MenuOptionManager", "SortInfoDepository",
-                }.Select(ObjectSpec.Of).ToArray(),
+                }.Select(c => c == loadScene.Components[0] ? loadScene : ObjectSpec.Of(c)).ToArray(),
             };
         }
 
@@ -69,7 +72,13 @@ namespace Player
         // Arrays and lists that the code indexes without filling them first: "Namespace.Class.field" -> length.
         public static Dictionary<string, int> Lengths()
         {
-            return new Dictionary<string, int>();
+            return new Dictionary<string, int>
+            {
+                ["KyaraLoadVisualizer.mini_kyara"] = 5,   // five mini characters a group
+                ["ErrorWindow.buttons"] = 3,              // three buttons a window
+                ["ErrorWindow.ButtonsTexts"] = 3,
+                ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+            };
         }
     }
 }
