@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using SimpleJSON;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
-using UnityEngine.Windows;
 
 public class ErrorManager : SingletonMonoBehaviour<ErrorManager>
 {
