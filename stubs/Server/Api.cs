@@ -105,6 +105,12 @@ namespace Server
                 ["cardGiftAPI"] = CardGift, ["cardLessonAPI"] = CardLesson, ["cardRetakeAPI"] = CardRetake,
                 ["cardPossessionAddAPI"] = CardPossessionAdd, ["partyAPI"] = PartySave,
                 ["scenarioListAPI"] = ScenarioList, ["scenarioStartAPI"] = ScenarioStart,
+                ["g1ListAPI"] = G1List, ["g1StartAPI"] = G1Start, ["g1ActAPI"] = G1Act, ["g1LuckyAPI"] = G1Lucky, ["g1EndAPI"] = G1End,
+                ["g2ReadyAPI"] = G2Ready, ["g2StartAPI"] = G2Start, ["g2EndAPI"] = G2End,
+                ["g3ListAPI"] = G3List, ["g3PairAPI"] = G3Pair, ["g3StartAPI"] = G3Start, ["g3EndAPI"] = G3End,
+                ["g4StartAPI"] = G4Start, ["g4LaunchAPI"] = G4Launch, ["eventRankingAPI"] = EventRanking, ["eventRewardAPI"] = EventReward,
+                ["friendAPI"] = Friend, ["friendSearchAPI"] = FriendSearch, ["friendGiftAPI"] = FriendGift,
+                ["twiListAPI"] = TwiList, ["twiLikeAPI"] = TwiLike,
                 ["gachaListAPI"] = GachaList, ["gachaStartAPI"] = GachaStart, ["shopListAPI"] = ShopList, ["shopBuyAPI"] = ShopBuy,
                 ["paymentListAPI"] = PaymentList, ["paymentBuyAPI"] = PaymentBuy,
                 ["cheatCardAPI"] = CheatCard, ["cheatUserAPI"] = CheatUser, ["fakeAPI"] = Fake,
@@ -494,9 +500,10 @@ namespace Server
         {
             var g1 = new JsonObject
             {
-                ["g1Stamina"] = p.G1.Value, ["g1NextRecoveryTime"] = Rules.Ts(p.G1.Next), ["g1FeverStatusCode"] = p.G1Fever >= 100 ? 1 : 0,
-                ["g1FeverEndTime"] = Rules.Ts(now), ["g1FeverValue"] = p.G1Fever % 100, ["g1HappyStatusCode"] = 0, ["g1HappyEndTime"] = Rules.Ts(now),
-                ["g1HappyValue"] = p.G1Happy, ["g1EuphoStatusCode"] = 0, ["g1PlayingFlag"] = p.G1Playing, ["g1StageId"] = p.G1Stage, ["g1PartyNo"] = p.G1Party,
+                ["g1Stamina"] = p.G1.Value, ["g1NextRecoveryTime"] = Rules.Ts(p.G1.Next), ["g1FeverStatusCode"] = now < p.G1FeverEnd ? 1 : 0,
+                ["g1FeverEndTime"] = Rules.Ts(now < p.G1FeverEnd ? p.G1FeverEnd : now), ["g1FeverValue"] = p.G1Fever, ["g1HappyStatusCode"] = 0,
+                ["g1HappyEndTime"] = Rules.Ts(now), ["g1HappyValue"] = 0, ["g1EuphoStatusCode"] = 0, ["g1PlayingFlag"] = p.G1Playing, ["g1StageId"] = p.G1Stage,
+                ["g1PartyNo"] = p.G1Party,
             };
             if (p.G1Playing == 1)
             {

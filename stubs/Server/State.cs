@@ -101,7 +101,8 @@ namespace Server
         public Dictionary<int, int> PeriodDays = new Dictionary<int, int>();
 
         // Studio (G1)
-        public int G1Playing, G1Stage, G1Party, G1ActCount, G1Score, G1DispCard, G1Program, G1Lucky, G1Fever, G1Happy;
+        public int G1Playing, G1Stage, G1Party, G1ActCount, G1Score, G1DispCard, G1Program, G1Lucky, G1Fever;
+        public DateTime G1FeverEnd;
         public string G1Casts = string.Empty;
         public List<int> G1ActDrops = new List<int>(), G1Achieved = new List<int>();
         public Dictionary<int, int[]> Stages = new Dictionary<int, int[]>();          // stage -> clearCount, highScore
