@@ -112,12 +112,13 @@ namespace Server
         {
             var p = c.P;
             var stage = Tables.ById("mst_g1_stage", c.Int("stageId"));
-            var cards = PartyCards(p, 1, c.Int("partyNo"));
+            var partyNo = c.Int("partyNo") > 0 ? c.Int("partyNo") : Math.Max(p.G1Party, 1);     // "" when the client gives none
+            var cards = PartyCards(p, 1, partyNo);
             if (stage == null || p.G1Playing == 1 || cards.Count == 0 || !StageOpen(p, stage, c.Now)) return Fail(Codes.BadRequest);
             if (p.G1.Value < stage.Int("stamina_down")) return Fail(Codes.NoStamina);
             p.G1Playing = 1;
             p.G1Stage = stage.Id;
-            p.G1Party = c.Int("partyNo");
+            p.G1Party = partyNo;
             p.G1ActCount = p.G1Score = p.G1Lucky = 0;
             p.G1ActDrops.Clear();
             p.G1DispCard = cards[0].Id;
@@ -127,7 +128,7 @@ namespace Server
             return r;
         }
 
-        // One act: the stage's stamina spent; score, rank exp, pieces, the shown card's exp and intimacy, the cast's
+        // One act (total_count of them a stage): the stage's stamina spent; score, rank exp, pieces, the shown card's exp and intimacy, the cast's
         // parameter rise and the fever gauge; a lucky chance, the act drop and (in an event) a producer race may occur.
         JsonObject G1Act(Call c)
         {
@@ -135,7 +136,8 @@ namespace Server
             var stage = Tables.ById("mst_g1_stage", p.G1Stage);
             var cast = Tables.Where("mst_g1_cast", "program_id", p.G1Program).FirstOrDefault(x => x.Int("sequence_no") == c.Int("castNo"));
             Card card;
-            if (p.G1Playing != 1 || stage == null || cast == null || !p.Cards.TryGetValue(p.G1DispCard, out card)) return Fail(Codes.BadRequest);
+            if (p.G1Playing != 1 || stage == null || cast == null || p.G1ActCount >= stage.Int("total_count") || !p.Cards.TryGetValue(p.G1DispCard, out card))
+                return Fail(Codes.BadRequest);
             if (!Rules.SpendStamina(p.G1, Rules.G1Max(p), stage.Int("stamina_down"), c.Now)) return Fail(Codes.NoStamina);
             var fever = c.Now < p.G1FeverEnd;
             var scoreUp = (stage.Int("score_up") + Rules.Power(card) / 20) * (fever ? 2 : 1);
