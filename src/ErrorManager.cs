@@ -1,17 +1,12 @@
-using Common;
 using fentaNor;
 using Data;
 using LitJson;
-using Networking;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using SimpleJSON;
-using Asset;
 using UnityEngine.UI;
-using Master;
-using static DroppableItem;
 
 public class ErrorManager : SingletonMonoBehaviour<ErrorManager>
 {

@@ -8,8 +8,6 @@ using UnityEngine.UI;
 using fentaNor;
 using Data;
 using UniRx;
-using DG.Tweening.Plugins.Options;
-using FTUE;
 
 public class WalkAPIController : MonoBehaviour
 {
