@@ -13,7 +13,7 @@ namespace Tests
         [Fact]
         public void TheOverSceneObjectIsOneAndOutlivesTheScene()
         {
-            Launcher.Boot("Title");
+            Phone.BootNew("Title");
             var first = SingletonMonoBehaviour<OverScenes>.Instance;
             Assert.NotNull(first);
 
