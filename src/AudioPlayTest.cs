@@ -27,9 +27,9 @@ public class AudioPlayTest : MonoBehaviour
 	public void PlayBgm()
 	{
 		V2ResourceManager.Instance.GetObject(
-			target: bgmFileName,
-			onComplete: (obj) => AudioManager.Instance.PlayBgm((AudioClip)obj, false),
-			isKeepOnMemory: true
+			filename: bgmFileName,
+			callback: (obj) => AudioManager.Instance.PlayBgm((AudioClip)obj, false),
+			loadPerm: true
 		);
 	}
 
@@ -37,8 +37,8 @@ public class AudioPlayTest : MonoBehaviour
 	{
 		string path = "testSe";
 		V2ResourceManager.Instance.GetObject(
-			target: path,
-			onComplete: (obj) => AudioManager.Instance.PlaySe(se: (AudioClip)obj)
+			filename: path,
+			callback: (obj) => AudioManager.Instance.PlaySe(se: (AudioClip)obj)
 		);
 	}
 
@@ -46,8 +46,8 @@ public class AudioPlayTest : MonoBehaviour
 	{
 		string path = "testVoice";
 		V2ResourceManager.Instance.GetObject(
-			target: path,
-			onComplete: (obj) => AudioManager.Instance.PlayVoice((AudioClip)obj)
+			filename: path,
+			callback: (obj) => AudioManager.Instance.PlayVoice((AudioClip)obj)
 		);
 	}
 
@@ -55,8 +55,8 @@ public class AudioPlayTest : MonoBehaviour
 	{
 		string path = AudioManager.GetVoiceFileName(200, 1, 2);
 		V2ResourceManager.Instance.GetObject(
-			target: path,
-			onComplete: (obj) =>
+			filename: path,
+			callback: (obj) =>
 			{
 				voice2 = AudioManager.Instance.PlayVoice((AudioClip)obj, () => Debug.Log("PlayVoice2のコールバックです！"));
 			}
@@ -73,8 +73,8 @@ public class AudioPlayTest : MonoBehaviour
 		// The clip loads first. The current BGM is stopped only after loading, and the new clip
 		// starts in the stop callback.
 		V2ResourceManager.Instance.GetObject(
-			target: "heion2_bgm",
-			onComplete: (obj) => AudioManager.Instance.StopBgm(false, () =>
+			filename: "heion2_bgm",
+			callback: (obj) => AudioManager.Instance.StopBgm(false, () =>
 				{
 					AudioManager.Instance.PlayBgm((AudioClip)obj, true);
 				})
@@ -96,8 +96,8 @@ public class AudioPlayTest : MonoBehaviour
 		int target = Random.Range(0, paths.Count);
 
 		V2ResourceManager.Instance.GetObject(
-			target: paths[target],
-			onComplete: (obj) => AudioManager.Instance.PlayVoice((AudioClip)obj)
+			filename: paths[target],
+			callback: (obj) => AudioManager.Instance.PlayVoice((AudioClip)obj)
 		);
 
 	}
@@ -114,8 +114,8 @@ public class AudioPlayTest : MonoBehaviour
 		AudioClip target = null;
 
 		V2ResourceManager.Instance.GetObject(
-			target: coutineTestFile,
-			onComplete: (obj) =>
+			filename: coutineTestFile,
+			callback: (obj) =>
 			{
 				// target is assigned before the flag, so it is set once the wait below ends.
 				target = (AudioClip)obj;

@@ -30,7 +30,7 @@ public class BackgroundCtrl : MonoBehaviour
 
         //1時間ごとに背景を更新
         string datetime = TakeData.Take("PlayerBasicInfo", "NowTime");
-        DateTime dt = datetime.ParseDate();
+        DateTime dt = ToParseDate.ParseDate(datetime);
 
         HourNow = dt.Hour;
 

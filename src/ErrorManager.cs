@@ -322,7 +322,7 @@ public struct ErrorWinInfo
     /// <summary>
     /// Defaults: one plain "OK" button with no action, a generic message and the title "エラー".
     /// </summary>
-    public ErrorWinInfo(bool f)
+    public ErrorWinInfo(bool isNoticeWindow)
     {
         func1 = null;
         func2 = null;

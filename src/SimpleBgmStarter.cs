@@ -13,12 +13,12 @@ public class SimpleBgmStarter : MonoBehaviour {
 	/// </summary>
 	private void Start () {
 		V2ResourceManager.Instance.GetObject(
-			target:bgmName,
-			onComplete:(obj)=>{
+			filename:bgmName,
+			callback:(obj)=>{
 				Debug.Log("AudioClip したはず：" + bgmName);
 				AudioManager.Instance.PlayBgm((AudioClip)obj, false);
 			},
-			isKeepOnMemory:true
+			loadPerm:true
 		);
 	}
 	

@@ -82,7 +82,7 @@ namespace Network
 
 
 		//カードAPI
-		public void APICallbackLordetec(SimpleJSON.JSONNode data){
+		public void APICallbackSasa(SimpleJSON.JSONNode data){
 		}//public override void APICallback(SimpleJSON.JSONNode data)
 
 		//Dictionaryにキーを持っているかチェックする。　(新規メンバーフラグ対応(一時的措置)中古い活動記録を消してすっきりしたら消しても可。

@@ -34,8 +34,9 @@ namespace V2Load
         float downloadProgress;
         float single_progress;
         public const string downloaded_filelist_name = "notend_download.txt";
-        // The first argument of LoadAllResourcesbyList is the index that the loading starts at.
+        // The first argument of LoadAllResourcesbyList and LoadAllSpritesbyList is the index that the loading starts at.
         public static class ManageType { public const int CommonResourceManager = 0; }
+        public static class BundleKey { public const int Common = 0; }
         private Dictionary<string, Sprite> PermSprite = new Dictionary<string, Sprite>();
         private Dictionary<string, UnityEngine.Object> PermObject = new Dictionary<string, UnityEngine.Object>();
         private Dictionary<string, Sprite> ActualSceneSprite = new Dictionary<string, Sprite>();
@@ -362,7 +363,7 @@ namespace V2Load
         }
 
         // if fail return before callback
-        public Sprite GetSprite(string filename, UnityAction<Sprite> callback, bool loadPerm = false)
+        public Sprite GetSprite(string filename, UnityAction<Sprite> callback = null, bool loadPerm = false)
         {
             if (failDownloadName.Contains(filename))
             {
