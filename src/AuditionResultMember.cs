@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using V2Load;
 using AudioSystem;
+using Data;
 
 public class AuditionResultMember : MonoBehaviour
 {

@@ -13,6 +13,10 @@ public class AuditionVideoPlayer : MonoBehaviour
         Steady      = 1,
         Groovy      = 2,
         Stardust    = 3,
+        UNKNOWN         = 0,            // 連勝フィーバーなし
+        STEADY_FEVER    = Steady,
+        GROOVY_FEVER    = Groovy,
+        STARDUST_FEVER  = Stardust,
     }
 
     [SerializeField] private Type type;

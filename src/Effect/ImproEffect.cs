@@ -254,7 +254,7 @@ namespace Effect
 			impro.BackCurtainFadeIn();
 		}
 
-		protected GameObject Instance(string filename, int makeerror, bool addResource = true)
+		protected GameObject Instance(string filename, int makeerror = 0, bool addResource = true)
 		{
 			GameObject obj = null;
 
