@@ -67,7 +67,7 @@ public class ChosenCard : MonoBehaviour
 			// Looked up by scene path on each long press, so renaming these objects breaks it.
 			_CardDetailManager = GameObject.Find("Canvas/SafeArea/CardList/List/Detail/CardDetailManager").GetComponent<CardDetailManager>();
 			_DetailPositionChange = GameObject.Find("Canvas/SafeArea/DetailSub").GetComponent<DetailPositionChange>();
-			_CardDetailManager.ShowCardDetail(thisCard, sub: false);
+			_CardDetailManager.ShowCardDetail(thisCard, enbl: false);
 			_DetailPositionChange.MoveToSub();
 		}
 	}
