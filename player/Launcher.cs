@@ -70,6 +70,8 @@ namespace Player
             Host.Boot(Game, SceneList.Scenes(), SceneList.Prefabs(), SceneList.Order());
             Placeholders.Lengths.Clear();
             foreach (var pair in SceneList.Lengths()) Placeholders.Lengths[pair.Key] = pair.Value;
+            Placeholders.Wiring.Clear();
+            foreach (var pair in SceneList.Wiring()) Placeholders.Wiring[pair.Key] = pair.Value;
             Host.LoadScene(scene);
             Host.RunSeconds(1f);
         }

@@ -69,6 +69,75 @@ namespace Player
             return Scenes().Keys.ToArray();
         }
 
+        // What each scene's inspector wired: buttons (and input fields' end of edit) calling the code's methods, and
+        // the windows that the scene holds closed until the code opens them (Placeholders.JoinWiring).
+        public static Dictionary<string, Wire[]> Wiring()
+        {
+            return new Dictionary<string, Wire[]>
+            {
+                ["Title"] = TitleWiring(),
+                ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
+                ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
+                ["Cheat"] = new[]
+                {
+                    new Wire("CheatCard", "CheatManager.ClickCheatCardButton"), new Wire("CheatUser", "CheatManager.ClickCheatUserButton"),
+                    new Wire("BackToTitle", "CheatManager.BacktoTitle"),
+                },
+                // A button a test, named after its coroutine.
+                ["Transfer"] = ("StaminaRecovery G1Archieve Cache Scenario2 Scenario Audition2 Audition CVLesson Gift Retake FlagSwitch Lesson_MyItem "
+                    + "Lesson_ItemOnly Lesson_CardOnly Lesson Party Card_Offreco CardSimple Etude LogBo FilterCardList Gacha Shop Item Mission Friend "
+                    + "Scenario3 ScenarioCard SpotTalk2 Card UserRank NowTime Walk2 Walk APIErrorType1 APIErrorType2 EtudeDropCheck EtudeTimeCheck EtudeProgress")
+                    .Split(' ').Select(t => new Wire("Test_" + t + "_Progress", "TransferManager.StartTest(Test_" + t + "_Progress)")).ToArray(),
+            };
+        }
+
+        static Wire[] TitleWiring()
+        {
+            const string T = "Title.TitleSceneManager", N = "Title.NewUserWindowController", C = "Title.CacheClearWindowController";
+            const string M = "Title.MailCheckWindowController", X = "Title.TranferCheckWindowController";
+            var wires = new List<Wire>
+            {
+                new Wire(T + ".tap_to_start", T + ".OnWindowBtnTap"), new Wire(T + ".DownloadCheckWin", null) { Inactive = true },
+                new Wire("AcceptDownload", T + ".AcceptDownload", T + ".DownloadCheckWin"),
+                new Wire("ClearCache", T + ".ClearCache"), new Wire("OpenMailWin", T + ".OpenMailWin"),
+                new Wire("OpenTransferWindow", T + ".OpenTransferWindow"), new Wire(T + ".Dev_button", T + ".OpenDevWindow"),
+                // The new user's window: terms, then names and birthday, then the check.
+                new Wire("AcceptKiyaku", N + ".AcceptKiyaku", N + ".kiyaku_win"), new Wire("CancelKiyaku", N + ".CancelKiyaku", N + ".kiyaku_win"),
+                new Wire(N + ".new_user_appact_button", N + ".AcceptNewUser", N + ".new_user_win"),
+                new Wire(N + ".error_message", null, N + ".new_user_win"),
+                new Wire("CancelCheckUser", N + ".CancelCheckUser", N + ".new_user_check"),
+                new Wire("ConfirmNewUser", N + ".ConfirmNewUser", N + ".new_user_check"),
+                // The cache window.
+                new Wire("AcceptClearCache", C + ".AcceptClearCache", C + ".check_win"), new Wire("CloseWin", C + ".CloseWin", C + ".check_win"),
+                new Wire("CloseWin", C + ".CloseWin", C + ".end_win"),
+                // The contact mail window: one button an address.
+                new Wire("CallMail1", M + ".CallMail(1)", M + ".main_win"), new Wire("CallMail2", M + ".CallMail(2)", M + ".main_win"),
+                new Wire("CallMail3", M + ".CallMail(3)", M + ".main_win"), new Wire("CloseWin", M + ".CloseWin", M + ".main_win"),
+                // The account transfer window.
+                new Wire(X + ".transfer_id_input", null, X + ".check_win"), new Wire(X + ".transfer_password_input", null, X + ".check_win"),
+                new Wire("TryTestTransferIDAndPassword", X + ".TryTestTransferIDAndPassword", X + ".check_win"),
+                new Wire("CloseWin", X + ".CloseWin", X + ".check_win"), new Wire("ReturnToCheckWin", X + ".ReturnToCheckWin", X + ".error_win"),
+                new Wire("CloseWin", X + ".CloseWin", X + ".end_win"),
+            };
+            foreach (var field in new[] { "game_last_name", "game_first_name", "game_username" })
+                wires.Add(new Wire(N + "." + field, N + ".CheckEditInput", N + ".new_user_win"));
+            foreach (var field in new[] { "month_input", "day_input" })
+                wires.Add(new Wire(N + "." + field, N + ".ChangeMonth", N + ".new_user_win"));
+            foreach (var field in new[] { "check_name", "check_username", "check_birthday" })
+                wires.Add(new Wire(N + "." + field, null, N + ".new_user_check"));
+            // The developer window (shown by Dev_button when Util.isDebug).
+            foreach (var call in new[] { "Click_DebugButton_Cheat", "GoTransferButton", "LoginFakeIDButton", "TestNewLoadSceneByGoToHome", "StartPrologue1",
+                "OnOK_DeleteAll", "SkipDownload", "SetAllTutorialDone", "ClickGotoStorySceneV3_Online", "ClickGotoStorySceneV3_Local", "Click_to_story" })
+                wires.Add(new Wire(call, T + "." + call, T + ".dev_win"));
+            // Each window's pages are inside it; the windows are closed until the code opens them.
+            foreach (var page in new[] { N + ".kiyaku_win", N + ".new_user_win", N + ".new_user_check", C + ".check_win", C + ".deleting_win",
+                C + ".end_win", X + ".check_win", X + ".end_win", X + ".error_win" })
+                wires.Add(new Wire(page, null, page.Substring(0, page.LastIndexOf('.')) + ".main_win"));
+            foreach (var win in new[] { T + ".dev_win", N + ".main_win", C + ".main_win", M + ".main_win", X + ".main_win" })
+                wires.Add(new Wire(win, null) { Inactive = true });
+            return wires.ToArray();
+        }
+
         // Arrays and lists that the code indexes without filling them first: "Namespace.Class.field" -> length.
         public static Dictionary<string, int> Lengths()
         {

@@ -3,10 +3,16 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
-public class TransferManager : MonoBehaviour
+public partial class TransferManager : MonoBehaviour
 {
-    private TextController TransferMessage;
+    [SerializeField] private TextController TransferMessage;
     private int Count;
+
+    // The scene's test buttons start a test by its coroutine's name.
+    public void StartTest(string test)
+    {
+        StartCoroutine(test);
+    }
 
     public IEnumerator Test_Audition_Progress ()
     {

@@ -8,10 +8,8 @@ using Data;
 /// and shows the whole text with one SetText at the end. Nothing appears on screen until the final
 /// line runs, so a call that never finishes leaves the text unchanged.
 /// </summary>
-public class TransferManager : MonoBehaviour
+public partial class TransferManager : MonoBehaviour
 {
-    TextController TransferMessage ;
-    int Count = 0 ;
     // login以後
     public IEnumerator Test_Gift_Progress()
     {

@@ -97,7 +97,7 @@ public partial class TransferManager : MonoBehaviour
         string Filter = "Unit:1,2;Rarity:2,4;Element:3,4";
         // With the filter, the count covers only the matching cards. A count of zero leaves the
         // card section empty and makes no lookups.
-        int FilteredCardCount = TakeData.TakeInt("CardMemberInfo", "CardCount", Filter: Filter );
+        int FilteredCardCount = TakeData.TakeInt("CardMemberInfo", "CardCount", Arg2: Filter );
         Message += "FilteredCardCount[" + FilteredCardCount + "],";
 
         Message += "\n";

@@ -1,5 +1,4 @@
-namespace Data
-{
+using Data;
 	using System.Collections.Generic;
 	using System;
 	using UnityEngine;
@@ -472,4 +471,3 @@ using System.Collections;
             yield return new WaitForSeconds(8.56f);
         }
     }
-}

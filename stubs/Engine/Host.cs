@@ -251,6 +251,7 @@ namespace EngineStandIn
             {
                 var built = roots.Select(r => Build(r, null, name)).ToList();
                 foreach (var go in built) Placeholders.FillTree(go);
+                Placeholders.JoinWiring(name);
             });
             done?.Invoke();
         }
