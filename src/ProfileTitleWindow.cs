@@ -1,4 +1,5 @@
 using fentaNor;
+using Data;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;

@@ -941,8 +941,8 @@ namespace Network
             int intTempKeyParentValue;
             int intTempKeyChildValue1;
             int intTempKeyChildValue2;
-            MissionData missionDataTemp = null;
-            Dictionary<int, MissionData> temp_Dic = null;
+            Data.MissionData missionDataTemp = null;
+            Dictionary<int, Data.MissionData> temp_Dic = null;
 
             JSONNode temp_data; //Temp Var
             MissionDataManager mdm = TotalDataManager.Instance.missionDataManager.GetSelf();
@@ -1004,7 +1004,7 @@ namespace Network
                             // updated where they are.
                             if (!temp_Dic.TryGetValue(intTempKeyChildValue2, out missionDataTemp))
                             {
-                                missionDataTemp = new MissionData();
+                                missionDataTemp = new Data.MissionData();
                                 missionDataTemp.SetMissionID(intTempKeyChildValue2);
                                 temp_Dic.Add(missionDataTemp.GetMissionID(), missionDataTemp);
                                 missionDataTemp = temp_Dic[missionDataTemp.GetMissionID()];

@@ -362,7 +362,7 @@ namespace V2Load
         }
 
         // if fail return before callback
-        public Sprite GetSprite(string filename, UnityAction<Sprite> callback, bool loadPerm = false)
+        public Sprite GetSprite(string filename, UnityAction<Sprite> callback = null, bool loadPerm = false)
         {
             if (failDownloadName.Contains(filename))
             {
