@@ -822,10 +822,10 @@ namespace Story
             float[] ori_pos_Y = new float[HeadCount];
             float[] ori_size_X = new float[HeadCount];
             float[] ori_size_Y = new float[HeadCount];
-            V2.V2Data.CharaStableData StoryRefChara = null;
+            V2Data.CharaStableData StoryRefChara = null;
             StoryRefChara = CharacterUnit == null
                 ? null
-                : V2.V2Data.MemberDataManager.Instance.Get_CharaStableData_By_Catching_String(CharacterUnit.CharaNameID);
+                : V2Data.MemberDataManager.Instance.Get_CharaStableData_By_Catching_String(CharacterUnit.CharaNameID);
             if (StoryRefChara == null)
             {
                 if (Util.isDebug)

@@ -156,7 +156,7 @@ namespace Story
         public IEnumerator ShakeX(float ShakeTime)
         {
             this.Flag_Is_Character_Moving = 1;
-            yield return master.StartCoroutine(master.Shake_X_V2(this.Chara_Image_Body.transform, amount: 0.55f, wholeTime: ShakeTime, standardTime: 0.2f));
+            yield return master.StartCoroutine(master.Shake_X_V2(this.Chara_Image_Body.transform, 0.55f, ShakeTime, 0.2f));
             Debug.Log("<color=\"white\">Flag_Is_Character_Moving -> 0</color>");
             this.Flag_Is_Character_Moving = 0;
             yield break;
