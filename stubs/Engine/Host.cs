@@ -18,6 +18,13 @@ namespace EngineStandIn
         public string[] Components;
         public ObjectSpec[] Children = new ObjectSpec[0];
         public bool Active = true;
+        // What the scene's inspector set on this object's components: field -> a value, a scene object
+        // (At("Root/Child"): the GameObject, or its component of the field's type) or an array of them; the first
+        // component that has the field takes it. Placeholders fill only what stays empty.
+        public Dictionary<string, object> Fields = new Dictionary<string, object>();
+        // The calls the inspector wired to this object's Button: "Root/Child:Method", a method without arguments
+        // of a component of that scene object.
+        public string[] OnClick = new string[0];
 
         public ObjectSpec(string name, params string[] components)
         {
@@ -30,6 +37,14 @@ namespace EngineStandIn
         {
             return new ObjectSpec(className.Substring(className.LastIndexOf('.') + 1), className);
         }
+
+        public static ScenePath At(string path) { return new ScenePath { Path = path }; }
+    }
+
+    // An object of the scene being built, by its path from a root object.
+    public sealed class ScenePath
+    {
+        public string Path;
     }
 
     public static class Host
@@ -250,6 +265,7 @@ namespace EngineStandIn
             Batch(() =>
             {
                 var built = roots.Select(r => Build(r, null, name)).ToList();
+                for (int i = 0; i < roots.Length; i++) Wire(roots[i], built[i], built);
                 foreach (var go in built) Placeholders.FillTree(go);
             });
             done?.Invoke();
@@ -276,6 +292,57 @@ namespace EngineStandIn
             }
             foreach (var child in spec.Children) Build(child, go.transform, where ?? "prefab");
             return go;
+        }
+
+        // Sets what the scene list says the inspector set (ObjectSpec.Fields, OnClick), through the whole tree.
+        static void Wire(ObjectSpec spec, GameObject go, List<GameObject> roots)
+        {
+            foreach (var pair in spec.Fields)
+            {
+                FieldInfo field = null;
+                var component = go.GetComponents<Component>().FirstOrDefault(c => (field = FieldOf(c.GetType(), pair.Key)) != null);
+                if (component == null) throw new ArgumentException(go.name + " has no component with the field " + pair.Key);
+                field.SetValue(component, Value(pair.Value, field.FieldType, roots));
+            }
+            foreach (var call in spec.OnClick)
+            {
+                var parts = call.Split(':');
+                var target = (GameObject)Value(ObjectSpec.At(parts[0]), typeof(GameObject), roots);
+                var component = target.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod(parts[1], Type.EmptyTypes) != null);
+                if (component == null) throw new ArgumentException(parts[0] + " has no component with the method " + parts[1]);
+                var method = component.GetType().GetMethod(parts[1], Type.EmptyTypes);
+                go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => method.Invoke(component, null));
+            }
+            for (int i = 0; i < spec.Children.Length; i++) Wire(spec.Children[i], go.transform.GetChild(i).gameObject, roots);
+        }
+
+        static FieldInfo FieldOf(Type type, string name)
+        {
+            for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            return null;
+        }
+
+        static object Value(object value, Type type, List<GameObject> roots)
+        {
+            if (value is ScenePath at)
+            {
+                var names = at.Path.Split('/');
+                var t = roots.FirstOrDefault(r => r.name == names[0])?.transform;
+                foreach (var n in names.Skip(1)) t = t?.children.FirstOrDefault(c => c.name == n);
+                if (t == null) throw new ArgumentException("The scene holds no object " + at.Path);
+                return type == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(type);
+            }
+            if (value is Array items && type.IsArray)
+            {
+                var array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++) array.SetValue(Value(items.GetValue(i), type.GetElementType(), roots), i);
+                return array;
+            }
+            return type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type);
         }
 
         // A prefab asset, built once from the start's list (or blank), never awoken itself.
