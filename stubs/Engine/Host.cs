@@ -20,11 +20,9 @@ namespace EngineStandIn
         public bool Active = true;
         // What the scene's inspector set on this object's components: field -> a value, a scene object
         // (At("Root/Child"): the GameObject, or its component of the field's type) or an array of them; the first
-        // component that has the field takes it. Placeholders fill only what stays empty.
+        // component that has the field takes it (Placeholders.SetFields). Placeholders fill only what stays empty;
+        // the calls that the inspector wired are the start's Wiring table (Placeholders.JoinWiring).
         public Dictionary<string, object> Fields = new Dictionary<string, object>();
-        // The calls the inspector wired to this object's Button: "Root/Child:Method", a method without arguments
-        // of a component of that scene object.
-        public string[] OnClick = new string[0];
 
         public ObjectSpec(string name, params string[] components)
         {
@@ -265,7 +263,7 @@ namespace EngineStandIn
             Batch(() =>
             {
                 var built = roots.Select(r => Build(r, null, name)).ToList();
-                for (int i = 0; i < roots.Length; i++) Wire(roots[i], built[i], built);
+                for (int i = 0; i < roots.Length; i++) Placeholders.SetFields(roots[i], built[i], built);
                 foreach (var go in built) Placeholders.FillTree(go);
                 Placeholders.JoinWiring(name);
             });
@@ -293,57 +291,6 @@ namespace EngineStandIn
             }
             foreach (var child in spec.Children) Build(child, go.transform, where ?? "prefab");
             return go;
-        }
-
-        // Sets what the scene list says the inspector set (ObjectSpec.Fields, OnClick), through the whole tree.
-        static void Wire(ObjectSpec spec, GameObject go, List<GameObject> roots)
-        {
-            foreach (var pair in spec.Fields)
-            {
-                FieldInfo field = null;
-                var component = go.GetComponents<Component>().FirstOrDefault(c => (field = FieldOf(c.GetType(), pair.Key)) != null);
-                if (component == null) throw new ArgumentException(go.name + " has no component with the field " + pair.Key);
-                field.SetValue(component, Value(pair.Value, field.FieldType, roots));
-            }
-            foreach (var call in spec.OnClick)
-            {
-                var parts = call.Split(':');
-                var target = (GameObject)Value(ObjectSpec.At(parts[0]), typeof(GameObject), roots);
-                var component = target.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod(parts[1], Type.EmptyTypes) != null);
-                if (component == null) throw new ArgumentException(parts[0] + " has no component with the method " + parts[1]);
-                var method = component.GetType().GetMethod(parts[1], Type.EmptyTypes);
-                go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => method.Invoke(component, null));
-            }
-            for (int i = 0; i < spec.Children.Length; i++) Wire(spec.Children[i], go.transform.GetChild(i).gameObject, roots);
-        }
-
-        static FieldInfo FieldOf(Type type, string name)
-        {
-            for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f;
-            }
-            return null;
-        }
-
-        static object Value(object value, Type type, List<GameObject> roots)
-        {
-            if (value is ScenePath at)
-            {
-                var names = at.Path.Split('/');
-                var t = roots.FirstOrDefault(r => r.name == names[0])?.transform;
-                foreach (var n in names.Skip(1)) t = t?.children.FirstOrDefault(c => c.name == n);
-                if (t == null) throw new ArgumentException("The scene holds no object " + at.Path);
-                return type == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(type);
-            }
-            if (value is Array items && type.IsArray)
-            {
-                var array = Array.CreateInstance(type.GetElementType(), items.Length);
-                for (int i = 0; i < items.Length; i++) array.SetValue(Value(items.GetValue(i), type.GetElementType(), roots), i);
-                return array;
-            }
-            return type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type);
         }
 
         // A prefab asset, built once from the start's list (or blank), never awoken itself.
