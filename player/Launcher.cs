@@ -42,6 +42,9 @@ namespace Player
             return url;
         }
 
+        // The server stand-in that this start runs (null if another one answers): its player state, for the tests.
+        public static Server.StubServer RunningServer { get { return server; } }
+
         public static void StopServer()
         {
             server?.Dispose();

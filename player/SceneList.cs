@@ -31,6 +31,16 @@ namespace Player
 
         static ObjectSpec[] Roots(params string[] classes) { return classes.Select(ObjectSpec.Of).ToArray(); }
 
+        // An audition window whose skip button also skips the running animations (AuditionUISkip).
+        static ObjectSpec SkipWindow(string className)
+        {
+            return new ObjectSpec(className, className)
+            {
+                Children = new[] { new ObjectSpec("skipBtn", "UnityEngine.UI.Button", "AuditionUISkip") },
+                Fields = { ["skipBtn"] = ObjectSpec.At("Canvas/" + className + "/skipBtn") },
+            };
+        }
+
         // Scene name -> its root objects. Build order follows the game's scene names.
         public static Dictionary<string, ObjectSpec[]> Scenes()
         {
@@ -44,7 +54,17 @@ namespace Player
                 ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController") },
                 ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu"),
                 ["Studio"] = Roots("StudioAPIController", "PlayerRankController", "UnitEditor", "EventController", "PuReDeckController"),
-                ["Audition"] = Roots("AuditionSceneManager"),
+                // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
+                ["Audition"] = new[]
+                {
+                    new ObjectSpec("Main Camera", "UnityEngine.Camera"),
+                    new ObjectSpec("Canvas", "UnityEngine.Canvas")
+                    {
+                        Fields = { ["renderMode"] = (int)UnityEngine.RenderMode.ScreenSpaceCamera, ["worldCamera"] = ObjectSpec.At("Main Camera") },
+                        Children = Roots("AuditionSceneManager", "AuditionOptionWindow")
+                            .Concat(new[] { SkipWindow("AuditionButtleWindow"), SkipWindow("AuditionSkillWindow"), SkipWindow("AuditionWinOrLoseWindow") }).ToArray(),
+                    },
+                },
                 ["Improvisation"] = Roots("ImproSceneManager"),
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = Roots("ScoutSceneManager"),
@@ -61,7 +81,13 @@ namespace Player
 
         public static Dictionary<string, ObjectSpec> Prefabs()
         {
-            return new Dictionary<string, ObjectSpec> { ["OverScenes"] = OverScenes() };
+            return new Dictionary<string, ObjectSpec>
+            {
+                ["OverScenes"] = OverScenes(),
+                // The audition's opening and closing effects (asset bundles that hold the effect's prefab).
+                ["audition_effect_start"] = new ObjectSpec("audition_effect_start", "Effect.OpeningStartEffect"),
+                ["audition_effect_end"] = new ObjectSpec("audition_effect_end", "Effect.OpeningStartEffect"),
+            };
         }
 
         public static string[] Order()
@@ -76,6 +102,7 @@ namespace Player
             return new Dictionary<string, Wire[]>
             {
                 ["Title"] = TitleWiring(),
+                ["Audition"] = AuditionWiring(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -88,6 +115,29 @@ namespace Player
                     + "Lesson_ItemOnly Lesson_CardOnly Lesson Party Card_Offreco CardSimple Etude LogBo FilterCardList Gacha Shop Item Mission Friend "
                     + "Scenario3 ScenarioCard SpotTalk2 Card UserRank NowTime Walk2 Walk APIErrorType1 APIErrorType2 EtudeDropCheck EtudeTimeCheck EtudeProgress")
                     .Split(' ').Select(t => new Wire("Test_" + t + "_Progress", "TransferManager.StartTest(Test_" + t + "_Progress)")).ToArray(),
+            };
+        }
+
+        static Wire[] AuditionWiring()
+        {
+            const string M = "AuditionSceneManager", B = "AuditionButtleWindow", S = "AuditionSkillWindow", W = "AuditionWinOrLoseWindow";
+            const string R = "AuditionResult";
+            return new[]
+            {
+                // Each match window's skip: the animations end and the window goes on.
+                new Wire(B + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(B + ".skipBtn", B + ".set_isSkipButtleWin(true)"),
+                new Wire(S + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(S + ".skipBtn", S + ".set_isSkipSkillWin(true)"),
+                new Wire(W + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(W + ".skipBtn", W + ".set_isSkipWinWin(true)"),
+                // The result's two pages each wait for a tap.
+                new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)"), new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)"),
+                // The stamina lack window and its OK.
+                new Wire("OnOk_StaminaLackWin", M + ".OnOk_StaminaLackWin", M + ".staminaLackWindow"),
+                new Wire(M + ".staminaLackWindow", null) { Inactive = true },
+                // The windows are closed until the scene's flow opens them.
+                new Wire(M + ".linkSkillWindow", null) { Inactive = true }, new Wire(M + ".buttleWindow", null) { Inactive = true },
+                new Wire(M + ".skillWindow", null) { Inactive = true }, new Wire(M + ".friendWindow", null) { Inactive = true },
+                new Wire(M + ".winOrLoseWindow", null) { Inactive = true }, new Wire(M + ".windowPerfect", null) { Inactive = true },
+                new Wire(M + ".windowResult", null) { Inactive = true },
             };
         }
 
@@ -147,6 +197,15 @@ namespace Player
                 ["ErrorWindow.buttons"] = 3,              // three buttons a window
                 ["ErrorWindow.ButtonsTexts"] = 3,
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+                // The audition: five matches (a take number and a crystal each), three parameters (Vo, Ac, Se), fever
+                // codes 1-3, extra wins 2-4, a treasure box a rival group.
+                ["AuditionButtleWindow.spTakeNum"] = 5, ["AuditionButtleWindow.imgClystal"] = 5,
+                ["AuditionButtleWindow.ourParam"] = 3, ["AuditionButtleWindow.rivParam"] = 3,
+                ["AuditionButtleWindow.ourParamFader"] = 3, ["AuditionButtleWindow.rivParamFader"] = 3,
+                ["AuditionButtleWindow.ourParams"] = 3, ["AuditionButtleWindow.rivParams"] = 3, ["AuditionButtleWindow.sprFeverType"] = 3,
+                ["AuditionButtlesPrefab.sprCP_Juushi"] = 3, ["AuditionButtlesPrefab.sprCP_TyouJuushi"] = 3, ["AuditionButtlesPrefab.sprCP_Only"] = 3,
+                ["AuditionResult.sprTakeN_win"] = 5, ["AuditionResult.sprTakeN_lose"] = 5, ["AuditionResult.sprExtraWin"] = 3,
+                ["AuditionResult.sprTakara"] = 8, ["AuditionResult.member"] = 5,
             };
         }
     }

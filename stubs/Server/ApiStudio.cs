@@ -548,6 +548,9 @@ namespace Server
             var links = Tables.Get("mst_character_link").Where(l => Tables.IsOpen(l, c.Now) &&
                 Enumerable.Range(1, 5).Select(i => l.Int("character_id_" + i)).Where(id => id > 0).All(charas.Contains)).Select(l => l.Id);
             var matches = new JsonObject();
+            // Each stage's parameters are the running totals after it (link, up/down, check point, skill): with no
+            // bonuses here, every stage holds the card's own.
+            JsonObject linkM = new JsonObject(), linkR = new JsonObject();
             var cps = Tables.Where("mst_g2_cp", "cp_group_id", episode.Int("g2_cp_group_id"));
             for (int i = 0; i < 5; i++)
             {
@@ -557,15 +560,17 @@ namespace Server
                 int[] m = CardParams(mine), t = theirs == null ? new int[3] : new[] { Rules.Prac(theirs, 1), Rules.Prac(theirs, 2), Rules.Prac(theirs, 3) };
                 var won = m.Sum() > t.Sum() ? 1 : 0;
                 p.G2Matches.Add(new[] { party.Cards[i], won });
+                linkM[(i + 1).ToString()] = Params3(m[0], m[1], m[2]);
+                linkR[(i + 1).ToString()] = Params3(t[0], t[1], t[2]);
                 matches[(i + 1).ToString()] = new JsonObject
                 {
-                    ["upAndDown"] = new JsonObject { ["mUpFlag"] = 0, ["mDownFlag"] = 0, ["rUpFlag"] = 0, ["rDownFlag"] = 0, ["mParam"] = Params3(0, 0, 0), ["rParam"] = Params3(0, 0, 0) },
+                    ["upAndDown"] = new JsonObject { ["mUpFlag"] = 0, ["mDownFlag"] = 0, ["rUpFlag"] = 0, ["rDownFlag"] = 0, ["mParam"] = Params3(m[0], m[1], m[2]), ["rParam"] = Params3(t[0], t[1], t[2]) },
                     ["checkPoint"] = new JsonObject { ["cpId"] = cps.Count == 0 ? 0 : cps[i % cps.Count].Id, ["mParam"] = Params3(m[0], m[1], m[2]), ["rParam"] = Params3(t[0], t[1], t[2]) },
                     ["skill"] = new JsonObject
                     {
                         ["mCharacterCardId"] = mine == null ? 0 : mine.CardId, ["mSkillLevel"] = mine == null ? 0 : mine.SkillLevel,
                         ["rCharacterCardId"] = theirs == null ? 0 : theirs.CardId, ["rSkillLevel"] = theirs == null ? 0 : theirs.SkillLevel,
-                        ["mParam"] = Params3(0, 0, 0), ["rParam"] = Params3(0, 0, 0),
+                        ["mParam"] = Params3(m[0], m[1], m[2]), ["rParam"] = Params3(t[0], t[1], t[2]),
                     },
                     ["friendshipCast"] = new JsonArray(),
                     ["matchEvalCode"] = won,
@@ -575,7 +580,7 @@ namespace Server
             r["start"] = new JsonObject
             {
                 ["subPartyBonus"] = new JsonObject { ["mParam"] = Params5(), ["rParam"] = Params5() },
-                ["linkSkill"] = new JsonObject { ["mLinkIdList"] = Array(links), ["rLinkIdList"] = new JsonArray(), ["mParam"] = Params5(), ["rParam"] = Params5() },
+                ["linkSkill"] = new JsonObject { ["mLinkIdList"] = Array(links), ["rLinkIdList"] = new JsonArray(), ["mParam"] = linkM, ["rParam"] = linkR },
                 ["match"] = matches,
             };
             return r;
