@@ -129,7 +129,8 @@ namespace Player
                 new Wire(S + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(S + ".skipBtn", S + ".set_isSkipSkillWin(true)"),
                 new Wire(W + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(W + ".skipBtn", W + ".set_isSkipWinWin(true)"),
                 // The result's two pages each wait for a tap.
-                new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)"), new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)"),
+                new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)") { Inactive = true },
+                new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)") { Inactive = true },
                 // The stamina lack window and its OK.
                 new Wire("OnOk_StaminaLackWin", M + ".OnOk_StaminaLackWin", M + ".staminaLackWindow"),
                 new Wire(M + ".staminaLackWindow", null) { Inactive = true },

@@ -148,7 +148,7 @@ public class AuditionResult : MonoBehaviour
         V2ResourceManager.Instance.GetObject(fileName, (Object obj) => { AudioManager.Instance.PlaySe((AudioClip)obj); });
 
         // 選んだ相手により、報酬が変わる
-        var rivalNo = takeData.TakeInt("AuditionSettingInfo", "RivalNoSetting");
+        var rivalNo = AuditionDataManager.Instance.Rivals.Keys.First();   // 結果（g2EndAPI）の相手：再開時は設定が残っていない
         // The group code also indexes sprTakara, so it must stay inside that array's length.
         var dropGroupCode = AuditionDataManager.Instance.Rivals[rivalNo].GetRivalGroupCode();     // 報酬グループ
         Debug.Log("rivalNo：" + rivalNo + ", dropGroupCode:" + dropGroupCode);
