@@ -42,6 +42,9 @@ namespace Player
             return url;
         }
 
+        // The server stand-in that this start runs (null if another one answers): its player state, for the tests.
+        public static Server.StubServer RunningServer { get { return server; } }
+
         public static void StopServer()
         {
             server?.Dispose();
@@ -80,9 +83,10 @@ namespace Player
 
         public static string SceneName { get { return Host.ActiveScene.name; } }
 
+        // The active objects on the screen: one scaled to nothing (a closed window) is neither seen nor touched.
         static IEnumerable<GameObject> Active()
         {
-            return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.lossyScale.x != 0f && t.lossyScale.y != 0f).Select(t => t.gameObject);
         }
 
         // The active, enabled component T of the object of that name (GetComponents: a lookup adds nothing).

@@ -75,6 +75,20 @@ namespace Player
         {
             return new Dictionary<string, Wire[]>
             {
+                // The over-scene managers' error and notice window (its template is a prefab, closed; three buttons with
+                // their texts), and the resource manager's load window.
+                ["OverScenes"] = new[]
+                {
+                    new Wire("ErrorManager.errorWindowprefab", null) { Inactive = true }, new Wire("ErrorWindow.buttons[0]", "ErrorWindow.Button1"),
+                    new Wire("ErrorWindow.buttons[1]", "ErrorWindow.Button2"), new Wire("ErrorWindow.buttons[2]", "ErrorWindow.Button3"),
+                    new Wire("ErrorWindow.ButtonsTexts[0]", null, "ErrorWindow.buttons[0]"), new Wire("ErrorWindow.ButtonsTexts[1]", null, "ErrorWindow.buttons[1]"),
+                    new Wire("ErrorWindow.ButtonsTexts[2]", null, "ErrorWindow.buttons[2]"),
+                    // The load window's bars; the single file's bar and text are a group that the code shows and hides.
+                    new Wire("V2Load.V2ResourceManager.total_bar", null, "V2Load.V2ResourceManager.LoadWindow"),
+                    new Wire("V2Load.V2ResourceManager.total_bar_text", null, "V2Load.V2ResourceManager.LoadWindow"),
+                    new Wire("V2Load.V2ResourceManager.single_bar", null, "V2Load.V2ResourceManager.LoadWindow/single"),
+                    new Wire("V2Load.V2ResourceManager.single_bar_text", null, "V2Load.V2ResourceManager.LoadWindow/single"),
+                },
                 ["Title"] = TitleWiring(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },

@@ -251,7 +251,8 @@ namespace EngineStandIn
             {
                 var built = roots.Select(r => Build(r, null, name)).ToList();
                 foreach (var go in built) Placeholders.FillTree(go);
-                Placeholders.JoinWiring(name);
+                Placeholders.JoinWiring(name, built);
+                foreach (var go in built) Placeholders.JoinWiring(go.name, new[] { go });
             });
             done?.Invoke();
         }
@@ -290,6 +291,7 @@ namespace EngineStandIn
             {
                 go = Build(spec, null, null);
                 Placeholders.FillTree(go);
+                Placeholders.JoinWiring(path, new[] { go });
             });
             prefabCache[path] = go;
             return go;
