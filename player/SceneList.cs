@@ -90,6 +90,12 @@ namespace Player
                     new Wire("V2Load.V2ResourceManager.single_bar_text", null, "V2Load.V2ResourceManager.LoadWindow/single"),
                 },
                 ["Title"] = TitleWiring(),
+                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
+                ["Home"] = new[]
+                {
+                    new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
+                    new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
+                },
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
