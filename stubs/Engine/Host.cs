@@ -265,7 +265,8 @@ namespace EngineStandIn
                 var built = roots.Select(r => Build(r, null, name)).ToList();
                 for (int i = 0; i < roots.Length; i++) Placeholders.SetFields(roots[i], built[i], built);
                 foreach (var go in built) Placeholders.FillTree(go);
-                Placeholders.JoinWiring(name);
+                Placeholders.JoinWiring(name, built);
+                foreach (var go in built) Placeholders.JoinWiring(go.name, new[] { go });
             });
             done?.Invoke();
         }
@@ -304,6 +305,7 @@ namespace EngineStandIn
             {
                 go = Build(spec, null, null);
                 Placeholders.FillTree(go);
+                Placeholders.JoinWiring(path, new[] { go });
             });
             prefabCache[path] = go;
             return go;
