@@ -2,6 +2,7 @@ using System;
 using AudioSystem;
 using fentaNor;
 using DG.Tweening;
+using ToJ2;
 using UnityEngine;
 using V2Load;
 

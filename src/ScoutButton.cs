@@ -36,7 +36,7 @@ public class ScoutButton : MonoBehaviour {
     public void Initialize(ScoutSceneManager.TabButton info, int index) {
 
         // バッファボタンをおしたらSetActive false になるように
-        if ( info == null ) { gameObject.SetActive( false ); return; }
+        if ( (object)info == null ) { gameObject.SetActive( false ); return; }
 
         Debug.Log("info.scout_num.ToString():" + info.scout_num.ToString());
 

@@ -109,7 +109,7 @@ public class ScoutSceneManager : MonoBehaviour
         V2ResourceManager.Instance.GetObject("gacha1_bgm", delegate (UnityEngine.Object obj)
         {
             AudioManager.Instance.PlayBgm((AudioClip)obj, false);
-        }, dontClearCache: true);
+        }, loadPerm: true);
 
         int tutorialver = PlayerPrefs.GetInt("tutorial");
         if (tutorialver == 3 || tutorialver == 4)
@@ -246,19 +246,19 @@ public class ScoutSceneManager : MonoBehaviour
         if (!isTutorial)
         {
             V2ResourceManager.Instance.LoadAllSpritesbyList(
-                listType: StaticValues.DownLoadV2Resource.sList,
-                list: necessarySprites,
-                callback: InitializeScoutTab,
-                disableFade: true
+                0,
+                necessarySprites,
+                InitializeScoutTab,
+                false
             );
         }
         else
         {
             V2ResourceManager.Instance.LoadAllSpritesbyList(
-                listType: StaticValues.DownLoadV2Resource.sList,
-                list: necessarySprites,
-                callback: KyaraTutorialSelect,
-                disableFade: true
+                0,
+                necessarySprites,
+                KyaraTutorialSelect,
+                false
             );
         }
     }
@@ -1105,7 +1105,7 @@ public class ScoutSceneManager : MonoBehaviour
         info.kyara_img_name = "tutorial_chara_8";
         info.kyara_audio_name = "alt_voice_chara_30_4";
         infos.Add(info);
-        KyaraOverSceneDialogueController.Instance.Initialize(infos);
+        KyaraOverSceneDialogueController.Instance.Initialize(infos, null);
     }
     #endregion
 
@@ -1229,10 +1229,10 @@ public class ScoutSceneManager : MonoBehaviour
         }
 
         V2ResourceManager.Instance.LoadAllSpritesbyList(
-            listType: StaticValues.DownLoadV2Resource.sList,
-            list: sprites,
-            callback: callback,
-            disableFade: true
+            0,
+            sprites,
+            callback,
+            false
         );
     }
     #endregion
