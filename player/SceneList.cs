@@ -43,7 +43,7 @@ namespace Player
                 ["Download"] = Roots("DownloadSceneManager"),
                 ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController") },
                 ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu"),
-                ["Studio"] = Roots("StudioAPIController", "PlayerRankController", "UnitEditor", "EventController", "PuReDeckController"),
+                ["Studio"] = StudioScene(),
                 ["Audition"] = Roots("AuditionSceneManager"),
                 ["Improvisation"] = Roots("ImproSceneManager"),
                 ["Recording"] = Roots("PuReController"),
@@ -53,10 +53,37 @@ namespace Player
                 ["StoryV3"] = Roots("Story.S3StoryV3Manager"),
                 ["Story_PrologueX"] = Roots("StoryPrologueXmanager"),
                 ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
-                ["NewDorm"] = Roots("APIControllerInDorm", "PlayerRankController", "DormItemManager"),
+                ["NewDorm"] = DormScene(),
                 ["Transfer"] = Roots("TransferManager"),
                 ["Cheat"] = Roots("CheatManager"),
             };
+        }
+
+        // The card list where its code looks first ("Canvas/SafeArea/CardList/..."): the list and the unit editor, and
+        // what the scene holds beside them.
+        static ObjectSpec CardListCanvas(ObjectSpec unitEditor, params ObjectSpec[] beside)
+        {
+            var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor } };
+            return new ObjectSpec("Canvas") { Children = new[] { new ObjectSpec("SafeArea") { Children = new[] { cardList }.Concat(beside).ToArray() } } };
+        }
+
+        // Studio: its manager with the rank header, the event top, the producer race deck, and the unit editor of the
+        // party change (not the dorm's).
+        static ObjectSpec[] StudioScene()
+        {
+            var unitEditor = ObjectSpec.Of("UnitEditor");
+            unitEditor.Fields["inDorm"] = false;
+            return new[]
+            {
+                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController"), ObjectSpec.Of("EventController"),
+                ObjectSpec.Of("PuReDeckController"), CardListCanvas(unitEditor),
+            };
+        }
+
+        static ObjectSpec[] DormScene()
+        {
+            return new[] { new ObjectSpec("APIControllerInDorm", "APIControllerInDorm", "PlayerRankController"), ObjectSpec.Of("DormItemManager"),
+                CardListCanvas(ObjectSpec.Of("UnitEditor")) };
         }
 
         public static Dictionary<string, ObjectSpec> Prefabs()
@@ -147,6 +174,19 @@ namespace Player
                 ["ErrorWindow.buttons"] = 3,              // three buttons a window
                 ["ErrorWindow.ButtonsTexts"] = 3,
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+                // The card list and the units: a tile's five hearts and jewels; the unit editor's five selected cards,
+                // pages and tabs, its 55 unit places (5 studio and 5 audition units, the favourite), ten sub-unit cards,
+                // the four rarities and elements and seven units' sprites.
+                ["ListCard.Hearts"] = 5, ["ListCard.Hearts_m"] = 5, ["ListCard.HeartImages"] = 5, ["ListCard.Jewels"] = 5,
+                ["CardListDirector.ElementSprites"] = 4, ["CardListDirector.GroupSprites"] = 7,
+                ["UnitEditor.SelectedCardImages"] = 5, ["UnitEditor._SelectedCardIcon"] = 5, ["UnitEditor.ColoredFrames"] = 5,
+                ["UnitEditor.PlayingTabs"] = 5, ["UnitEditor._UnitCards"] = 55, ["UnitEditor.SubUnitImages"] = 10,
+                ["UnitEditor._SubUnitCards"] = 10, ["UnitEditor.FrameSprites"] = 4, ["UnitEditor.ElementSprites"] = 4,
+                ["UnitEditor.GroupSprites"] = 7, ["UnitEditor.SkillLinkRaritySprite"] = 4,
+                ["UnitCard.Hearts"] = 5, ["UnitCard.HeartImages"] = 5, ["UnitCard.Stars"] = 4,
+                ["PageChange.page"] = 5, ["PageChange.point"] = 5,
+                // The studio's names and bases of its 14 studios (the event's the last).
+                ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14,
             };
         }
     }

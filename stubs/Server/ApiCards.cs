@@ -9,9 +9,10 @@ namespace Server
 {
     public sealed partial class Api
     {
-        // Lesson exp of a practice card by rarity (N, R, SR, SSR), plus per level of that card; a card of the
-        // target's element gives half again. The lesson costs pieces, 80 % of the exp.
-        static readonly int[] LessonExp = { 0, 100, 200, 400, 800 };
+        // Lesson exp of a practice card by rarity (N, R, SR, SSR), plus 5 a rarity per level of that card (as the
+        // client predicts it: Constant_Table); a card of the target's element gives half again. The lesson costs
+        // pieces, 80 % of the exp.
+        static readonly int[] LessonExp = { 0, 100, 200, 300, 400 };
         static readonly int[] RetakePieces = { 0, 1, 5, 20, 50 };
         const int DormStepCost = 50, DormStepSlots = 10;
 
@@ -157,7 +158,9 @@ namespace Server
             var count = c.Int("usedItemCount");
             if (!p.Cards.TryGetValue(c.Int("myCardId"), out card) || item == null || count <= 0) return CardRefused(p, Codes.BadRequest, "gift", "player");
             if (!Rules.Spend(p, 6, item.Id, count)) return CardRefused(p, Codes.TooFew, "gift", "player");
-            card.Intimacy += item.Int("item_type_prm_4") * count;
+            // Intimacy stops at the card's hearts: one a rarity, one more after the fifth CV lesson.
+            var hearts = Math.Clamp(Rules.CardRow(card) == null ? 1 : Rules.CardRow(card).Int("rarity_code"), 1, 4) + card.CvLessons / 5;
+            card.Intimacy = Math.Min(card.Intimacy + item.Int("item_type_prm_4") * count, hearts * 1000);
             Rules.AddPlus(card, item.Int("item_type_prm_1") * count, item.Int("item_type_prm_2") * count, item.Int("item_type_prm_3") * count);
             var r = Ok();
             r["gift"] = new JsonObject { ["offrecoUp"] = new JsonArray() };
@@ -184,7 +187,7 @@ namespace Server
             {
                 var row = Rules.CardRow(card);
                 var rarity = row == null ? 1 : Math.Clamp(row.Int("rarity_code"), 1, 4);
-                var up = LessonExp[rarity] + Rules.Level(card) * 10 * rarity;
+                var up = LessonExp[rarity] + Rules.Level(card) * 5 * rarity;
                 exp += row != null && targetRow != null && row.Int("element_code") == targetRow.Int("element_code") ? up * 3 / 2 : up;
             }
             var itemCounts = new[] { c.Int("usedItemCount_1"), c.Int("usedItemCount_2"), c.Int("usedItemCount_3") };

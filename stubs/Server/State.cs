@@ -263,21 +263,22 @@ namespace Server
             }
             p.Cards[c.Id] = c;
             p.Obtained.Add(cardId);
-            FillFirstParty(p);
+            FillParties(p);
             return c;
         }
 
-        // The first studio party takes the player's first cards into its empty slots.
-        static void FillFirstParty(Player p)
+        // Every party takes the player's first cards into its empty slots: the client shows a unit's five cards.
+        static void FillParties(Player p)
         {
-            var party = p.Parties.FirstOrDefault(x => x.Type == 1 && x.No == 1);
-            if (party == null) return;
-            foreach (var c in p.Cards.Values)
+            foreach (var party in p.Parties)
             {
-                if (party.Cards.Contains(c.Id)) continue;
-                var slot = Array.IndexOf(party.Cards, 0);
-                if (slot < 0) return;
-                party.Cards[slot] = c.Id;
+                foreach (var c in p.Cards.Values)
+                {
+                    if (party.Cards.Contains(c.Id)) continue;
+                    var slot = Array.IndexOf(party.Cards, 0);
+                    if (slot < 0) break;
+                    party.Cards[slot] = c.Id;
+                }
             }
         }
 

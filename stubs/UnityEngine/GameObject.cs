@@ -121,9 +121,17 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        // A placeholder with none in its tree answers as GetComponent does (a new blank one of its own).
+        Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            var found = GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+            if (found == null && placeholder && (includeInactive || activeInHierarchy)) return GetComponent(type);
+            return found;
+        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
