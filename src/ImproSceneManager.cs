@@ -2045,7 +2045,7 @@ public class ImproSceneManager : SingletonMonoBehaviour<ImproSceneManager> {
             if (win)
             {
                 // 初期化処理
-                win.GetComponent<IPAPWindowController>().InitializeIPWin(rankController: rankController, isAP: true);
+                win.GetComponent<IPAPWindowController>().InitializeIPWin(rankController, false);
             }
 
             Debug.Log("IP回復ウィンドウの処理が終わるまで(非アクティブになるまで)待ちます");
@@ -2640,14 +2640,14 @@ public class ImproSceneManager : SingletonMonoBehaviour<ImproSceneManager> {
         SingletonMonoBehaviour<V2ResourceManager>.Instance.GetObject(_bgmFileName_, (obj) =>
         {
             SingletonMonoBehaviour<AudioManager>.Instance.PlayBgm((AudioClip)obj);
-        }, isPreLoad: true);
+        }, loadPerm: true);
     }
     public void PlaySE(ref string _seFileName_)
     {
         SingletonMonoBehaviour<V2ResourceManager>.Instance.GetObject(_seFileName_, (obj) =>
         {
             SingletonMonoBehaviour<AudioManager>.Instance.PlaySe((AudioClip)obj);
-        }, isPreLoad: false);
+        }, loadPerm: false);
     }
 
     public void StopSE(ref string _stopFilename_)
@@ -2659,7 +2659,7 @@ public class ImproSceneManager : SingletonMonoBehaviour<ImproSceneManager> {
             // The loaded object is cast to AudioSource, unlike the AudioClip cast used when
             // playing.
             SingletonMonoBehaviour<AudioManager>.Instance.StopSe((AudioSource)obj);
-        }, isPreLoad: false);
+        }, loadPerm: false);
     }
 
     #endregion

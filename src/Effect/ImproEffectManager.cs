@@ -154,7 +154,7 @@ namespace Effect
         /// </summary>
         /// <param name="state">Effect状態</param>
         /// <param name="callback">パーティクル再生後処理</param>
-        public void PrepareEffect(EffectState state, UnityEngine.Events.UnityAction callback)
+        public void PrepareEffect(EffectState state, UnityEngine.Events.UnityAction callback = null)
         {
             ImproEffect effect = GetEffect(state);
             if (effect != null)
