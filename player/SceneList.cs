@@ -7,7 +7,7 @@ using EngineStandIn;
 
 namespace Player
 {
-    public static class SceneList
+    public static partial class SceneList
     {
         // The over-scene managers: one object that keeps itself across scenes, with a child a manager.
         static ObjectSpec OverScenes()
@@ -49,9 +49,9 @@ namespace Player
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = Roots("ScoutSceneManager"),
                 ["GachaEffect"] = Roots("GachaEffectSceneManager"),
-                ["Story"] = Roots("APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial"),
-                ["StoryV3"] = Roots("Story.S3StoryV3Manager"),
-                ["Story_PrologueX"] = Roots("StoryPrologueXmanager"),
+                ["Story"] = StoryScene(),
+                ["StoryV3"] = StoryV3Scene(),
+                ["Story_PrologueX"] = StoryPrologueXScene(),
                 ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
                 ["NewDorm"] = Roots("APIControllerInDorm", "PlayerRankController", "DormItemManager"),
                 ["Transfer"] = Roots("TransferManager"),
@@ -78,6 +78,7 @@ namespace Player
                 ["ErrorWindow.buttons"] = 3,              // three buttons a window
                 ["ErrorWindow.ButtonsTexts"] = 3,
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+                ["APICallerStory.News"] = 4,              // a "new" mark a story kind
             };
         }
     }

@@ -1,0 +1,173 @@
+// The start's scene list, the story scenes: Story (the story select screens), StoryV3 (the story player) and
+// Story_PrologueX. What the code finds by name, or shows and hides, is named as the code names it; the buttons that
+// the scene's inspector wired to a method say so (OnClick).
+using System.Linq;
+using EngineStandIn;
+
+namespace Player
+{
+    public static partial class SceneList
+    {
+        static ObjectSpec Obj(string name, params string[] components) { return new ObjectSpec(name, components); }
+
+        static ObjectSpec Hidden(string name, params string[] components) { return new ObjectSpec(name, components) { Active = false }; }
+
+        static ObjectSpec Tap(string name, string call) { return new ObjectSpec(name, "UnityEngine.UI.Button") { OnClick = new[] { call } }; }
+
+        // A popup that asks whether to read a story with voice or without.
+        static ObjectSpec ReadStoryWindow() { return new ObjectSpec("ReadStoryWindow") { Active = false, Children = new[] { Obj("VoiceOn", "UnityEngine.UI.Button"), Obj("VoiceOff", "UnityEngine.UI.Button") } }; }
+
+        // The manager object (APICallerStory with the rank, the resume and the tutorial), the story data of the four
+        // kinds (APIGetterStory, main, unit, off-record, event), and under SafeArea the screens that StoryStartController
+        // finds by name: the select screen with a tab button a kind, the main story list, the unit choice and its list,
+        // the off-record units, cards and stories, the events and an event's list. The off-record screen holds a row a
+        // unit with a button a character, as many as the character table of the server stand-in has (two of two).
+        static ObjectSpec[] StoryScene()
+        {
+            var kinds = new[] { "MainStoryAPI", "UnitStoryAPI", "OffRecordStoryAPI", "EventStoryAPI" };
+            var api = kinds.Select(k => ObjectSpec.At("StoryAPIs/" + k)).ToArray();
+            var manager = Obj("APICallerStory", "APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial");
+            manager.Fields["StoryAPIs"] = api;
+            manager.Fields["StoryStartAPI"] = ObjectSpec.At("APICallerStory");
+            manager.Fields["StoryMain"] = ObjectSpec.At("SafeArea/MainStory");
+            manager.Fields["StoryUnit"] = ObjectSpec.At("SafeArea/UnitStorySub");
+            manager.Fields["StoryOffRecord"] = ObjectSpec.At("SafeArea/StorySelect/OffRecordStoryButton");
+            manager.Fields["StoryEvent"] = ObjectSpec.At("SafeArea/EventStorySub");
+            manager.Fields["StoryAPI"] = api;
+            manager.Fields["SafeAreaObject"] = ObjectSpec.At("SafeArea");
+            manager.Fields["Tutorial1"] = ObjectSpec.At("SafeArea/Tutorial1");
+
+            var apis = Obj("StoryAPIs");
+            apis.Children = kinds.Select((k, i) => new ObjectSpec(k, "APIGetterStory") { Fields = { ["ScenarioTypeCode"] = i + 1 } }).ToArray();
+
+            var select = Obj("StorySelect");
+            select.Children = new[] { "MainStoryButton", "UnitStoryButton", "OffRecordStoryButton", "EventStoryButton" }
+                .Select(b => Obj(b, "UnityEngine.UI.Button")).ToArray();
+            var offRecordTab = select.Children[2];
+            offRecordTab.Components = new[] { "UnityEngine.UI.Button", "OpenStory" };
+            offRecordTab.Fields["StoryAPI"] = api[2];
+            offRecordTab.Fields["TabButton"] = ObjectSpec.At("SafeArea/StorySelect/OffRecordStoryButton");
+            offRecordTab.Fields["StorySelect"] = ObjectSpec.At("SafeArea/StorySelect");
+            offRecordTab.Fields["StoryScene"] = ObjectSpec.At("SafeArea/OffRecordStory");
+
+            ObjectSpec StoryList(string name, int kind, string tab, string scene)
+            {
+                var list = Hidden(name, "OpenStory");
+                list.Fields["StoryAPI"] = api[kind];
+                list.Fields["TabButton"] = ObjectSpec.At("SafeArea/StorySelect/" + tab);
+                list.Fields["StorySelect"] = ObjectSpec.At("SafeArea/StorySelect");
+                list.Fields["StoryScene"] = ObjectSpec.At("SafeArea/" + scene);
+                list.Fields["ReadStoryWindow"] = ObjectSpec.At("SafeArea/" + name + "/ReadStoryWindow");
+                list.Children = new[] { ReadStoryWindow() };
+                return list;
+            }
+            var unitList = StoryList("UnitStorySub", 1, "UnitStoryButton", "UnitStory");
+            unitList.Fields["ScenarioContenter"] = ObjectSpec.At("SafeArea/UnitStory/ScenarioContenter");
+
+            var offRecord = Hidden("OffRecordStory", "APICtrlStoryOffRecord");
+            offRecord.Fields["OffRecordStoryScene"] = ObjectSpec.At("SafeArea/OffRecordStory");
+            offRecord.Fields["OffRecordStorySubScene"] = ObjectSpec.At("SafeArea/OffRecordStorySub");
+            offRecord.Fields["OffRecordStoryAPI"] = api[2];
+            var units = new[] { new[] { 1, 2 }, new[] { 3, 4 } };
+            offRecord.Children = new[]
+            {
+                new ObjectSpec("Units") { Children = units.Select((charas, u) => new ObjectSpec("Unit" + (u + 1))
+                {
+                    Children = charas.Select(c => new ObjectSpec("Chara" + c, "UnityEngine.UI.Image", "UnityEngine.UI.Button")
+                    { Children = new[] { Hidden("New") } }).ToArray(),
+                }).ToArray() },
+                new ObjectSpec("UnitBacks") { Children = units.Select((charas, u) => new ObjectSpec("UnitBack" + (u + 1), "UnityEngine.UI.Image")
+                    { Children = new[] { Obj("Logo", "UnityEngine.UI.Image") } }).ToArray() },
+            };
+            offRecord.Fields["OffRecordStoryContenter"] = ObjectSpec.At("SafeArea/OffRecordStory/Units");
+            offRecord.Fields["OffRecordStoryBackContenter"] = ObjectSpec.At("SafeArea/OffRecordStory/UnitBacks");
+
+            var offRecordSub = Hidden("OffRecordStorySub", "APICtrlStoryOffSub");
+            offRecordSub.Fields["OffRecordStoryScene"] = ObjectSpec.At("SafeArea/OffRecordStory");
+            offRecordSub.Fields["OffRecordStorySubScene"] = ObjectSpec.At("SafeArea/OffRecordStorySub");
+            offRecordSub.Fields["OffRecordStorySubStorySelectScene"] = ObjectSpec.At("SafeArea/OffRecordStorySubStory");
+            offRecordSub.Fields["OffRecordStoryAPI"] = api[2];
+            // The sort buttons: newest and oldest first (two images each), then rarity down and up.
+            offRecordSub.Children = new[] { new ObjectSpec("Buttons") { Children = Enumerable.Range(1, 6).Select(i => Obj("Sort" + i, "UnityEngine.UI.Button")).ToArray() } };
+            offRecordSub.Fields["Buttons"] = ObjectSpec.At("SafeArea/OffRecordStorySub/Buttons");
+
+            var offRecordStories = Hidden("OffRecordStorySubStory", "APICtrlStoryOffSubStory");
+            offRecordStories.Fields["OffRecordStorySubStorySelectScene"] = ObjectSpec.At("SafeArea/OffRecordStorySubStory");
+            offRecordStories.Fields["OffRecordStoryAPI"] = api[2];
+            offRecordStories.Fields["ReadStoryWindow"] = ObjectSpec.At("SafeArea/OffRecordStorySubStory/ReadStoryWindow");
+            offRecordStories.Children = new[] { ReadStoryWindow() };
+
+            var events = Hidden("EventStory", "APICtrlStoryEvent");
+            events.Fields["EventStoryScene"] = ObjectSpec.At("SafeArea/EventStory");
+            events.Fields["EventStorySubScene"] = ObjectSpec.At("SafeArea/EventStorySub");
+            events.Fields["EventStoryAPI"] = api[3];
+
+            var safeArea = Obj("SafeArea");
+            safeArea.Children = new[]
+            {
+                select,
+                StoryList("MainStory", 0, "MainStoryButton", "MainStory"),
+                new ObjectSpec("UnitStory") { Active = false, Children = new[] { Obj("ScenarioContenter") } },
+                unitList,
+                offRecord,
+                offRecordSub,
+                offRecordStories,
+                events,
+                StoryList("EventStorySub", 3, "EventStoryButton", "EventStory"),
+                Hidden("Tutorial1"),
+            };
+            return new[] { manager, apis, safeArea };
+        }
+
+        // The story player: its manager, and the boxes it finds by name whose buttons the inspector wired to it (the
+        // message box, the chapter title, the choices, the menu, the information window, the log, the full view, the
+        // wait box and the settings). The rest it finds by name the stand-in builds blank.
+        static ObjectSpec[] StoryV3Scene()
+        {
+            const string m = "S3StoryV3Manager:";
+            ObjectSpec Box(string name, params ObjectSpec[] children) { return new ObjectSpec(name) { Children = children }; }
+            var chat = Tap("ChatBox", m + "Click_Message_Table");
+            chat.Children = new[] { Tap("ChatBox_ReplayButton", m + "Click_ChatBox_Replay_Button") };
+            var title = Tap("ChatTitleBox", m + "Click_ChapterTitle");
+            title.Children = new[] { Tap("GlobalTitleEnterButton", m + "Click_ChapterTitle") };
+            var selections = Enumerable.Range(1, 2).Select(i =>
+            {
+                var button = Tap("Select_" + i, m + "Click_Selection_" + i);
+                button.Children = new[] { Obj("Select_" + i + "_Text") };
+                return Box("Select_" + i + "_Block", button);
+            }).ToArray();
+            return new[]
+            {
+                Obj("S3StoryV3Manager", "Story.S3StoryV3Manager"),
+                chat,
+                title,
+                Box("SelectBox", selections),
+                Box("MenuBox", Tap("MenuBox_Button_MenuBack", m + "Click_Menu_Menu"), Tap("MenuBox_Button_Skip", m + "Click_Menu_Skip"),
+                    Tap("MenuBox_Button_Auto", m + "Click_Menu_Auto"), Tap("MenuBox_Button_Fast", m + "Click_Menu_Fast"),
+                    Tap("MenuBox_Button_Log", m + "Click_Menu_Log"), Tap("MenuBox_Button_Full", m + "Click_Menu_Full"),
+                    Tap("MenuBox_Button_Option", m + "Click_Menu_Option"), Tap("MenuBox_Auto_Stop_Button", m + "Click_Menu_Auto"),
+                    Tap("MenuBox_Fast_Stop_Button", m + "Click_Menu_Fast")),
+                Box("InformationBox", Tap("InformationBox_EnterButton", m + "Click_InformationBox_OK"),
+                    Tap("InformationBox_CancelButton", m + "Click_InformationBox_Cancel"),
+                    Box("InformationBox_PresentScrollView", Box("InformationBox_PresentContent", Obj("SinglePresentComponent")))),
+                Box("LogBox", Tap("LogBox_CloseButton", m + "Click_Log_CloseButton"),
+                    Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent")))),
+                Tap("Full_Box", m + "Click_Menu_Full_CloseButton"),
+                Tap("Wait_Box", m + "Click_Wait_Box"),
+                Box("SettingBox", Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Tap("SettingBox_Ok", m + "Click_Option_Ok"),
+                    Tap("SettingBox_Cancel", m + "Click_Option_Cancel"), Tap("SettingBox_Default", m + "Click_Option_Default"),
+                    Tap("SettingBox_Push", m + "Click_Option_Push_Button")),
+            };
+        }
+
+        // The prologue mock: its reward window, hidden until a step ends, holds the OK button.
+        static ObjectSpec[] StoryPrologueXScene()
+        {
+            var manager = Obj("StoryPrologueXmanager", "StoryPrologueXmanager");
+            manager.Fields["rewardWindow"] = ObjectSpec.At("StoryPrologueXmanager/RewardWindow");
+            manager.Fields["btn_OK"] = ObjectSpec.At("StoryPrologueXmanager/RewardWindow/OK");
+            manager.Children = new[] { new ObjectSpec("RewardWindow") { Active = false, Children = new[] { Obj("OK", "UnityEngine.UI.Button") } } };
+            return new[] { manager };
+        }
+    }
+}
