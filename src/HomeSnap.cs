@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The home map's scrolling area. SpotTalkAPI finds the map's area icons beside it (its parent's
-/// "Icon" child); nothing else of it is called.
+/// The snapping scroll of the home area map (SpotTalkAPI): its siblings hold the area icons.
 /// </summary>
 public class HomeSnap : MonoBehaviour
 {
