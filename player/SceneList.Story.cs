@@ -1,6 +1,7 @@
 // The start's scene list, the story scenes: Story (the story select screens), StoryV3 (the story player) and
-// Story_PrologueX. What the code finds by name, or shows and hides, is named as the code names it; the buttons that
-// the scene's inspector wired to a method say so (OnClick).
+// Story_PrologueX. What the code finds by name, or shows and hides, is named as the code names it; what the scene's
+// inspector wired to a method is in StoryV3Wiring.
+using System.Collections.Generic;
 using System.Linq;
 using EngineStandIn;
 
@@ -11,8 +12,6 @@ namespace Player
         static ObjectSpec Obj(string name, params string[] components) { return new ObjectSpec(name, components); }
 
         static ObjectSpec Hidden(string name, params string[] components) { return new ObjectSpec(name, components) { Active = false }; }
-
-        static ObjectSpec Tap(string name, string call) { return new ObjectSpec(name, "UnityEngine.UI.Button") { OnClick = new[] { call } }; }
 
         // A popup that asks whether to read a story with voice or without.
         static ObjectSpec ReadStoryWindow() { return new ObjectSpec("ReadStoryWindow") { Active = false, Children = new[] { Obj("VoiceOn", "UnityEngine.UI.Button"), Obj("VoiceOff", "UnityEngine.UI.Button") } }; }
@@ -119,45 +118,58 @@ namespace Player
             return new[] { manager, apis, safeArea };
         }
 
-        // The story player: its manager, and the boxes it finds by name whose buttons the inspector wired to it (the
-        // message box, the chapter title, the choices, the menu, the information window, the log, the full view, the
-        // wait box and the settings). The rest it finds by name the stand-in builds blank.
+        // The story player: its manager, and the boxes it finds by name that hold buttons the inspector wired to it
+        // (StoryV3Wiring). The rest it finds by name the stand-in builds blank.
         static ObjectSpec[] StoryV3Scene()
         {
-            const string m = "S3StoryV3Manager:";
             ObjectSpec Box(string name, params ObjectSpec[] children) { return new ObjectSpec(name) { Children = children }; }
-            var chat = Tap("ChatBox", m + "Click_Message_Table");
-            chat.Children = new[] { Tap("ChatBox_ReplayButton", m + "Click_ChatBox_Replay_Button") };
-            var title = Tap("ChatTitleBox", m + "Click_ChapterTitle");
-            title.Children = new[] { Tap("GlobalTitleEnterButton", m + "Click_ChapterTitle") };
-            var selections = Enumerable.Range(1, 2).Select(i =>
-            {
-                var button = Tap("Select_" + i, m + "Click_Selection_" + i);
-                button.Children = new[] { Obj("Select_" + i + "_Text") };
-                return Box("Select_" + i + "_Block", button);
-            }).ToArray();
+            ObjectSpec Button(string name, params ObjectSpec[] children) { return new ObjectSpec(name, "UnityEngine.UI.Button") { Children = children }; }
             return new[]
             {
                 Obj("S3StoryV3Manager", "Story.S3StoryV3Manager"),
-                chat,
-                title,
-                Box("SelectBox", selections),
-                Box("MenuBox", Tap("MenuBox_Button_MenuBack", m + "Click_Menu_Menu"), Tap("MenuBox_Button_Skip", m + "Click_Menu_Skip"),
-                    Tap("MenuBox_Button_Auto", m + "Click_Menu_Auto"), Tap("MenuBox_Button_Fast", m + "Click_Menu_Fast"),
-                    Tap("MenuBox_Button_Log", m + "Click_Menu_Log"), Tap("MenuBox_Button_Full", m + "Click_Menu_Full"),
-                    Tap("MenuBox_Button_Option", m + "Click_Menu_Option"), Tap("MenuBox_Auto_Stop_Button", m + "Click_Menu_Auto"),
-                    Tap("MenuBox_Fast_Stop_Button", m + "Click_Menu_Fast")),
-                Box("InformationBox", Tap("InformationBox_EnterButton", m + "Click_InformationBox_OK"),
-                    Tap("InformationBox_CancelButton", m + "Click_InformationBox_Cancel"),
+                Button("ChatBox", Button("ChatBox_ReplayButton")),
+                Button("ChatTitleBox", Button("GlobalTitleEnterButton")),
+                Box("SelectBox", Enumerable.Range(1, 2).Select(i => Box("Select_" + i + "_Block", Button("Select_" + i, Obj("Select_" + i + "_Text")))).ToArray()),
+                Box("MenuBox", StoryV3Menu.Select(b => Button(b.Key)).ToArray()),
+                Box("InformationBox", Button("InformationBox_EnterButton"), Button("InformationBox_CancelButton"),
                     Box("InformationBox_PresentScrollView", Box("InformationBox_PresentContent", Obj("SinglePresentComponent")))),
-                Box("LogBox", Tap("LogBox_CloseButton", m + "Click_Log_CloseButton"),
-                    Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent")))),
-                Tap("Full_Box", m + "Click_Menu_Full_CloseButton"),
-                Tap("Wait_Box", m + "Click_Wait_Box"),
-                Box("SettingBox", Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Tap("SettingBox_Ok", m + "Click_Option_Ok"),
-                    Tap("SettingBox_Cancel", m + "Click_Option_Cancel"), Tap("SettingBox_Default", m + "Click_Option_Default"),
-                    Tap("SettingBox_Push", m + "Click_Option_Push_Button")),
+                Box("LogBox", Button("LogBox_CloseButton"), Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent")))),
+                Button("Full_Box"),
+                Button("Wait_Box"),
+                Box("SettingBox", Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Button("SettingBox_Ok"), Button("SettingBox_Cancel"),
+                    Button("SettingBox_Default"), Button("SettingBox_Push")),
             };
+        }
+
+        // The menu's buttons and the method each calls.
+        static readonly KeyValuePair<string, string>[] StoryV3Menu =
+        {
+            new KeyValuePair<string, string>("MenuBox_Button_MenuBack", "Click_Menu_Menu"), new KeyValuePair<string, string>("MenuBox_Button_Skip", "Click_Menu_Skip"),
+            new KeyValuePair<string, string>("MenuBox_Button_Auto", "Click_Menu_Auto"), new KeyValuePair<string, string>("MenuBox_Button_Fast", "Click_Menu_Fast"),
+            new KeyValuePair<string, string>("MenuBox_Button_Log", "Click_Menu_Log"), new KeyValuePair<string, string>("MenuBox_Button_Full", "Click_Menu_Full"),
+            new KeyValuePair<string, string>("MenuBox_Button_Option", "Click_Menu_Option"), new KeyValuePair<string, string>("MenuBox_Auto_Stop_Button", "Click_Menu_Auto"),
+            new KeyValuePair<string, string>("MenuBox_Fast_Stop_Button", "Click_Menu_Fast"),
+        };
+
+        // The story player's buttons: the message box moves the story on; the chapter title, the choices, the menu,
+        // the information window (skip, reward, next story), the log, the full view, the wait box and the settings.
+        static Wire[] StoryV3Wiring()
+        {
+            const string M = "Story.S3StoryV3Manager.";
+            var wires = new List<Wire>
+            {
+                new Wire("ChatBox", M + "Click_Message_Table"), new Wire("ChatBox/ChatBox_ReplayButton", M + "Click_ChatBox_Replay_Button"),
+                new Wire("ChatTitleBox", M + "Click_ChapterTitle"), new Wire("ChatTitleBox/GlobalTitleEnterButton", M + "Click_ChapterTitle"),
+                new Wire("InformationBox/InformationBox_EnterButton", M + "Click_InformationBox_OK"),
+                new Wire("InformationBox/InformationBox_CancelButton", M + "Click_InformationBox_Cancel"),
+                new Wire("LogBox/LogBox_CloseButton", M + "Click_Log_CloseButton"), new Wire("Full_Box", M + "Click_Menu_Full_CloseButton"),
+                new Wire("Wait_Box", M + "Click_Wait_Box"), new Wire("SettingBox/SettingBox_Ok", M + "Click_Option_Ok"),
+                new Wire("SettingBox/SettingBox_Cancel", M + "Click_Option_Cancel"), new Wire("SettingBox/SettingBox_Default", M + "Click_Option_Default"),
+                new Wire("SettingBox/SettingBox_Push", M + "Click_Option_Push_Button"),
+            };
+            for (int i = 1; i <= 2; i++) wires.Add(new Wire("SelectBox/Select_" + i + "_Block/Select_" + i, M + "Click_Selection_" + i));
+            wires.AddRange(StoryV3Menu.Select(b => new Wire("MenuBox/" + b.Key, M + b.Value)));
+            return wires.ToArray();
         }
 
         // The prologue mock: its reward window, hidden until a step ends, holds the OK button.

@@ -76,6 +76,7 @@ namespace Player
             return new Dictionary<string, Wire[]>
             {
                 ["Title"] = TitleWiring(),
+                ["StoryV3"] = StoryV3Wiring(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
