@@ -43,7 +43,7 @@ public class KyaraOverSceneDialogueController : SingletonMonoBehaviour<KyaraOver
     /// An empty or null list closes at once; because close is still true at that point, CloseWin
     /// returns early and the callback is not invoked on that path.
     /// </summary>
-    public void Initialize( List<KyaraDialogueInfo> inf , UnityAction callback )
+    public void Initialize( List<KyaraDialogueInfo> inf , UnityAction callback = null )
     {
         try
         {
