@@ -25,7 +25,7 @@ namespace Player
         {
             var kinds = new[] { "MainStoryAPI", "UnitStoryAPI", "OffRecordStoryAPI", "EventStoryAPI" };
             var api = kinds.Select(k => ObjectSpec.At("StoryAPIs/" + k)).ToArray();
-            var manager = Obj("APICallerStory", "APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial");
+            var manager = Obj("APICallerStory", "PlayerRankController", "APICallerStory", "StoryStartController", "StorySelectTutorial");
             manager.Fields["StoryAPIs"] = api;
             manager.Fields["StoryStartAPI"] = ObjectSpec.At("APICallerStory");
             manager.Fields["StoryMain"] = ObjectSpec.At("SafeArea/MainStory");
@@ -35,6 +35,11 @@ namespace Player
             manager.Fields["StoryAPI"] = api;
             manager.Fields["SafeAreaObject"] = ObjectSpec.At("SafeArea");
             manager.Fields["Tutorial1"] = ObjectSpec.At("SafeArea/Tutorial1");
+            manager.Fields["Rank"] = new[] { ObjectSpec.At("APICallerStory/Rank") };
+            // The rank header: its money counts read the text inside them.
+            var rank = Obj("Rank");
+            rank.Children = new[] { "Money1", "Money2" }.Select(m => new ObjectSpec(m) { Children = new[] { Obj("Text", "UnityEngine.UI.Text") } }).ToArray();
+            manager.Children = new[] { rank };
 
             var apis = Obj("StoryAPIs");
             apis.Children = kinds.Select((k, i) => new ObjectSpec(k, "APIGetterStory") { Fields = { ["ScenarioTypeCode"] = i + 1 } }).ToArray();
@@ -118,8 +123,8 @@ namespace Player
             return new[] { manager, apis, safeArea };
         }
 
-        // The story player: its manager, and the boxes it finds by name that hold buttons the inspector wired to it
-        // (StoryV3Wiring). The rest it finds by name the stand-in builds blank.
+        // The story player: its manager, and under StoryUI the boxes it finds by name that hold buttons the inspector
+        // wired to it (StoryV3Wiring). The rest it finds by name the stand-in builds blank.
         static ObjectSpec[] StoryV3Scene()
         {
             ObjectSpec Box(string name, params ObjectSpec[] children) { return new ObjectSpec(name) { Children = children }; }
@@ -127,17 +132,23 @@ namespace Player
             return new[]
             {
                 Obj("S3StoryV3Manager", "Story.S3StoryV3Manager"),
-                Button("ChatBox", Button("ChatBox_ReplayButton")),
-                Button("ChatTitleBox", Button("GlobalTitleEnterButton")),
-                Box("SelectBox", Enumerable.Range(1, 2).Select(i => Box("Select_" + i + "_Block", Button("Select_" + i, Obj("Select_" + i + "_Text")))).ToArray()),
-                Box("MenuBox", StoryV3Menu.Select(b => Button(b.Key)).ToArray()),
-                Box("InformationBox", Button("InformationBox_EnterButton"), Button("InformationBox_CancelButton"),
-                    Box("InformationBox_PresentScrollView", Box("InformationBox_PresentContent", Obj("SinglePresentComponent")))),
-                Box("LogBox", Button("LogBox_CloseButton"), Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent")))),
-                Button("Full_Box"),
-                Button("Wait_Box"),
-                Box("SettingBox", Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Button("SettingBox_Ok"), Button("SettingBox_Cancel"),
-                    Button("SettingBox_Default"), Button("SettingBox_Push")),
+                Box("StoryUI",
+                    Button("ChatBox", Obj("ChatBox_Back"), Obj("ChatBox_Title_Back"), Obj("ChatBox_Title"), Obj("ChatBox_Message"),
+                        Obj("ChatBox_EnterButton"), Obj("ChatBox_EnterButton_Back"), Button("ChatBox_ReplayButton"), Obj("ChatBox_Title_AutoMode"),
+                        Obj("ChatBox_Title_FastMode")),
+                    Button("ChatTitleBox", Obj("ChatTitleBox_ChapterTitle"), Obj("ChatTitleBox_ChapterTitleText"), Obj("ChatTitleBox_ChapterTitleInfo"),
+                        Button("GlobalTitleEnterButton")),
+                    Box("SelectBox", Enumerable.Range(1, 2).Select(i => Box("Select_" + i + "_Block", Button("Select_" + i, Obj("Select_" + i + "_Text")))).ToArray()),
+                    Box("MenuBox", StoryV3Menu.Select(b => Button(b.Key)).ToArray()),
+                    Box("InformationBox", Obj("InformationBox_Background"), Box("InformationBox_TitleBlock", Obj("InformationBox_Title")),
+                        Obj("InformationBox_Text"), Button("InformationBox_EnterButton"), Button("InformationBox_CancelButton"),
+                        Box("InformationBox_PresentScrollView", Box("InformationBox_PresentContent", Obj("SinglePresentComponent")))),
+                    Box("LogBox", Button("LogBox_CloseButton"), Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent")))),
+                    Button("Full_Box"),
+                    Button("Wait_Box"),
+                    Box("TestLoadBox", Obj("TestLoadBox_Input"), Obj("TestLoadBox_Message"), Obj("TestLoadBox_EnterButton")),
+                    Box("SettingBox", Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Button("SettingBox_Ok"), Button("SettingBox_Cancel"),
+                        Button("SettingBox_Default"), Button("SettingBox_Push"))),
             };
         }
 
@@ -155,20 +166,20 @@ namespace Player
         // the information window (skip, reward, next story), the log, the full view, the wait box and the settings.
         static Wire[] StoryV3Wiring()
         {
-            const string M = "Story.S3StoryV3Manager.";
+            const string M = "Story.S3StoryV3Manager.", U = "StoryUI/";
             var wires = new List<Wire>
             {
-                new Wire("ChatBox", M + "Click_Message_Table"), new Wire("ChatBox/ChatBox_ReplayButton", M + "Click_ChatBox_Replay_Button"),
-                new Wire("ChatTitleBox", M + "Click_ChapterTitle"), new Wire("ChatTitleBox/GlobalTitleEnterButton", M + "Click_ChapterTitle"),
-                new Wire("InformationBox/InformationBox_EnterButton", M + "Click_InformationBox_OK"),
-                new Wire("InformationBox/InformationBox_CancelButton", M + "Click_InformationBox_Cancel"),
-                new Wire("LogBox/LogBox_CloseButton", M + "Click_Log_CloseButton"), new Wire("Full_Box", M + "Click_Menu_Full_CloseButton"),
-                new Wire("Wait_Box", M + "Click_Wait_Box"), new Wire("SettingBox/SettingBox_Ok", M + "Click_Option_Ok"),
-                new Wire("SettingBox/SettingBox_Cancel", M + "Click_Option_Cancel"), new Wire("SettingBox/SettingBox_Default", M + "Click_Option_Default"),
-                new Wire("SettingBox/SettingBox_Push", M + "Click_Option_Push_Button"),
+                new Wire(U + "ChatBox", M + "Click_Message_Table"), new Wire(U + "ChatBox/ChatBox_ReplayButton", M + "Click_ChatBox_Replay_Button"),
+                new Wire(U + "ChatTitleBox", M + "Click_ChapterTitle"), new Wire(U + "ChatTitleBox/GlobalTitleEnterButton", M + "Click_ChapterTitle"),
+                new Wire(U + "InformationBox/InformationBox_EnterButton", M + "Click_InformationBox_OK"),
+                new Wire(U + "InformationBox/InformationBox_CancelButton", M + "Click_InformationBox_Cancel"),
+                new Wire(U + "LogBox/LogBox_CloseButton", M + "Click_Log_CloseButton"), new Wire(U + "Full_Box", M + "Click_Menu_Full_CloseButton"),
+                new Wire(U + "Wait_Box", M + "Click_Wait_Box"), new Wire(U + "SettingBox/SettingBox_Ok", M + "Click_Option_Ok"),
+                new Wire(U + "SettingBox/SettingBox_Cancel", M + "Click_Option_Cancel"), new Wire(U + "SettingBox/SettingBox_Default", M + "Click_Option_Default"),
+                new Wire(U + "SettingBox/SettingBox_Push", M + "Click_Option_Push_Button"),
             };
-            for (int i = 1; i <= 2; i++) wires.Add(new Wire("SelectBox/Select_" + i + "_Block/Select_" + i, M + "Click_Selection_" + i));
-            wires.AddRange(StoryV3Menu.Select(b => new Wire("MenuBox/" + b.Key, M + b.Value)));
+            for (int i = 1; i <= 2; i++) wires.Add(new Wire(U + "SelectBox/Select_" + i + "_Block/Select_" + i, M + "Click_Selection_" + i));
+            wires.AddRange(StoryV3Menu.Select(b => new Wire(U + "MenuBox/" + b.Key, M + b.Value)));
             return wires.ToArray();
         }
 

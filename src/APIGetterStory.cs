@@ -87,7 +87,7 @@ public class APIGetterStory : MonoBehaviour
                 CardRarity[s] = TakeData.TakeInt("CardTableData", "Rarity", CardID[s].ToString());
                 CardName[s] = TakeData.Take("CardTableData", "CardName", CardID[s].ToString());
                 CharaID[s] = TakeData.TakeInt("CardTableData", "CharaID", CardID[s].ToString());
-                CharacterName[s] = TakeData.Take("CharaTableData", "CharacterName", CharaID[s].ToString());
+                CharacterName[s] = TakeData.Take("CharaTableData", "CharacterName", null, CharaID[s].ToString());
             }
             if (ScenarioTypeCode == 4)
             {

@@ -88,11 +88,12 @@ public class OpenStory : MonoBehaviour
     /// </summary>
     void SetScenarioButtons()
     {
-        foreach (GameObject old in PublicMethodStory.GetNextOnly(ScenarioContenter)) Destroy(old);
+        foreach (Transform old in ScenarioContenter.transform) Destroy(old.gameObject);
         TotalDataTake TakeData = TotalDataManager.Instance.TakeData;
         for (int s = 0; s < StoryAPI.ScenarioCount; s++)
         {
             int id = StoryAPI.ScenarioID[s];
+            int StoryCount = StoryAPI.StoryCount[s];
             int GroupCode = TakeData.TakeInt("ScenarioTableData", "GroupCode", id.ToString());
             GameObject Unit = Instantiate(ScenarioPrefabs, ScenarioContenter.transform);
             Unit.name = "Unit" + GroupCode;
@@ -104,7 +105,7 @@ public class OpenStory : MonoBehaviour
                 SECtrl.TapSE_Small_Static();
                 StoryAPI.tempScenarioID = id;
                 List<string> SpriteList = new List<string>();
-                for (int j = 1; j <= StoryAPI.StoryCount[s]; j++) SpriteList.Add("unit_story_button_" + GroupCode + "_" + j);
+                for (int j = 1; j <= StoryCount; j++) SpriteList.Add("unit_story_button_" + GroupCode + "_" + j);
                 V2ResourceManager.Instance.LoadAllSpritesbyList(0, SpriteList, () =>
                 {
                     StoryScene.SetActiveIfExists(false);
@@ -140,7 +141,7 @@ public class OpenStory : MonoBehaviour
 
     void OnDisable()
     {
-        foreach (GameObject Story in PublicMethodStory.GetNextOnly(StoryContenter)) Destroy(Story);
+        foreach (Transform Story in StoryContenter.transform) Destroy(Story.gameObject);
     }
 
     string ButtonSpriteName(TotalDataTake TakeData, int no)
