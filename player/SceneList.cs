@@ -7,7 +7,7 @@ using EngineStandIn;
 
 namespace Player
 {
-    public static class SceneList
+    public static partial class SceneList
     {
         // The over-scene managers: one object that keeps itself across scenes, with a child a manager.
         static ObjectSpec OverScenes()
@@ -69,9 +69,9 @@ namespace Player
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = Roots("ScoutSceneManager"),
                 ["GachaEffect"] = Roots("GachaEffectSceneManager"),
-                ["Story"] = Roots("APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial"),
-                ["StoryV3"] = Roots("Story.S3StoryV3Manager"),
-                ["Story_PrologueX"] = Roots("StoryPrologueXmanager"),
+                ["Story"] = StoryScene(),
+                ["StoryV3"] = StoryV3Scene(),
+                ["Story_PrologueX"] = StoryPrologueXScene(),
                 ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
                 ["NewDorm"] = DormScene(),
                 ["Transfer"] = Roots("TransferManager"),
@@ -144,6 +144,7 @@ namespace Player
                 },
                 ["Title"] = TitleWiring(),
                 ["Audition"] = AuditionWiring(),
+                ["StoryV3"] = StoryV3Wiring(),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 ["Home"] = new[]
                 {
@@ -267,6 +268,7 @@ namespace Player
                 ["PageChange.page"] = 5, ["PageChange.point"] = 5,
                 // The studio's names and bases of its 14 studios (the event's the last).
                 ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14,
+                ["APICallerStory.News"] = 4,              // a "new" mark a story kind
             };
         }
     }
