@@ -31,6 +31,16 @@ namespace Player
 
         static ObjectSpec[] Roots(params string[] classes) { return classes.Select(ObjectSpec.Of).ToArray(); }
 
+        // The footer of Home and Menu: a button a scene, named "<Scene>Button", which loads its scene (SceneChangeCtrl).
+        static ObjectSpec Footer()
+        {
+            return new ObjectSpec("Footer", "HomeButtonCtrl")
+            {
+                Children = new[] { "Home", "Studio", "Stroll", "Story", "NewDorm", "Scout", "Menu" }
+                    .Select(s => new ObjectSpec(s + "Button", "UnityEngine.UI.Button", "SceneChangeCtrl")).ToArray(),
+            };
+        }
+
         // Scene name -> its root objects. Build order follows the game's scene names.
         public static Dictionary<string, ObjectSpec[]> Scenes()
         {
@@ -41,8 +51,9 @@ namespace Player
                     "Title.CacheClearWindowController", "Title.MailCheckWindowController", "Title.TranferCheckWindowController")).ToArray(),
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
-                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController") },
-                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu"),
+                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController"),
+                    new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController"), Footer() },
+                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
                 ["Studio"] = Roots("StudioAPIController", "PlayerRankController", "UnitEditor", "EventController", "PuReDeckController"),
                 ["Audition"] = Roots("AuditionSceneManager"),
                 ["Improvisation"] = Roots("ImproSceneManager"),

@@ -240,7 +240,7 @@ namespace Server
         JsonObject TransferSetting(Call c)
         {
             var pw = c.Str("transferPw");
-            if (pw.Length == 0) return Fail(Codes.BadRequest);
+            if (pw.Length < 6) return Fail(Codes.BadRequest);   // the client's rule: six characters or more
             c.P.TransferPw = pw;
             return Ok();
         }
