@@ -18,6 +18,11 @@ namespace EngineStandIn
         public string[] Components;
         public ObjectSpec[] Children = new ObjectSpec[0];
         public bool Active = true;
+        // What the scene's inspector set on this object's components: field -> a value, a scene object
+        // (At("Root/Child"): the GameObject, or its component of the field's type) or an array of them; the first
+        // component that has the field takes it (Placeholders.SetFields). Placeholders fill only what stays empty;
+        // the calls that the inspector wired are the start's Wiring table (Placeholders.JoinWiring).
+        public Dictionary<string, object> Fields = new Dictionary<string, object>();
 
         public ObjectSpec(string name, params string[] components)
         {
@@ -30,6 +35,14 @@ namespace EngineStandIn
         {
             return new ObjectSpec(className.Substring(className.LastIndexOf('.') + 1), className);
         }
+
+        public static ScenePath At(string path) { return new ScenePath { Path = path }; }
+    }
+
+    // An object of the scene being built, by its path from a root object.
+    public sealed class ScenePath
+    {
+        public string Path;
     }
 
     public static class Host
@@ -250,7 +263,9 @@ namespace EngineStandIn
             Batch(() =>
             {
                 var built = roots.Select(r => Build(r, null, name)).ToList();
+                for (int i = 0; i < roots.Length; i++) Placeholders.SetFields(roots[i], built[i], built);
                 foreach (var go in built) Placeholders.FillTree(go);
+                Placeholders.JoinWiring(name);
             });
             done?.Invoke();
         }
