@@ -118,7 +118,7 @@ public class IPAPWindowController : MonoBehaviour
         Initialize("IP", go_home);
     }
 
-    public void InitializeAPWin(PlayerRankController rank_ct, bool go_home)
+    public void InitializeAPWin(PlayerRankController rank_ct = null, bool go_home = false)
     {
         is_IP = false;
         is_AP = true;
