@@ -7,7 +7,7 @@ using EngineStandIn;
 
 namespace Player
 {
-    public static class SceneList
+    public static partial class SceneList
     {
         // The over-scene managers: one object that keeps itself across scenes, with a child a manager.
         static ObjectSpec OverScenes()
@@ -41,6 +41,16 @@ namespace Player
             };
         }
 
+        // The footer of Home and Menu: a button a scene, named "<Scene>Button", which loads its scene (SceneChangeCtrl).
+        static ObjectSpec Footer()
+        {
+            return new ObjectSpec("Footer", "HomeButtonCtrl")
+            {
+                Children = new[] { "Home", "Studio", "Stroll", "Story", "NewDorm", "Scout", "Menu" }
+                    .Select(s => new ObjectSpec(s + "Button", "UnityEngine.UI.Button", "SceneChangeCtrl")).ToArray(),
+            };
+        }
+
         // Scene name -> its root objects. Build order follows the game's scene names.
         public static Dictionary<string, ObjectSpec[]> Scenes()
         {
@@ -51,8 +61,9 @@ namespace Player
                     "Title.CacheClearWindowController", "Title.MailCheckWindowController", "Title.TranferCheckWindowController")).ToArray(),
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
-                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController") },
-                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu"),
+                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController"),
+                    new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController"), Footer() },
+                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
                 ["Studio"] = StudioScene(),
                 // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
                 ["Audition"] = new[]
@@ -69,9 +80,9 @@ namespace Player
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = Roots("ScoutSceneManager"),
                 ["GachaEffect"] = Roots("GachaEffectSceneManager"),
-                ["Story"] = Roots("APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial"),
-                ["StoryV3"] = Roots("Story.S3StoryV3Manager"),
-                ["Story_PrologueX"] = Roots("StoryPrologueXmanager"),
+                ["Story"] = StoryScene(),
+                ["StoryV3"] = StoryV3Scene(),
+                ["Story_PrologueX"] = StoryPrologueXScene(),
                 ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
                 ["NewDorm"] = DormScene(),
                 ["Transfer"] = Roots("TransferManager"),
@@ -144,6 +155,7 @@ namespace Player
                 },
                 ["Title"] = TitleWiring(),
                 ["Audition"] = AuditionWiring(),
+                ["StoryV3"] = StoryV3Wiring(),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 ["Home"] = new[]
                 {
@@ -267,6 +279,7 @@ namespace Player
                 ["PageChange.page"] = 5, ["PageChange.point"] = 5,
                 // The studio's names and bases of its 14 studios (the event's the last).
                 ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14,
+                ["APICallerStory.News"] = 4,              // a "new" mark a story kind
             };
         }
     }
