@@ -83,7 +83,7 @@ namespace Player
                 ["Story"] = StoryScene(),
                 ["StoryV3"] = StoryV3Scene(),
                 ["Story_PrologueX"] = StoryPrologueXScene(),
-                ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
+                ["Stroll"] = StrollScene(),
                 ["NewDorm"] = DormScene(),
                 ["Transfer"] = Roots("TransferManager"),
                 ["Cheat"] = Roots("CheatManager"),
@@ -125,6 +125,9 @@ namespace Player
                 // The audition's opening and closing effects (asset bundles that hold the effect's prefab).
                 ["audition_effect_start"] = new ObjectSpec("audition_effect_start", "Effect.OpeningStartEffect"),
                 ["audition_effect_end"] = new ObjectSpec("audition_effect_end", "Effect.OpeningStartEffect"),
+                // The walk's start and end effects.
+                ["sansaku_effect_start"] = new ObjectSpec("sansaku_effect_start", "Effect.OpeningStartEffect"),
+                ["sansaku_effect_end"] = new ObjectSpec("sansaku_effect_end", "Effect.OpeningStartEffect"),
             };
         }
 
@@ -156,6 +159,7 @@ namespace Player
                 ["Title"] = TitleWiring(),
                 ["Audition"] = AuditionWiring(),
                 ["StoryV3"] = StoryV3Wiring(),
+                ["Stroll"] = StrollWiring(),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 ["Home"] = new[]
                 {
@@ -280,6 +284,9 @@ namespace Player
                 // The studio's names and bases of its 14 studios (the event's the last).
                 ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14,
                 ["APICallerStory.News"] = 4,              // a "new" mark a story kind
+                // The walk: the characters' eleven move routines (three kinds of four, as AnimationPlayer picks them), the
+                // two characters that move.
+                ["AnimationPlayer._csvAnimationData"] = 11, ["WalkController._currentMovingCharacetrs"] = 2,
             };
         }
     }

@@ -559,10 +559,8 @@ public class WalkAPIController : MonoBehaviour
             Pair.transform.Find("Character/Chara2/Name").GetComponent<Text>().text = TakeData.Take("CharaTableData", "CharacterName", null, CharaID2.ToString());
         }
 
-        // CardName is keyed here by CharaID, while other CardTableData lookups in this file use
-        // CardID.
-        Pair.transform.Find("Character/Chara1/Text").GetComponent<Text>().text = "[" + TakeData.Take("CardTableData", "CardName", CharaID1.ToString()) + "]";
-        Pair.transform.Find("Character/Chara2/Text").GetComponent<Text>().text = "[" + TakeData.Take("CardTableData", "CardName", CharaID2.ToString()) + "]";
+        Pair.transform.Find("Character/Chara1/Text").GetComponent<Text>().text = "[" + TakeData.Take("CardTableData", "CardName", CardID1.ToString()) + "]";
+        Pair.transform.Find("Character/Chara2/Text").GetComponent<Text>().text = "[" + TakeData.Take("CardTableData", "CardName", CardID2.ToString()) + "]";
 
 
         MainPage.transform.Find("Menu/TabBase/Stage/Main/Pair/Character/Chara1/Name").GetComponent<Text>().text = TakeData.Take("CharaTableData", "CharacterName", null, CharaID1.ToString());

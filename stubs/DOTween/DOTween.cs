@@ -111,11 +111,11 @@ namespace DG.Tweening
             if (!active || !playing || parent != null) return;
             if (TargetGone())
             {
-                Kill();
+                KillTween();
                 return;
             }
             Goto(position + (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime));
-            if (completed) Kill();
+            if (completed) KillTween();
         }
 
         internal static void Call(TweenCallback callback)
@@ -133,7 +133,7 @@ namespace DG.Tweening
 
         internal virtual void MarkKilled() { active = false; }
 
-        public void Kill(bool complete = false)
+        internal void KillTween(bool complete = false)
         {
             if (!active) return;
             if (complete) Complete();
@@ -146,7 +146,7 @@ namespace DG.Tweening
         {
             if (!active || parent != null || float.IsInfinity(Span)) return;
             Goto(Span);
-            Kill();
+            KillTween();
         }
 
         public bool IsPlaying() { return active && playing && !completed; }
@@ -403,6 +403,12 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
+        // As DOTween's: a tween that is null (never made) is let be.
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t != null) t.KillTween(complete);
+        }
+
         public static T Play<T>(this T t) where T : Tween
         {
             if (t.active) t.playing = true;

@@ -8,7 +8,7 @@ namespace Server
 {
     public sealed partial class Api
     {
-        const int SpeedUpSeconds = 120;     // one crown star per 120 s left (the client's reckoning)
+        const int SpeedUpSeconds = 120;     // one crown star per 120 s left or begun (the client's reckoning: rounded up)
 
         static bool WalkOpen(Player p, Row stage, DateTime now)
         {
@@ -64,14 +64,14 @@ namespace Server
         }
 
         // typeCode 0 stops the walk (no result), 1 ends it once its time is up, 2 ends it now for one crown star
-        // per 120 s left (the first walk's is free: the tutorial's).
+        // per 120 s left or begun (the first walk's is free: the tutorial's).
         JsonObject G3End(Call c)
         {
             var p = c.P;
             var stage = Tables.ById("mst_g3_stage", p.G3Stage);
             var type = c.Int("typeCode");
             if (p.G3Playing != 1 || stage == null || (type == 1 && c.Now < p.G3End)) return Fail(Codes.BadRequest);
-            if (type == 2 && p.Walks > 0 && !Rules.Spend(p, 3, 0, Math.Max((int)(p.G3End - c.Now).TotalSeconds, 0) / SpeedUpSeconds)) return Fail(Codes.TooFew);
+            if (type == 2 && p.Walks > 0 && !Rules.Spend(p, 3, 0, (Math.Max((int)(p.G3End - c.Now).TotalSeconds, 0) + SpeedUpSeconds - 1) / SpeedUpSeconds)) return Fail(Codes.TooFew);
             p.G3Playing = 0;
             Card card1, card2;
             p.Cards.TryGetValue(p.G3Card1, out card1);

@@ -280,6 +280,10 @@ namespace Server
                     party.Cards[slot] = c.Id;
                 }
             }
+            // The walk's pair too: its first two cards until the player pairs others (the client always draws a pair).
+            var unpaired = p.Cards.Keys.Where(id => id != p.G3Card1 && id != p.G3Card2).ToList();
+            if (p.G3Card1 == 0 && unpaired.Count > 0) { p.G3Card1 = unpaired[0]; unpaired.RemoveAt(0); }
+            if (p.G3Card2 == 0 && unpaired.Count > 0) p.G3Card2 = unpaired[0];
         }
 
         public static int Money3(Player p) { return p.FreeMoney3 + p.PaidMoney3; }

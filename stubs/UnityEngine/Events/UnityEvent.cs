@@ -28,13 +28,14 @@ namespace UnityEngine.Events
             public Object target;
             public string method;
             public string argument;
+            public Object objectArgument;    // an argument that is an object of the scene (a button passing itself)
         }
 
         internal List<PersistentCall> persistent = new List<PersistentCall>();
 
-        internal void AddPersistent(Object target, string method, string argument)
+        internal void AddPersistent(Object target, string method, string argument, Object objectArgument = null)
         {
-            persistent.Add(new PersistentCall { target = target, method = method, argument = argument });
+            persistent.Add(new PersistentCall { target = target, method = method, argument = argument, objectArgument = objectArgument });
         }
 
         // Runs the persistent calls; a method of one parameter and no written argument gets the event's own, else its
@@ -53,7 +54,8 @@ namespace UnityEngine.Events
                 var ps = m.GetParameters();
                 object[] args = null;
                 if (ps.Length == 1)
-                    args = new[] { call.argument != null ? Convert.ChangeType(call.argument, ps[0].ParameterType, CultureInfo.InvariantCulture)
+                    args = new[] { call.objectArgument != null ? call.objectArgument
+                        : call.argument != null ? Convert.ChangeType(call.argument, ps[0].ParameterType, CultureInfo.InvariantCulture)
                         : eventArgument != null && ps[0].ParameterType.IsInstanceOfType(eventArgument) ? eventArgument
                         : ps[0].HasDefaultValue ? ps[0].DefaultValue : null };
                 try

@@ -1,0 +1,92 @@
+// The start's scene list, the stroll and lesson scenes: Stroll (the walk), Improvisation (a lesson) and Recording
+// (the producer race's show). What the code finds by path, or shows and hides, is named as the code names it; what
+// the scene's inspector wired to a method is in the scene's wiring.
+using System.Collections.Generic;
+using System.Linq;
+using EngineStandIn;
+
+namespace Player
+{
+    public static partial class SceneList
+    {
+        // Stroll: the manager on the root "Canvas" (the card list's walk tiles find it there) with its rank header; the
+        // prepare screen (the footer, the pair with its two character buttons, the stage detail with the start) and the
+        // card list; the walk, closed until a walk runs: its page (WalkController, whose rank refresh is the Canvas's,
+        // two levels up), the walk's main page and the result page, which the manager fills as well. Beside it the
+        // background's mover, the sounds and the characters' moves.
+        static ObjectSpec[] StrollScene()
+        {
+            const string walkGame = "Canvas/WalkGame/";
+            var canvas = Obj("Canvas", "WalkAPIController", "PlayerRankController");
+            canvas.Fields["WalkGame"] = ObjectSpec.At("Canvas/WalkGame");
+            canvas.Fields["MainPage"] = ObjectSpec.At(walkGame + "MainPage");
+            canvas.Fields["ResultPage"] = ObjectSpec.At(walkGame + "ResultPage");
+            canvas.Fields["WalkGamePrepare"] = ObjectSpec.At("Canvas/WalkGamePrepare");
+            canvas.Fields["Pair"] = ObjectSpec.At("Canvas/WalkGamePrepare/Pair");
+            canvas.Fields["StageDetail"] = ObjectSpec.At("Canvas/WalkGamePrepare/StageDetail");
+            canvas.Fields["Chara1Button"] = ObjectSpec.At("Canvas/WalkGamePrepare/Pair/Chara1Button");
+            canvas.Fields["Chara2Button"] = ObjectSpec.At("Canvas/WalkGamePrepare/Pair/Chara2Button");
+            var pair = Obj("Pair");
+            pair.Children = new[]
+            {
+                new ObjectSpec("Chara1Button", "UnityEngine.UI.Button", "WalkCard") { Fields = { ["order"] = 0 } },
+                new ObjectSpec("Chara2Button", "UnityEngine.UI.Button", "WalkCard") { Fields = { ["order"] = 1 } },
+            };
+            var prepare = Obj("WalkGamePrepare");
+            prepare.Children = new[] { Footer(), pair, Obj("StageDetail") };
+
+            var walk = Obj("Walk", "WalkController");
+            walk.Fields["MainPage"] = ObjectSpec.At(walkGame + "MainPage");
+            walk.Fields["ResultPage"] = ObjectSpec.At(walkGame + "ResultPage");
+            walk.Fields["Menu"] = ObjectSpec.At(walkGame + "MainPage/Menu");
+            walk.Fields["ItemConfirmTutorial"] = ObjectSpec.At(walkGame + "ItemConfirmTutorial");
+            // The walk's main page: Home and Menu leave it running (SceneChangeCtrl); the speed-up's confirm and the
+            // tutorial's speed-up.
+            var mainPage = Hidden("MainPage");
+            mainPage.Children = new[]
+            {
+                Obj("Menu"), new ObjectSpec("HomeButton", "UnityEngine.UI.Button", "SceneChangeCtrl"),
+                new ObjectSpec("MenuButton", "UnityEngine.UI.Button", "SceneChangeCtrl"), Obj("SpeedUpConfirm"), Hidden("NoCrown"),
+            };
+            var itemTutorial = new ObjectSpec("ItemConfirmTutorial", "SpeedUptutorial") { Active = false };
+            itemTutorial.Fields["SpeedUpTutorial"] = ObjectSpec.At(walkGame + "ItemConfirmTutorial/SpeedUpTutorial");
+            itemTutorial.Children = new[] { Hidden("SpeedUpTutorial") };
+            var walkGameObject = Hidden("WalkGame");
+            walkGameObject.Children = new[] { walk, mainPage, Hidden("ResultPage"), itemTutorial };
+
+            var cardList = Obj("CardList");
+            cardList.Children = new[] { ObjectSpec.Of("CardListDirector") };
+            var safeArea = Obj("SafeArea");
+            safeArea.Children = new[] { cardList };
+            canvas.Children = new[] { prepare, safeArea, walkGameObject };
+            return new[] { canvas }.Concat(Roots("WalkStartController", "StrollAudioController", "AnimationPlayer")).ToArray();
+        }
+
+        // Stroll: the pair's character buttons, a card of the list, the pair's OK and cancel; a stage and the start (the
+        // start button passes itself); on the walk, the characters, the stop (back to the Stroll screen), the
+        // speed-up (its confirm, OK and the shop) and the tutorial's free speed-up.
+        static Wire[] StrollWiring()
+        {
+            const string A = "WalkAPIController", W = "WalkController";
+            var wires = new List<Wire>
+            {
+                new Wire(A + ".Chara1Button", "WalkCard.OnClick"), new Wire(A + ".Chara2Button", "WalkCard.OnClick"),
+                new Wire("CardListDirector.ListCardPrefab", "ListCard.OnClick"),
+                new Wire(A + ".OKButton", A + ".StpairAPI", A + ".Pair"), new Wire("CanclePairChange", A + ".CanclePairChange", A + ".Pair"),
+                new Wire("WalkStart", A + ".WalkStart()", A + ".StageDetail"),
+                new Wire(W + ".C1Frame/Button", W + ".TouchChara1"), new Wire(W + ".C2Frame/Button", W + ".TouchChara2"),
+                new Wire("StopWalk", A + ".StopWalk(Stroll)", W + ".MainPage"),
+                new Wire("SpeedUp", W + ".SetCrownStar(0)", W + ".MainPage"),
+                new Wire("SpeedUpOK", W + ".SetSpeedUp(0)", W + ".MainPage/SpeedUpConfirm"),
+                new Wire("GotoShop", W + ".GotoShop", W + ".MainPage/NoCrown"),
+                new Wire("TutorialSpeedUp", W + ".SetSpeedUp(1)", "SpeedUptutorial.SpeedUpTutorial"),
+            };
+            for (int i = 0; i < 10; i++)
+            {
+                wires.Add(new Wire(A + ".StageButton[" + i + "]", A + ".StageControll(" + i + ")"));
+                wires.Add(new Wire(A + ".StageButton[" + i + "]", A + ".SetStageDetail(" + i + ")"));
+            }
+            return wires.ToArray();
+        }
+    }
+}
