@@ -52,7 +52,10 @@ namespace Player
             itemTutorial.Fields["SpeedUpTutorial"] = ObjectSpec.At(walkGame + "ItemConfirmTutorial/SpeedUpTutorial");
             itemTutorial.Children = new[] { Hidden("SpeedUpTutorial") };
             var walkGameObject = Hidden("WalkGame");
-            walkGameObject.Children = new[] { walk, mainPage, Hidden("ResultPage"), itemTutorial };
+            // The result page's OK: the Stroll screen again.
+            var resultPage = Hidden("ResultPage");
+            resultPage.Children = new[] { new ObjectSpec("ResultOK", "UnityEngine.UI.Button", "SceneChangeCtrl") { Fields = { ["Target"] = "Stroll" } } };
+            walkGameObject.Children = new[] { walk, mainPage, resultPage, itemTutorial };
 
             var cardList = Obj("CardList");
             cardList.Children = new[] { ObjectSpec.Of("CardListDirector") };
