@@ -110,12 +110,30 @@ namespace Player
             }
         }
 
-        // Taps the active button (or toggle, or object that takes touches) of that name, as a finger would: press,
-        // release, then the click. A button or toggle that is not interactable (itself or by its canvas groups) ignores
-        // the click, as on a phone. Says whether there was such an object.
+        // Whether the object is named so: NAME, or PARENT/NAME for the one under that parent.
+        static bool Named(GameObject g, string name)
+        {
+            var slash = name.LastIndexOf('/');
+            if (slash < 0) return g.name == name;
+            var parent = g.transform.parent;
+            return g.name == name.Substring(slash + 1) && parent != null && Named(parent.gameObject, name.Substring(0, slash));
+        }
+
+        // A finger down and up on the screen where no button is, over two frames.
+        public static void TapScreen()
+        {
+            Input.Inject(new Touch { phase = TouchPhase.Began });
+            Host.Frame();
+            Input.Inject(new Touch { phase = TouchPhase.Ended });
+            Host.RunSeconds(0.5f);
+        }
+
+        // Taps the active button (or toggle, or object that takes touches) of that name (or PARENT/NAME), as a finger
+        // would: press, release, then the click. A button or toggle that is not interactable (itself or by its canvas
+        // groups) ignores the click, as on a phone. Says whether there was such an object.
         public static bool Tap(string name)
         {
-            var target = Active().FirstOrDefault(g => g.name == name && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
+            var target = Active().FirstOrDefault(g => Named(g, name) && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
                 && (c is Button || c is Toggle || c is IPointerDownHandler || c is IPointerUpHandler)));
             if (target == null) return false;
             // Under a canvas group that blocks no touches, nothing is hit; under one that is not interactable,

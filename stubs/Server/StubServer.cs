@@ -17,7 +17,8 @@ namespace Server
         const string ApiPath = "/index.php/game/";
         const string BundlePath = "S3_DEV/AssetBundles/";
         const string ScenarioPath = "S3_DEV/Scripts/scenario/";
-        static readonly byte[] BlankBundle = Encoding.ASCII.GetBytes("blank asset (server stand-in)\n");
+        // A blank bundle names its one asset, as a real bundle holds its assets' names.
+        static byte[] BlankBundle(string name) { return Encoding.UTF8.GetBytes("blank asset (server stand-in): " + name + "\n"); }
 
         readonly HttpListener listener = new HttpListener();
 
@@ -139,7 +140,7 @@ namespace Server
                 var relative = string.Join("/", segments.Skip(i));
                 var full = Path.Combine(DataFolder, relative);
                 if (File.Exists(full)) return File.ReadAllBytes(full);
-                if (relative.StartsWith(BundlePath)) return BlankBundle;
+                if (relative.StartsWith(BundlePath)) return BlankBundle(segments[segments.Length - 1]);
                 if (relative.StartsWith(ScenarioPath))
                 {
                     var page = segments[segments.Length - 1];

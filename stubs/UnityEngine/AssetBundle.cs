@@ -1,13 +1,21 @@
 // Stand-in for Unity's AssetBundle: any file opens as a bundle that holds one blank placeholder asset, named
 // after the bundle's file, of the type that the code asks for (an ask that names no type is answered as
-// Resources.cs decides). A bundle opened from memory has no file name.
+// Resources.cs decides). A bundle opened from memory is named by its bytes when they name their asset, as the
+// server stand-in's blank bundles do ("...: NAME"); else it has no name.
 using System.IO;
+using System.Text;
 
 namespace UnityEngine
 {
     public sealed class AssetBundle : Object
     {
-        public static AssetBundle LoadFromMemory(byte[] binary) { return binary == null ? null : new AssetBundle(); }
+        public static AssetBundle LoadFromMemory(byte[] binary)
+        {
+            if (binary == null) return null;
+            var text = Encoding.UTF8.GetString(binary).Trim();
+            var named = text.StartsWith("blank asset") && text.Contains(": ") ? text.Substring(text.LastIndexOf(": ") + 2) : "";
+            return new AssetBundle { name = named };
+        }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)
         {
