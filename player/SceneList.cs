@@ -24,8 +24,8 @@ namespace Player
                     "V2Data.MemberDataManager", "Data.EtudeDataManager", "Data.AuditionDataManager", "Data.ScenarioDataManager",
                     "Data.PuReDataManager", "Data.EventDataManager", "Data.WalkDataManager", "Data.GachaDataManager",
                     "Data.ShopDataManager", "Data.CodeDefManager", "Data.TwiineDataManager", "LocalNotificationController",
-                    "ShopManager", "AudioSystem.AudioManager", "MenuOptionManager", "SortInfoDepository",
-                }.Select(c => c == loadScene.Components[0] ? loadScene : ObjectSpec.Of(c)).ToArray(),
+                    "ShopManager", "AudioSystem.AudioManager", "MenuOptionManager", "SortInfoDepository", "Purchaser",
+                }.Select(c => c == loadScene.Components[0] ? loadScene : c == "ShopManager" ? Shop() : ObjectSpec.Of(c)).ToArray(),
             };
         }
 
@@ -39,6 +39,58 @@ namespace Player
                 Children = new[] { new ObjectSpec("skipBtn", "UnityEngine.UI.Button", "AuditionUISkip") },
                 Fields = { ["skipBtn"] = ObjectSpec.At("Canvas/" + className + "/skipBtn") },
             };
+        }
+
+        // The crown star shop: the age question, then the store with its packs, both closed until the shop opens them.
+        static ObjectSpec Shop()
+        {
+            const string S = "OverScenes/ShopManager/";
+            var age = new ObjectSpec("ageCheckWindow", "StoreAgeConfirmation") { Active = false };
+            age.Fields["_storeObject"] = ObjectSpec.At(S + "shopWindow_crownStar");
+            var store = new ObjectSpec("shopWindow_crownStar", "StorePhysical") { Active = false };
+            store.Children = Enumerable.Range(0, 3).Select(i => new ObjectSpec("_storeItems" + i, "StoreItem")).ToArray();
+            store.Fields["_ageScreen"] = ObjectSpec.At(S + "ageCheckWindow");
+            var shop = ObjectSpec.Of("ShopManager");
+            shop.Children = new[] { age, store };
+            shop.Fields["ageCheckWindow"] = ObjectSpec.At(S + "ageCheckWindow");
+            shop.Fields["shopWindow_crownStar"] = ObjectSpec.At(S + "shopWindow_crownStar");
+            shop.Fields["_storeItems"] = Enumerable.Range(0, 3).Select(i => (object)ObjectSpec.At(S + "shopWindow_crownStar/_storeItems" + i)).ToArray();
+            return shop;
+        }
+
+        // Scout: the scout manager, its confirmation window (with the way to the shop), the result window (ten cards, each
+        // with its rarity frame and NEW crown), and the tab prefab.
+        static ObjectSpec Scout()
+        {
+            const string W = "ScoutSceneManager/GachaResultWindow/kyara_images";
+            var result = new ObjectSpec("GachaResultWindow", "ScoutGachaResultDisplayer") { Active = false };
+            result.Children = Enumerable.Range(0, 10).Select(i => new ObjectSpec("kyara_images" + i, "UnityEngine.UI.Image")
+            {
+                Active = false,
+                Children = new[] { new ObjectSpec("frame", "UnityEngine.UI.Image") { Active = false }, new ObjectSpec("new", "UnityEngine.UI.Image") { Active = false } },
+            }).ToArray();
+            result.Fields["kyara_images"] = Enumerable.Range(0, 10).Select(i => (object)ObjectSpec.At(W + i)).ToArray();
+            var scout = ObjectSpec.Of("ScoutSceneManager");
+            scout.Children = new[]
+            {
+                new ObjectSpec("window", "ScoutPopUpWindow", "ShopManagerOpener") { Active = false }, result,
+                new ObjectSpec("Prefabs") { Active = false, Children = new[] { new ObjectSpec("GachaTabPrefab", "ScoutTab") } },
+            };
+            scout.Fields["GachaTabPrefab"] = ObjectSpec.At("ScoutSceneManager/Prefabs/GachaTabPrefab");
+            return scout;
+        }
+
+        // GachaEffect: the draw's effect, whose camera holds its background.
+        static ObjectSpec GachaEffect()
+        {
+            var fall = new ObjectSpec("gachaFallManager", "Effect.GachaFallManager")
+            {
+                Children = new[] { new ObjectSpec("gachaCamera", "UnityEngine.Camera") { Children = new[] { new ObjectSpec("bg") } } },
+            };
+            fall.Fields["gachaCamera"] = ObjectSpec.At("GachaEffectSceneManager/gachaFallManager/gachaCamera");
+            var root = ObjectSpec.Of("GachaEffectSceneManager");
+            root.Children = new[] { fall };
+            return root;
         }
 
         // The footer of Home and Menu: a button a scene, named "<Scene>Button", which loads its scene (SceneChangeCtrl).
@@ -78,8 +130,8 @@ namespace Player
                 },
                 ["Improvisation"] = Roots("ImproSceneManager"),
                 ["Recording"] = Roots("PuReController"),
-                ["Scout"] = Roots("ScoutSceneManager"),
-                ["GachaEffect"] = Roots("GachaEffectSceneManager"),
+                ["Scout"] = new[] { Scout() },
+                ["GachaEffect"] = new[] { GachaEffect() },
                 ["Story"] = StoryScene(),
                 ["StoryV3"] = StoryV3Scene(),
                 ["Story_PrologueX"] = StoryPrologueXScene(),
@@ -152,7 +204,7 @@ namespace Player
                     new Wire("V2Load.V2ResourceManager.total_bar_text", null, "V2Load.V2ResourceManager.LoadWindow"),
                     new Wire("V2Load.V2ResourceManager.single_bar", null, "V2Load.V2ResourceManager.LoadWindow/single"),
                     new Wire("V2Load.V2ResourceManager.single_bar_text", null, "V2Load.V2ResourceManager.LoadWindow/single"),
-                },
+                }.Concat(ShopWiring()).ToArray(),
                 ["Title"] = TitleWiring(),
                 ["Audition"] = AuditionWiring(),
                 ["StoryV3"] = StoryV3Wiring(),
@@ -162,6 +214,9 @@ namespace Player
                     new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
                     new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
                 },
+                ["Scout"] = ScoutWiring(),
+                ["GachaEffect"] = new[] { new Wire("Effect.GachaFallManager.skip_button", "Effect.GachaFallManager.SkipGacha") },
+                ["Menu"] = ExchangeShopWiring(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -175,6 +230,51 @@ namespace Player
                     + "Scenario3 ScenarioCard SpotTalk2 Card UserRank NowTime Walk2 Walk APIErrorType1 APIErrorType2 EtudeDropCheck EtudeTimeCheck EtudeProgress")
                     .Split(' ').Select(t => new Wire("Test_" + t + "_Progress", "TransferManager.StartTest(Test_" + t + "_Progress)")).ToArray(),
             };
+        }
+
+        // The crown star shop's age buttons (0 closes, 1 under 15, 2 from 16 to 19, 3 the rest): each tells its id first.
+        static Wire[] ShopWiring()
+        {
+            return Enumerable.Range(0, 4).Select(i => new Wire("StoreAgeConfirmation._activeButtons[" + i + "]", "StoreAgeConfirmation.SetID(" + i + ")")).ToArray();
+        }
+
+        static Wire[] ScoutWiring()
+        {
+            const string S = "ScoutSceneManager", P = "ScoutPopUpWindow", R = "ScoutGachaResultDisplayer";
+            var wires = new List<Wire>
+            {
+                new Wire(S + ".GachaTabPrefab", "ScoutTab.OnBtnTap"),
+                new Wire(S + ".shousai_button", S + ".OpenWebView"), new Wire("HomeButton", S + ".SceneChange_GoHome"),
+                new Wire(P + ".btn_Yes", P + ".Close(false)"), new Wire(P + ".btn_Yes", S + ".OnOk_GachaConfirm"),
+                new Wire(P + ".btn_No", P + ".Close(true)"), new Wire(P + ".btn_cancel", P + ".Close(true)"),
+                new Wire(P + ".btn_goto_shop", P + ".Close(false)"), new Wire(P + ".btn_goto_shop", "ShopManagerOpener.OpenShop"),
+                // The result: closed by its button, or in the tutorial (no button) by a tap on it; a card's detail is closed.
+                new Wire(R + ".close_button", R + ".CloseWin"), new Wire(R + ".displayer_bg", R + ".CloseWin"),
+                new Wire(R + ".card_detail", null) { Inactive = true },
+                // The tutorial's unit choice: the unit shown, the next and the previous ones.
+                new Wire("SelectUnitButton", S + ".SelectTutorialUnit", S + ".tutorial_unit_select_win"),
+                new Wire("NextUnitButton", S + ".SlideKyara(1)", S + ".tutorial_unit_select_win"),
+                new Wire("PreviousUnitButton", S + ".SlideKyara(-1)", S + ".tutorial_unit_select_win"),
+                new Wire(S + ".tutorial_unit_select_win", null) { Inactive = true },
+            };
+            for (int i = 0; i < 3; i++)
+                foreach (var holder in new[] { S, R })
+                    wires.Add(new Wire(holder + ".scout_gacha_buttons[" + i + "]/this_button", "ScoutButton.OnBtnTap"));
+            return wires.ToArray();
+        }
+
+        // Menu's exchange shop: its opener, a tab a shop, a product's purchase (the product prefab is kept closed), the
+        // purchase window's OK.
+        static Wire[] ExchangeShopWiring()
+        {
+            const string I = "ItemShopManager";
+            return new[]
+            {
+                new Wire("ExchangeShopButton", I + ".OpenWindow"),
+                new Wire(I + "._shopItemPrefab", null, I + "/Prefabs"), new Wire(I + "/Prefabs", null) { Inactive = true },
+                new Wire("ShopItem._purchaseButton", "ShopItem.OnClickPurchaseButton"),
+                new Wire(I + "._purchaseWindowOKButton", I + ".OnClickPurchaseOKButton"), new Wire(I + "._purchaseObject", null) { Inactive = true },
+            }.Concat(Enumerable.Range(0, 3).Select(i => new Wire(I + "._shopTabButton[" + i + "]", I + ".OnClickShopTabButton(" + i + ")"))).ToArray();
         }
 
         static Wire[] AuditionWiring()
@@ -257,6 +357,20 @@ namespace Player
                 ["ErrorWindow.buttons"] = 3,              // three buttons a window
                 ["ErrorWindow.ButtonsTexts"] = 3,
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+                // Scout: a tab's three draws, the cost icons (types 1 to 6, tickets 40001 to 40003), a button's digits (two
+                // for the scouts, four for the cost) and colours, the paid and free stars; the effect's rarity dots (one
+                // for N, two for R).
+                ["ScoutSceneManager.scout_gacha_buttons"] = 3, ["ScoutGachaResultDisplayer.scout_gacha_buttons"] = 3,
+                ["ScoutSceneManager.item_spr"] = 8, ["ScoutButton.top_num_img"] = 2, ["ScoutButton.bot_num"] = 4,
+                ["ScoutButton.button_images"] = 2, ["ScoutButton.hito_sprites"] = 2, ["ScoutButton.purple_num"] = 10,
+                ["ScoutButton.blue_num"] = 10, ["ScoutPopUpWindow.star_type_sprite"] = 2, ["Effect.GachaFallManager.N_R_dot_img_tr"] = 3,
+                // The crown star shop: the age buttons (close, under 15, 16 to 19, the rest), the store's back button, the
+                // purchase's OK and its stars before and after; the exchange shop's three shops (pieces, rare pieces, event).
+                ["StoreAgeConfirmation._activeButtons"] = 4, ["StorePhysical._activeButtons"] = 1,
+                ["StoreConfirmation._interactiveButtons"] = 1, ["StoreConfirmation._interactiveText"] = 2,
+                ["ItemShopManager._shopTabButton"] = 3, ["ItemShopManager._shopTabButtonSprite"] = 3,
+                ["ItemShopManager._shopTabSelectedButtonSprite"] = 3, ["ItemShopManager._productScrollView"] = 3,
+                ["ItemShopManager._productScrollViewContent"] = 3,
                 // The audition: five matches (a take number and a crystal each), three parameters (Vo, Ac, Se), fever
                 // codes 1-3, extra wins 2-4, a treasure box a rival group.
                 ["AuditionButtleWindow.spTakeNum"] = 5, ["AuditionButtleWindow.imgClystal"] = 5,
