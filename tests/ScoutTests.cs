@@ -231,9 +231,11 @@ namespace Tests
             Assert.Equal(1, account.Purchases[1]);
             Assert.True(Shows("text _moneyNumText: 900"));
 
+            // An IP drink: 10 rare pieces, five in stock, with no rare pieces at hand.
             var rare = UnityEngine.Object.FindObjectsOfType<ShopItem>().Single(i => i.transform.parent.name == "_productScrollViewContent1");
+            Assert.Contains("残り 5", rare.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
             Assert.False(rare.GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "_purchaseButton").interactable);
-            Tap("_productScrollViewContent1/_shopItemPrefab(Clone)/_purchaseButton");   // 10 rare pieces, with none
+            Tap("_productScrollViewContent1/_shopItemPrefab(Clone)/_purchaseButton");
             Assert.False(Account().Purchases.ContainsKey(3));
         }
     }
