@@ -63,6 +63,14 @@ namespace Tests
             return uid;
         }
 
+        // UserAtHome, then the footer's Stroll; returns the user's state on the server.
+        static Server.Player AtStroll(bool walkTutorials = true)
+        {
+            var p = Account(UserAtHome(walkTutorials));
+            ToStroll();
+            return p;
+        }
+
         static void ToStroll()
         {
             Tap("StrollButton");
@@ -76,9 +84,7 @@ namespace Tests
         [Fact]
         public void StrollOpensWithThePairAndTheSecondCardChangedFromTheListIsPairedOnTheServer()
         {
-            var uid = UserAtHome();
-            var p = Account(uid);
-            ToStroll();
+            var p = AtStroll();
             Assert.Contains("Name: 新田", Launcher.Look());
             Assert.Contains("Name: 結菜", Launcher.Look());
 
@@ -97,9 +103,7 @@ namespace Tests
         [Fact]
         public void AWalkStartsOnTheChosenStageAndItsTimerCountsDown()
         {
-            var uid = UserAtHome();
-            var p = Account(uid);
-            ToStroll();
+            var p = AtStroll();
             Tap("StageButton1");
             Tap("WalkStart");
             Launcher.Wait(10);
@@ -121,9 +125,7 @@ namespace Tests
         [Fact]
         public void AWalkLeftRunningEndsWhenTheUserComesBackAfterItsTimeWithTheResult()
         {
-            var uid = UserAtHome();
-            var p = Account(uid);
-            ToStroll();
+            var p = AtStroll();
             StartWalk("StageButton0");   // 30 minutes
             int money = p.Money1, intimacy = p.Cards[p.G3Card1].Intimacy;
             Tap("HomeButton");
@@ -155,9 +157,7 @@ namespace Tests
         [Fact]
         public void TheSpeedUpEndsTheWalkForACrownStarA120SecondsLeftAndTooFewStarsOpenTheShortageWindow()
         {
-            var uid = UserAtHome();
-            var p = Account(uid);
-            ToStroll();
+            var p = AtStroll();
             // The first walk's speed-up is the tutorial's, free.
             StartWalk("StageButton0");
             Tap("SpeedUp");
@@ -199,9 +199,7 @@ namespace Tests
         [Fact]
         public void StoppingAWalkEndsItWithoutAResultAndBackAtThePrepareScreen()
         {
-            var uid = UserAtHome();
-            var p = Account(uid);
-            ToStroll();
+            var p = AtStroll();
             StartWalk("StageButton0");
             int money = p.Money1;
             Tap("StopWalk");
