@@ -91,5 +91,65 @@ namespace Player
             }
             return wires.ToArray();
         }
+
+        // Improvisation, in a canvas drawn by a camera (the windows' moves read its view): the lesson's manager, its card
+        // table, its characters and its result window (found as singletons, so in the scene from the start); the adlib
+        // chance's window and its confirmation (cancel and OK, whose OK the manager's auto mode taps).
+        static ObjectSpec[] ImproScene()
+        {
+            const string confirm = "Canvas/ACConfirmation/";
+            var manager = ObjectSpec.Of("ImproSceneManager");
+            manager.Fields["ACConfirmation"] = ObjectSpec.At("Canvas/ACConfirmation");
+            manager.Fields["ACWindow"] = ObjectSpec.At("Canvas/ACWindow");
+            manager.Fields["btnAcConfirmOK"] = ObjectSpec.At(confirm + "OK");
+            var confirmation = Window("ACConfirmation", "ImproACConfirmation");
+            confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
+            confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
+            confirmation.Children = new[] { Obj("Cancel", "UnityEngine.UI.Button"), Obj("OK", "UnityEngine.UI.Button") };
+            return new[]
+            {
+                new ObjectSpec("Main Camera", "UnityEngine.Camera"),
+                new ObjectSpec("Canvas", "UnityEngine.Canvas")
+                {
+                    Fields = { ["renderMode"] = (int)UnityEngine.RenderMode.ScreenSpaceCamera, ["worldCamera"] = ObjectSpec.At("Main Camera") },
+                    Children = new[] { manager }.Concat(Roots("ImproCardDadaFrame", "ImproCharacter", "ImproResultWindow"))
+                        .Concat(new[] { Window("ACWindow"), confirmation }).ToArray(),
+                },
+            };
+        }
+
+        // A window that a S3UIChild opens (shows) and closes (hides), closed until opened.
+        static ObjectSpec Window(string name, params string[] components)
+        {
+            return new ObjectSpec(name, new[] { "S3UIChild" }.Concat(components).ToArray())
+            {
+                Active = false,
+                Fields = { ["openArgs.type"] = 0, ["closeArgs.type"] = 1 },   // S3Extensions.AnimType Activate, Deactivate
+            };
+        }
+
+        // Improvisation: a situation (the icons are copies of the template), the auto button, the menu (open, close, and
+        // back to Studio), the adlib chance (normal, crystal, none; the confirmation's cancel and OK), the result's
+        // footer (retry, Studio), closed until the result opens it.
+        static Wire[] ImproWiring()
+        {
+            const string M = "ImproSceneManager";
+            return new[]
+            {
+                new Wire(M + ".prefab_situ", "SituationIcon.OnTap") { Inactive = true },
+                new Wire(M + ".autoBtn", M + ".OnAutoBtn"),
+                new Wire(M + "/MenuButton", "ImproMenuWindow.Open"), new Wire("MenuClose", "ImproMenuWindow.OnClose", M + ".menuWindow"),
+                new Wire(M + ".menuWindow", null) { Inactive = true },
+                new Wire("ChallengeNormal", M + ".ChallengeAC(true)", M + ".ACWindow"), new Wire("ChallengeCrystal", M + ".ChallengeAC(false)", M + ".ACWindow"),
+                new Wire("NotChallenge", M + ".NotChallengeAC", M + ".ACWindow"),
+                new Wire("ImproACConfirmation/Cancel", "S3UIChild.Close"), new Wire("ImproACConfirmation/OK", "S3UIChild.Close"),
+                new Wire(M + ".m_pure", null) { Inactive = true }, new Wire(M + ".m_failScreen", null) { Inactive = true },
+                new Wire(M + "._SuccessADPopup", null) { Inactive = true },
+                new Wire("MenuStudio", M + ".GoScene_Home", M + ".menuWindow"),
+                new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
+                new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),
+                new Wire("ImproResultWindow.sceneBtns", null) { Inactive = true },
+            };
+        }
     }
 }

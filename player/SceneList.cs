@@ -128,7 +128,7 @@ namespace Player
                             .Concat(new[] { SkipWindow("AuditionButtleWindow"), SkipWindow("AuditionSkillWindow"), SkipWindow("AuditionWinOrLoseWindow") }).ToArray(),
                     },
                 },
-                ["Improvisation"] = Roots("ImproSceneManager"),
+                ["Improvisation"] = ImproScene(),
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = new[] { Scout() },
                 ["GachaEffect"] = new[] { GachaEffect() },
@@ -180,6 +180,11 @@ namespace Player
                 // The walk's start and end effects.
                 ["sansaku_effect_start"] = new ObjectSpec("sansaku_effect_start", "Effect.OpeningStartEffect"),
                 ["sansaku_effect_end"] = new ObjectSpec("sansaku_effect_end", "Effect.OpeningStartEffect"),
+                // The adlib chance's sparkle: a particle with its child layer.
+                ["adlib_chance_kira"] = new ObjectSpec("adlib_chance_kira", "UnityEngine.ParticleSystem")
+                {
+                    Children = new[] { new ObjectSpec("kira", "UnityEngine.ParticleSystem") },
+                },
             };
         }
 
@@ -212,6 +217,7 @@ namespace Player
                 ["Audition"] = AuditionWiring(),
                 ["StoryV3"] = StoryV3Wiring(),
                 ["Stroll"] = StrollWiring(),
+                ["Improvisation"] = ImproWiring(),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 ["Home"] = new[]
                 {
@@ -401,6 +407,34 @@ namespace Player
                 // The walk: the characters' eleven move routines (three kinds of four, as AnimationPlayer picks them), the
                 // two characters that move.
                 ["AnimationPlayer._csvAnimationData"] = 11, ["WalkController._currentMovingCharacetrs"] = 2,
+                // The lesson: its top and bottom parts, the two bubbles, the two currencies of a challenge, the ten
+                // challenge items, three result titles, six banners, the two faded groups, five situation places, three
+                // happy icons; the card table's remainder texts, four elements' cards, five hearts; the result's four
+                // currencies, five characters, two banners and times.
+                ["ImproSceneManager._topUIs"] = 2, ["ImproSceneManager._bottomImages"] = 2, ["ImproSceneManager.m_hukidashiGroup"] = 2,
+                ["ImproSceneManager.m_CurrencyADC"] = 2, ["ImproSceneManager._ADCSpawnPrefbas"] = 10, ["ImproSceneManager._ADCResultTitles"] = 3,
+                ["ImproSceneManager.m_switchBanner"] = 6, ["ImproSceneManager._fadeForADC"] = 2, ["ImproSceneManager.iconPos"] = 5,
+                ["ImproSceneManager.pos_happyIcon"] = 3,
+                ["ImproMenuWindow.m_trumpCardType"] = 4, ["ImproCardDadaFrame._allTextInsideRemainder"] = 5, ["ImproCardDadaFrame.m_trumpCardType"] = 5,
+                ["ImproCardDadaFrame.imgIntimacyFrame"] = 5, ["ImproCardDadaFrame.imgIntimacy"] = 5,
+                ["ImproResultWindow.m_currency"] = 4, ["ImproResultWindow.charaIcon"] = 5, ["ImproResultWindow.m_banner"] = 2,
+                ["ImproResultWindow.m_timerBanner"] = 2, ["ImproResultWindow.m_time"] = 2,
+                ["ImproACConfirmation._modifableText"] = 4, ["ImproACConfirmation.m_costTypes"] = 3, ["ImproACConfirmation.m_buttonImgs"] = 2,
+                // The adlib chance's rewards: their texts, frames, bars and the parameters (Vo, Ac, Se); the success and
+                // fail windows; a situation's drops; the result's characters' hearts.
+                ["ImproItemCoins._updateTextInformation"] = 4, ["ImproItemCoins._changeIcon"] = 4, ["ImproItemCtExp._modifiableText"] = 4,
+                ["ImproItemCtExp._bars"] = 2, ["ImproItemCtExp._moveMeAtCleanUp"] = 4, ["ImproItemFever._updateTextInformation"] = 1,
+                ["ImproItemFever._availableImages"] = 2, ["ImproItemGet._updateTextInformation"] = 4, ["ImproItemGet._frames"] = 3,
+                ["ImproItemHappy._currentHappyImgs"] = 3, ["ImproItemIntimicy.imgIntimacyFrame"] = 5, ["ImproItemIntimicy.imgIntimacy"] = 5,
+                ["ImproItemIntimicy.imgGlow"] = 5, ["ImproItemParams.m_params"] = 3, ["ImproItemParams.m_displayText"] = 3,
+                ["ImproItemParams.m_filler"] = 3, ["ImproItemParams.m_whiteGlower"] = 3, ["ImproItemParams.m_currentValue"] = 3,
+                ["ImproItemParams.m_burshupMove"] = 3, ["ImproItemRank._updateTextInformation"] = 5, ["ImproItemStamina._updateTextInformation"] = 3,
+                ["ImproFail.m_activeButtons"] = 1, ["ImproFail.m_frames"] = 4, ["ImproSuccessConfirmation._activeButtons"] = 1,
+                ["ImproSuccessConfirmation.m_corderImage"] = 2, ["SituationIcon.getItem"] = 5,
+                ["ImproResultCharaIcon.imgIntimacy"] = 5, ["ImproResultCharaIcon.imgIntimacyFrame"] = 5,
+                // A reward's icon: its frames by rarity (three, and the fourth that pieces and stars take) and the four currencies;
+                // a reward window's close button.
+                ["itemFactory.m_frames"] = 4, ["itemFactory.m_pieces"] = 4, ["popupMission.m_activeButtons"] = 1,
             };
         }
     }

@@ -198,7 +198,8 @@ namespace Server
         }
 
         // The lucky chance that an act made occur: typeCode 0 passes it, 1 pays its cost and succeeds by its rate,
-        // 2 pays crown stars (sp_cost_count) and succeeds. Success grants its return.
+        // 2 pays crown stars (sp_cost_count) and succeeds. Success grants its return, a failure the drop row
+        // failure_return_id (the consolation that the client shows).
         JsonObject G1Lucky(Call c)
         {
             var p = c.P;
@@ -209,7 +210,12 @@ namespace Server
             if (type == 1 && !Rules.Spend(p, lucky.Int("cost_type_code"), 0, lucky.Int("cost_count"))) return Fail(Codes.TooFew);
             if (type == 2 && !Rules.Spend(p, 3, 0, lucky.Int("sp_cost_count"))) return Fail(Codes.TooFew);
             var success = type == 2 || (type == 1 && p.Random.Next(100) < lucky.Int("success_rate"));
-            if (success) Rules.Grant(p, lucky.Int("return_type_code"), lucky.Int("return_id"), lucky.Int("return_count"), c.Now);
+            // The return's type as the client reads it: 1 an item, 2 pieces, 3 rare pieces, 4 crown stars (drop types 6, 1, 2, 3).
+            var returnType = lucky.Int("return_type_code");
+            if (success && returnType >= 1 && returnType <= 4)
+                Rules.Grant(p, new[] { 0, 6, 1, 2, 3 }[returnType], lucky.Int("return_id"), lucky.Int("return_count"), c.Now);
+            var consolation = type == 1 && !success ? Tables.ById("mst_drop", lucky.Int("failure_return_id")) : null;
+            if (consolation != null) Rules.Grant(p, consolation.Int("drop_type_code"), consolation.Int("tgt_id"), consolation.Int("tgt_count"), c.Now);
             p.G1Lucky = 0;
             var result = new JsonObject { ["challengeLuckyId"] = lucky.Id, ["failureFlag"] = success ? 0 : 1 };
             if (success)

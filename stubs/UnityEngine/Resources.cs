@@ -50,6 +50,7 @@ namespace UnityEngine
             (new Regex("(_mask|_mask_\\d+|_loop_bg|_flash|_ef_add_\\d+|_flash_add)$"), "UnityEngine.Texture2D"),
             (new Regex("^gacha_((r|sr|ssr)(_up|_ball|_fade_ball|_fog|_star|_stroke1|_shine|_halo)?|stage_(r|sr|ssr)|kyara_silouette)$|_pr$"), "UnityEngine.GameObject"),
             (new Regex("^(element_|gacha_name_waku_)"), "UnityEngine.Texture2D"),
+            (new Regex("^(white_curtain|adlib_chance_anim|adlib_star_after_pass_group)$"), "UnityEngine.GameObject"),
         };
 
         // The folder of text assets: a setting (UNITY_RESOURCES) or Resources/ beside the program.
