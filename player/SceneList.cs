@@ -88,6 +88,15 @@ namespace Player
                     new Wire("V2Load.V2ResourceManager.total_bar_text", null, "V2Load.V2ResourceManager.LoadWindow"),
                     new Wire("V2Load.V2ResourceManager.single_bar", null, "V2Load.V2ResourceManager.LoadWindow/single"),
                     new Wire("V2Load.V2ResourceManager.single_bar_text", null, "V2Load.V2ResourceManager.LoadWindow/single"),
+                    // The characters' dialogue over the scenes: a tap on its curtain shows the next line; closed until a
+                    // dialogue starts. The slides: the arrows turn the pages, the close button ends them.
+                    new Wire("KyaraOverSceneDialogueController.black_cur", "KyaraOverSceneDialogueController.SwipeIndex") { Inactive = true },
+                    new Wire("KyaraOverSceneDialogueController.kyara_img", null) { Inactive = true },
+                    new Wire("KyaraOverSceneDialogueController.serifu_img", null) { Inactive = true },
+                    new Wire("SlideWinController.rigth_butt", "SlideWinController.SwipeIndex(1)") { Inactive = true },
+                    new Wire("SlideWinController.left_butt", "SlideWinController.SwipeIndex(-1)") { Inactive = true },
+                    new Wire("SlideWinController.close_button", "SlideWinController.CloseWin") { Inactive = true },
+                    new Wire("SlideWinController.main_win", null) { Inactive = true }, new Wire("SlideWinController.black_cur", null) { Inactive = true },
                 },
                 ["Title"] = TitleWiring(),
                 ["StoryV3"] = StoryV3Wiring(),
