@@ -147,8 +147,10 @@ namespace Player
                     Button("Full_Box"),
                     Button("Wait_Box"),
                     Box("TestLoadBox", Obj("TestLoadBox_Input"), Obj("TestLoadBox_Message"), Obj("TestLoadBox_EnterButton")),
-                    Box("SettingBox", Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Button("SettingBox_Ok"), Button("SettingBox_Cancel"),
-                        Button("SettingBox_Default"), Button("SettingBox_Push"))),
+                    Box("SettingBox", new[] { Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Button("SettingBox_Ok"), Button("SettingBox_Cancel"),
+                        Button("SettingBox_Default"), Button("SettingBox_Push_Button") }.Concat(new[] { "Bgm", "VO", "SE", "Tran" }.SelectMany(v => new[]
+                        { Obj("SettingBox_" + v + "_Slider", "UnityEngine.UI.Slider"), Obj("SettingBox_" + v + "_Value") })).Concat(new[] { "On", "OnBar", "Off", "OffBar", "Base" }
+                        .Select(v => Obj("SettingBox_Push_" + v))).ToArray())),
             };
         }
 
@@ -176,7 +178,7 @@ namespace Player
                 new Wire(U + "LogBox/LogBox_CloseButton", M + "Click_Log_CloseButton"), new Wire(U + "Full_Box", M + "Click_Menu_Full_CloseButton"),
                 new Wire(U + "Wait_Box", M + "Click_Wait_Box"), new Wire(U + "SettingBox/SettingBox_Ok", M + "Click_Option_Ok"),
                 new Wire(U + "SettingBox/SettingBox_Cancel", M + "Click_Option_Cancel"), new Wire(U + "SettingBox/SettingBox_Default", M + "Click_Option_Default"),
-                new Wire(U + "SettingBox/SettingBox_Push", M + "Click_Option_Push_Button"),
+                new Wire(U + "SettingBox/SettingBox_Push_Button", M + "Click_Option_Push_Button"),
             };
             for (int i = 1; i <= 2; i++) wires.Add(new Wire(U + "SelectBox/Select_" + i + "_Block/Select_" + i, M + "Click_Selection_" + i));
             wires.AddRange(StoryV3Menu.Select(b => new Wire(U + "MenuBox/" + b.Key, M + b.Value)));
