@@ -1,0 +1,373 @@
+// The story part's jobs, through the start's joining: the Story scene (its tabs, lists and tutorial), a story of each
+// kind started into the story player, the player itself (lines, choice, log, skip, the read reward, the way back), the
+// prologues' tutorial steps, and the Story_PrologueX mock.
+using System.Linq;
+using EngineStandIn;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("game")]
+    public class StoryTests
+    {
+        static Server.Player Account() { return Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID")); }
+
+        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen\n" + Launcher.Look()); }
+
+        static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
+
+        // A new user at the title: terms, names and birthday, then loginAPI makes the user on the server.
+        static void NewUser()
+        {
+            Tap("tap_to_start");
+            Launcher.Wait(1);
+            Launcher.Tap("AcceptDownload");     // only a phone without a tutorial step asks
+            Launcher.Wait(1);
+            Tap("AcceptKiyaku");
+            Launcher.Wait(1);
+            Type("game_username", "ひかり");
+            Type("month_input", "4");
+            Type("day_input", "3");
+            Tap("new_user_appact_button");
+            Launcher.Wait(1);
+            Tap("ConfirmNewUser");
+            Launcher.Wait(5);
+        }
+
+        // A user past the tutorial at Home: the title's developer window sets every tutorial done (SetAllTutorialDone)
+        // and a new user logs in; with allCards, the Cheat scene's card button gives every card (cheatCardAPI); then the
+        // resources are downloaded (the title's update dialog).
+        static void NewUserAtHome(bool allCards = false)
+        {
+            Phone.BootNew("SplashScreen");
+            Launcher.Wait(2);
+            Tap("Dev_button");
+            Launcher.Wait(1);
+            Tap("SetAllTutorialDone");
+            NewUser();
+            if (allCards)
+            {
+                Tap("Click_DebugButton_Cheat");
+                Launcher.Wait(5);
+                Tap("CheatCard");
+                Launcher.Wait(3);
+            }
+            Tap("buttons0");
+            Launcher.Wait(20);
+            Assert.Equal("Home", Launcher.SceneName);
+        }
+
+        // What a scene change button does (the footer's SceneChangeCtrl): LoadSceneDataManager.LoadScene.
+        static void LoadScene(string scene, float seconds = 10)
+        {
+            var manager = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().FullName == "Data.LoadSceneDataManager");
+            manager.GetType().GetMethod("LoadScene").Invoke(manager, new object[] { scene });
+            Launcher.Wait(seconds);
+            Assert.Equal(scene, Launcher.SceneName);
+        }
+
+        // Taps each button in turn, as the screens it opens load.
+        static void Open(params string[] buttons)
+        {
+            foreach (var b in buttons)
+            {
+                Tap(b);
+                Launcher.Wait(3);
+            }
+        }
+
+        // The story player's skip (from its menu), confirmed: the end of the story.
+        static void Skip()
+        {
+            Tap("MenuBox_Button_MenuBack");
+            Tap("MenuBox_Button_Skip");
+            Tap("InformationBox_EnterButton");
+            Launcher.Wait(3);
+        }
+
+        static void Read(string story, string voice = "VoiceOn")
+        {
+            Tap(story);
+            Launcher.Wait(1);
+            Tap(voice);
+            Launcher.Wait(10);
+            Assert.Equal("StoryV3", Launcher.SceneName);
+        }
+
+        // The story player's character slots in use (S3StoryV3Manager.Objects.Characters): their characters' names.
+        static string[] CharactersShown()
+        {
+            var manager = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().FullName == "Story.S3StoryV3Manager");
+            var objects = manager.GetType().GetField("Objects").GetValue(manager);
+            var slots = (System.Collections.IEnumerable)objects.GetType().GetField("Characters").GetValue(objects);
+            return slots.Cast<object>().Where(u => (int)u.GetType().GetField("Flag_Used").GetValue(u) == 1)
+                .Select(u => (string)u.GetType().GetField("CharaNameID").GetValue(u)).ToArray();
+        }
+
+        static void TapThrough(string name, int times)
+        {
+            for (int i = 0; i < times; i++) Tap(name);
+        }
+
+        [Fact]
+        public void TheStoryScreenOpensItsTabsWithTheScenarioListAndTheFirstVisitRunsTheTutorial()
+        {
+            NewUserAtHome();
+            PlayerPrefs.DeleteKey("StorySelect_tutorial");      // never seen the story screen
+            LoadScene("Story");
+
+            var screen = Launcher.Look();
+            Assert.Contains("button MainStoryButton", screen);
+            Assert.Contains("button OffRecordStoryButton", screen);
+            // The teacher's dialogue, the six slides, then his advice; the unit stories' guide is shown last.
+            Assert.Contains("ここはストーリーの宝庫だ", screen);
+            TapThrough("black_cur", 3);
+            Launcher.Wait(1);
+            TapThrough("rigth_butt", 5);
+            Tap("close_button");
+            Launcher.Wait(1);
+            Assert.Contains("一つ大事なことを言い忘れた", Launcher.Look());
+            TapThrough("black_cur", 6);
+            Launcher.Wait(1);
+            Assert.NotNull(GameObject.Find("Tutorial1"));
+            Assert.Equal(0, PlayerPrefs.GetInt("StorySelect_tutorial", -1));
+        }
+
+        [Fact]
+        public void TheStoryTutorialsLaterStepsEachShowTheirOwnLinesThenEnd()
+        {
+            NewUserAtHome();
+            // After the first unit story (StoryV3 moves 2 or 3 to 4): the unit rank lines, then the tutorial ends.
+            PlayerPrefs.SetInt("StorySelect_tutorial", 4);
+            LoadScene("Story");
+            Assert.Contains("ユニスト読了", Launcher.Look());
+            TapThrough("black_cur", 7);
+            Launcher.Wait(1);
+            Assert.Equal(11, PlayerPrefs.GetInt("StorySelect_tutorial"));
+            Assert.DoesNotContain("ユニスト読了", Launcher.Look());
+
+            // A step of 2 or 3 becomes 4 when a story ends, and the story screen then shows step 4's lines.
+            PlayerPrefs.SetInt("StorySelect_tutorial", 2);
+            Open("MainStoryButton");
+            Read("Story1");
+            Skip();
+            Assert.Equal(4, PlayerPrefs.GetInt("StorySelect_tutorial"));
+            Tap("InformationBox_EnterButton");
+            Launcher.Wait(10);
+            Assert.Contains("ユニスト読了", Launcher.Look());
+            TapThrough("black_cur", 7);
+            Launcher.Wait(1);
+
+            // A step left at 1: only the last two slides, then it ends.
+            PlayerPrefs.SetInt("StorySelect_tutorial", 1);
+            LoadScene("Home");
+            LoadScene("Story");
+            Assert.Equal(10, PlayerPrefs.GetInt("StorySelect_tutorial"));
+            Tap("rigth_butt");
+            Tap("close_button");
+            Launcher.Wait(1);
+            Assert.Equal(11, PlayerPrefs.GetInt("StorySelect_tutorial"));
+        }
+
+        [Fact]
+        public void AMainStoryStartsInTheStoryPlayerAndTheStoryScreenComesBackToItsList()
+        {
+            NewUserAtHome();
+            LoadScene("Story");
+            Open("MainStoryButton");
+            var list = Launcher.Look();
+            Assert.Contains("text StoryName: 第1話 入学", list);
+            Assert.Contains("button Story2 (not interactable)", list);   // locked until the first is read
+            Read("Story1");
+            Assert.Contains("text ChatBox_Message: 第1話のはじまり。", Launcher.Look());
+
+            Skip();
+            Tap("InformationBox_EnterButton");
+            Launcher.Wait(10);
+            // Back to the main story's list (the story read is resumed), where the second story is open now.
+            Assert.Equal("Story", Launcher.SceneName);
+            var back = Launcher.Look();
+            Assert.Contains("text StoryName: 第2話 出会い", back);
+            Assert.Contains("button Story2", back);
+            Assert.DoesNotContain("button Story2 (not interactable)", back);
+        }
+
+        [Fact]
+        public void UnitEventAndOffRecordStoriesStartTheirOwnPages()
+        {
+            NewUserAtHome(allCards: true);
+            // A unit's story (without voice) and an event's; coming back, the story screen opens that list again
+            // (the last story resumed).
+            foreach (var kind in new[] { new[] { "UnitStoryButton", "Unit1", "VoiceOff", "ユニット結成だ。", "ユニット第1話" },
+                new[] { "EventStoryButton", "EventButton", "VoiceOn", "星空イベント開幕！", "イベント第1話" } })
+            {
+                LoadScene("Home");
+                LoadScene("Story");
+                Open(kind[0], kind[1]);
+                Read("Story1", kind[2]);
+                Assert.Contains(kind[3], Launcher.Look());
+                LoadScene("Story");
+                Assert.Contains("text StoryName: " + kind[4], Launcher.Look());
+            }
+
+            LoadScene("Home");
+            LoadScene("Story");
+            Open("OffRecordStoryButton", "Chara4");
+            Assert.Contains("text Readable: 解放  1 / 1", Launcher.Look());
+            Tap("CardPrefabs(Clone)");
+            Launcher.Wait(2);
+            Assert.Contains("text StoryName: 星空の約束", Launcher.Look());
+            Tap("Readable");
+            Launcher.Wait(1);
+            Tap("VoiceOn");
+            Launcher.Wait(10);
+            Assert.Equal("StoryV3", Launcher.SceneName);
+            Assert.Contains("星空を見に行こう。", Launcher.Look());
+        }
+
+        [Fact]
+        public void TheStoryPlayerShowsTheLinesTheChoiceTheLogAndTheSettingsThenGivesTheReadReward()
+        {
+            NewUserAtHome();
+            int stars = Account().FreeMoney3;
+            LoadScene("Story");
+            Open("MainStoryButton");
+            Read("Story1");
+            Assert.Contains("text ChatBox_Title: 新田", Launcher.Look());
+            // The character and the music that the first lines bring on.
+            Assert.Equal(new[] { "arata" }, CharactersShown());
+            Assert.NotNull(GameObject.Find("Music_Slot_BGM").GetComponent<AudioSource>().clip);
+
+            // A choice, and the line of the branch chosen.
+            Tap("ChatBox");
+            Launcher.Wait(2);
+            Assert.Contains("text Select_1_Text: 部活に行く", Launcher.Look());
+            Tap("Select_1");
+            Launcher.Wait(2);
+            Assert.Contains("text ChatBox_Message: 部活に行こう！", Launcher.Look());
+
+            // The log holds the lines read; the settings keep their default volumes.
+            Tap("MenuBox_Button_MenuBack");
+            Tap("MenuBox_Button_Log");
+            Assert.Contains("text MainMessage: 第1話のはじまり。", Launcher.Look());
+            Tap("LogBox_CloseButton");
+            Tap("MenuBox_Button_MenuBack");
+            Tap("MenuBox_Button_Option");
+            Tap("SettingBox_Default");
+            Tap("SettingBox_Ok");
+            Assert.Equal(0.15f, PlayerPrefs.GetFloat("volume_BGM"));
+            Assert.Equal(0.6f, PlayerPrefs.GetFloat("volume_Voice"));
+
+            // The end: scenarioStartAPI records the read and gives its reward, which the window shows.
+            Tap("ChatBox");
+            Launcher.Wait(3);
+            var reward = Launcher.Look();
+            Assert.Contains("text InformationBox_Title: ストーリーボーナス", reward);
+            Assert.Contains("text SinglePresentName: クラウンスター", reward);
+            Assert.Contains("1:1", Account().Read);
+            Assert.Equal(stars + 5, Account().FreeMoney3);
+            Tap("InformationBox_EnterButton");
+            Launcher.Wait(10);
+            Assert.Equal("Story", Launcher.SceneName);
+        }
+
+        [Fact]
+        public void AStoryReadAgainGivesNoRewardAndOffersTheNextStory()
+        {
+            NewUserAtHome();
+            LoadScene("Story");
+            Open("MainStoryButton");
+            Read("Story1");
+            Skip();
+            Tap("InformationBox_EnterButton");
+            Launcher.Wait(10);
+            int stars = Account().FreeMoney3;
+
+            // Read again in auto mode: the lines go on by themselves, the choice waits for a tap.
+            Read("Story1");
+            Tap("MenuBox_Button_MenuBack");
+            Tap("MenuBox_Button_Auto");
+            Launcher.Wait(10);
+            Tap("Select_2");
+            Launcher.Wait(15);
+            // No reward this time: the window asks for the next story, now open; no goes back to the list.
+            var next = Launcher.Look();
+            Assert.DoesNotContain("ストーリーボーナス", next);
+            Assert.Contains("次のストーリーを", next);
+            Assert.Equal(stars, Account().FreeMoney3);
+            Tap("InformationBox_CancelButton");
+            Launcher.Wait(10);
+            Assert.Equal("Story", Launcher.SceneName);
+        }
+
+        [Fact]
+        public void TheProloguesMoveTheTutorialOnToTheMovieThenTheNextPrologueThenHome()
+        {
+            // A new user's first login plays prologue 1; its end moves the tutorial from 1 to 2 and shows the movie.
+            Phone.BootNew("SplashScreen");
+            Launcher.Wait(2);
+            NewUser();
+            Tap("buttons0");
+            Launcher.Wait(5);
+            Assert.Equal("StoryV3", Launcher.SceneName);
+            TapThrough("ChatBox", 2);
+            Launcher.Wait(3);
+            Tap("InformationBox_EnterButton");
+            Launcher.Wait(5);
+            Assert.Equal("Movie", Launcher.SceneName);
+            Assert.Equal(2, PlayerPrefs.GetInt("tutorial"));
+
+            // After the scout's tutorial draw (tutorial 4, set as the scout scene leaves it) the login plays prologue 2,
+            // whose end moves it to 5 and plays prologue 3, whose end moves it to 6, records the first main story
+            // (scenarioStartAPI) and goes Home.
+            PlayerPrefs.SetInt("tutorial", 4);
+            Launcher.Boot("Title");
+            Launcher.Wait(1);
+            Tap("tap_to_start");
+            Launcher.Wait(5);
+            Tap("buttons0");
+            Launcher.Wait(5);
+            foreach (var prologue in new[] { new { Line = "スカウトおつかれさま。", Step = 5 }, new { Line = "さあ、ホームへ行こう。", Step = 6 } })
+            {
+                Assert.Contains(prologue.Line, Launcher.Look());
+                Tap("ChatBox");
+                Launcher.Wait(3);
+                Tap("InformationBox_EnterButton");
+                Launcher.Wait(15);
+                Assert.Equal(prologue.Step, PlayerPrefs.GetInt("tutorial"));
+            }
+            Assert.Contains("1:1", Account().Read);
+            Assert.Equal("Home", Launcher.SceneName);
+        }
+
+        [Fact]
+        public void StoryPrologueXShowsOneStepAVisitThenGoesToTheMovieItselfOrHome()
+        {
+            // On its own: the first step, then its OK goes to the movie.
+            Phone.BootNew("Story_PrologueX");
+            Assert.Contains("プロローグ１を表示中", Launcher.Look());
+            Launcher.Wait(3);
+            Assert.Contains("プロローグ１を読み終わりました！", Launcher.Look());
+            Tap("OK");
+            Launcher.Wait(1);
+            Assert.Equal("Movie", Launcher.SceneName);
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorial_isFinishedPrologue1"));
+
+            // Reached by a user with the over-scene managers: the second step comes back to itself, the third goes Home.
+            NewUserAtHome();
+            PlayerPrefs.SetInt("tutorial_isFinishedPrologue1", 1);
+            LoadScene("Story_PrologueX");
+            Assert.Contains("プロローグ２を読み終わりました！", Launcher.Look());
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorial_isFinishedPrologue2"));
+            Tap("OK");
+            Launcher.Wait(10);
+            Assert.Equal("Story_PrologueX", Launcher.SceneName);
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorial_isFinishedPrologue3"));
+            Tap("OK");
+            Launcher.Wait(10);
+            Assert.Equal("Home", Launcher.SceneName);
+        }
+    }
+}
