@@ -16,6 +16,19 @@ namespace Player
         // A popup that asks whether to read a story with voice or without.
         static ObjectSpec ReadStoryWindow() { return new ObjectSpec("ReadStoryWindow") { Active = false, Children = new[] { Obj("VoiceOn", "UnityEngine.UI.Button"), Obj("VoiceOff", "UnityEngine.UI.Button") } }; }
 
+        // The characters' dialogue over the scenes: its speech bubble (serifu_img) fades as a group (serifu_canvas) with
+        // the text inside it.
+        static ObjectSpec Dialogue()
+        {
+            const string bubble = "OverScenes/KyaraOverSceneDialogueController/serifu_img";
+            var dialogue = ObjectSpec.Of("KyaraOverSceneDialogueController");
+            dialogue.Children = new[] { new ObjectSpec("serifu_img", "UnityEngine.UI.Image", "UnityEngine.CanvasGroup") { Children = new[] { Obj("serifu_text", "UnityEngine.UI.Text") } } };
+            dialogue.Fields["serifu_img"] = ObjectSpec.At(bubble);
+            dialogue.Fields["serifu_canvas"] = ObjectSpec.At(bubble);
+            dialogue.Fields["serifu_text"] = ObjectSpec.At(bubble + "/serifu_text");
+            return dialogue;
+        }
+
         // The manager object (APICallerStory with the rank, the resume and the tutorial), the story data of the four
         // kinds (APIGetterStory, main, unit, off-record, event), and under SafeArea the screens that StoryStartController
         // finds by name: the select screen with a tab button a kind, the main story list, the unit choice and its list,

@@ -25,7 +25,8 @@ namespace Player
                     "Data.PuReDataManager", "Data.EventDataManager", "Data.WalkDataManager", "Data.GachaDataManager",
                     "Data.ShopDataManager", "Data.CodeDefManager", "Data.TwiineDataManager", "LocalNotificationController",
                     "ShopManager", "AudioSystem.AudioManager", "MenuOptionManager", "SortInfoDepository", "Purchaser",
-                }.Select(c => c == loadScene.Components[0] ? loadScene : c == "ShopManager" ? Shop() : ObjectSpec.Of(c)).ToArray(),
+                }.Select(c => c == loadScene.Components[0] ? loadScene : c == "ShopManager" ? Shop() : c == "KyaraOverSceneDialogueController" ? Dialogue()
+                    : ObjectSpec.Of(c)).ToArray(),
             };
         }
 
