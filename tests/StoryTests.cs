@@ -329,11 +329,13 @@ namespace Tests
             Launcher.Wait(5);
             Tap("buttons0");
             Launcher.Wait(5);
-            foreach (var prologue in new[] { new { Line = "スカウトおつかれさま。", Step = 5 }, new { Line = "さあ、ホームへ行こう。", Step = 6 } })
+            // Each prologue's window shows the first main story's reward item of its own number (piece, rare piece).
+            foreach (var prologue in new[] { new { Line = "スカウトおつかれさま。", Reward = "ピース", Step = 5 }, new { Line = "さあ、ホームへ行こう。", Reward = "レアピース", Step = 6 } })
             {
                 Assert.Contains(prologue.Line, Launcher.Look());
                 Tap("ChatBox");
                 Launcher.Wait(3);
+                Assert.Contains("text SinglePresentName: " + prologue.Reward + "\n", Launcher.Look());
                 Tap("InformationBox_EnterButton");
                 Launcher.Wait(15);
                 Assert.Equal(prologue.Step, PlayerPrefs.GetInt("tutorial"));
