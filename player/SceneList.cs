@@ -59,31 +59,54 @@ namespace Player
             };
         }
 
-        // The card list where its code looks first ("Canvas/SafeArea/CardList/..."): the list and the unit editor, and
-        // what the scene holds beside them.
+        // The card list where its code looks first ("Canvas/SafeArea/CardList/..."): the list, the unit editor, the order
+        // button and the sort window (a button a sort type and a box a narrow condition, each with its number), and what
+        // the scene holds beside them.
         static ObjectSpec CardListCanvas(ObjectSpec unitEditor, params ObjectSpec[] beside)
         {
-            var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor } };
+            const string window = "Canvas/SafeArea/CardList/SortWindow/";
+            var sort = new ObjectSpec("SortWindow", "SortButtonDirector")
+            {
+                Children = Enumerable.Range(0, 15).Select(i => new ObjectSpec("Sort" + i, "SortButton") { Fields = { ["thisID"] = i } })
+                    .Concat(Enumerable.Range(0, 15).Select(i => new ObjectSpec("Narrow" + i, "NarrowCheckbox") { Fields = { ["boxID"] = i } })).ToArray(),
+            };
+            sort.Fields["_SortButtons"] = Enumerable.Range(0, 15).Select(i => ObjectSpec.At(window + "Sort" + i)).ToArray();
+            sort.Fields["_NarrowCheckboxes"] = Enumerable.Range(0, 15).Select(i => ObjectSpec.At(window + "Narrow" + i)).ToArray();
+            var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor, ObjectSpec.Of("OrderButton"), sort } };
             return new ObjectSpec("Canvas") { Children = new[] { new ObjectSpec("SafeArea") { Children = new[] { cardList }.Concat(beside).ToArray() } } };
         }
 
-        // Studio: its manager with the rank header, the event top, the producer race deck, and the unit editor of the
-        // party change (not the dorm's).
+        // The unit editor with its OK button (the select-all screen's: UnitSelectOKButton), and the name field.
+        static ObjectSpec UnitEditor(bool inDorm)
+        {
+            var unitEditor = new ObjectSpec("UnitEditor", "UnitEditor")
+            {
+                Children = new[] { new ObjectSpec("OKButton", "UnityEngine.UI.Button", "UnitSelectOKButton"), new ObjectSpec("UnitNameInput", "UnitNameInput", "UnityEngine.UI.InputField") },
+            };
+            unitEditor.Fields["inDorm"] = inDorm;
+            unitEditor.Fields["OKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
+            unitEditor.Fields["_UnitNameInput"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/UnitNameInput");
+            return unitEditor;
+        }
+
+        // Studio: its manager with the rank header and the producer race deck, the event top, its sounds, and the unit
+        // editor of the party change (not the dorm's) with its select-all button.
         static ObjectSpec[] StudioScene()
         {
-            var unitEditor = ObjectSpec.Of("UnitEditor");
-            unitEditor.Fields["inDorm"] = false;
+            var selectAll = ObjectSpec.Of("StudioUnitSelectButton");
+            selectAll.Fields["SelectAllOKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
             return new[]
             {
-                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController"), ObjectSpec.Of("EventController"),
-                ObjectSpec.Of("PuReDeckController"), CardListCanvas(unitEditor),
+                // The producer race deck reads the rank header's stamina from its own object, as the manager does.
+                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController"),
+                ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"), CardListCanvas(UnitEditor(false), selectAll),
             };
         }
 
         static ObjectSpec[] DormScene()
         {
             return new[] { new ObjectSpec("APIControllerInDorm", "APIControllerInDorm", "PlayerRankController"), ObjectSpec.Of("DormItemManager"),
-                CardListCanvas(ObjectSpec.Of("UnitEditor")) };
+                CardListCanvas(UnitEditor(true)) };
         }
 
         public static Dictionary<string, ObjectSpec> Prefabs()
@@ -103,6 +126,7 @@ namespace Player
             return new Dictionary<string, Wire[]>
             {
                 ["Title"] = TitleWiring(),
+                ["Studio"] = StudioWiring(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -116,6 +140,41 @@ namespace Player
                     + "Scenario3 ScenarioCard SpotTalk2 Card UserRank NowTime Walk2 Walk APIErrorType1 APIErrorType2 EtudeDropCheck EtudeTimeCheck EtudeProgress")
                     .Split(' ').Select(t => new Wire("Test_" + t + "_Progress", "TransferManager.StartTest(Test_" + t + "_Progress)")).ToArray(),
             };
+        }
+
+        // Studio: a studio's and a stage's buttons and the start; the party change (select all, OK, clear, the name).
+        static Wire[] StudioWiring()
+        {
+            const string S = "StudioAPIController", U = "UnitEditor";
+            var wires = new List<Wire>();
+            for (int i = 0; i < 6; i++) wires.Add(new Wire("Studio" + (i + 1), S + ".G1PlayingConfirm(" + i + ")", S + ".StudioList"));
+            for (int i = 0; i < 4; i++) wires.Add(new Wire("Stage" + (i + 1) + "Detail", S + ".StageDetailOnclick(" + i + ")", S + ".EtudeList1"));
+            wires.Add(new Wire(S + ".G1StartBtn", S + ".G1Start"));
+            for (int i = 0; i < 6; i++) wires.Add(new Wire("Audition" + (i + 1), S + ".CallAuditionReadyAPI(" + i + ")", S + ".StudioList"));
+            for (int i = 1; i <= 3; i++) wires.Add(new Wire("Rival" + i, S + ".SetRivalConfirm(" + i + ")", S + ".StudioPVP"));
+            wires.Add(new Wire("AuditionStart", S + ".AuditionStartDetect", S + ".RivalConfirm"));
+            wires.Add(new Wire("EventTop", S + ".ToeventTop", S + ".StudioList"));
+            wires.Add(new Wire("EventRanking", "EventController.EventButton1", S + ".EventGameobject"));
+            wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
+            wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
+            wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart"));
+            wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick"));
+            wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
+            wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
+            wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit"));
+            return wires.Concat(SortWiring()).ToArray();
+        }
+
+        // The card list's sort window (open, a sort type, a narrow box, confirm, cancel) and order button.
+        static IEnumerable<Wire> SortWiring()
+        {
+            const string D = "SortButtonDirector", window = "/Canvas/SafeArea/CardList/SortWindow/";
+            yield return new Wire("SortOpen", D + ".SortWindowOpen");
+            for (int i = 0; i < 15; i++) yield return new Wire(window + "Sort" + i, "SortButton.OnClick");
+            for (int i = 0; i < 15; i++) yield return new Wire(window + "Narrow" + i, "NarrowCheckbox.Onclick");
+            yield return new Wire("SortOK", D + ".ChangeSort");
+            yield return new Wire("SortCancel", D + ".SortCansel");
+            yield return new Wire("/Canvas/SafeArea/CardList/OrderButton", "OrderButton.OnClick");
         }
 
         static Wire[] TitleWiring()
@@ -183,10 +242,12 @@ namespace Player
                 ["UnitEditor.PlayingTabs"] = 5, ["UnitEditor._UnitCards"] = 55, ["UnitEditor.SubUnitImages"] = 10,
                 ["UnitEditor._SubUnitCards"] = 10, ["UnitEditor.FrameSprites"] = 4, ["UnitEditor.ElementSprites"] = 4,
                 ["UnitEditor.GroupSprites"] = 7, ["UnitEditor.SkillLinkRaritySprite"] = 4,
-                ["UnitCard.Hearts"] = 5, ["UnitCard.HeartImages"] = 5, ["UnitCard.Stars"] = 4,
+                ["UnitCard.Hearts"] = 5, ["UnitCard.HeartImages"] = 5, ["UnitCard.Stars"] = 4, ["SelectedCardIcon.RarityFrames"] = 4,
                 ["PageChange.page"] = 5, ["PageChange.point"] = 5,
                 // The studio's names and bases of its 14 studios (the event's the last).
-                ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14,
+                ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14, ["StudioAPIController.BestScore"] = 7,
+                ["EventController.Base"] = 3, ["EventController.Off"] = 3, ["EventController.RankPage"] = 3, ["EventController.RankBanner"] = 3,
+                ["UnitTab1.ImproUnits"] = 5, ["UnitTab1.AuditionUnits"] = 5, ["UnitTab2.ButtonSelected"] = 5, ["ArrowButton.ButtonSelected"] = 5,
             };
         }
     }

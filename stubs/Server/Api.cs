@@ -203,6 +203,7 @@ namespace Server
             p.G1.Since = c.Now;
             p.G2.Value = Rules.G2Max;
             p.G2.Since = c.Now;
+            p.G1Party = p.G2Party = 1;    // the last studio and audition unit: the first until one is played
             p.Items[10001] = 5;
             p.Items[50001] = 1;
             for (int no = 1; no <= 5; no++) p.Parties.Add(new Party { Type = 1, No = no, Name = "ユニット" + no });

@@ -105,6 +105,8 @@ namespace UnityEngine
 
         public Transform GetChild(int index)
         {
+            // A placeholder has the children that the code counts on, as it has those that it finds by name.
+            while (index >= children.Count && index >= 0 && gameObject.placeholder) Placeholders.BlankChild(this, "Child" + children.Count);
             if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
             return children[index];
         }
