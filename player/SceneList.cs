@@ -7,7 +7,7 @@ using EngineStandIn;
 
 namespace Player
 {
-    public static class SceneList
+    public static partial class SceneList
     {
         // The over-scene managers: one object that keeps itself across scenes, with a child a manager.
         static ObjectSpec OverScenes()
@@ -31,6 +31,26 @@ namespace Player
 
         static ObjectSpec[] Roots(params string[] classes) { return classes.Select(ObjectSpec.Of).ToArray(); }
 
+        // An audition window whose skip button also skips the running animations (AuditionUISkip).
+        static ObjectSpec SkipWindow(string className)
+        {
+            return new ObjectSpec(className, className)
+            {
+                Children = new[] { new ObjectSpec("skipBtn", "UnityEngine.UI.Button", "AuditionUISkip") },
+                Fields = { ["skipBtn"] = ObjectSpec.At("Canvas/" + className + "/skipBtn") },
+            };
+        }
+
+        // The footer of Home and Menu: a button a scene, named "<Scene>Button", which loads its scene (SceneChangeCtrl).
+        static ObjectSpec Footer()
+        {
+            return new ObjectSpec("Footer", "HomeButtonCtrl")
+            {
+                Children = new[] { "Home", "Studio", "Stroll", "Story", "NewDorm", "Scout", "Menu" }
+                    .Select(s => new ObjectSpec(s + "Button", "UnityEngine.UI.Button", "SceneChangeCtrl")).ToArray(),
+            };
+        }
+
         // Scene name -> its root objects. Build order follows the game's scene names.
         public static Dictionary<string, ObjectSpec[]> Scenes()
         {
@@ -41,17 +61,28 @@ namespace Player
                     "Title.CacheClearWindowController", "Title.MailCheckWindowController", "Title.TranferCheckWindowController")).ToArray(),
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
-                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController") },
-                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu"),
+                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController"),
+                    new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController"), Footer() },
+                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
                 ["Studio"] = StudioScene(),
-                ["Audition"] = Roots("AuditionSceneManager"),
+                // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
+                ["Audition"] = new[]
+                {
+                    new ObjectSpec("Main Camera", "UnityEngine.Camera"),
+                    new ObjectSpec("Canvas", "UnityEngine.Canvas")
+                    {
+                        Fields = { ["renderMode"] = (int)UnityEngine.RenderMode.ScreenSpaceCamera, ["worldCamera"] = ObjectSpec.At("Main Camera") },
+                        Children = Roots("AuditionSceneManager", "AuditionOptionWindow")
+                            .Concat(new[] { SkipWindow("AuditionButtleWindow"), SkipWindow("AuditionSkillWindow"), SkipWindow("AuditionWinOrLoseWindow") }).ToArray(),
+                    },
+                },
                 ["Improvisation"] = Roots("ImproSceneManager"),
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = Roots("ScoutSceneManager"),
                 ["GachaEffect"] = Roots("GachaEffectSceneManager"),
-                ["Story"] = Roots("APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial"),
-                ["StoryV3"] = Roots("Story.S3StoryV3Manager"),
-                ["Story_PrologueX"] = Roots("StoryPrologueXmanager"),
+                ["Story"] = StoryScene(),
+                ["StoryV3"] = StoryV3Scene(),
+                ["Story_PrologueX"] = StoryPrologueXScene(),
                 ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
                 ["NewDorm"] = DormScene(),
                 ["Transfer"] = Roots("TransferManager"),
@@ -111,7 +142,13 @@ namespace Player
 
         public static Dictionary<string, ObjectSpec> Prefabs()
         {
-            return new Dictionary<string, ObjectSpec> { ["OverScenes"] = OverScenes() };
+            return new Dictionary<string, ObjectSpec>
+            {
+                ["OverScenes"] = OverScenes(),
+                // The audition's opening and closing effects (asset bundles that hold the effect's prefab).
+                ["audition_effect_start"] = new ObjectSpec("audition_effect_start", "Effect.OpeningStartEffect"),
+                ["audition_effect_end"] = new ObjectSpec("audition_effect_end", "Effect.OpeningStartEffect"),
+            };
         }
 
         public static string[] Order()
@@ -125,8 +162,30 @@ namespace Player
         {
             return new Dictionary<string, Wire[]>
             {
+                // The over-scene managers' error and notice window (its template is a prefab, closed; three buttons with
+                // their texts), and the resource manager's load window.
+                ["OverScenes"] = new[]
+                {
+                    new Wire("ErrorManager.errorWindowprefab", null) { Inactive = true }, new Wire("ErrorWindow.buttons[0]", "ErrorWindow.Button1"),
+                    new Wire("ErrorWindow.buttons[1]", "ErrorWindow.Button2"), new Wire("ErrorWindow.buttons[2]", "ErrorWindow.Button3"),
+                    new Wire("ErrorWindow.ButtonsTexts[0]", null, "ErrorWindow.buttons[0]"), new Wire("ErrorWindow.ButtonsTexts[1]", null, "ErrorWindow.buttons[1]"),
+                    new Wire("ErrorWindow.ButtonsTexts[2]", null, "ErrorWindow.buttons[2]"),
+                    // The load window's bars; the single file's bar and text are a group that the code shows and hides.
+                    new Wire("V2Load.V2ResourceManager.total_bar", null, "V2Load.V2ResourceManager.LoadWindow"),
+                    new Wire("V2Load.V2ResourceManager.total_bar_text", null, "V2Load.V2ResourceManager.LoadWindow"),
+                    new Wire("V2Load.V2ResourceManager.single_bar", null, "V2Load.V2ResourceManager.LoadWindow/single"),
+                    new Wire("V2Load.V2ResourceManager.single_bar_text", null, "V2Load.V2ResourceManager.LoadWindow/single"),
+                },
                 ["Title"] = TitleWiring(),
                 ["Studio"] = StudioWiring(),
+                ["Audition"] = AuditionWiring(),
+                ["StoryV3"] = StoryV3Wiring(),
+                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
+                ["Home"] = new[]
+                {
+                    new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
+                    new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
+                },
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -168,13 +227,37 @@ namespace Player
         // The card list's sort window (open, a sort type, a narrow box, confirm, cancel) and order button.
         static IEnumerable<Wire> SortWiring()
         {
-            const string D = "SortButtonDirector", window = "/Canvas/SafeArea/CardList/SortWindow/";
+            const string D = "SortButtonDirector", window = "Canvas/SafeArea/CardList/SortWindow/";
             yield return new Wire("SortOpen", D + ".SortWindowOpen");
             for (int i = 0; i < 15; i++) yield return new Wire(window + "Sort" + i, "SortButton.OnClick");
             for (int i = 0; i < 15; i++) yield return new Wire(window + "Narrow" + i, "NarrowCheckbox.Onclick");
             yield return new Wire("SortOK", D + ".ChangeSort");
             yield return new Wire("SortCancel", D + ".SortCansel");
-            yield return new Wire("/Canvas/SafeArea/CardList/OrderButton", "OrderButton.OnClick");
+            yield return new Wire("Canvas/SafeArea/CardList/OrderButton", "OrderButton.OnClick");
+        }
+
+        static Wire[] AuditionWiring()
+        {
+            const string M = "AuditionSceneManager", B = "AuditionButtleWindow", S = "AuditionSkillWindow", W = "AuditionWinOrLoseWindow";
+            const string R = "AuditionResult";
+            return new[]
+            {
+                // Each match window's skip: the animations end and the window goes on.
+                new Wire(B + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(B + ".skipBtn", B + ".set_isSkipButtleWin(true)"),
+                new Wire(S + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(S + ".skipBtn", S + ".set_isSkipSkillWin(true)"),
+                new Wire(W + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(W + ".skipBtn", W + ".set_isSkipWinWin(true)"),
+                // The result's two pages each wait for a tap.
+                new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)") { Inactive = true },
+                new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)") { Inactive = true },
+                // The stamina lack window and its OK.
+                new Wire("OnOk_StaminaLackWin", M + ".OnOk_StaminaLackWin", M + ".staminaLackWindow"),
+                new Wire(M + ".staminaLackWindow", null) { Inactive = true },
+                // The windows are closed until the scene's flow opens them.
+                new Wire(M + ".linkSkillWindow", null) { Inactive = true }, new Wire(M + ".buttleWindow", null) { Inactive = true },
+                new Wire(M + ".skillWindow", null) { Inactive = true }, new Wire(M + ".friendWindow", null) { Inactive = true },
+                new Wire(M + ".winOrLoseWindow", null) { Inactive = true }, new Wire(M + ".windowPerfect", null) { Inactive = true },
+                new Wire(M + ".windowResult", null) { Inactive = true },
+            };
         }
 
         static Wire[] TitleWiring()
@@ -233,6 +316,15 @@ namespace Player
                 ["ErrorWindow.buttons"] = 3,              // three buttons a window
                 ["ErrorWindow.ButtonsTexts"] = 3,
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+                // The audition: five matches (a take number and a crystal each), three parameters (Vo, Ac, Se), fever
+                // codes 1-3, extra wins 2-4, a treasure box a rival group.
+                ["AuditionButtleWindow.spTakeNum"] = 5, ["AuditionButtleWindow.imgClystal"] = 5,
+                ["AuditionButtleWindow.ourParam"] = 3, ["AuditionButtleWindow.rivParam"] = 3,
+                ["AuditionButtleWindow.ourParamFader"] = 3, ["AuditionButtleWindow.rivParamFader"] = 3,
+                ["AuditionButtleWindow.ourParams"] = 3, ["AuditionButtleWindow.rivParams"] = 3, ["AuditionButtleWindow.sprFeverType"] = 3,
+                ["AuditionButtlesPrefab.sprCP_Juushi"] = 3, ["AuditionButtlesPrefab.sprCP_TyouJuushi"] = 3, ["AuditionButtlesPrefab.sprCP_Only"] = 3,
+                ["AuditionResult.sprTakeN_win"] = 5, ["AuditionResult.sprTakeN_lose"] = 5, ["AuditionResult.sprExtraWin"] = 3,
+                ["AuditionResult.sprTakara"] = 8, ["AuditionResult.member"] = 5,
                 // The card list and the units: a tile's five hearts and jewels; the unit editor's five selected cards,
                 // pages and tabs, its 55 unit places (5 studio and 5 audition units, the favourite), ten sub-unit cards,
                 // the four rarities and elements and seven units' sprites.
@@ -248,6 +340,7 @@ namespace Player
                 ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14, ["StudioAPIController.BestScore"] = 7,
                 ["EventController.Base"] = 3, ["EventController.Off"] = 3, ["EventController.RankPage"] = 3, ["EventController.RankBanner"] = 3,
                 ["UnitTab1.ImproUnits"] = 5, ["UnitTab1.AuditionUnits"] = 5, ["UnitTab2.ButtonSelected"] = 5, ["ArrowButton.ButtonSelected"] = 5,
+                ["APICallerStory.News"] = 4,              // a "new" mark a story kind
             };
         }
     }
