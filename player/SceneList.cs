@@ -93,7 +93,9 @@ namespace Player
         // The card list where its code looks first ("Canvas/SafeArea/CardList/..."): the list, the unit editor, the order
         // button and the sort window (a button a sort type and a box a narrow condition, each with its number), and what
         // the scene holds beside them.
-        static ObjectSpec CardListCanvas(ObjectSpec unitEditor, params ObjectSpec[] beside)
+        static ObjectSpec CardListCanvas(ObjectSpec unitEditor, params ObjectSpec[] beside) { return CardListCanvas(unitEditor, new ObjectSpec[0], beside); }
+
+        static ObjectSpec CardListCanvas(ObjectSpec unitEditor, ObjectSpec[] inList, params ObjectSpec[] beside)
         {
             const string window = "Canvas/SafeArea/CardList/SortWindow/";
             var sort = new ObjectSpec("SortWindow", "SortButtonDirector")
@@ -103,19 +105,22 @@ namespace Player
             };
             sort.Fields["_SortButtons"] = Enumerable.Range(0, 15).Select(i => ObjectSpec.At(window + "Sort" + i)).ToArray();
             sort.Fields["_NarrowCheckboxes"] = Enumerable.Range(0, 15).Select(i => ObjectSpec.At(window + "Narrow" + i)).ToArray();
-            var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor, ObjectSpec.Of("OrderButton"), sort } };
+            var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor, ObjectSpec.Of("OrderButton"), sort }.Concat(inList).ToArray() };
             return new ObjectSpec("Canvas") { Children = new[] { new ObjectSpec("SafeArea") { Children = new[] { cardList }.Concat(beside).ToArray() } } };
         }
 
         // The unit editor with its OK button (the select-all screen's: UnitSelectOKButton), and the name field.
-        static ObjectSpec UnitEditor(bool inDorm)
+        static ObjectSpec UnitOKButton() { return new ObjectSpec("OKButton", "UnityEngine.UI.Button", "UnitSelectOKButton"); }
+
+        static ObjectSpec UnitEditor(bool inDorm, string okButton)
         {
             var unitEditor = new ObjectSpec("UnitEditor", "UnitEditor")
             {
-                Children = new[] { new ObjectSpec("OKButton", "UnityEngine.UI.Button", "UnitSelectOKButton"), new ObjectSpec("UnitNameInput", "UnitNameInput", "UnityEngine.UI.InputField") },
+                Children = new[] { new ObjectSpec("UnitNameInput", "UnitNameInput", "UnityEngine.UI.InputField") }
+                    .Concat(inDorm ? new ObjectSpec[0] : new[] { UnitOKButton() }).ToArray(),
             };
             unitEditor.Fields["inDorm"] = inDorm;
-            unitEditor.Fields["OKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
+            unitEditor.Fields["OKButton"] = ObjectSpec.At(okButton);
             unitEditor.Fields["_UnitNameInput"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/UnitNameInput");
             return unitEditor;
         }
@@ -130,14 +135,68 @@ namespace Player
             {
                 // The producer race deck reads the rank header's stamina from its own object, as the manager does.
                 new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController"),
-                ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"), CardListCanvas(UnitEditor(false), selectAll),
+                ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
+                CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), selectAll), Footer(),
             };
         }
 
+        // NewDorm: its manager with the rank header, the items, the music, the curtain's lift; under SafeArea the screens
+        // that the code finds by name (the card list's detail and large frame; the retake, lesson, unit, voice lesson and
+        // gift screens and their confirm panels, closed), the image and detail managers, the dorm expansion, and the top's
+        // buttons: each opens its screen (its appear list) and shows the card list for it.
         static ObjectSpec[] DormScene()
         {
-            return new[] { new ObjectSpec("APIControllerInDorm", "APIControllerInDorm", "PlayerRankController"), ObjectSpec.Of("DormItemManager"),
-                CardListCanvas(UnitEditor(true)) };
+            const string area = "Canvas/SafeArea/";
+            var menus = new[] { ("CardListMenu", "CardList/List/LargeFrame", 1), ("UnitMenu", "Unit", 4), ("LessonMenu", "Lesson", 2),
+                ("CVLessonMenu", "CVLesson", 6), ("RetakeMenu", "Retake", 0), ("PresentMenu", "Present", 7) };
+            var top = new ObjectSpec("DormTop")
+            {
+                Children = menus.Select(m => new ObjectSpec(m.Item1, "DormTopButton") { Fields = { ["appear"] = new[] { ObjectSpec.At(area + m.Item2) } } })
+                    .Concat(new[] { ObjectSpec.Of("DormExpansion") }).ToArray(),
+            };
+            var list = new ObjectSpec("List") { Children = new[] { new ObjectSpec("Detail") { Children = new[] { ObjectSpec.Of("CardDetailManager") } }, Hidden("LargeFrame") } };
+            // The lesson's button is the one ListCard names.
+            var lesson = new ObjectSpec("Lesson", "LessonManager")
+            {
+                Active = false,
+                Children = new[] { new ObjectSpec("LargeFrame", "LessonCardSelect"), Hidden("PartnerFrame"),
+                    new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") } } },
+                Fields = { ["LessonButton"] = ObjectSpec.At(area + "Lesson/Button/LessonButton") },
+            };
+            // The gift's item list: its content, and the item icon that the list copies (a tap picking its item), kept
+            // closed where the scene keeps its templates.
+            var present = new ObjectSpec("Present", "PresentManager")
+            {
+                Active = false,
+                Children = new[] { new ObjectSpec("LargeFrame"), Hidden("ItemSelect"), new ObjectSpec("ItemContent"),
+                    new ObjectSpec("Templates") { Active = false, Children = new[] { new ObjectSpec("ItemIcon", "UnityEngine.UI.Button", "PresentItemIcon") } } },
+            };
+            var items = ObjectSpec.Of("DormItemManager");
+            items.Fields["ItemIconPrefab"] = ObjectSpec.At(area + "Present/Templates/ItemIcon");
+            items.Fields["PresentItemContent"] = ObjectSpec.At(area + "Present/ItemContent");
+            return new[]
+            {
+                new ObjectSpec("APIControllerInDorm", "APIControllerInDorm", "PlayerRankController"), items,
+                ObjectSpec.Of("DormBGMManager"), ObjectSpec.Of("SceneChangeImage"),
+                // The studio's manager is not in this scene: a closed one answers the unit cards' field of it.
+                Hidden("StudioAPIController", "StudioAPIController"), Footer(),
+                CardListCanvas(UnitEditor(true, area + "Unit/SelectFrame/OKButton"), new[] { list },
+                    Hidden("Retake", "RetakeManager"), new ObjectSpec("RetakeConfirm") { Children = new[] { Hidden("Panel") } },
+                    lesson, new ObjectSpec("LessonConfirm") { Children = new[] { Hidden("Panel") } },
+                    new ObjectSpec("Unit")
+                    {
+                        Active = false,
+                        Children = new[] { new ObjectSpec("UnitScrollView"), new ObjectSpec("SelectFrame") { Active = false, Children = new[] { UnitOKButton() } },
+                            new ObjectSpec("UnitSelect", "UnitSelectButton")
+                            {
+                                Fields = { ["SelectFrame"] = ObjectSpec.At(area + "Unit/SelectFrame"), ["SelectAllOKButton"] = ObjectSpec.At(area + "Unit/SelectFrame/OKButton") },
+                            } },
+                    },
+                    Hidden("CVLesson", "CVLessonManager"), present,
+                    ObjectSpec.Of("ImageChange"), ObjectSpec.Of("DetailPositionChange"), top,
+                    // What the screens share: the help line, the curtain, the effects and the character.
+                    ObjectSpec.Of("ExpTextChange"), ObjectSpec.Of("TmpCurtain"), ObjectSpec.Of("Effect.DormitoryEffectManager"), ObjectSpec.Of("CharaMove")),
+            };
         }
 
         public static Dictionary<string, ObjectSpec> Prefabs()
@@ -178,6 +237,7 @@ namespace Player
                 },
                 ["Title"] = TitleWiring(),
                 ["Studio"] = StudioWiring(),
+                ["NewDorm"] = DormWiring(),
                 ["Audition"] = AuditionWiring(),
                 ["StoryV3"] = StoryV3Wiring(),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
@@ -218,6 +278,42 @@ namespace Player
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
             wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart"));
             wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick"));
+            wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
+            wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
+            wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit"));
+            return wires.Concat(SortWiring()).ToArray();
+        }
+
+        // NewDorm: the top's buttons (each opens its screen and shows the card list for it); the card detail (lock, close,
+        // an off-record story with voice); the lesson (confirm, start), the voice lesson (confirm, start), the retake
+        // (confirm, start), the gift (an item, start), the dorm expansion (open, ten more, expand); the unit screen's
+        // select-all, OK, clear and name; the sort window.
+        static Wire[] DormWiring()
+        {
+            const string area = "Canvas/SafeArea/", C = "CardDetailManager", L = "LessonManager", V = "CVLessonManager", R = "RetakeManager";
+            const string P = "PresentManager", E = "DormExpansion", U = "UnitEditor";
+            var wires = new List<Wire>();
+            foreach (var menu in new[] { ("CardListMenu", 1), ("UnitMenu", 4), ("LessonMenu", 2), ("CVLessonMenu", 6), ("RetakeMenu", 0), ("PresentMenu", 7) })
+            {
+                wires.Add(new Wire(area + "DormTop/" + menu.Item1, "DormTopButton.OnClick(false)"));
+                wires.Add(new Wire(area + "DormTop/" + menu.Item1, "CardListDirector.CardListUpdate(" + menu.Item2 + ")"));
+            }
+            wires.Add(new Wire(C + ".LockButton", C + ".ChangeLockFlag"));
+            wires.Add(new Wire("CloseDetail", C + ".CloseDetailWindow", C + ".CardDetail"));
+            wires.Add(new Wire(C + ".OffrecoButtons[0]", C + ".OnClickOffrecoButton(0)"));
+            wires.Add(new Wire("OffrecoWithVoice", C + ".StartOffrecoStory(1)", C + ".CardDetail"));
+            wires.Add(new Wire(L + ".OKButton", L + ".LessonButtonOnClick"));
+            wires.Add(new Wire(L + ".LessonButton", L + ".AlertOKButtonOnClick"));
+            wires.Add(new Wire(V + ".OKButton", V + ".EndSelect"));
+            wires.Add(new Wire("CVLessonStart", V + ".StartCVLesson", "ImageChange.CVLessonConfirm"));
+            wires.Add(new Wire(R + ".OKButton", R + ".RetakeButtonOnClick"));
+            wires.Add(new Wire(R + ".RetakeButton", R + ".RetakeConfirmButtonOnClick"));
+            wires.Add(new Wire(area + "Present/Templates/ItemIcon", "PresentItemIcon.OnClick"));
+            wires.Add(new Wire(P + ".OKButton", P + ".StartPresent"));
+            wires.Add(new Wire("ExpandOpen", E + ".OpenWindow", area + "DormTop"));
+            wires.Add(new Wire("ExpandPlus", E + ".Plus", area + "DormTop"));
+            wires.Add(new Wire("ExpandOK", E + ".Expand", area + "DormTop"));
+            wires.Add(new Wire(U + ".selectAllButton", "UnitSelectButton.OnClick"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
             wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit"));
@@ -339,6 +435,24 @@ namespace Player
                 // The studio's names and bases of its 14 studios (the event's the last).
                 ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14, ["StudioAPIController.BestScore"] = 7,
                 ["EventController.Base"] = 3, ["EventController.Off"] = 3, ["EventController.RankPage"] = 3, ["EventController.RankBanner"] = 3,
+                ["ItemOrderButton.OrderButtonImages"] = 2, ["DormItemManager.RarityFrames"] = 4, ["DormExpansion.ExpansionWindows"] = 3,
+                // The dorm's card screens: hearts and jewels (five), rarities and elements (four), units (seven), the
+                // off-record stories (three), the profile's panels (eight), the lesson items (three).
+                ["CardDetailManager.UnitButtonImage"] = 7, ["CardDetailManager.UnitDetailImage"] = 7, ["CardDetailManager.ElementIcons"] = 4,
+                ["CardDetailManager.NameFrames"] = 4, ["CardDetailManager.HeartFrames"] = 5, ["CardDetailManager.Hearts_m"] = 5,
+                ["CardDetailManager.Jewels"] = 5, ["CardDetailManager.HeartImages"] = 5, ["CardDetailManager.OffrecoButtons"] = 3,
+                ["CardDetailManager.OffrecoButtonsOff"] = 3, ["CardDetailManager.ProfileHidePanels"] = 8, ["CardDetailManager.HidePanelTexts"] = 8,
+                ["LessonManager.OuterFrames"] = 3, ["BaseCard.RarityFrames"] = 4, ["BaseCard.RarityStars"] = 4, ["BaseCard.Elements"] = 4,
+                ["ChosenCard.RarityFrames"] = 4, ["ChosenCard.RarityStars"] = 4, ["ChosenCard.ElementImages"] = 4, ["ChosenCard.GroupImages"] = 7,
+                ["CVLessonManager.HeartFrames"] = 5, ["CVLessonManager.Jewels"] = 5, ["CVLessonManager.Hearts_max"] = 5, ["CVLessonManager.Hearts"] = 5,
+                ["CVLessonManager.HeartFrameImages"] = 5, ["CVLessonManager.JewelImages"] = 5, ["CVLessonManager.ClassupRarityStars"] = 4,
+                ["CVLessonManager.rarityFrames"] = 4, ["CVLessonManager.RarityStars"] = 4, ["CVLessonManager.ResultHeartFrames"] = 5,
+                ["CVLessonManager.ResultJewels"] = 5, ["CVLessonManager.ResultHearts_max"] = 5, ["CVLessonManager.ResultHearts"] = 5,
+                ["CVLessonManager.itemIcon"] = 3, ["CVLessonManager.ItemRarityFrames"] = 3, ["CVLessonManager.ItemImages"] = 3, ["CVLessonManager.ItemRaritySprite"] = 4,
+                ["PresentManager.HeartFrames"] = 5, ["PresentManager.HeartsMax"] = 5, ["PresentManager.Hearts"] = 5, ["PresentManager.HeartsPlus"] = 5,
+                ["PresentManager.HeartsPlusMax"] = 5, ["PresentManager.ResultHeartFrames"] = 5, ["PresentManager.ResultHearts"] = 5, ["PresentManager.ResultHeartsMax"] = 5,
+                ["CVLessonResultAnimation.HeartFrames"] = 5, ["CVLessonResultAnimation.Jewels"] = 5, ["PresentResultAnimation.HeartGage"] = 5,
+                ["PresentResultAnimation.HeartGageMax"] = 5, ["PresentResultAnimation.Heart"] = 5,
                 ["UnitTab1.ImproUnits"] = 5, ["UnitTab1.AuditionUnits"] = 5, ["UnitTab2.ButtonSelected"] = 5, ["ArrowButton.ButtonSelected"] = 5,
                 ["APICallerStory.News"] = 4,              // a "new" mark a story kind
             };

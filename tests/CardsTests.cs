@@ -1,0 +1,330 @@
+// The cards part's jobs, through the start's joining: Studio (its opening, a lesson, an audition, the event top, the
+// producer race deck, the party change) and NewDorm (its opening, a card's detail, the lesson, the voice lesson, the
+// retake, the gift, the expansion), each reached as a user would and tapped as a user would; then the rules they
+// rest on (a unit is not left without a card; the sort kept in PlayerPrefs, the narrowing for the session).
+using System;
+using System.Linq;
+using Data;
+using fentaNor;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("game")]
+    public class CardsTests
+    {
+        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen"); }
+
+        static CardListDirector List { get { return UnityEngine.Object.FindObjectOfType<CardListDirector>(); } }
+
+        // A user past the tutorial with cards, in the scene that the footer leads to: the title's new user (loginAPI),
+        // who drew seven cards (server: uids 3-9, cards 1001-1005, 1001, 1002; every unit holds uids 3-7), with the
+        // PlayerPrefs that the tutorial's end and the download write; then the phone again through Title to Home.
+        static Server.Player UserIn(string scene, Action<Server.Player> before = null)
+        {
+            Phone.BootNew("SplashScreen");
+            Launcher.Wait(2);
+            Tap("tap_to_start");
+            Tap("AcceptDownload");
+            Launcher.Wait(1);
+            Tap("AcceptKiyaku");
+            Launcher.Wait(1);
+            Launcher.TypeInto("game_username", "ひかり");
+            Launcher.TypeInto("month_input", "4");
+            Launcher.TypeInto("day_input", "3");
+            Tap("new_user_appact_button");
+            Launcher.Wait(1);
+            Tap("ConfirmNewUser");
+            Launcher.Wait(2);
+            var user = Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID"));
+            foreach (var card in new[] { 1001, 1002, 1003, 1004, 1005, 1001, 1002 }) Server.Rules.NewCard(user, card, DateTime.Now);
+            // Bought in the exchange shop: three gift cookies and three voice lesson scores.
+            user.Items[20001] = 3;
+            user.Items[10011] = 3;
+            if (before != null) before(user);
+            PlayerPrefs.SetInt("tutorial", 7);
+            PlayerPrefs.SetInt("download_version", 1);
+            PlayerPrefs.Save();
+            ToHome();
+            Tap(scene + "Button");
+            Launcher.Wait(4);
+            Assert.Equal(scene, Launcher.SceneName);
+            return user;
+        }
+
+        // A returning phone: SplashScreen, Movie (skipped), Title, loginAPI, Home.
+        static void ToHome()
+        {
+            Launcher.Boot("SplashScreen");
+            Launcher.Wait(2);
+            Tap("Skip");
+            Launcher.Wait(2);
+            Tap("tap_to_start");
+            Launcher.Wait(5);
+            Assert.Equal("Home", Launcher.SceneName);
+        }
+
+        static string[] Lines(string part) { return Launcher.Look().Split('\n').Where(l => l.Contains(part)).Select(l => l.Trim()).ToArray(); }
+
+        [Fact]
+        public void StudioOpensWithTheCardsTheUnitsAndTheAuditionsRivals()
+        {
+            var user = UserIn("Studio");
+
+            Assert.Equal(user.Cards.Keys.OrderBy(u => u), List.UIDini);
+            Assert.Contains("text PossessNumText: 7/50", Lines("PossessNumText"));
+            Assert.Equal(new[] { 3, 4, 5, 6, 7 }, UnityEngine.Object.FindObjectOfType<UnitEditor>().UnitMemberCardUID.Take(5));
+            Assert.Equal(1, SingletonMonoBehaviour<AuditionDataManager>.Instance.GetG2ReadyAPIFlag());
+            Assert.Equal(7, Lines("button ListCard").Length);
+        }
+
+        [Fact]
+        public void ALessonStartsTheStageOfTheStudioThenImprovisation()
+        {
+            var user = UserIn("Studio");
+            Tap("Studio4");          // the place of episode 1
+            Tap("Stage1Detail");
+            Tap("G1StartBtn");
+            Launcher.Wait(3);
+
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Equal(new[] { 1, 101, 1 }, new[] { user.G1Playing, user.G1Stage, user.G1Party });
+        }
+
+        [Fact]
+        public void AnAuditionGoesFromItsRivalToTheAuditionScene()
+        {
+            UserIn("Studio");
+            Tap("Audition4");
+            Tap("Rival1");
+            Tap("AuditionStart");
+            Launcher.Wait(3);
+
+            Assert.Equal("Audition", Launcher.SceneName);
+            var audition = SingletonMonoBehaviour<AuditionDataManager>.Instance;
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { audition.GetEpisodeIDSetting(), audition.GetPartyNoSetting(), audition.GetRivalNoSetting() });
+        }
+
+        [Fact]
+        public void TheEventTopShowsTheRankingAndTheRewards()
+        {
+            UserIn("Studio");
+            Tap("EventTop");
+            Tap("EventRanking");
+            Tap("EventReward");
+
+            var ev = SingletonMonoBehaviour<EventDataManager>.Instance;
+            Assert.NotEmpty(ev.Top50s);
+            Assert.NotEmpty(ev.EventRewards);
+            Assert.Equal("Studio", Launcher.SceneName);
+        }
+
+        [Fact]
+        public void TheProducerRaceDeckStartsTheRecording()
+        {
+            // A producer race that an improvisation made occur.
+            UserIn("Studio", user =>
+            {
+                user.PuReType = 1;
+                user.PuReLevel = 1;
+                user.PuReHurdle = 1000;
+                user.PuReEnd = DateTime.Now.AddHours(1);
+            });
+            Tap("PuReButton");
+            Tap("PuReStartButton");
+            Launcher.Wait(3);
+
+            Assert.Equal("Recording", Launcher.SceneName);
+            Assert.NotEmpty(SingletonMonoBehaviour<PuReDataManager>.Instance.DepositUps);
+        }
+
+        [Fact]
+        public void APartyIsChosenRenamedAndSavedAndTheListSortedAndNarrowed()
+        {
+            var user = UserIn("Studio");
+            var party = user.Parties.First(p => p.Type == 1 && p.No == 1);
+            Tap("selectAllButton");
+            Tap("ClearButton");
+            // The list shows the newest first: ListCard0 is uid 9.
+            for (int i = 0; i < 5; i++) Tap("ListCard" + i);
+            Tap("OKButton");
+            Launcher.Wait(2);
+            Assert.Equal(new[] { 9, 8, 7, 6, 5 }, party.Cards);
+
+            Assert.True(Launcher.TypeInto("UnitNameInput", "新ユニット"));
+            Launcher.Wait(2);
+            Assert.Equal("新ユニット", party.Name);
+
+            // By voice, without the N cards (two of the seven).
+            Tap("SortOpen");
+            Tap("Sort1");
+            Tap("Narrow0");
+            Tap("SortOK");
+            Assert.Equal(new[] { "text LabelText: 400", "text LabelText: 300", "text LabelText: 200", "text LabelText: 200", "text LabelText: 200" }, Lines("LabelText"));
+            Tap("OrderButton");
+            Assert.Equal("text LabelText: 200", Lines("LabelText").First());
+        }
+
+        [Fact]
+        public void NewDormOpensWithTheCardsAndTheGiftItems()
+        {
+            var user = UserIn("NewDorm");
+
+            Assert.Equal(user.Cards.Keys.OrderBy(u => u), List.UIDini);
+            Assert.Equal(1, List.contentID);
+            Assert.Contains("text PossessNumText: 7/50", Lines("PossessNumText"));
+            Assert.Equal(3, SingletonMonoBehaviour<TotalDataManager>.Instance.TakeData.TakeInt("ItemInfo", "PossessionCount", "20001"));
+            Assert.Contains(UnityEngine.Object.FindObjectOfType<UnitEditor>().topCharaCID, new[] { 1001, 1002, 1003, 1004, 1005 });
+        }
+
+        [Fact]
+        public void ACardsDetailLocksItAndOpensItsOffRecordStory()
+        {
+            var user = UserIn("NewDorm");
+            Tap("CardListMenu");
+            Tap("ListCard0");          // uid 9
+            Tap("LockButton");
+            Tap("CloseDetail");
+            Launcher.Wait(1);
+            Assert.Equal(1, user.Cards[9].Lock);
+            Assert.Equal(1, List.cardInfo[List.UIDini.IndexOf(9)].LockFlag);
+
+            Tap("ListCard3");          // uid 6, card 1004, which has an off-record story
+            Tap("OffrecoButtons0");
+            Tap("OffrecoWithVoice");
+            Launcher.Wait(4);
+            Assert.Equal("StoryV3", Launcher.SceneName);
+        }
+
+        [Fact]
+        public void ALessonGivesTheCardThePartnersExpForPieces()
+        {
+            var user = UserIn("NewDorm");
+            Tap("LessonMenu");
+            Tap("ListCard6");          // uid 3, card 1001: the lesson's card
+            Tap("ListCard0");          // partners: uid 9 (1002) and uid 8 (1001, the same card: a skill level)
+            Tap("ListCard1");
+            Assert.Equal(367, List.ObtainPoint);
+            Tap("OKButton");
+            Tap("LessonButton");
+            Launcher.Wait(3);
+
+            Assert.Equal(new[] { 367, 2 }, new[] { user.Cards[3].Exp, user.Cards[3].SkillLevel });
+            Assert.False(user.Cards.ContainsKey(8) || user.Cards.ContainsKey(9));
+            Assert.Equal(1000 - 367 * 8 / 10, user.Money1);
+            Assert.Equal(5, List.showCount);
+        }
+
+        [Fact]
+        public void AVoiceLessonSpendsItsItems()
+        {
+            var user = UserIn("NewDorm");
+            Tap("CVLessonMenu");
+            Tap("ListCard0");          // uid 9
+            Tap("OKButton");
+            Launcher.Wait(1);
+            Tap("CVLessonStart");
+            Launcher.Wait(3);
+
+            Assert.Equal(1, user.Cards[9].CvLessons);
+            Assert.Equal(2, user.Items[10011]);
+            Assert.Equal(1, List.cardInfo[List.UIDini.IndexOf(9)].CvCount);
+        }
+
+        [Fact]
+        public void ARetakeGivesRarePiecesForTheCards()
+        {
+            var user = UserIn("NewDorm");
+            Tap("RetakeMenu");
+            Tap("ListCard0");          // uid 9 (R) and uid 8 (N)
+            Tap("ListCard1");
+            Assert.Equal(6, List.ObtainRarePiece(UnityEngine.Object.FindObjectOfType<RetakeManager>().SelectedCardNum));
+            Tap("OKButton");
+            Tap("RetakeButton");
+            Launcher.Wait(3);
+
+            Assert.Equal(6, user.Money2);
+            Assert.False(user.Cards.ContainsKey(8) || user.Cards.ContainsKey(9));
+            Assert.Equal(5, List.showCount);
+        }
+
+        [Fact]
+        public void AGiftRaisesTheCardsIntimacy()
+        {
+            var user = UserIn("NewDorm");
+            Tap("PresentMenu");
+            Tap("ListCard0");          // uid 9
+            Tap("ItemIcon(Clone)");
+            Tap("OKButton");
+            Launcher.Wait(3);
+
+            Assert.Equal(10, user.Cards[9].Intimacy);
+            Assert.Equal(2, user.Items[20001]);
+        }
+
+        [Fact]
+        public void TheDormIsExpandedForCrownStars()
+        {
+            var user = UserIn("NewDorm");
+            var stars = user.FreeMoney3;
+            Tap("ExpandOpen");
+            Tap("ExpandPlus");
+            Tap("ExpandOK");
+            Launcher.Wait(2);
+
+            Assert.Equal(70, user.CardPossession);
+            Assert.Equal(stars - 100, user.FreeMoney3);
+            Assert.Contains("text PossessNumText: 7/70", Lines("PossessNumText"));
+        }
+
+        // A unit keeps five cards: the select-all screen's OK waits for five, and the screens that give cards up
+        // (retake, lesson partners) take no unit member, nor a locked card.
+        [Fact]
+        public void AUnitIsNotLeftWithoutACard()
+        {
+            var user = UserIn("Studio");
+            var party = user.Parties.First(p => p.Type == 1 && p.No == 1);
+            Tap("selectAllButton");
+            Tap("ClearButton");
+            Tap("OKButton");
+            Launcher.Wait(1);
+            Assert.Contains("button OKButton (not interactable)", Lines("OKButton"));
+            Assert.Equal(new[] { 3, 4, 5, 6, 7 }, party.Cards);
+
+            Tap("HomeButton");
+            Launcher.Wait(4);
+            Tap("NewDormButton");
+            Launcher.Wait(4);
+            Tap("RetakeMenu");
+            Tap("ListCard6");          // uid 3, in every unit
+            Assert.Empty(UnityEngine.Object.FindObjectOfType<RetakeManager>().SelectedCardNum);
+            Assert.Contains("button ListCard6 (not interactable)", Lines("ListCard6"));
+        }
+
+        // The sort of a screen is kept in PlayerPrefs ("dorm_sort", a character a screen), the narrowing only while the
+        // game runs (SortInfoDepository, over the scenes).
+        [Fact]
+        public void TheSortIsKeptInPlayerPrefsAndTheNarrowingWhileTheGameRuns()
+        {
+            UserIn("Studio");
+            Tap("SortOpen");
+            Tap("Sort1");
+            Tap("Narrow0");
+            Tap("SortOK");
+            Assert.Equal("888818c88", PlayerPrefs.GetString("dorm_sort"));
+
+            Tap("HomeButton");
+            Launcher.Wait(4);
+            Tap("StudioButton");
+            Launcher.Wait(4);
+            Assert.Equal(new[] { 1, 5 }, new[] { List.currentSort, List.showCount });
+
+            ToHome();
+            Tap("StudioButton");
+            Launcher.Wait(4);
+            Assert.Equal(new[] { 1, 7 }, new[] { List.currentSort, List.showCount });
+        }
+    }
+}
