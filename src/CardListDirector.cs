@@ -136,6 +136,7 @@ public class CardListDirector : MonoBehaviour
         }
         RebuildShown();
         Bind(0);
+        ShowPossessNum();
     }
 
     // What the cards show besides their own values: unit membership, the dorm's size, the icons (loaded).

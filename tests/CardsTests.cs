@@ -248,6 +248,7 @@ namespace Tests
             Assert.Equal(6, user.Money2);
             Assert.False(user.Cards.ContainsKey(8) || user.Cards.ContainsKey(9));
             Assert.Equal(5, List.showCount);
+            Assert.Contains("text PossessNumText: 5/50", Lines("PossessNumText"));
         }
 
         [Fact]
