@@ -93,8 +93,9 @@ namespace Player
         }
 
         // Improvisation, in a canvas drawn by a camera (the windows' moves read its view): the lesson's manager, its card
-        // table, its characters and its result window (found as singletons, so in the scene from the start); the adlib
-        // chance's window and its confirmation (cancel and OK, whose OK the manager's auto mode taps).
+        // table, its characters and its result window (found as singletons, so in the scene from the start; its pages, the
+        // MVP and the footer windows of their own, closed until the result opens them); the adlib chance's window and its
+        // confirmation (cancel and OK, whose OK the manager's auto mode taps).
         static ObjectSpec[] ImproScene()
         {
             const string confirm = "Canvas/ACConfirmation/";
@@ -106,13 +107,17 @@ namespace Player
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
             confirmation.Children = new[] { Obj("Cancel", "UnityEngine.UI.Button"), Obj("OK", "UnityEngine.UI.Button") };
+            var result = ObjectSpec.Of("ImproResultWindow");
+            var pages = new[] { "commonWindow", "result1_Window", "result2_Window", "mvpChara", "sceneBtns" };
+            foreach (var page in pages) result.Fields[page] = ObjectSpec.At("Canvas/ImproResultWindow/" + page);
+            result.Children = pages.Select(page => Window(page)).ToArray();
             return new[]
             {
                 new ObjectSpec("Main Camera", "UnityEngine.Camera"),
                 new ObjectSpec("Canvas", "UnityEngine.Canvas")
                 {
                     Fields = { ["renderMode"] = (int)UnityEngine.RenderMode.ScreenSpaceCamera, ["worldCamera"] = ObjectSpec.At("Main Camera") },
-                    Children = new[] { manager }.Concat(Roots("ImproCardDadaFrame", "ImproCharacter", "ImproResultWindow"))
+                    Children = new[] { manager, result }.Concat(Roots("ImproCardDadaFrame", "ImproCharacter"))
                         .Concat(new[] { Window("ACWindow"), confirmation }).ToArray(),
                 },
             };
@@ -130,7 +135,7 @@ namespace Player
 
         // Improvisation: a situation (the icons are copies of the template), the auto button, the menu (open, close, and
         // back to Studio), the adlib chance (normal, crystal, none; the confirmation's cancel and OK), the result's
-        // footer (retry, Studio), closed until the result opens it.
+        // footer (retry, Studio).
         static Wire[] ImproWiring()
         {
             const string M = "ImproSceneManager";
@@ -148,7 +153,6 @@ namespace Player
                 new Wire("MenuStudio", M + ".GoScene_Home", M + ".menuWindow"),
                 new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
                 new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),
-                new Wire("ImproResultWindow.sceneBtns", null) { Inactive = true },
             };
         }
     }

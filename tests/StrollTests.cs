@@ -1,6 +1,7 @@
 // The stroll and lesson part's jobs, through the start's joining: the walk (Stroll), the lesson (Improvisation) and
 // the producer race's show (Recording).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -210,6 +211,209 @@ namespace Tests
             Assert.Equal(0, p.Walks);
             Assert.Equal(money, p.Money1);
             Assert.Contains("button WalkStart", Launcher.Look());
+        }
+            // The server's dice, loaded: every roll gives this number (or the highest that the range allows), so that whether
+        // a lucky chance occurs (under the stage's 20 %) and a challenge succeeds (under its 50 %) is the same on each run.
+        sealed class Dice : System.Random
+        {
+            readonly int roll;
+
+            public Dice(int roll) { this.roll = roll; }
+
+            public override int Next(int maxValue) { return Math.Min(roll, maxValue - 1); }
+
+            public override int Next(int minValue, int maxValue) { return Math.Max(minValue, Math.Min(roll, maxValue - 1)); }
+        }
+
+        // UserAtHome, then Studio's lesson as a user starts it (episode 1's first stage: g1StartAPI), the server rolling
+        // the dice given; returns the user's state on the server.
+        static Server.Player InLesson(int roll, Action<Server.Player> before = null)
+        {
+            var p = Account(UserAtHome());
+            p.Random = new Dice(roll);
+            if (before != null) before(p);
+            Tap("StudioButton");
+            Launcher.Wait(8);
+            Tap("Studio4");
+            Tap("Stage1Detail");
+            Tap("G1StartBtn");
+            Launcher.Wait(15);
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            return p;
+        }
+
+        // The situation shown first (a tap on the one picked confirms it: g1ActAPI), and the act played out.
+        static void Act()
+        {
+            Tap("prefab_situ(Clone)");
+            Launcher.Wait(12);
+        }
+
+        // The result: its reward windows closed one by one, then the screen tapped until its footer shows.
+        static void ThroughResult()
+        {
+            Launcher.Wait(20);
+            for (int i = 0; i < 5 && Launcher.Tap("m_missionPopUp(Clone)/m_activeButtons0"); i++) Launcher.Wait(4);
+            for (int i = 0; i < 5 && !Launcher.Look().Contains("button ResultRetry"); i++)
+            {
+                Launcher.TapScreen();
+                Launcher.Wait(5);
+            }
+        }
+
+        [Fact]
+        public void ALessonIsPlayedActByActToItsResultAndRetried()
+        {
+            var p = InLesson(99);
+            Assert.Contains("remainingCount: 5", Launcher.Look());
+            Act();
+            Assert.Equal(1, p.G1ActCount);
+            Assert.Equal(18, p.G1.Value);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+            for (int i = 0; i < 4; i++) Act();
+
+            // The fifth act ends the lesson (g1EndAPI(1)): the result shows the score that the server counted.
+            Assert.Equal(0, p.G1Playing);
+            var score = p.G1Score;
+            Assert.True(score > 0);
+            ThroughResult();
+            Assert.Contains("txtScore: " + score, Launcher.Look());
+            Assert.Contains("m_costOfStamina: 10", Launcher.Look());
+
+            Tap("ResultRetry");
+            Launcher.Wait(15);
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Equal(1, p.G1Playing);
+            Assert.Equal(0, p.G1ActCount);
+            Assert.Contains("remainingCount: 5", Launcher.Look());
+        }
+
+        // The adlib chance that an act made occur, taken: its button, then the confirmation's OK (g1LuckyAPI).
+        static void Challenge(string button)
+        {
+            Tap(button);
+            Launcher.Wait(1);
+            Tap("ACConfirmation/OK");
+            Launcher.Wait(15);
+        }
+
+        [Fact]
+        public void TheAdlibChanceIsTakenForPiecesOrCrownStarsOrLetGo()
+        {
+            // The dice rolled low: each act makes the chance occur, and a challenge for pieces succeeds.
+            var p = InLesson(0);
+            Act();
+            Assert.Equal(1, p.G1Lucky);
+            int pieces = p.Money1;
+            Challenge("ChallengeNormal");   // 1: 10 pieces paid, 100 won
+            Assert.Equal(0, p.G1Lucky);
+            Assert.Equal(pieces - 10 + 100, p.Money1);
+            Assert.Contains("<color=#FF5191FF>ピース</color>を獲得しました！", Launcher.Look());
+            Tap("_activeButtons0");
+            Launcher.Wait(5);
+
+            Act();
+            pieces = p.Money1;
+            Tap("ChallengeCrystal");
+            Launcher.Wait(1);
+            Assert.Contains("_modifableText3: 295", Launcher.Look());
+            Tap("ACConfirmation/OK");      // 2: 5 crown stars paid, always won
+            Launcher.Wait(15);
+            Assert.Equal(295, p.FreeMoney3);
+            Assert.Equal(pieces + 100, p.Money1);
+            Tap("_activeButtons0");
+            Launcher.Wait(5);
+
+            Act();
+            pieces = p.Money1;
+            Tap("NotChallenge");           // 0: let go, nothing paid or won
+            Launcher.Wait(10);
+            Assert.Equal(0, p.G1Lucky);
+            Assert.Equal(pieces, p.Money1);
+            Assert.Equal(295, p.FreeMoney3);
+            Assert.Equal(3, p.G1ActCount);
+            Assert.Contains("remainingCount: 2", Launcher.Look());
+            Assert.Contains("button prefab_situ(Clone)", Launcher.Look());
+        }
+
+        [Fact]
+        public void AFailedChallengeCostsItsPiecesAndGivesItsConsolationAndTooFewStarsLeadToTheShop()
+        {
+            // Two crown stars, fewer than the crystal challenge's five.
+            var p = InLesson(0, user => user.FreeMoney3 = 2);
+            Act();
+            Tap("ChallengeCrystal");
+            Launcher.Wait(1);
+            Assert.Contains("_modifableText0: <color=#FF5191FF>クラウンスター</color>が不足しています！", Launcher.Look());
+            Tap("ACConfirmation/OK");
+            Launcher.Wait(3);
+            // The confirmation's OK leads to the crown star shop (its age question first); the chance stays.
+            Assert.Contains("text free_crown_view: 2", Launcher.Look());
+            Tap("ageCheckWindow/_activeButtons0");
+            Assert.Equal(1, p.G1Lucky);
+            Assert.Equal(2, p.FreeMoney3);
+
+            // For pieces, with the dice now rolling high: the 10 pieces paid, the challenge failed, its consolation won.
+            p.Random = new Dice(99);
+            int pieces = p.Money1, notes = p.Items.GetValueOrDefault(10001);
+            Challenge("ChallengeNormal");
+            Assert.Equal(0, p.G1Lucky);
+            Assert.Equal(pieces - 10, p.Money1);
+            Assert.Equal(notes + 1, p.Items[10001]);
+            Assert.Contains("m_itemName: <color=#FF5191FF>レッスンノート(小)</color>", Launcher.Look());
+            Tap("m_failScreen/m_activeButtons0");
+            Launcher.Wait(5);
+            Assert.Contains("button prefab_situ(Clone)", Launcher.Look());
+        }
+
+        [Fact]
+        public void AutoModePlaysTheActsItselfAndIsKeptForTheNextLesson()
+        {
+            var p = InLesson(99);
+            Tap("autoBtn");
+            Assert.Equal(1, PlayerPrefs.GetInt("Impro_isAudoMode"));
+            Launcher.Wait(20);
+            Assert.True(p.G1ActCount >= 2, "acts: " + p.G1ActCount);
+
+            Tap("autoBtn");
+            Assert.Equal(0, PlayerPrefs.GetInt("Impro_isAudoMode"));
+            Launcher.Wait(10);
+            var acts = p.G1ActCount;
+            Launcher.Wait(20);
+            Assert.Equal(acts, p.G1ActCount);
+
+            // On again to the lesson's end; the next lesson (retried) reads it and plays itself.
+            Tap("autoBtn");
+            Assert.True(EngineStandIn.Host.RunUntil(() => p.G1Playing == 0, 60));
+            ThroughResult();
+            Tap("ResultRetry");
+            Launcher.Wait(30);
+            Assert.True(p.G1ActCount >= 2, "acts: " + p.G1ActCount);
+        }
+
+        [Fact]
+        public void TheMenuShowsTheStagePausesAutoModeAndLeadsBackToStudio()
+        {
+            var p = InLesson(99);
+            Tap("autoBtn");
+            Tap("MenuButton");
+            Launcher.Wait(1);
+            Assert.Contains("txtHostName: 新田", Launcher.Look());
+            Assert.Contains("luckyRate: 20%", Launcher.Look());
+            Assert.Contains("m_stadioText: はじまりの季節", Launcher.Look());
+            var acts = p.G1ActCount;
+            Launcher.Wait(20);
+            Assert.Equal(acts, p.G1ActCount);
+
+            Tap("MenuClose");
+            Assert.True(EngineStandIn.Host.RunUntil(() => p.G1ActCount > acts, 20));
+
+            Tap("MenuButton");
+            Launcher.Wait(1);
+            Tap("MenuStudio");
+            Launcher.Wait(10);
+            Assert.Equal("Studio", Launcher.SceneName);
+            Assert.Equal(1, p.G1Playing);
         }
     }
 }
