@@ -415,5 +415,23 @@ namespace Tests
             Assert.Equal("Studio", Launcher.SceneName);
             Assert.Equal(1, p.G1Playing);
         }
+
+        [Fact]
+        public void TooLittleStaminaForTheNextActOpensTheRecoveryWindowAndNoActIsPlayed()
+        {
+            // Three of stamina: the lesson starts (an act takes 2), the first act leaves 1.
+            var p = InLesson(99, user => { user.G1.Value = 3; user.G1.Since = DateTime.Now; });
+            Act();
+            Assert.Equal(1, p.G1.Value);
+            Assert.Contains("start_win_desc: 必要なIPが不足しています", Launcher.Look());
+
+            // The lesson waits for the window: a situation tapped is not played.
+            Tap("prefab_situ(Clone)");
+            Tap("prefab_situ(Clone)");
+            Launcher.Wait(10);
+            Assert.Equal(1, p.G1ActCount);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+            Assert.Contains("start_win_desc: 必要なIPが不足しています", Launcher.Look());
+        }
     }
 }
