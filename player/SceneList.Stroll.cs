@@ -155,5 +155,32 @@ namespace Player
                 new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),
             };
         }
+
+        // Recording: the show's controller; the success and failure banners, the result window (its texts' holder) and the
+        // failure's popup, which the scene holds scaled to nothing until the show's end scales them up.
+        static ObjectSpec[] RecordingScene()
+        {
+            var show = ObjectSpec.Of("PuReController");
+            var closed = new[] { "m_successBanner", "m_failBanner", "m_resultWindow", "m_failPopUp" };
+            foreach (var name in closed) show.Fields[name] = ObjectSpec.At("PuReController/" + name);
+            show.Fields["m_resultClass"] = ObjectSpec.At("PuReController/m_resultWindow");
+            show.Children = closed.Select(name => new ObjectSpec(name, name == "m_resultWindow" ? new[] { "PuReResult" } : new string[0])
+            {
+                Fields = { ["localScale"] = UnityEngine.Vector3.zero },
+            }).ToArray();
+            return new[] { show };
+        }
+
+        // Recording: the good and bad stamps, the menu (pause, skip), the failure's popup (back to the deck, or back).
+        static Wire[] RecordingWiring()
+        {
+            const string P = "PuReController";
+            return new[]
+            {
+                new Wire(P + ".m_goodButton", P + ".AddGoodPoint"), new Wire(P + ".m_badButton", P + ".AddBadPoint"),
+                new Wire("ShowMenu", P + ".Menu"), new Wire(P + ".m_pause", P + ".Pause"), new Wire(P + ".m_skip", P + ".Skip"),
+                new Wire("ToDeck", P + ".FailPopUp(true)", P + ".m_failPopUp"), new Wire("Back", P + ".FailPopUp(false)", P + ".m_failPopUp"),
+            };
+        }
     }
 }

@@ -130,7 +130,7 @@ namespace Player
                     },
                 },
                 ["Improvisation"] = ImproScene(),
-                ["Recording"] = Roots("PuReController"),
+                ["Recording"] = RecordingScene(),
                 ["Scout"] = new[] { Scout() },
                 ["GachaEffect"] = new[] { GachaEffect() },
                 ["Story"] = StoryScene(),
@@ -312,6 +312,7 @@ namespace Player
                 ["StoryV3"] = StoryV3Wiring(),
                 ["Stroll"] = StrollWiring(),
                 ["Improvisation"] = ImproWiring(),
+                ["Recording"] = RecordingWiring(),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 ["Home"] = new[]
                 {
@@ -620,6 +621,14 @@ namespace Player
                 // A reward's icon: its frames by rarity (three, and the fourth that pieces and stars take) and the four currencies;
                 // a reward window's close button.
                 ["itemFactory.m_frames"] = 4, ["itemFactory.m_pieces"] = 4, ["popupMission.m_activeButtons"] = 1,
+                // The show: its three kinds' stars, the three parameters' link skill marks and fonts, the four currencies, the
+                // three images that a new challenge removes; the emotions' marks; the new challenge's stars, elements (five),
+                // rates, banners and cancels; the result's rarity frames.
+                ["PuReController.m_stars"] = 3, ["PuReController.m_linkSkillParam"] = 3, ["PuReController.m_fonts"] = 3,
+                ["PuReController.m_currencies"] = 4, ["PuReController.m_removeImages"] = 3,
+                ["PuReEmotion.m_happy"] = 2, ["PuReEmotion.m_impatience"] = 2, ["PuReEmotion.m_star"] = 2,
+                ["PureImpro.m_stars"] = 3, ["PureImpro.m_elements"] = 5, ["PureImpro.m_multiplier"] = 3, ["PureImpro.m_bannerImgs"] = 2,
+                ["PureImpro.m_popupCancel"] = 1, ["PuReResult.m_rarityFrames"] = 4,
             };
         }
     }

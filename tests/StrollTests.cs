@@ -433,5 +433,106 @@ namespace Tests
             Assert.Contains("remainingCount: 4", Launcher.Look());
             Assert.Contains("start_win_desc: 必要なIPが不足しています", Launcher.Look());
         }
+
+        // UserAtHome with a producer race running (as a lesson of the event's stage makes one occur; set on the server, as
+        // the cards part's test of the deck does), the deposit's hurdle given; then Studio's race deck and its start
+        // (g4StartAPI), which opens Recording. Returns the user's state on the server.
+        static Server.Player AtRecording(int hurdle)
+        {
+            var p = Account(UserAtHome());
+            p.PuReType = 1;
+            p.PuReLevel = 1;
+            p.PuReHurdle = hurdle;
+            p.PuReEnd = DateTime.Now.AddHours(1);
+            Tap("StudioButton");
+            Launcher.Wait(8);
+            Tap("PuReButton");
+            Tap("PuReStartButton");
+            Launcher.Wait(3);
+            Assert.Equal("Recording", Launcher.SceneName);
+            return p;
+        }
+
+        static bool Shows(string text) { return Launcher.Look().Contains(text); }
+
+        [Fact]
+        public void TheShowPlaysToItsResultAndATapLeadsBackToStudio()
+        {
+            // The party's deposit (1298) passes the hurdle: the race is won, 50 event points and the party's 50 % bonus.
+            var p = AtRecording(1000);
+            Assert.Equal(0, p.PuReType);
+            Assert.Equal(75, p.TotalEventPoint);
+
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_mainHukidashiText:"), 30));
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 75 個"), 120));
+            Launcher.Wait(10);
+            Launcher.TapScreen();
+            Launcher.Wait(5);
+            Assert.Equal("Studio", Launcher.SceneName);
+        }
+
+        // The emotion mark that a guest judged bad by the stamps shows: it drops 20 further each time.
+        static float Shock() { return UnityEngine.Object.FindObjectOfType<PuReController>().transform.root.GetComponentsInChildren<Transform>(true).First(t => t.name == "m_shock").localPosition.y; }
+
+        [Fact]
+        public void TheStampsJudgeEachAnswerMoreBadThanGoodAsBad()
+        {
+            AtRecording(1000);
+            // The first answer: three bad stamps and one good.
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button m_badButton\n"), 60));
+            Tap("m_badButton");
+            Tap("m_goodButton");
+            Tap("m_badButton");
+            Tap("m_badButton");
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shock() == -20f, 10));
+
+            // The next ones: none (a tie counts as good), then more good than bad.
+            Assert.True(EngineStandIn.Host.RunUntil(() => !Shows("button m_badButton\n"), 10));
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button m_badButton\n"), 60));
+            Tap("m_goodButton");
+            Tap("m_goodButton");
+            Tap("m_badButton");
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total:"), 120));
+            Assert.Equal(-20f, Shock());
+        }
+
+        [Fact]
+        public void TheMenuPausesTheShowUntilATapAndSkipsToTheResult()
+        {
+            AtRecording(1000);
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_mainHukidashiText:"), 30));
+            Tap("ShowMenu");
+            Launcher.Wait(1);
+            Tap("m_pause");
+            Launcher.Wait(1);
+            Assert.Equal(0f, Time.timeScale);
+            var screen = Launcher.Look();
+            Launcher.Wait(10);
+            Assert.Equal(screen, Launcher.Look());
+            Launcher.TapScreen();
+            Assert.Equal(1f, Time.timeScale);
+
+            Tap("ShowMenu");
+            Launcher.Wait(1);
+            Tap("m_skip");
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 75 個"), 8));
+        }
+
+        [Fact]
+        public void AShowShortOfTheHurdleFailsAndItsPopupLeadsToTheDeck()
+        {
+            var p = AtRecording(100000);
+            Assert.Equal(1, p.PuReType);
+            Assert.Equal(1298, p.PuReDeposit);
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button ToDeck"), 120));
+            Tap("ToDeck");
+            Launcher.Wait(5);
+            Assert.Equal("Studio", Launcher.SceneName);
+            // Studio opens on the race's deck (ToPuReDeck, read and cleared there): the race's time left and the deck's total.
+            Assert.Contains("text MtextP:", Launcher.Look());
+            Assert.Contains("text TotalText:", Launcher.Look());
+            Assert.Equal(0, PlayerPrefs.GetInt("ToPuReDeck"));
+            Assert.Equal(0, p.TotalEventPoint);
+        }
     }
 }
