@@ -156,18 +156,19 @@ namespace Player
             };
         }
 
-        // Recording: the show's controller; the success and failure banners, the result window (its texts' holder) and the
-        // failure's popup, which the scene holds scaled to nothing until the show's end scales them up.
+        // Recording: the show's controller and its five guests; the success and failure banners, the result window (its
+        // texts' holder) and the failure's popup, which the scene holds scaled to nothing until the show's end scales them up.
         static ObjectSpec[] RecordingScene()
         {
             var show = ObjectSpec.Of("PuReController");
             var closed = new[] { "m_successBanner", "m_failBanner", "m_resultWindow", "m_failPopUp" };
             foreach (var name in closed) show.Fields[name] = ObjectSpec.At("PuReController/" + name);
             show.Fields["m_resultClass"] = ObjectSpec.At("PuReController/m_resultWindow");
+            show.Fields["m_guests"] = Enumerable.Range(0, 5).Select(i => (object)ObjectSpec.At("PuReController/Guest" + i)).ToArray();
             show.Children = closed.Select(name => new ObjectSpec(name, name == "m_resultWindow" ? new[] { "PuReResult" } : new string[0])
             {
                 Fields = { ["localScale"] = UnityEngine.Vector3.zero },
-            }).ToArray();
+            }).Concat(Enumerable.Range(0, 5).Select(i => new ObjectSpec("Guest" + i, "PuReGuest"))).ToArray();
             return new[] { show };
         }
 
