@@ -103,10 +103,13 @@ namespace Player
             manager.Fields["ACConfirmation"] = ObjectSpec.At("Canvas/ACConfirmation");
             manager.Fields["ACWindow"] = ObjectSpec.At("Canvas/ACWindow");
             manager.Fields["btnAcConfirmOK"] = ObjectSpec.At(confirm + "OK");
+            manager.Fields["m_pure"] = ObjectSpec.At("Canvas/Prefabs/m_pure");
             var confirmation = Window("ACConfirmation", "ImproACConfirmation");
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
             confirmation.Children = new[] { Obj("Cancel", "UnityEngine.UI.Button"), Obj("OK", "UnityEngine.UI.Button") };
+            // What the manager copies, kept under an inactive holder (a race's offer, copied when one occurs in an event's lesson).
+            var prefabs = new ObjectSpec("Prefabs") { Active = false, Children = new[] { new ObjectSpec("m_pure", "PureImpro") } };
             var result = ObjectSpec.Of("ImproResultWindow");
             var pages = new[] { "commonWindow", "result1_Window", "result2_Window", "mvpChara", "sceneBtns" };
             foreach (var page in pages) result.Fields[page] = ObjectSpec.At("Canvas/ImproResultWindow/" + page);
@@ -118,7 +121,7 @@ namespace Player
                 {
                     Fields = { ["renderMode"] = (int)UnityEngine.RenderMode.ScreenSpaceCamera, ["worldCamera"] = ObjectSpec.At("Main Camera") },
                     Children = new[] { manager, result }.Concat(Roots("ImproCardDadaFrame", "ImproCharacter"))
-                        .Concat(new[] { Window("ACWindow"), confirmation }).ToArray(),
+                        .Concat(new[] { Window("ACWindow"), confirmation, prefabs }).ToArray(),
                 },
             };
         }
@@ -148,7 +151,7 @@ namespace Player
                 new Wire("ChallengeNormal", M + ".ChallengeAC(true)", M + ".ACWindow"), new Wire("ChallengeCrystal", M + ".ChallengeAC(false)", M + ".ACWindow"),
                 new Wire("NotChallenge", M + ".NotChallengeAC", M + ".ACWindow"),
                 new Wire("ImproACConfirmation/Cancel", "S3UIChild.Close"), new Wire("ImproACConfirmation/OK", "S3UIChild.Close"),
-                new Wire(M + ".m_pure", null) { Inactive = true }, new Wire(M + ".m_failScreen", null) { Inactive = true },
+                new Wire(M + ".m_failScreen", null) { Inactive = true },
                 new Wire(M + "._SuccessADPopup", null) { Inactive = true },
                 new Wire("MenuStudio", M + ".GoScene_Home", M + ".menuWindow"),
                 new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
@@ -157,7 +160,8 @@ namespace Player
         }
 
         // Recording: the show's controller and its five guests; the success and failure banners, the result window (its
-        // texts' holder) and the failure's popup, which the scene holds scaled to nothing until the show's end scales them up.
+        // texts' holder) and the failure's popup, which the scene holds scaled to nothing until the show's end scales them up;
+        // the next race's offer that it copies, under an inactive holder.
         static ObjectSpec[] RecordingScene()
         {
             var show = ObjectSpec.Of("PuReController");
@@ -165,10 +169,12 @@ namespace Player
             foreach (var name in closed) show.Fields[name] = ObjectSpec.At("PuReController/" + name);
             show.Fields["m_resultClass"] = ObjectSpec.At("PuReController/m_resultWindow");
             show.Fields["m_guests"] = Enumerable.Range(0, 5).Select(i => (object)ObjectSpec.At("PuReController/Guest" + i)).ToArray();
+            show.Fields["m_pureImpro"] = ObjectSpec.At("PuReController/Prefabs/m_pureImpro");
             show.Children = closed.Select(name => new ObjectSpec(name, name == "m_resultWindow" ? new[] { "PuReResult" } : new string[0])
             {
                 Fields = { ["localScale"] = UnityEngine.Vector3.zero },
-            }).Concat(Enumerable.Range(0, 5).Select(i => new ObjectSpec("Guest" + i, "PuReGuest"))).ToArray();
+            }).Concat(Enumerable.Range(0, 5).Select(i => new ObjectSpec("Guest" + i, "PuReGuest")))
+                .Concat(new[] { new ObjectSpec("Prefabs") { Active = false, Children = new[] { new ObjectSpec("m_pureImpro", "PureImpro") } } }).ToArray();
             return new[] { show };
         }
 

@@ -349,6 +349,7 @@ namespace Player
             for (int i = 1; i <= 3; i++) wires.Add(new Wire("Rival" + i, S + ".SetRivalConfirm(" + i + ")", S + ".StudioPVP"));
             wires.Add(new Wire("AuditionStart", S + ".AuditionStartDetect", S + ".RivalConfirm"));
             wires.Add(new Wire("EventTop", S + ".ToeventTop", S + ".StudioList"));
+            wires.Add(new Wire(S + ".EventButton", S + ".G1PlayingConfirm(7)"));   // the event's own studio (episode 15)
             wires.Add(new Wire("EventRanking", "EventController.EventButton1", S + ".EventGameobject"));
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
@@ -627,7 +628,7 @@ namespace Player
                 ["PuReController.m_stars"] = 3, ["PuReController.m_linkSkillParam"] = 3, ["PuReController.m_fonts"] = 3,
                 ["PuReController.m_currencies"] = 4, ["PuReController.m_removeImages"] = 3,
                 ["PuReEmotion.m_happy"] = 2, ["PuReEmotion.m_impatience"] = 2, ["PuReEmotion.m_star"] = 2,
-                ["PureImpro.m_stars"] = 3, ["PureImpro.m_elements"] = 5, ["PureImpro.m_multiplier"] = 3, ["PureImpro.m_bannerImgs"] = 2,
+                ["PureImpro.m_stars"] = 3, ["PureImpro.m_elements"] = 5, ["PureImpro.m_multiplier"] = 5, ["PureImpro.m_bannerImgs"] = 2,
                 ["PureImpro.m_popupCancel"] = 1, ["PuReResult.m_rarityFrames"] = 4,
             };
         }

@@ -534,5 +534,58 @@ namespace Tests
             Assert.Equal(0, PlayerPrefs.GetInt("ToPuReDeck"));
             Assert.Equal(0, p.TotalEventPoint);
         }
+
+        // UserAtHome, then the lesson of the event's studio (its stage 20001, whose every act makes a producer race occur),
+        // the dice rolling high (no adlib chance); after its first act, the race's offer (PureImpro) is up.
+        static Server.Player RaceOfferedInAnEventsLesson()
+        {
+            var p = Account(UserAtHome());
+            p.Random = new Dice(99);
+            Tap("StudioButton");
+            Launcher.Wait(8);
+            Tap("EventButton");
+            Launcher.Wait(2);
+            Tap("Stage1Detail");
+            Tap("G1StartBtn");
+            Launcher.Wait(15);
+            Assert.Equal(20001, p.G1Stage);
+            Act();
+            Assert.Equal(1, p.PuReType);
+            Assert.Contains("m_speechText: ラジオ出演の依頼が来た", Launcher.Look());
+            return p;
+        }
+
+        [Fact]
+        public void ARaceOfferedInALessonIsCancelledAndTheLessonGoesOn()
+        {
+            var p = RaceOfferedInAnEventsLesson();
+            Tap("m_cancel");
+            Launcher.Wait(2);
+            Tap("m_popupOK");       // g4StartAPI(0)
+            Launcher.Wait(10);
+            Assert.Equal(0, p.PuReType);
+            Assert.Equal(0, p.TotalEventPoint);
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Equal(1, p.G1Playing);
+            Assert.Contains("button prefab_situ(Clone)", Launcher.Look());
+        }
+
+        [Fact]
+        public void ARaceTakenFromALessonIsWonAndATapLeadsBackToTheLesson()
+        {
+            var p = RaceOfferedInAnEventsLesson();
+            Tap("m_go");            // g4StartAPI(1): the party's deposit passes the race's hurdle (300)
+            Launcher.Wait(5);
+            Assert.Equal("Recording", Launcher.SceneName);
+            Assert.Equal(0, p.PuReType);
+            Assert.Equal(75, p.TotalEventPoint);
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 75 個"), 120));
+            Launcher.Wait(10);
+            Launcher.TapScreen();
+            Launcher.Wait(15);
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Equal(1, p.G1ActCount);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+        }
     }
 }
