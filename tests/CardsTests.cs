@@ -202,6 +202,7 @@ namespace Tests
         public void ALessonGivesTheCardThePartnersExpForPieces()
         {
             var user = UserIn("NewDorm");
+            user.Random = new System.Random(0);     // the server's dice, seeded by the uid (which the tests run before set): no great success
             Tap("LessonMenu");
             Tap("ListCard6");          // uid 3, card 1001: the lesson's card
             Tap("ListCard0");          // partners: uid 9 (1002) and uid 8 (1001, the same card: a skill level)
