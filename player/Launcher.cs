@@ -92,9 +92,19 @@ namespace Player
         // The active, enabled component T of the object of that name (GetComponents: a lookup adds nothing).
         static T Find<T>(string objectName) where T : Behaviour
         {
-            return Active().Where(g => g.name == objectName)
+            return Active().Where(g => Named(g, objectName))
                 .SelectMany(g => g.GetComponents<T>())
                 .FirstOrDefault(c => c.isActiveAndEnabled);
+        }
+
+        // The object has that name, or that path's end ("Window/Search": a Search whose parent is Window).
+        static bool Named(GameObject g, string name)
+        {
+            var t = g.transform;
+            var parts = name.Split('/');
+            for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != parts[i]) return false;
+            return true;
         }
 
         // A touch handler's exception is logged, not thrown, as Unity's event system does.
@@ -115,7 +125,7 @@ namespace Player
         // the click, as on a phone. Says whether there was such an object.
         public static bool Tap(string name)
         {
-            var target = Active().FirstOrDefault(g => g.name == name && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
+            var target = Active().FirstOrDefault(g => Named(g, name) && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
                 && (c is Button || c is Toggle || c is IPointerDownHandler || c is IPointerUpHandler)));
             if (target == null) return false;
             // Under a canvas group that blocks no touches, nothing is hit; under one that is not interactable,

@@ -41,6 +41,155 @@ namespace Player
             };
         }
 
+        // Home: its manager (the rank header first: the manager's load reads it at once); the home block (the banners,
+        // the sub buttons, the options) and the public block (the footer) that the full windows hide; the notices (with
+        // a banner carousel), presents, friends and missions, closed until opened; the SNS.
+        static ObjectSpec[] HomeScene()
+        {
+            var home = ObjectSpec.At("HomeMainBlock");
+            var @public = ObjectSpec.At("PublicBlock");
+            return new[]
+            {
+                new ObjectSpec("APICallerHome", "PlayerRankController", "APICallerHome"),
+                new ObjectSpec("HomeMainBlock")
+                {
+                    Children = new[]
+                    {
+                        Carousel("BannerCtrl", "Controller", "HomeMainBlock/"),
+                        new ObjectSpec("SubButtons", "SubButtonCtrl")
+                        {
+                            Children = new[]
+                            {
+                                new ObjectSpec("NewsButton", "UnityEngine.UI.Button"), new ObjectSpec("PresentButton", "UnityEngine.UI.Button"),
+                                new ObjectSpec("MissionButton", "UnityEngine.UI.Button", "MissionWindowOpen") { Fields = { ["HomeMainBlock"] = home, ["PublicBlock"] = @public } },
+                                new ObjectSpec("FriendButton", "UnityEngine.UI.Button"), new ObjectSpec("TwiineButton", "UnityEngine.UI.Button"),
+                            },
+                        },
+                        new ObjectSpec("Option", "MenuOptionOpener"),
+                    },
+                },
+                new ObjectSpec("PublicBlock") { Children = new[] { Footer() } },
+                Closed(Carousel("NotificationListCtrl", "BannerController", "")),
+                Closed(ObjectSpec.Of("PresentListCtrl")),
+                Closed(new ObjectSpec("FriendWindow", "FriendWindow")
+                {
+                    Fields = { ["ToOpenObjects"] = new object[] { home, @public }, ["ToCloseObjects"] = new object[] { ObjectSpec.At("FriendWindow") } },
+                }),
+                Closed(new ObjectSpec("MissionWindowController", "MissionWindowController")
+                {
+                    Fields =
+                    {
+                        ["HomeMainBlock"] = home, ["PublicBlock"] = @public, ["Freind"] = ObjectSpec.At("FriendWindow"),
+                        ["NormalWindow"] = ObjectSpec.At("MissionWindowController/Normal"), ["BeginnerWindow"] = ObjectSpec.At("MissionWindowController/Beginner"),
+                    },
+                    Children = new[]
+                    {
+                        // The daily, weekly and event missions: a tab each, with the count to receive in a badge.
+                        Closed(new ObjectSpec("Normal", "NormalMissionWindow")
+                        {
+                            Fields = { ["tabBTN"] = new[] { "Daily", "Weekly", "Event" }.Select(t => (object)ObjectSpec.At("MissionWindowController/Normal/" + t)).ToArray() },
+                            Children = new[] { "Daily", "Weekly", "Event" }.Select(t => new ObjectSpec(t, "UnityEngine.UI.Button", "NormalMissionTabButton")
+                            {
+                                Fields = { ["MissionCount"] = ObjectSpec.At("MissionWindowController/Normal/" + t + "/Badge/Count") },
+                                Children = new[] { new ObjectSpec("Badge") { Children = new[] { new ObjectSpec("Count", "UnityEngine.UI.Text") } } },
+                            }).ToArray(),
+                        }),
+                        Closed(new ObjectSpec("Beginner", "BeginnerMissionWindow")),
+                    },
+                }),
+                Twiine(),
+                AreaMap(),
+            };
+        }
+
+        // The area map, closed until opened (its tutorial shows on its first opening): nine spots on the map (buttons),
+        // their name plates, and the rank gains shown on the return from a talk.
+        static ObjectSpec AreaMap()
+        {
+            const string A = "SpotTalkAPI/AreaTalk";
+            var spots = Enumerable.Range(1, 9).Select(i => new ObjectSpec("Spot" + i, "UnityEngine.UI.Button")).ToArray();
+            var names = Enumerable.Range(1, 9).Select(i => new ObjectSpec("Spot" + i)).ToArray();
+            return new ObjectSpec("SpotTalkAPI", "SpotTalkAPI")
+            {
+                Fields =
+                {
+                    ["AreaTalk"] = ObjectSpec.At(A), ["BGMap"] = ObjectSpec.At(A + "/Map"), ["HomeMapParent"] = ObjectSpec.At(A + "/Map/Spots"),
+                    ["NameNewParent"] = ObjectSpec.At(A + "/Map/Names"), ["UnitRankTemp"] = ObjectSpec.At(A + "/Ranks/UnitRank"),
+                },
+                Children = new[]
+                {
+                    Closed(new ObjectSpec("AreaTalk", "AreaTalkTutorial")
+                    {
+                        Children = new[]
+                        {
+                            new ObjectSpec("Map") { Children = new[] { new ObjectSpec("Spots") { Children = spots }, new ObjectSpec("Names") { Children = names } } },
+                            new ObjectSpec("Ranks") { Children = new[] { new ObjectSpec("Rank"), new ObjectSpec("UnitRank") } },
+                        },
+                    }),
+                },
+            };
+        }
+
+        // The SNS: its window closed, with the timeline (a row a post), a post's detail and a profile (which switches
+        // back to where it was opened from).
+        static ObjectSpec Twiine()
+        {
+            const string W = "TwiineManager/Window";
+            var panels = new Dictionary<string, object>
+            {
+                ["PostList"] = ObjectSpec.At(W + "/PostList"), ["Detail"] = ObjectSpec.At(W + "/Detail"), ["Profile"] = ObjectSpec.At(W + "/Profile"),
+            };
+            var manager = new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController")
+            {
+                Children = new[]
+                {
+                    Closed(new ObjectSpec("Window")
+                    {
+                        Children = new[]
+                        {
+                            new ObjectSpec("PostList") { Children = new[] { new ObjectSpec("Post", "UnityEngine.UI.Button") } },
+                            new ObjectSpec("Detail"),
+                            new ObjectSpec("Profile", "ProfileBackButton", "ProfileAnimation") { Fields = new Dictionary<string, object>(panels) },
+                        },
+                    }),
+                },
+            };
+            foreach (var pair in panels) manager.Fields[pair.Key] = pair.Value;
+            manager.Fields["TwiineWindow"] = ObjectSpec.At(W);
+            manager.Fields["PostRow"] = ObjectSpec.At(W + "/PostList/Post");
+            manager.Fields["ProfileSwitcher"] = ObjectSpec.At(W + "/Profile");
+            manager.Fields["ProfileAnimator"] = ObjectSpec.At(W + "/Profile");
+            return manager;
+        }
+
+        static ObjectSpec Closed(ObjectSpec spec)
+        {
+            spec.Active = false;
+            return spec;
+        }
+
+        // An object of the class whose carousel field holds a BannerSnapCtrlNew, and whose BannerContenter is the
+        // carousel's content (path: the object's parents in the scene, "" at the root).
+        static ObjectSpec Carousel(string owner, string field, string path)
+        {
+            var at = path + owner + "/Carousel";
+            return new ObjectSpec(owner, owner)
+            {
+                Fields = { [field] = ObjectSpec.At(at), ["BannerContenter"] = ObjectSpec.At(at + "/ScrollView/content") },
+                Children = new[]
+                {
+                    new ObjectSpec("Carousel", "BannerSnapCtrlNew")
+                    {
+                        Fields = { ["ItemScrollView"] = ObjectSpec.At(at + "/ScrollView"), ["ItemPrefab"] = ObjectSpec.At(at + "/ScrollView/content/Banner") },
+                        Children = new[] { new ObjectSpec("ScrollView", "UnityEngine.UI.ScrollRect")
+                        {
+                            Children = new[] { new ObjectSpec("content") { Children = new[] { new ObjectSpec("Banner", "UnityEngine.UI.Image", "UnityEngine.UI.Button") } } },
+                        } },
+                    },
+                },
+            };
+        }
+
         // Scene name -> its root objects. Build order follows the game's scene names.
         public static Dictionary<string, ObjectSpec[]> Scenes()
         {
@@ -51,8 +200,7 @@ namespace Player
                     "Title.CacheClearWindowController", "Title.MailCheckWindowController", "Title.TranferCheckWindowController")).ToArray(),
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
-                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController"),
-                    new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController"), Footer() },
+                ["Home"] = HomeScene(),
                 ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
                 ["Studio"] = Roots("StudioAPIController", "PlayerRankController", "UnitEditor", "EventController", "PuReDeckController"),
                 ["Audition"] = Roots("AuditionSceneManager"),
@@ -99,14 +247,16 @@ namespace Player
                     new Wire("V2Load.V2ResourceManager.total_bar_text", null, "V2Load.V2ResourceManager.LoadWindow"),
                     new Wire("V2Load.V2ResourceManager.single_bar", null, "V2Load.V2ResourceManager.LoadWindow/single"),
                     new Wire("V2Load.V2ResourceManager.single_bar_text", null, "V2Load.V2ResourceManager.LoadWindow/single"),
+                    // The options window, closed: its volumes and light mode inside it, and its close button.
+                    new Wire("MenuOptionManager.OptionWindow", null) { Inactive = true },
+                    new Wire("MenuOptionManager.BgmSlider", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.SeSlider", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.VoiceSlider", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.LowEndToggle", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.OptionWindow/OptionClose", "MenuOptionManager.Close"),
                 },
                 ["Title"] = TitleWiring(),
-                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
-                ["Home"] = new[]
-                {
-                    new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
-                    new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
-                },
+                ["Home"] = HomeWiring(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -120,6 +270,68 @@ namespace Player
                     + "Scenario3 ScenarioCard SpotTalk2 Card UserRank NowTime Walk2 Walk APIErrorType1 APIErrorType2 EtudeDropCheck EtudeTimeCheck EtudeProgress")
                     .Split(' ').Select(t => new Wire("Test_" + t + "_Progress", "TransferManager.StartTest(Test_" + t + "_Progress)")).ToArray(),
             };
+        }
+
+        static Wire[] HomeWiring()
+        {
+            const string Caller = "APICallerHome.", Login = "LoginBonusNewCtrl.", Mission = "MissionWindowController.", Normal = "NormalMissionWindow.";
+            var wires = new List<Wire>
+            {
+                // The sub buttons open the notices, presents, friends and the SNS (the missions: MissionWindowOpen).
+                new Wire("SubButtonCtrl/NewsButton", Caller + "NotificationController.SetActive(true)"),
+                new Wire("SubButtonCtrl/PresentButton", Caller + "PresentController.SetActive(true)"),
+                new Wire("SubButtonCtrl/FriendButton", Caller + "FriendController.SetActive(true)"),
+                new Wire("SubButtonCtrl/FriendButton", "MissionWindowOpen.HomeClose"),
+                new Wire("SubButtonCtrl/TwiineButton", "TwiineManager.Open"),
+                new Wire("MenuOptionOpener/OptionButton", "MenuOptionOpener.Open"),
+                new Wire("NotificationListCtrl/NoticeClose", Caller + "NotificationController.SetActive(false)"),
+                new Wire("PresentListCtrl/PresentClose", Caller + "PresentController.SetActive(false)"),
+                // The present window's counts, each in its badge.
+                new Wire("PresentListCtrl.PresentCountText1", null, "PresentListCtrl/PresentBadge1"),
+                new Wire("PresentListCtrl.PresentCountText2", null, "PresentListCtrl/PresentBadge2"),
+                new Wire("PresentListCtrl.IPCountText1", null, "PresentListCtrl/IPBadge1"), new Wire("PresentListCtrl.IPCountText2", null, "PresentListCtrl/IPBadge2"),
+                new Wire("FriendWindow/FriendBack", "FriendWindow.ToCallHomeAPI"),
+                // The login bonus: its screens inside the bonus layer, closed until their turn; the reward popup.
+                new Wire(Login + "LoginBonusSub", null, Login + "LoginBonus") { Inactive = true },
+                new Wire(Login + "NormalBonus", null, Login + "LoginBonusSub") { Inactive = true },
+                new Wire(Login + "SpecialBonus", null, Login + "LoginBonusSub") { Inactive = true },
+                new Wire(Login + "BirthdayBonus", null, Login + "LoginBonusSub") { Inactive = true },
+                new Wire(Login + "GetItem", null, Login + "LoginBonus") { Inactive = true },
+                new Wire(Login + "NormalLoginButton", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusDaysAfter", null, Login + "NormalBonus"),
+                new Wire(Login + "NormalBonusCharaName", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusCharaMessage", null, Login + "NormalBonus"),
+                new Wire(Login + "BirthdayButton", null, Login + "BirthdayBonus"),
+                new Wire(Login + "NormalBonusDailies[0]", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusDailies[1]", null, Login + "NormalBonus"),
+                new Wire(Login + "NormalBonusDailies[2]", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusDailies[3]", null, Login + "NormalBonus"),
+                new Wire("TwiineManager.TwiineWindow/TwiineClose", "TwiineManager.Close"),
+                new Wire("TwiineManager.Detail/DetailBack", "TwiineManager.Open"),
+                new Wire("ProfileBackButton/ProfileBack", "ProfileBackButton.Back"),
+                // The missions: the two lists closed until the list is read; the daily, weekly and event tabs; the reward
+                // window closed; back home.
+                new Wire(Normal + "tabBTN[0]", Normal + "MissionDisp(2)"), new Wire(Normal + "tabBTN[1]", Normal + "MissionDisp(3)"),
+                new Wire(Normal + "tabBTN[2]", Normal + "MissionDisp(4)"),
+                new Wire(Normal + "RecieveWindow", null) { Inactive = true },
+                new Wire("MissionAward/AwardOK", "MissionAward.WindowClose"),
+                new Wire(Normal + "rect/MissionClose", Mission + "NormalWindow.SetActive(false)"),
+                new Wire(Normal + "rect/MissionClose", "MissionWindowOpen.HomeOpen"),
+                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
+                new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
+                new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
+            };
+            // The notices' filter tabs: all, then the three notice types, each with its Selected mark.
+            for (int i = 0; i < 4; i++) wires.Add(new Wire("NotificationListCtrl.ButtonContenter/Tab" + i, null));
+            // The area map: opened and closed; a spot's talk; each spot's icon on the home's map button and its round
+            // icon (two characters, then their faces).
+            wires.Add(new Wire("SpotTalkAPI/MapButton", "SpotTalkAPI.AreaTalk.SetActive(true)"));
+            wires.Add(new Wire("SpotTalkAPI.AreaTalk/MapClose", "SpotTalkAPI.AreaTalk.SetActive(false)"));
+            wires.Add(new Wire("SpotTalkAPI.AreaTalk/MapClose", "APICallerHome.CloseAreaTalk"));
+            for (int i = 1; i <= 9; i++)
+            {
+                wires.Add(new Wire("SpotTalkAPI.HomeMapParent/Spot" + i, "SpotTalkAPI.SetSpotTalkID(" + i + ")"));
+                wires.Add(new Wire("SpotTalkAPI/Icon/Spot" + i, null));
+                foreach (var part in new[] { "Character1", "Character2", "Face1", "Face2" })
+                    wires.Add(new Wire("SpotTalkAPI.MaruChara[" + (i - 1) + "]/" + part, null));
+            }
+            return wires.ToArray();
         }
 
         static Wire[] TitleWiring()
@@ -178,6 +390,8 @@ namespace Player
                 ["ErrorWindow.buttons"] = 3,              // three buttons a window
                 ["ErrorWindow.ButtonsTexts"] = 3,
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+                ["NormalMissionWindow.borderImg"] = 3,
+                ["NormalMissionTabButton.TapSprite"] = 2, // open, closed
             };
         }
     }

@@ -34,32 +34,26 @@ public class TwiineManager : SingletonMonoBehaviour<TwiineManager>
     public int NewTwinneCount;
 
     [SerializeField] private GameObject TwiineWindow;
+    /// <summary>
+    /// The timeline: a row a post (see PostRow) and its buttons' group "Buttons".
+    /// </summary>
     [SerializeField] private GameObject PostList;
+    /// <summary>
+    /// A post's detail: Name, Content, LikeCount, Replies, the like button Like, and the group "Buttons".
+    /// </summary>
     [SerializeField] private GameObject Detail;
+    /// <summary>
+    /// A character's profile: Name, AccountID, Comment, Birthday, Place, Follow, Followed, and the images
+    /// Header and Icon.
+    /// </summary>
     [SerializeField] private GameObject Profile;
     /// <summary>
     /// A timeline row: its children Name, AccountID, Time, Content, LikeCount and the like button Like.
     /// Rows are named "Post" + the post id, their like buttons "Like" + the post id.
     /// </summary>
     [SerializeField] private GameObject PostRow;
-    [SerializeField] private Text DetailName;
-    [SerializeField] private Text DetailContent;
-    [SerializeField] private Text DetailLikeCount;
-    [SerializeField] private Text DetailReplies;
-    [SerializeField] private Button DetailLike;
     [SerializeField] private ProfileBackButton ProfileSwitcher;
     [SerializeField] private ProfileAnimation ProfileAnimator;
-    [SerializeField] private Text ProfileName;
-    [SerializeField] private Text ProfileAccountID;
-    [SerializeField] private Text ProfileComment;
-    [SerializeField] private Text ProfileBirthday;
-    [SerializeField] private Text ProfilePlace;
-    [SerializeField] private Text ProfileFollow;
-    [SerializeField] private Text ProfileFollowed;
-    [SerializeField] private Image ProfileHeader;
-    [SerializeField] private Image ProfileIcon;
-    [SerializeField] private CanvasGroup ListButtons;
-    [SerializeField] private CanvasGroup DetailButtons;
 
     private List<MST_Twi_Post_Data> posts = new List<MST_Twi_Post_Data>();
     private readonly List<GameObject> rows = new List<GameObject>();
@@ -152,13 +146,14 @@ public class TwiineManager : SingletonMonoBehaviour<TwiineManager>
             return;
         }
         detailPostID = postID;
-        DetailName.text = AccountName(post.character_id);
-        DetailContent.text = post.post_content;
-        DetailLikeCount.text = LikedCount(postID).ToString();
-        DetailReplies.text = string.Join("\n", posts.Where(p => p.parent_post_id == postID).OrderBy(p => p.row_id)
+        TextOf(Detail, "Name").text = AccountName(post.character_id);
+        TextOf(Detail, "Content").text = post.post_content;
+        TextOf(Detail, "LikeCount").text = LikedCount(postID).ToString();
+        TextOf(Detail, "Replies").text = string.Join("\n", posts.Where(p => p.parent_post_id == postID).OrderBy(p => p.row_id)
             .Select(p => AccountName(p.character_id) + ": " + p.post_content));
-        DetailLike.onClick.RemoveAllListeners();
-        DetailLike.onClick.AddListener(() => Like(postID));
+        Button like = Detail.transform.Find("Like").GetComponent<Button>();
+        like.onClick.RemoveAllListeners();
+        like.onClick.AddListener(() => Like(postID));
         PostList.SetActive(false);
         Detail.SetActive(true);
         FadeInDetailButtons();
@@ -174,15 +169,17 @@ public class TwiineManager : SingletonMonoBehaviour<TwiineManager>
         {
             return;
         }
-        ProfileName.text = chara.account_name;
-        ProfileAccountID.text = chara.account_id;
-        ProfileComment.text = chara.profile;
-        ProfileBirthday.text = chara.account_birthday;
-        ProfilePlace.text = chara.account_address;
-        ProfileFollow.text = chara.follow_count.ToString();
-        ProfileFollowed.text = chara.followed_count.ToString();
-        V2ResourceManager.Instance.GetSprite(chara.header_filename, sprite => ProfileHeader.sprite = sprite);
-        V2ResourceManager.Instance.GetSprite(chara.icon_filename, sprite => ProfileIcon.sprite = sprite);
+        TextOf(Profile, "Name").text = chara.account_name;
+        TextOf(Profile, "AccountID").text = chara.account_id;
+        TextOf(Profile, "Comment").text = chara.profile;
+        TextOf(Profile, "Birthday").text = chara.account_birthday;
+        TextOf(Profile, "Place").text = chara.account_address;
+        TextOf(Profile, "Follow").text = chara.follow_count.ToString();
+        TextOf(Profile, "Followed").text = chara.followed_count.ToString();
+        Image header = Profile.transform.Find("Header").GetComponent<Image>();
+        Image icon = Profile.transform.Find("Icon").GetComponent<Image>();
+        V2ResourceManager.Instance.GetSprite(chara.header_filename, sprite => header.sprite = sprite);
+        V2ResourceManager.Instance.GetSprite(chara.icon_filename, sprite => icon.sprite = sprite);
         ProfileSwitcher.MoveToProfile(PostList.activeSelf);
         ProfileAnimator.FadeInProfile();
     }
@@ -201,16 +198,22 @@ public class TwiineManager : SingletonMonoBehaviour<TwiineManager>
 
     public void FadeInListButtons()
     {
-        FadeIn(ListButtons);
+        FadeIn(PostList);
     }
 
     public void FadeInDetailButtons()
     {
-        FadeIn(DetailButtons);
+        FadeIn(Detail);
     }
 
-    private void FadeIn(CanvasGroup group)
+    private static Text TextOf(GameObject panel, string name)
     {
+        return panel.transform.Find(name).GetComponent<Text>();
+    }
+
+    private void FadeIn(GameObject panel)
+    {
+        CanvasGroup group = panel.transform.Find("Buttons").GetComponent<CanvasGroup>();
         DOTween.Kill(group);
         group.alpha = 0;
         group.DOFade(1, 0.3f);

@@ -19,7 +19,7 @@ namespace EngineStandIn
         public ObjectSpec[] Children = new ObjectSpec[0];
         public bool Active = true;
         // What the scene's inspector set on this object's components: field -> a value, a scene object
-        // (At("Root/Child"): the GameObject, or its component of the field's type) or an array of them; the first
+        // (At("Root/Child"): the GameObject, or its component of the field's type) or an array of them (for an array or a list field); the first
         // component that has the field takes it (Placeholders.SetFields). Placeholders fill only what stays empty;
         // the calls that the inspector wired are the start's Wiring table (Placeholders.JoinWiring).
         public Dictionary<string, object> Fields = new Dictionary<string, object>();
