@@ -7,7 +7,7 @@ using EngineStandIn;
 
 namespace Player
 {
-    public static class SceneList
+    public static partial class SceneList
     {
         // The over-scene managers: one object that keeps itself across scenes, with a child a manager.
         static ObjectSpec OverScenes()
@@ -30,6 +30,16 @@ namespace Player
         }
 
         static ObjectSpec[] Roots(params string[] classes) { return classes.Select(ObjectSpec.Of).ToArray(); }
+
+        // An audition window whose skip button also skips the running animations (AuditionUISkip).
+        static ObjectSpec SkipWindow(string className)
+        {
+            return new ObjectSpec(className, className)
+            {
+                Children = new[] { new ObjectSpec("skipBtn", "UnityEngine.UI.Button", "AuditionUISkip") },
+                Fields = { ["skipBtn"] = ObjectSpec.At("Canvas/" + className + "/skipBtn") },
+            };
+        }
 
         // The footer of Home and Menu: a button a scene, named "<Scene>Button", which loads its scene (SceneChangeCtrl).
         static ObjectSpec Footer()
@@ -202,25 +212,68 @@ namespace Player
                 ["Download"] = Roots("DownloadSceneManager"),
                 ["Home"] = HomeScene(),
                 ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
-                ["Studio"] = Roots("StudioAPIController", "PlayerRankController", "UnitEditor", "EventController", "PuReDeckController"),
-                ["Audition"] = Roots("AuditionSceneManager"),
+                ["Studio"] = StudioScene(),
+                // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
+                ["Audition"] = new[]
+                {
+                    new ObjectSpec("Main Camera", "UnityEngine.Camera"),
+                    new ObjectSpec("Canvas", "UnityEngine.Canvas")
+                    {
+                        Fields = { ["renderMode"] = (int)UnityEngine.RenderMode.ScreenSpaceCamera, ["worldCamera"] = ObjectSpec.At("Main Camera") },
+                        Children = Roots("AuditionSceneManager", "AuditionOptionWindow")
+                            .Concat(new[] { SkipWindow("AuditionButtleWindow"), SkipWindow("AuditionSkillWindow"), SkipWindow("AuditionWinOrLoseWindow") }).ToArray(),
+                    },
+                },
                 ["Improvisation"] = Roots("ImproSceneManager"),
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = Roots("ScoutSceneManager"),
                 ["GachaEffect"] = Roots("GachaEffectSceneManager"),
-                ["Story"] = Roots("APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial"),
-                ["StoryV3"] = Roots("Story.S3StoryV3Manager"),
-                ["Story_PrologueX"] = Roots("StoryPrologueXmanager"),
+                ["Story"] = StoryScene(),
+                ["StoryV3"] = StoryV3Scene(),
+                ["Story_PrologueX"] = StoryPrologueXScene(),
                 ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
-                ["NewDorm"] = Roots("APIControllerInDorm", "PlayerRankController", "DormItemManager"),
+                ["NewDorm"] = DormScene(),
                 ["Transfer"] = Roots("TransferManager"),
                 ["Cheat"] = Roots("CheatManager"),
             };
         }
 
+        // The card list where its code looks first ("Canvas/SafeArea/CardList/..."): the list and the unit editor, and
+        // what the scene holds beside them.
+        static ObjectSpec CardListCanvas(ObjectSpec unitEditor, params ObjectSpec[] beside)
+        {
+            var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor } };
+            return new ObjectSpec("Canvas") { Children = new[] { new ObjectSpec("SafeArea") { Children = new[] { cardList }.Concat(beside).ToArray() } } };
+        }
+
+        // Studio: its manager with the rank header, the event top, the producer race deck, and the unit editor of the
+        // party change (not the dorm's).
+        static ObjectSpec[] StudioScene()
+        {
+            var unitEditor = ObjectSpec.Of("UnitEditor");
+            unitEditor.Fields["inDorm"] = false;
+            return new[]
+            {
+                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController"), ObjectSpec.Of("EventController"),
+                ObjectSpec.Of("PuReDeckController"), CardListCanvas(unitEditor),
+            };
+        }
+
+        static ObjectSpec[] DormScene()
+        {
+            return new[] { new ObjectSpec("APIControllerInDorm", "APIControllerInDorm", "PlayerRankController"), ObjectSpec.Of("DormItemManager"),
+                CardListCanvas(ObjectSpec.Of("UnitEditor")) };
+        }
+
         public static Dictionary<string, ObjectSpec> Prefabs()
         {
-            return new Dictionary<string, ObjectSpec> { ["OverScenes"] = OverScenes() };
+            return new Dictionary<string, ObjectSpec>
+            {
+                ["OverScenes"] = OverScenes(),
+                // The audition's opening and closing effects (asset bundles that hold the effect's prefab).
+                ["audition_effect_start"] = new ObjectSpec("audition_effect_start", "Effect.OpeningStartEffect"),
+                ["audition_effect_end"] = new ObjectSpec("audition_effect_end", "Effect.OpeningStartEffect"),
+            };
         }
 
         public static string[] Order()
@@ -257,6 +310,8 @@ namespace Player
                 },
                 ["Title"] = TitleWiring(),
                 ["Home"] = HomeWiring(),
+                ["Audition"] = AuditionWiring(),
+                ["StoryV3"] = StoryV3Wiring(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -334,6 +389,30 @@ namespace Player
             return wires.ToArray();
         }
 
+        static Wire[] AuditionWiring()
+        {
+            const string M = "AuditionSceneManager", B = "AuditionButtleWindow", S = "AuditionSkillWindow", W = "AuditionWinOrLoseWindow";
+            const string R = "AuditionResult";
+            return new[]
+            {
+                // Each match window's skip: the animations end and the window goes on.
+                new Wire(B + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(B + ".skipBtn", B + ".set_isSkipButtleWin(true)"),
+                new Wire(S + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(S + ".skipBtn", S + ".set_isSkipSkillWin(true)"),
+                new Wire(W + ".skipBtn", "AuditionUISkip.SkipAnimation"), new Wire(W + ".skipBtn", W + ".set_isSkipWinWin(true)"),
+                // The result's two pages each wait for a tap.
+                new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)") { Inactive = true },
+                new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)") { Inactive = true },
+                // The stamina lack window and its OK.
+                new Wire("OnOk_StaminaLackWin", M + ".OnOk_StaminaLackWin", M + ".staminaLackWindow"),
+                new Wire(M + ".staminaLackWindow", null) { Inactive = true },
+                // The windows are closed until the scene's flow opens them.
+                new Wire(M + ".linkSkillWindow", null) { Inactive = true }, new Wire(M + ".buttleWindow", null) { Inactive = true },
+                new Wire(M + ".skillWindow", null) { Inactive = true }, new Wire(M + ".friendWindow", null) { Inactive = true },
+                new Wire(M + ".winOrLoseWindow", null) { Inactive = true }, new Wire(M + ".windowPerfect", null) { Inactive = true },
+                new Wire(M + ".windowResult", null) { Inactive = true },
+            };
+        }
+
         static Wire[] TitleWiring()
         {
             const string T = "Title.TitleSceneManager", N = "Title.NewUserWindowController", C = "Title.CacheClearWindowController";
@@ -392,6 +471,29 @@ namespace Player
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
                 ["NormalMissionWindow.borderImg"] = 3,
                 ["NormalMissionTabButton.TapSprite"] = 2, // open, closed
+                // The audition: five matches (a take number and a crystal each), three parameters (Vo, Ac, Se), fever
+                // codes 1-3, extra wins 2-4, a treasure box a rival group.
+                ["AuditionButtleWindow.spTakeNum"] = 5, ["AuditionButtleWindow.imgClystal"] = 5,
+                ["AuditionButtleWindow.ourParam"] = 3, ["AuditionButtleWindow.rivParam"] = 3,
+                ["AuditionButtleWindow.ourParamFader"] = 3, ["AuditionButtleWindow.rivParamFader"] = 3,
+                ["AuditionButtleWindow.ourParams"] = 3, ["AuditionButtleWindow.rivParams"] = 3, ["AuditionButtleWindow.sprFeverType"] = 3,
+                ["AuditionButtlesPrefab.sprCP_Juushi"] = 3, ["AuditionButtlesPrefab.sprCP_TyouJuushi"] = 3, ["AuditionButtlesPrefab.sprCP_Only"] = 3,
+                ["AuditionResult.sprTakeN_win"] = 5, ["AuditionResult.sprTakeN_lose"] = 5, ["AuditionResult.sprExtraWin"] = 3,
+                ["AuditionResult.sprTakara"] = 8, ["AuditionResult.member"] = 5,
+                // The card list and the units: a tile's five hearts and jewels; the unit editor's five selected cards,
+                // pages and tabs, its 55 unit places (5 studio and 5 audition units, the favourite), ten sub-unit cards,
+                // the four rarities and elements and seven units' sprites.
+                ["ListCard.Hearts"] = 5, ["ListCard.Hearts_m"] = 5, ["ListCard.HeartImages"] = 5, ["ListCard.Jewels"] = 5,
+                ["CardListDirector.ElementSprites"] = 4, ["CardListDirector.GroupSprites"] = 7,
+                ["UnitEditor.SelectedCardImages"] = 5, ["UnitEditor._SelectedCardIcon"] = 5, ["UnitEditor.ColoredFrames"] = 5,
+                ["UnitEditor.PlayingTabs"] = 5, ["UnitEditor._UnitCards"] = 55, ["UnitEditor.SubUnitImages"] = 10,
+                ["UnitEditor._SubUnitCards"] = 10, ["UnitEditor.FrameSprites"] = 4, ["UnitEditor.ElementSprites"] = 4,
+                ["UnitEditor.GroupSprites"] = 7, ["UnitEditor.SkillLinkRaritySprite"] = 4,
+                ["UnitCard.Hearts"] = 5, ["UnitCard.HeartImages"] = 5, ["UnitCard.Stars"] = 4,
+                ["PageChange.page"] = 5, ["PageChange.point"] = 5,
+                // The studio's names and bases of its 14 studios (the event's the last).
+                ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14,
+                ["APICallerStory.News"] = 4,              // a "new" mark a story kind
             };
         }
     }

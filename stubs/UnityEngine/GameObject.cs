@@ -121,14 +121,17 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        // A placeholder that holds none answers as GetComponent does (the scene would have held one).
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-            return found != null || !placeholder ? found : (T)(object)GetComponent(typeof(T));
-        }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault() ?? (placeholder ? GetComponent(type) : null); }
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        // A placeholder with none in its tree answers as GetComponent does (a new blank one of its own).
+        Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            var found = GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+            if (found == null && placeholder && (includeInactive || activeInHierarchy)) return GetComponent(type);
+            return found;
+        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
