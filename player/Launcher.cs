@@ -125,8 +125,11 @@ namespace Player
         // the click, as on a phone. Says whether there was such an object.
         public static bool Tap(string name)
         {
-            var target = Active().FirstOrDefault(g => Named(g, name) && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
-                && (c is Button || c is Toggle || c is IPointerDownHandler || c is IPointerUpHandler)));
+            // "NAME#n": the n-th (from 0, in the order that look shows) of the objects of that name.
+            int nth = 0, hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
+            var target = Active().Where(g => Named(g, name) && g.GetComponents<Behaviour>().Any(c => c.isActiveAndEnabled
+                && (c is Button || c is Toggle || c is IPointerDownHandler || c is IPointerUpHandler))).Skip(nth).FirstOrDefault();
             if (target == null) return false;
             // Under a canvas group that blocks no touches, nothing is hit; under one that is not interactable,
             // nothing is clickable.

@@ -95,16 +95,26 @@ namespace Player
                     Children = new[]
                     {
                         // The daily, weekly and event missions: a tab each, with the count to receive in a badge.
+                        // The reward window, closed: the reward rows are copies of ItemFrame, which it keeps.
+                        Closed(new ObjectSpec("Award", "MissionAward")
+                        {
+                            Fields = { ["ItemElement"] = ObjectSpec.At("MissionWindowController/Award/Items/ItemFrame") },
+                            Children = new[] { new ObjectSpec("Items") { Children = new[] { new ObjectSpec("ItemFrame", "MissionAwardItem") } } },
+                        }),
                         Closed(new ObjectSpec("Normal", "NormalMissionWindow")
                         {
-                            Fields = { ["tabBTN"] = new[] { "Daily", "Weekly", "Event" }.Select(t => (object)ObjectSpec.At("MissionWindowController/Normal/" + t)).ToArray() },
+                            Fields =
+                            {
+                                ["tabBTN"] = new[] { "Daily", "Weekly", "Event" }.Select(t => (object)ObjectSpec.At("MissionWindowController/Normal/" + t)).ToArray(),
+                                ["RecieveWindow"] = ObjectSpec.At("MissionWindowController/Award"),
+                            },
                             Children = new[] { "Daily", "Weekly", "Event" }.Select(t => new ObjectSpec(t, "UnityEngine.UI.Button", "NormalMissionTabButton")
                             {
                                 Fields = { ["MissionCount"] = ObjectSpec.At("MissionWindowController/Normal/" + t + "/Badge/Count") },
                                 Children = new[] { new ObjectSpec("Badge") { Children = new[] { new ObjectSpec("Count", "UnityEngine.UI.Text") } } },
                             }).ToArray(),
                         }),
-                        Closed(new ObjectSpec("Beginner", "BeginnerMissionWindow")),
+                        Closed(new ObjectSpec("Beginner", "BeginnerMissionWindow") { Fields = { ["RecieveWindow"] = ObjectSpec.At("MissionWindowController/Award") } }),
                     },
                 }),
                 Twiine(),
@@ -112,8 +122,9 @@ namespace Player
             };
         }
 
-        // The area map, closed until opened (its tutorial shows on its first opening): nine spots on the map (buttons),
-        // their name plates, and the rank gains shown on the return from a talk.
+        // The area map: its spots (buttons) and their name plates, which its Awake collects (so not inside the closed
+        // area talk); the area talk, closed until opened (its tutorial shows on its first opening), with the rank gains
+        // shown on the return from a talk.
         static ObjectSpec AreaMap()
         {
             const string A = "SpotTalkAPI/AreaTalk";
@@ -123,18 +134,15 @@ namespace Player
             {
                 Fields =
                 {
-                    ["AreaTalk"] = ObjectSpec.At(A), ["BGMap"] = ObjectSpec.At(A + "/Map"), ["HomeMapParent"] = ObjectSpec.At(A + "/Map/Spots"),
-                    ["NameNewParent"] = ObjectSpec.At(A + "/Map/Names"), ["UnitRankTemp"] = ObjectSpec.At(A + "/Ranks/UnitRank"),
+                    ["AreaTalk"] = ObjectSpec.At(A), ["BGMap"] = ObjectSpec.At("SpotTalkAPI/Map"), ["HomeMapParent"] = ObjectSpec.At("SpotTalkAPI/Map/Spots"),
+                    ["NameNewParent"] = ObjectSpec.At("SpotTalkAPI/Map/Names"), ["UnitRankTemp"] = ObjectSpec.At(A + "/Ranks/UnitRank"),
                 },
                 Children = new[]
                 {
+                    new ObjectSpec("Map") { Children = new[] { new ObjectSpec("Spots") { Children = spots }, new ObjectSpec("Names") { Children = names } } },
                     Closed(new ObjectSpec("AreaTalk", "AreaTalkTutorial")
                     {
-                        Children = new[]
-                        {
-                            new ObjectSpec("Map") { Children = new[] { new ObjectSpec("Spots") { Children = spots }, new ObjectSpec("Names") { Children = names } } },
-                            new ObjectSpec("Ranks") { Children = new[] { new ObjectSpec("Rank"), new ObjectSpec("UnitRank") } },
-                        },
+                        Children = new[] { new ObjectSpec("Talk"), new ObjectSpec("Ranks") { Children = new[] { new ObjectSpec("Rank"), new ObjectSpec("UnitRank") } } },
                     }),
                 },
             };
@@ -346,6 +354,12 @@ namespace Player
                 new Wire("PresentListCtrl.PresentCountText2", null, "PresentListCtrl/PresentBadge2"),
                 new Wire("PresentListCtrl.IPCountText1", null, "PresentListCtrl/IPBadge1"), new Wire("PresentListCtrl.IPCountText2", null, "PresentListCtrl/IPBadge2"),
                 new Wire("FriendWindow/FriendBack", "FriendWindow.ToCallHomeAPI"),
+                // The friend window's pages: the list, a profile, the two-step and one-step popups and the search popups,
+                // each with its parts inside it; all but the list closed.
+                new Wire("FriendWindow.FriendProfile", null) { Inactive = true }, new Wire("FriendWindow.WindowSmall", null) { Inactive = true },
+                new Wire("FriendWindow.WindowMiddle", null) { Inactive = true }, new Wire("FriendWindow.SearchFriends", null) { Inactive = true },
+                new Wire("FriendWindow.SearchFriends2", null) { Inactive = true },
+                new Wire("FriendWindow.searchID", null, "FriendWindow.SearchFriends/Window"),
                 // The login bonus: its screens inside the bonus layer, closed until their turn; the reward popup.
                 new Wire(Login + "LoginBonusSub", null, Login + "LoginBonus") { Inactive = true },
                 new Wire(Login + "NormalBonus", null, Login + "LoginBonusSub") { Inactive = true },
@@ -364,7 +378,6 @@ namespace Player
                 // window closed; back home.
                 new Wire(Normal + "tabBTN[0]", Normal + "MissionDisp(2)"), new Wire(Normal + "tabBTN[1]", Normal + "MissionDisp(3)"),
                 new Wire(Normal + "tabBTN[2]", Normal + "MissionDisp(4)"),
-                new Wire(Normal + "RecieveWindow", null) { Inactive = true },
                 new Wire("MissionAward/AwardOK", "MissionAward.WindowClose"),
                 new Wire(Normal + "rect/MissionClose", Mission + "NormalWindow.SetActive(false)"),
                 new Wire(Normal + "rect/MissionClose", "MissionWindowOpen.HomeOpen"),
@@ -372,6 +385,14 @@ namespace Player
                 new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
                 new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
             };
+            foreach (var part in new[] { "FriendListContent", "FriendInfo", "NoFriend", "LoadingCover", "ButtonsHeader", "ButtonsOrder1", "ButtonsOrder2", "ButtonsFooter", "Scrollbar" })
+                wires.Add(new Wire("FriendWindow." + part, null, "FriendWindow.FriendView"));
+            foreach (var part in new[] { "Title", "Rank", "UserName", "Comment", "UnitRanks", "Characters", "ButtonListForProfile" })
+                wires.Add(new Wire("FriendWindow." + part, null, "FriendWindow.FriendProfile"));
+            foreach (var window in new[] { "WindowSmall", "WindowMiddle" })
+                foreach (var part in new[] { "Title", "Message", "OK", "Cancel", "Close" })
+                    wires.Add(new Wire("FriendWindow." + window + part, null, "FriendWindow." + window));
+            wires.Add(new Wire("FriendWindow.WindowSmallSafePanel", null, "FriendWindow.WindowSmall"));
             // The notices' filter tabs: all, then the three notice types, each with its Selected mark.
             for (int i = 0; i < 4; i++) wires.Add(new Wire("NotificationListCtrl.ButtonContenter/Tab" + i, null));
             // The area map: opened and closed; a spot's talk; each spot's icon on the home's map button and its round

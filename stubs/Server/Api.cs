@@ -177,7 +177,7 @@ namespace Server
             }
             Rules.UpdateStamina(p, c.Now);
             var last = string.IsNullOrEmpty(p.LastLogin) ? Rules.Ts(c.Now) : p.LastLogin;
-            if (string.IsNullOrEmpty(p.LastLogin) || Rules.Day(DateTime.Parse(p.LastLogin)) != Rules.Day(c.Now)) Rules.CountUp(p, 3, 1, c.Now);
+            if (string.IsNullOrEmpty(p.LastLogin) || Rules.Day(DateTime.Parse(p.LastLogin)) != Rules.Day(c.Now)) Rules.CountUp(p, 91, 1, c.Now);
             p.LastLogin = Rules.Ts(c.Now);
             var r = Ok();
             r["uid"] = p.Uid;

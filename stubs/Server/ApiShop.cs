@@ -64,7 +64,7 @@ namespace Server
             }
             counts[0]++;
             counts[1]++;
-            Rules.CountUp(p, 2, 1, c.Now);
+            Rules.CountUp(p, 90, 1, c.Now);
             var r = Ok();
             r["result"] = result;
             r["gacha"] = new JsonObject { [title.Id.ToString()] = GachaTitle(p, title) };

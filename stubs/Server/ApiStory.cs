@@ -97,7 +97,7 @@ namespace Server
             if (!p.Read.Contains(key))
             {
                 p.Read.Add(key);
-                Rules.CountUp(p, 1, 1, c.Now);
+                Rules.CountUp(p, 40, 1, c.Now);
                 Rules.GrantPresentGroup(p, state.Story.Int(side ? "side_read_reward_id" : "read_reward_id"), c.Now);
             }
             var r = Ok();

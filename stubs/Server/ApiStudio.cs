@@ -177,7 +177,7 @@ namespace Server
                 p.PuReHurdle = race.Int("success_hurdle");
                 p.PuReEnd = c.Now.AddMinutes(PuReMinutes);
             }
-            Rules.CountUp(p, 4, 1, c.Now);
+            Rules.CountUp(p, 10, 1, c.Now);
             var party = PartyCards(p, 1, p.G1Party);
             if (party.Count > 0) p.G1DispCard = party[p.G1ActCount % party.Count].Id;
             NextProgram(p, stage);
@@ -251,7 +251,7 @@ namespace Server
             record[0]++;
             var highScore = p.G1Score > record[1];
             if (highScore) record[1] = p.G1Score;
-            Rules.CountUp(p, 5, 1, c.Now);
+            Rules.CountUp(p, 11, 1, c.Now);
             var missions = new JsonArray();
             foreach (var m in Tables.Where("mst_g1_mission", "mission_group_id", stage.Int("mission_group_id")))
             {

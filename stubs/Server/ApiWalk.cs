@@ -86,7 +86,7 @@ namespace Server
                 return r;
             }
             p.Walks++;
-            Rules.CountUp(p, 7, 1, c.Now);
+            Rules.CountUp(p, 30, 1, c.Now);
             var rows = Tables.Where("mst_drop", "drop_group_id", stage.Int("result_drop_id"));
             var added = new JsonArray();
             if (!p.WalkItems.ContainsKey(stage.Id)) p.WalkItems[stage.Id] = new System.Collections.Generic.List<int>();

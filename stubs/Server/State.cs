@@ -390,8 +390,9 @@ namespace Server
             return drawn;
         }
 
-        // Mission counters. Types: 1 stories read, 2 scouts, 3 login days, 4 studio acts, 5 studio clears,
-        // 6 event points, 7 walks. Each counts for the day, the week and in all.
+        // Mission counters, by the mission type codes that the client's challenge button reads (10-14 studio, 30 the
+        // walk, 40 the story): 10 studio acts, 11 studio clears, 14 event points, 30 walks, 40 stories read; 90 scouts
+        // and 91 login days (no challenge). Each counts for the day, the week and in all.
         public static void CountUp(Player p, int type, int n, DateTime now)
         {
             foreach (var period in new[] { "all", Day(now), Week(now) })
@@ -437,7 +438,7 @@ namespace Server
             if (points <= 0 || Event(now) == null) return;
             p.EventPoint += points;
             p.TotalEventPoint += points;
-            CountUp(p, 6, points, now);
+            CountUp(p, 14, points, now);
         }
     }
 }
