@@ -97,16 +97,6 @@ namespace Player
                 .FirstOrDefault(c => c.isActiveAndEnabled);
         }
 
-        // The object has that name, or that path's end ("Window/Search": a Search whose parent is Window).
-        static bool Named(GameObject g, string name)
-        {
-            var t = g.transform;
-            var parts = name.Split('/');
-            for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
-                if (t == null || t.name != parts[i]) return false;
-            return true;
-        }
-
         // A touch handler's exception is logged, not thrown, as Unity's event system does.
         static void Touch(Action touch)
         {
@@ -120,9 +110,27 @@ namespace Player
             }
         }
 
-        // Taps the active button (or toggle, or object that takes touches) of that name, as a finger would: press,
-        // release, then the click. A button or toggle that is not interactable (itself or by its canvas groups) ignores
-        // the click, as on a phone. Says whether there was such an object.
+        // Whether the object is named so: NAME, or PARENT/NAME for the one under that parent.
+        static bool Named(GameObject g, string name)
+        {
+            var slash = name.LastIndexOf('/');
+            if (slash < 0) return g.name == name;
+            var parent = g.transform.parent;
+            return g.name == name.Substring(slash + 1) && parent != null && Named(parent.gameObject, name.Substring(0, slash));
+        }
+
+        // A finger down and up on the screen where no button is, over two frames.
+        public static void TapScreen()
+        {
+            Input.Inject(new Touch { phase = TouchPhase.Began });
+            Host.Frame();
+            Input.Inject(new Touch { phase = TouchPhase.Ended });
+            Host.RunSeconds(0.5f);
+        }
+
+        // Taps the active button (or toggle, or object that takes touches) of that name (or PARENT/NAME), as a finger
+        // would: press, release, then the click. A button or toggle that is not interactable (itself or by its canvas
+        // groups) ignores the click, as on a phone. Says whether there was such an object.
         public static bool Tap(string name)
         {
             // "NAME#n": the n-th (from 0, in the order that look shows) of the objects of that name.
