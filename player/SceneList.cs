@@ -232,6 +232,85 @@ namespace Player
             return manager;
         }
 
+        // Menu: its manager (with the rank header, the item list's caller and the options' opener), the item list (rows
+        // copied from a kept prefab) and its use window, the profile (its four fields, the input window), the home
+        // backgrounds (buttons copied from a kept prefab), the transfer password and the help; a system window each.
+        static ObjectSpec[] MenuScene()
+        {
+            var P = "ProfileManager";
+            var fields = new[] { ("NickName", 0, "_nickNameChange"), ("FamilyName", 1, "_familyNameChange"), ("FirstName", 2, "_firstNameChange"), ("Comment", 3, "_commentChange") };
+            var profile = Closed(new ObjectSpec(P, P)
+            {
+                Fields = { ["_inputWindow"] = ObjectSpec.At(P + "/Input"), ["WorningNGWordWidnow"] = ObjectSpec.At(P + "/NGWord") },
+                Children = fields.Select(f => new ObjectSpec(f.Item1, "UnityEngine.UI.Button", "ProfileChange")
+                {
+                    Fields = { ["_type"] = f.Item2, ["_profileManager"] = ObjectSpec.At(P) },
+                }).Concat(new[]
+                {
+                    new ObjectSpec("Input", "ProfileInputWindow")
+                    {
+                        Fields = { ["_inputWindow"] = ObjectSpec.At(P + "/Input/Window"), ["_inputField"] = ObjectSpec.At(P + "/Input/Window/NameInput"), ["_profileManager"] = ObjectSpec.At(P) },
+                        Children = new[] { Window("Window", TextField("NameInput"), new ObjectSpec("OK", "UnityEngine.UI.Button")) },
+                    },
+                    Window("NGWord"),
+                }).ToArray(),
+            });
+            foreach (var f in fields) profile.Fields[f.Item3] = ObjectSpec.At(P + "/" + f.Item1);
+            const string I = "ItemUseWindow", B = "BackUpWindow";
+            return new[]
+            {
+                new ObjectSpec("MenuSceneManager", "PlayerRankController", "MenuSceneManager", "APIControllerInMenu", "MenuOptionOpener")
+                {
+                    Fields = { ["_ItemManager"] = ObjectSpec.At("ItemManager") },
+                },
+                new ObjectSpec("ItemManager", "ItemManager")
+                {
+                    Fields = { ["_possessItemPrefab"] = ObjectSpec.At("ItemManager/Prefabs/Item"), ["_itemUseWindow"] = ObjectSpec.At(I), ["_detailWindow"] = ObjectSpec.At("ItemManager/Detail") },
+                    Children = new[] { Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("Item", "UnityEngine.UI.Button", "ItemSelect") } }), Window("Detail") },
+                },
+                new ObjectSpec(I, I)
+                {
+                    Fields =
+                    {
+                        ["_detailWindow"] = ObjectSpec.At(I + "/Detail"), ["_confirmWindow"] = ObjectSpec.At(I + "/Confirm"),
+                        ["_completeWindow"] = ObjectSpec.At(I + "/Complete"), ["_failureWindow"] = ObjectSpec.At(I + "/Failure"),
+                    },
+                    Children = new[] { Window("Detail"), Window("Confirm"), Window("Complete"), Window("Failure") },
+                },
+                profile,
+                new ObjectSpec("BackGroundSetup", "BackGroundSetup")
+                {
+                    Active = false,
+                    Fields = { ["_bgButtonPrefab"] = ObjectSpec.At("BackGroundSetup/Prefabs/Background") },
+                    Children = new[] { Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("Background", "UnityEngine.UI.Button", "UnityEngine.UI.Image", "BackGroundButton") } }) },
+                },
+                // The transfer password: typed into its input field, shown in the text that the window reads.
+                new ObjectSpec(B, B)
+                {
+                    Fields =
+                    {
+                        ["_inputFrame"] = ObjectSpec.At(B + "/Input"), ["txtTransferPass"] = ObjectSpec.At(B + "/Input/Password/textComponent"),
+                        ["OkBtn"] = ObjectSpec.At(B + "/Input/PasswordOK"), ["error_win"] = ObjectSpec.At(B + "/Error"), ["completeWindow"] = ObjectSpec.At(B + "/Complete"),
+                    },
+                    Children = new[] { Window("Input", TextField("Password"), new ObjectSpec("PasswordOK", "UnityEngine.UI.Button")), Window("Error"), Window("Complete") },
+                },
+                new ObjectSpec("HelpWebView", "HelpWebView") { Fields = { ["_window"] = ObjectSpec.At("HelpWebView/Window") }, Children = new[] { Window("Window") } },
+                Footer(),
+            };
+        }
+
+        // A system window (closed until opened), holding what is given.
+        static ObjectSpec Window(string name, params ObjectSpec[] children)
+        {
+            return new ObjectSpec(name, "UnityEngine.CanvasGroup", "SystemWindow") { Active = false, Children = children };
+        }
+
+        // An input field whose typed text shows in its child "textComponent".
+        static ObjectSpec TextField(string name)
+        {
+            return new ObjectSpec(name, "UnityEngine.UI.InputField") { Children = new[] { new ObjectSpec("textComponent", "UnityEngine.UI.Text") } };
+        }
+
         static ObjectSpec Closed(ObjectSpec spec)
         {
             spec.Active = false;
@@ -271,7 +350,7 @@ namespace Player
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
                 ["Home"] = HomeScene(),
-                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
+                ["Menu"] = MenuScene(),
                 ["Studio"] = StudioScene(),
                 // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
                 ["Audition"] = new[]
@@ -458,7 +537,7 @@ namespace Player
                 ["StoryV3"] = StoryV3Wiring(),
                 ["Scout"] = ScoutWiring(),
                 ["GachaEffect"] = new[] { new Wire("Effect.GachaFallManager.skip_button", "Effect.GachaFallManager.SkipGacha") },
-                ["Menu"] = ExchangeShopWiring(),
+                ["Menu"] = MenuWiring().Concat(ExchangeShopWiring()).ToArray(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -472,6 +551,42 @@ namespace Player
                     + "Scenario3 ScenarioCard SpotTalk2 Card UserRank NowTime Walk2 Walk APIErrorType1 APIErrorType2 EtudeDropCheck EtudeTimeCheck EtudeProgress")
                     .Split(' ').Select(t => new Wire("Test_" + t + "_Progress", "TransferManager.StartTest(Test_" + t + "_Progress)")).ToArray(),
             };
+        }
+
+        // Menu: a button a page (profile, background, transfer password, help, options, back to the title), and the
+        // pages' buttons.
+        static Wire[] MenuWiring()
+        {
+            const string M = "MenuSceneManager/", P = "ProfileManager", I = "ItemUseWindow", G = "BackGroundSetup", B = "BackUpWindow";
+            var wires = new List<Wire>
+            {
+                new Wire(M + "ProfileMenu", P + ".gameObject.SetActive(true)"), new Wire(M + "ProfileMenu", P + ".Initialize"),
+                new Wire(P + "/ProfileBack", P + ".OnClickBackButton"), new Wire(P + "/ProfileBack", P + ".gameObject.SetActive(false)"),
+                new Wire(P + "/TitleButton", P + ".OnClickTitleButton"), new Wire(P + "/BirthdayButton", P + ".ChangeShowStatus"),
+                new Wire(P + "/NickName", P + "/NickName.OnClick"), new Wire(P + "/FamilyName", P + "/FamilyName.OnClick"),
+                new Wire(P + "/FirstName", P + "/FirstName.OnClick"), new Wire(P + "/Comment", P + "/Comment.OnClick"),
+                new Wire(P + "/Input/Window/OK", "ProfileInputWindow.OnClickOKButton"), new Wire(P + "/Input/Window/Cancel", "ProfileInputWindow.OnClickCancelButton"),
+                new Wire("ItemManager._possessItemPrefab", "ItemSelect.OnClick"),
+                new Wire("ItemManager/Detail/DetailClose", "ItemManager.OnClickDetailWindowCloseButton"),
+                new Wire(I + "/Detail/Use", I + ".OnClickDetailWindowItemUseButton"), new Wire(I + "/Detail/DetailClose", I + ".OnClickDetailWindowCloseButton"),
+                new Wire(I + "/Confirm/UseOK", I + ".OnClickConfirmWindowOKButton"), new Wire(I + "/Confirm/UseCancel", I + ".OnClickConfirmWindowCancelButton"),
+                new Wire(I + "/Complete/CompleteClose", I + ".OnClickCompleteWindowCloseButton"), new Wire(I + "/Failure/FailureClose", I + ".OnClickFailureWindowCloseButton"),
+                new Wire(M + "BackgroundMenu", G + ".Setup"), new Wire(G + "._bgButtonPrefab", "BackGroundButton.OnClick"),
+                new Wire(G + "/BackgroundSave", G + ".Save"), new Wire(G + "/BackgroundBack", G + ".OnClickBackButton"),
+                new Wire(M + "TransferMenu", B + ".Open"), new Wire(B + "/Input/Password", B + ".OnValueChanged"),
+                new Wire(B + "/Input/PasswordOK", B + ".OnOKTouch"), new Wire(B + "/Input/InputClose", B + ".Close"),
+                new Wire(B + "/Error/ErrorClose", B + ".OnClickErrorWindowCloseButton(cancel_se)"),
+                new Wire(B + "/Complete/CompleteClose", B + ".OnClickCompleteWindowCloseButton(cancel_se)"),
+                new Wire(M + "HelpMenu", "HelpWebView.Open"), new Wire("HelpWebView/Window/HelpClose", "HelpWebView.Close"),
+                new Wire(M + "OptionMenu", "MenuOptionOpener.Open"), new Wire(M + "TitleMenu", "MenuSceneManager.GoTitle"),
+            };
+            // The use window's texts and images, each inside its window.
+            foreach (var part in new[] { "Image", "Name", "Description" }) wires.Add(new Wire(I + "._detailWindow" + part, null, I + "._detailWindow"));
+            foreach (var field in new[] { "_confirmWindowImage", "_confirmWindowTitleText", "_confirmWindowDescription", "_confirmWindowItemName",
+                "_confirmWIndowItemNumBefore", "_confirmWindowItemNumAfter", "_confirmWindowParamName", "_confirmWindowParamBefore", "_confirmWindowParamAfter" })
+                wires.Add(new Wire(I + "." + field, null, I + "._confirmWindow"));
+            foreach (var part in new[] { "Text", "TitleText" }) wires.Add(new Wire(I + "._completeWindow" + part, null, I + "._completeWindow"));
+            return wires.ToArray();
         }
 
         static Wire[] HomeWiring()
@@ -747,6 +862,8 @@ namespace Player
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
                 ["NormalMissionWindow.borderImg"] = 3,
                 ["NormalMissionTabButton.TapSprite"] = 2, // open, closed
+                ["ProfileManager.Card"] = 5,              // the favourite unit's five cards, with their rarity stars and elements
+                ["ProfileUnitCard.RarityStars"] = 4, ["ProfileUnitCard.Elements"] = 4,
                 // Scout: a tab's three draws, the cost icons (types 1 to 6, tickets 40001 to 40003), a button's digits (two
                 // for the scouts, four for the cost) and colours, the paid and free stars; the effect's rarity dots (one
                 // for N, two for R).

@@ -158,6 +158,9 @@ namespace UnityEngine.UI
 
         public int characterLimit { get; set; }
 
+        // The text that shows what is typed (the scene's child "textComponent"; the code may read it instead).
+        public Text textComponent { get; set; }
+
         public string text
         {
             get { return value; }
@@ -165,6 +168,7 @@ namespace UnityEngine.UI
             {
                 var v = value ?? "";
                 this.value = characterLimit > 0 && v.Length > characterLimit ? v.Substring(0, characterLimit) : v;
+                if (textComponent != null) textComponent.text = this.value;
             }
         }
 
