@@ -25,7 +25,8 @@ namespace Player
                     "Data.PuReDataManager", "Data.EventDataManager", "Data.WalkDataManager", "Data.GachaDataManager",
                     "Data.ShopDataManager", "Data.CodeDefManager", "Data.TwiineDataManager", "LocalNotificationController",
                     "ShopManager", "AudioSystem.AudioManager", "MenuOptionManager", "SortInfoDepository", "Purchaser",
-                }.Select(c => c == loadScene.Components[0] ? loadScene : c == "ShopManager" ? Shop() : ObjectSpec.Of(c)).ToArray(),
+                }.Select(c => c == loadScene.Components[0] ? loadScene : c == "ShopManager" ? Shop() : c == "KyaraOverSceneDialogueController" ? Dialogue()
+                    : ObjectSpec.Of(c)).ToArray(),
             };
         }
 
@@ -528,6 +529,15 @@ namespace Player
                     new Wire("MenuOptionManager.VoiceSlider", null, "MenuOptionManager.OptionWindow"),
                     new Wire("MenuOptionManager.LowEndToggle", null, "MenuOptionManager.OptionWindow"),
                     new Wire("MenuOptionManager.OptionWindow/OptionClose", "MenuOptionManager.Close"),
+                    // The characters' dialogue over the scenes: a tap on its curtain shows the next line; closed until a
+                    // dialogue starts. The slides: the arrows turn the pages, the close button ends them.
+                    new Wire("KyaraOverSceneDialogueController.black_cur", "KyaraOverSceneDialogueController.SwipeIndex") { Inactive = true },
+                    new Wire("KyaraOverSceneDialogueController.kyara_img", null) { Inactive = true },
+                    new Wire("KyaraOverSceneDialogueController.serifu_img", null) { Inactive = true },
+                    new Wire("SlideWinController.rigth_butt", "SlideWinController.SwipeIndex(1)") { Inactive = true },
+                    new Wire("SlideWinController.left_butt", "SlideWinController.SwipeIndex(-1)") { Inactive = true },
+                    new Wire("SlideWinController.close_button", "SlideWinController.CloseWin") { Inactive = true },
+                    new Wire("SlideWinController.main_win", null) { Inactive = true }, new Wire("SlideWinController.black_cur", null) { Inactive = true },
                 }.Concat(ShopWiring()).ToArray(),
                 ["Title"] = TitleWiring(),
                 ["Home"] = HomeWiring(),
