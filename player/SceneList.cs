@@ -250,7 +250,7 @@ namespace Player
                 {
                     new ObjectSpec("Input", "ProfileInputWindow")
                     {
-                        Fields = { ["_inputWindow"] = ObjectSpec.At(P + "/Input/Window"), ["_inputField"] = ObjectSpec.At(P + "/Input/Window/NameInput"), ["_profileManager"] = ObjectSpec.At(P) },
+                        Fields = { ["_inputWindow"] = ObjectSpec.At(P + "/Input/Window"), ["_inputField"] = ObjectSpec.At(P + "/Input/Window/NameInput"), ["_okButton"] = ObjectSpec.At(P + "/Input/Window/OK"), ["_profileManager"] = ObjectSpec.At(P) },
                         Children = new[] { Window("Window", TextField("NameInput"), new ObjectSpec("OK", "UnityEngine.UI.Button")) },
                     },
                     Window("NGWord"),

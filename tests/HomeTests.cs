@@ -1,0 +1,320 @@
+// The home part's jobs, through the start's joining: Home (its opening and the tutorial's closing dialogue, the
+// footer, presents, missions, friends, the area map's spot talk, the SNS, the options) and Menu (items, profile,
+// titles, background, transfer password, help, back to the title); then the rules they rest on (an unknown friend
+// code, a refused transfer password, an item used on full stamina).
+using System;
+using System.Collections.Specialized;
+using System.Linq;
+using EngineStandIn;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("game")]
+    public class HomeTests
+    {
+        static Server.Player Account() { return Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID")); }
+
+        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen\n" + Launcher.Look()); }
+
+        static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
+
+        static bool Shows(string text) { return Launcher.Look().Contains(text); }
+
+        // A returning phone (its DID and tutorial step in PlayerPrefs, as the title's code reads them; the resources
+        // already downloaded) taps the title: loginAPI, then Home.
+        static void AtHome(int tutorial = 7)
+        {
+            Phone.BootNew("Title");
+            PlayerPrefs.SetString("DID", "home-" + Guid.NewGuid().ToString("N"));
+            PlayerPrefs.SetInt("tutorial", tutorial);
+            PlayerPrefs.SetInt("download_version", 1);
+            Tap("tap_to_start");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Home", 60f), "not at Home but " + Launcher.SceneName);
+            Launcher.Wait(3f);
+        }
+
+        static void Go(string button, string scene)
+        {
+            Tap(button);
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == scene, 30f), button + " led to " + Launcher.SceneName);
+            Launcher.Wait(3f);
+        }
+
+        static void AtMenu()
+        {
+            AtHome();
+            Go("MenuButton", "Menu");
+        }
+
+        // The n-th button of that name on the screen (look's order) that comes before the text.
+        static string Before(string button, string text)
+        {
+            var lines = Launcher.Look().Split('\n');
+            var end = Array.FindIndex(lines, l => l.Contains(text));
+            Assert.True(end >= 0, text + " is not on the screen");
+            return button + "#" + (lines.Take(end).Count(l => l.TrimEnd() == "button " + button) - 1);
+        }
+
+        // Another player, logged in on the server stand-in by its own loginAPI call.
+        static Server.Player Other(string name)
+        {
+            var api = Launcher.RunningServer.Api;
+            var answer = api.Call("loginAPI", new NameValueCollection { ["did"] = "other-" + Guid.NewGuid().ToString("N"), ["params"] = "{\"playerName\":\"" + name + "\"}" });
+            var uid = System.Text.Json.Nodes.JsonNode.Parse(answer)["uid"].ToString();
+            return api.Player(uid);
+        }
+
+        [Fact]
+        public void HomeOpensWithTheRankBannersBonusAndNoticesAndItsFooterLeadsToEachScene()
+        {
+            AtHome();
+            var screen = Launcher.Look();
+            Assert.Contains("text Money2: 1000", screen);                       // the rank header from playerAPI
+            Assert.Contains("text NormalBonusCharaName:", screen);              // the login bonus of the day
+            Assert.Equal(2, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
+            Assert.True(PlayerPrefs.HasKey("Title_Image"));                     // bgnames.csv read
+            // The bonus closed, the notices from the title open once.
+            Tap("NormalLoginButton");
+            Launcher.Wait(2f);
+            Assert.Contains("button NoticeClose", Launcher.Look());
+            Assert.Equal(0, PlayerPrefs.GetInt("Notice_Home"));
+            Tap("NoticeClose");
+
+            foreach (var to in new[] { ("StudioButton", "Studio"), ("StoryButton", "Story"), ("NewDormButton", "NewDorm"), ("MenuButton", "Menu") })
+            {
+                Go(to.Item1, to.Item2);
+                Go("HomeButton", "Home");
+            }
+        }
+
+        [Fact]
+        public void TheTutorialsLastStepAtHomeEndsWithTheTeachersDialogue()
+        {
+            AtHome(6);
+            Assert.Contains("チュートリアル終了", Launcher.Look());
+            for (int i = 0; i < 40 && Launcher.Tap("black_cur"); i++) Launcher.Wait(0.5f);
+            Assert.Equal(7, PlayerPrefs.GetInt("tutorial"));
+            Assert.DoesNotContain("button black_cur", Launcher.Look());
+        }
+
+        [Fact]
+        public void ThePresentsAreListedReceivedAllAtOnceAndThenInTheHistory()
+        {
+            AtHome();
+            var before = Account().Money2;
+            Tap("PresentButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text PresentCountText1: 4", Launcher.Look());
+            Assert.Contains("text ItemName: クラウンスター × 100", Launcher.Look());
+
+            Tap("ButtonPresents");
+            Launcher.Wait(3f);
+            Assert.Contains("プレゼントを全て受け取りました！", Launcher.Look());
+            Assert.All(Account().Presents, p => Assert.False(string.IsNullOrEmpty(p.Received)));
+            Assert.Equal(before + 200, Account().Money2);
+            Assert.Contains("button ButtonPresents (not interactable)", Launcher.Look());
+
+            Tap("OK");
+            Tap("ButtonHistory");
+            Launcher.Wait(3f);
+            Assert.Equal(4, Launcher.Look().Split('\n').Count(l => l.StartsWith("text ItemEndDate: 29日")));
+        }
+
+        [Fact]
+        public void AMissionsRewardIsReceivedAndAnotherMissionsChallengeLeadsToItsScene()
+        {
+            AtHome();
+            Tap("MissionButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text ProgressText: 1 / 1", Launcher.Look());       // the day's login
+
+            Tap(Before("MissionButton", "text MissionTitle: ログインする"));
+            Launcher.Wait(3f);
+            var login = Account().MissionsReceived;
+            Assert.Single(login);
+
+            Tap("AwardOK");
+            Launcher.Wait(1f);
+            Tap(Before("MissionButton", "text MissionTitle: ストーリーを1話読む"));
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Story", 30f), "at " + Launcher.SceneName);
+        }
+
+        [Fact]
+        public void AFriendIsFoundByCodeAndAskedAndAFriendGetsAGift()
+        {
+            AtHome();
+            var other = Other("となり");
+            var friend = Other("なかま");
+            var me = Account();
+            me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
+            friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
+            me.G1.Value = 10;
+
+            Tap("FriendButton");
+            Launcher.Wait(3f);
+            Assert.Contains("なかま", Launcher.Look());
+            Tap("IPPresentAll");
+            Launcher.Wait(3f);
+            Assert.Single(friend.Ips);
+            Assert.Equal(me.Nickname, friend.Ips[0].FromNickname);
+
+            Tap("Button4/NotSelect");
+            Launcher.Wait(2f);
+            Tap("Search");
+            Type("searchID", other.FriendId);
+            Tap("SearchFriends/Window/Search");
+            Launcher.Wait(3f);
+            Assert.Contains("text UserName: となり", Launcher.Look());
+            Tap("Approval");
+            Launcher.Wait(3f);
+            Assert.Equal(1, me.Friends[other.FriendId].Status);
+            Assert.Equal(2, other.Friends[me.FriendId].Status);
+        }
+
+        [Fact]
+        public void AnUnknownFriendCodeOrOneOfAnotherFormIsRefused()
+        {
+            AtHome();
+            Tap("FriendButton");
+            Launcher.Wait(3f);
+            Tap("Button4/NotSelect");
+            Launcher.Wait(2f);
+            // Nine digits that no player has: the server refuses it.
+            Tap("Search");
+            Type("searchID", "111111111");
+            Tap("SearchFriends/Window/Search");
+            Launcher.Wait(3f);
+            Assert.Contains("text WindowMiddleTitle: フレンド申請エラー", Launcher.Look());
+            Assert.DoesNotContain("存在しないIDです。", Launcher.Look());
+            Tap("WindowMiddleOK");
+            Launcher.Wait(1f);
+            // Not nine digits: refused before any call.
+            Type("searchID", "12ab");
+            Tap("SearchFriends/Window/Search");
+            Launcher.Wait(1f);
+            Assert.Contains("text WindowMiddleMessage: 存在しないIDです。", Launcher.Look());
+            Assert.Empty(Account().Friends);
+        }
+
+        [Fact]
+        public void ASpotOfTheAreaMapTellsItsTalkInTheStoryPlayerAndHomeComesBack()
+        {
+            AtHome();
+            Tap("MapButton");
+            Launcher.Wait(2f);
+            Assert.Contains("学園の外", Launcher.Look());                       // the area talk's tutorial
+            for (int i = 0; i < 20 && Launcher.Tap("black_cur"); i++) Launcher.Wait(0.5f);
+            Tap("Spot1");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "StoryV3", 30f));
+            Launcher.Wait(3f);
+            Assert.Contains("text ChatBox_Message: 中庭は気持ちいいね。", Launcher.Look());
+            for (int i = 0; i < 30 && Launcher.SceneName == "StoryV3"; i++) { Launcher.Tap("ChatBox"); Launcher.Tap("InformationBox_EnterButton"); }
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Home", 30f), "at " + Launcher.SceneName);
+            Launcher.Wait(3f);
+            Assert.True(Account().Spots.Count > 0);
+        }
+
+        [Fact]
+        public void TheSnsListsThePostsAndALikeIsCounted()
+        {
+            AtHome();
+            Tap("TwiineButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text Content: 今日から新学期！", Launcher.Look());
+            Tap("Like1");
+            Launcher.Wait(2f);
+            Assert.Contains(1, Account().LikedPosts);
+        }
+
+        [Fact]
+        public void TheOptionsWindowKeepsTheLightModeWhenItCloses()
+        {
+            AtHome();
+            Tap("OptionButton");
+            Launcher.Wait(1f);
+            Tap("LowEndToggle");
+            Tap("OptionClose");
+            Assert.Equal(1, PlayerPrefs.GetInt("low_end"));
+        }
+
+        [Fact]
+        public void MenuOpensWithTheItemsAndAnItemRefillsTheStamina()
+        {
+            AtMenu();
+            Assert.Contains("text _nameText: IPドリンク", Launcher.Look());
+            var me = Account();
+            me.G1.Value = 2;
+            Tap(Before("Item(Clone)", "text _nameText: IPドリンク") );
+            Launcher.Wait(1f);
+            Tap("Use");
+            Launcher.Wait(1f);
+            Tap("UseOK");
+            Launcher.Wait(3f);
+            Assert.True(me.G1.Value > 2);
+            Assert.False(me.Items.TryGetValue(50001, out var left) && left > 0);
+        }
+
+        [Fact]
+        public void TheProfilesNicknameIsSavedAndTheTitlesListed()
+        {
+            AtMenu();
+            Tap("ProfileMenu");
+            Launcher.Wait(2f);
+            Tap("NickName");
+            Launcher.Wait(1f);
+            Type("NameInput", "ゆうき");
+            Tap("OK");
+            Launcher.Wait(3f);
+            Assert.Equal("ゆうき", Account().Nickname);
+            Tap("TitleButton");
+            Launcher.Wait(2f);
+            Assert.Contains("title", Launcher.Look());
+        }
+
+        [Fact]
+        public void TheHomeBackgroundIsChosenAndSaved()
+        {
+            AtMenu();
+            Tap("BackgroundMenu");
+            Launcher.Wait(2f);
+            Tap("Background(Clone)");
+            Tap("BackgroundSave");
+            Launcher.Wait(1f);
+            Assert.Equal(1, PlayerPrefs.GetInt("Home_bgId"));
+        }
+
+        [Fact]
+        public void ATransferPasswordIsSetAndOneTheRulesRefuseIsNot()
+        {
+            AtMenu();
+            Tap("TransferMenu");
+            Launcher.Wait(1f);
+            Type("Password", "ab");
+            Assert.Contains("button PasswordOK (not interactable)", Launcher.Look());
+            Tap("PasswordOK");
+            Launcher.Wait(2f);
+            Assert.Equal("", Account().TransferPw);
+
+            Type("Password", "abcd1234");
+            Tap("PasswordOK");
+            Launcher.Wait(3f);
+            Assert.Contains("text txtTransferCompPass: abcd1234", Launcher.Look());
+            Assert.Equal("abcd1234", Account().TransferPw);
+        }
+
+        [Fact]
+        public void TheHelpOpensItsPageAndTheMenuLeadsBackToTheTitle()
+        {
+            AtMenu();
+            Tap("HelpMenu");
+            Launcher.Wait(2f);
+            Assert.Contains("/help/", UnityEngine.Object.FindObjectOfType<WebViewObject>().Url);
+            Tap("HelpClose");
+            Launcher.Wait(1f);
+            Go("TitleMenu", "Title");
+        }
+    }
+}
