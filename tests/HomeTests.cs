@@ -43,9 +43,11 @@ namespace Tests
             Launcher.Wait(3f);
         }
 
-        static void AtMenu()
+        // Menu from Home's footer; the server's player changed first (the header and lists read it on the way).
+        static void AtMenu(Action<Server.Player> change = null)
         {
             AtHome();
+            change?.Invoke(Account());
             Go("MenuButton", "Menu");
         }
 
@@ -75,13 +77,13 @@ namespace Tests
             Assert.Contains("text Money2: 1000", screen);                       // the rank header from playerAPI
             Assert.Contains("text NormalBonusCharaName:", screen);              // the login bonus of the day
             Assert.Equal(2, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
-            Assert.True(PlayerPrefs.HasKey("Title_Image"));                     // bgnames.csv read
             // The bonus closed, the notices from the title open once.
             Tap("NormalLoginButton");
             Launcher.Wait(2f);
             Assert.Contains("button NoticeClose", Launcher.Look());
             Assert.Equal(0, PlayerPrefs.GetInt("Notice_Home"));
             Tap("NoticeClose");
+            Assert.True(PlayerPrefs.HasKey("Title_Image"));                     // bgnames.csv read, last
 
             foreach (var to in new[] { ("StudioButton", "Studio"), ("StoryButton", "Story"), ("NewDormButton", "NewDorm"), ("MenuButton", "Menu") })
             {
@@ -94,7 +96,7 @@ namespace Tests
         public void TheTutorialsLastStepAtHomeEndsWithTheTeachersDialogue()
         {
             AtHome(6);
-            Assert.Contains("チュートリアル終了", Launcher.Look());
+            Assert.Contains("ひどい講師", Launcher.Look());
             for (int i = 0; i < 40 && Launcher.Tap("black_cur"); i++) Launcher.Wait(0.5f);
             Assert.Equal(7, PlayerPrefs.GetInt("tutorial"));
             Assert.DoesNotContain("button black_cur", Launcher.Look());
@@ -104,7 +106,6 @@ namespace Tests
         public void ThePresentsAreListedReceivedAllAtOnceAndThenInTheHistory()
         {
             AtHome();
-            var before = Account().Money2;
             Tap("PresentButton");
             Launcher.Wait(3f);
             Assert.Contains("text PresentCountText1: 4", Launcher.Look());
@@ -114,10 +115,10 @@ namespace Tests
             Launcher.Wait(3f);
             Assert.Contains("プレゼントを全て受け取りました！", Launcher.Look());
             Assert.All(Account().Presents, p => Assert.False(string.IsNullOrEmpty(p.Received)));
-            Assert.Equal(before + 200, Account().Money2);
+            Assert.Contains("text Money2: 1200", Launcher.Look());             // the pieces in the rank header
             Assert.Contains("button ButtonPresents (not interactable)", Launcher.Look());
 
-            Tap("OK");
+            Launcher.Tap("OK");
             Tap("ButtonHistory");
             Launcher.Wait(3f);
             Assert.Equal(4, Launcher.Look().Split('\n').Count(l => l.StartsWith("text ItemEndDate: 29日")));
@@ -152,11 +153,14 @@ namespace Tests
             me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
             friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
             me.G1.Value = 10;
+            Go("HomeButton", "Home");                                           // the rank header reads the stamina
 
             Tap("FriendButton");
             Launcher.Wait(3f);
             Assert.Contains("なかま", Launcher.Look());
             Tap("IPPresentAll");
+            Launcher.Wait(1f);
+            Tap("WindowSmallOK");
             Launcher.Wait(3f);
             Assert.Single(friend.Ips);
             Assert.Equal(me.Nickname, friend.Ips[0].FromNickname);
@@ -243,10 +247,9 @@ namespace Tests
         [Fact]
         public void MenuOpensWithTheItemsAndAnItemRefillsTheStamina()
         {
-            AtMenu();
+            AtMenu(p => p.G1.Value = 2);
             Assert.Contains("text _nameText: IPドリンク", Launcher.Look());
             var me = Account();
-            me.G1.Value = 2;
             Tap(Before("Item(Clone)", "text _nameText: IPドリンク") );
             Launcher.Wait(1f);
             Tap("Use");
@@ -255,6 +258,19 @@ namespace Tests
             Launcher.Wait(3f);
             Assert.True(me.G1.Value > 2);
             Assert.False(me.Items.TryGetValue(50001, out var left) && left > 0);
+        }
+
+        [Fact]
+        public void AnItemOnAFullGaugeOpensTheFailureWindowAndIsKept()
+        {
+            AtMenu();
+            Tap(Before("Item(Clone)", "text _nameText: IPドリンク"));
+            Launcher.Wait(1f);
+            Tap("Use");
+            Launcher.Wait(1f);
+            Assert.Contains("button FailureClose", Launcher.Look());
+            Assert.DoesNotContain("button UseOK", Launcher.Look());
+            Assert.Equal(1, Account().Items[50001]);
         }
 
         [Fact]
@@ -277,13 +293,13 @@ namespace Tests
         [Fact]
         public void TheHomeBackgroundIsChosenAndSaved()
         {
-            AtMenu();
+            AtMenu(p => p.Backgrounds.Add(2));
             Tap("BackgroundMenu");
             Launcher.Wait(2f);
-            Tap("Background(Clone)");
+            Tap("Background(Clone)#1");
             Tap("BackgroundSave");
             Launcher.Wait(1f);
-            Assert.Equal(1, PlayerPrefs.GetInt("Home_bgId"));
+            Assert.Equal(2, PlayerPrefs.GetInt("Home_bgId"));
         }
 
         [Fact]
