@@ -77,19 +77,20 @@ namespace Tests
             Assert.Contains("text Money2: 1000", screen);                       // the rank header from playerAPI
             Assert.Contains("text NormalBonusCharaName:", screen);              // the login bonus of the day
             Assert.Equal(2, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
-            // The bonus closed, the notices from the title open once.
+            // The day's bonus received, the period's bonus comes next.
             Tap("NormalLoginButton");
-            Launcher.Wait(2f);
-            Assert.Contains("button NoticeClose", Launcher.Look());
-            Assert.Equal(0, PlayerPrefs.GetInt("Notice_Home"));
-            Tap("NoticeClose");
-            Assert.True(PlayerPrefs.HasKey("Title_Image"));                     // bgnames.csv read, last
+            Launcher.Wait(1f);
+            Tap("SelectVoice/OK");
+            Launcher.Wait(3f);
+            Assert.Contains("text CountDownDate: 01/01 ～ 12/31", Launcher.Look());
 
-            foreach (var to in new[] { ("StudioButton", "Studio"), ("StoryButton", "Story"), ("NewDormButton", "NewDorm"), ("MenuButton", "Menu") })
+            PlayerPrefs.SetInt("StorySelect_tutorial", 11);                    // the story screen's own tutorial seen
+            foreach (var to in new[] { ("StudioButton", "Studio"), ("NewDormButton", "NewDorm"), ("ScoutButton", "Scout"), ("MenuButton", "Menu") })
             {
                 Go(to.Item1, to.Item2);
                 Go("HomeButton", "Home");
             }
+            Go("StoryButton", "Story");
         }
 
         [Fact]
