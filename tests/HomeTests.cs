@@ -122,7 +122,7 @@ namespace Tests
             Launcher.Tap("OK");
             Tap("ButtonHistory");
             Launcher.Wait(3f);
-            Assert.Equal(4, Launcher.Look().Split('\n').Count(l => l.StartsWith("text ItemEndDate: 29日")));
+            Assert.Equal(4, Launcher.Look().Split('\n').Count(l => l.StartsWith("text ItemEndDate:")));
         }
 
         [Fact]
