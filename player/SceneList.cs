@@ -589,6 +589,9 @@ namespace Player
                 new Wire(B + "/Complete/CompleteClose", B + ".OnClickCompleteWindowCloseButton(cancel_se)"),
                 new Wire(M + "HelpMenu", "HelpWebView.Open"), new Wire("HelpWebView/Window/HelpClose", "HelpWebView.Close"),
                 new Wire(M + "OptionMenu", "MenuOptionOpener.Open"), new Wire(M + "TitleMenu", "MenuSceneManager.GoTitle"),
+                // The titles: a title's button opens its detail, whose set button (for a title the player has) sets it.
+                new Wire("ProfileTitleWindow._titleButonPrefab", "ProfileTitleButton.OnClick"),
+                new Wire("ProfileTitleWindow._caseHaveButtons/TitleSet", "ProfileTitleWindow.OnClickTitleDetailSetButton"),
             };
             // The use window's texts and images, each inside its window.
             foreach (var part in new[] { "Image", "Name", "Description" }) wires.Add(new Wire(I + "._detailWindow" + part, null, I + "._detailWindow"));

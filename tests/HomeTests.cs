@@ -277,7 +277,7 @@ namespace Tests
         [Fact]
         public void TheProfilesNicknameIsSavedAndTheTitlesListed()
         {
-            AtMenu();
+            AtMenu(p => p.Titles.Add(2));
             Tap("ProfileMenu");
             Launcher.Wait(2f);
             Tap("NickName");
@@ -288,7 +288,13 @@ namespace Tests
             Assert.Equal("ゆうき", Account().Nickname);
             Tap("TitleButton");
             Launcher.Wait(2f);
-            Assert.Contains("title", Launcher.Look());
+            Assert.True(UnityEngine.Object.FindObjectsOfType<ProfileTitleButton>().Length >= 3);    // the kept prefab, then one a title
+            Tap("_titleButonPrefab(Clone)#1");
+            Launcher.Wait(1f);
+            Assert.Contains("text _requirementText: スカウトをした", Launcher.Look());
+            Tap("TitleSet");
+            Launcher.Wait(2f);
+            Assert.Equal(2, Account().Title);
         }
 
         [Fact]
