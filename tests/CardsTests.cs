@@ -207,6 +207,7 @@ namespace Tests
             Tap("ListCard0");          // partners: uid 9 (1002) and uid 8 (1001, the same card: a skill level)
             Tap("ListCard1");
             Assert.Equal(367, List.ObtainPoint);
+            user.Random = new System.Random(2);   // the server's one-in-ten big bonus not drawn, whatever uid the account got
             Tap("OKButton");
             Tap("LessonButton");
             Launcher.Wait(3);
