@@ -422,7 +422,12 @@ namespace Player
             return new[]
             {
                 // The producer race deck reads the rank header's stamina from its own object, as the manager does.
-                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController"),
+                // The stamina refill window that a start without enough IP copies, kept closed.
+                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController")
+                {
+                    Fields = { ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow") },
+                    Children = new[] { Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("IPAPWindow", "IPAPWindowController") } }) },
+                },
                 ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
                 CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), selectAll), Footer(),
             };
@@ -693,6 +698,13 @@ namespace Player
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
             wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart"));
+            // The stamina refill window that a start without enough IP copies: by an item (the first shown) or by crown
+            // stars, and the end window's close.
+            const string C = "IPAPWindowController";
+            foreach (var b in new[] { ("IPAPItem", "OpenItemKaif", "start_win"), ("IPAPCrown", "OpenCrownKaif", "start_win"), ("IPAPCancel", "CancelStartWin", "start_win"),
+                ("IPAPItem0", "SelectItem(0)", "item_group[0]"), ("IPAPItemUse", "UseItem", "item_kaif_win"), ("IPAPCrownUse", "UseCrownKaif", "crown_kaif_win"),
+                ("IPAPEnd", "CloseEndWin", "end_win") })
+                wires.Add(new Wire(b.Item1, C + "." + b.Item2, C + "." + b.Item3));
             wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
@@ -877,6 +889,10 @@ namespace Player
                 ["NormalMissionTabButton.TapSprite"] = 2, // open, closed
                 ["ProfileManager.Card"] = 5,              // the favourite unit's five cards, with their rarity stars and elements
                 ["ProfileUnitCard.RarityStars"] = 4, ["ProfileUnitCard.Elements"] = 4,
+                // The stamina refill's item choice: three items shown.
+                ["IPAPWindowController.item_group"] = 3, ["IPAPWindowController.select_item_name"] = 3, ["IPAPWindowController.select_item_desc"] = 3,
+                ["IPAPWindowController.select_item_poss"] = 3, ["IPAPWindowController.select_item_frame"] = 3, ["IPAPWindowController.select_item_img"] = 3,
+                ["IPAPWindowController.item_base_img"] = 3,
                 // Scout: a tab's three draws, the cost icons (types 1 to 6, tickets 40001 to 40003), a button's digits (two
                 // for the scouts, four for the cost) and colours, the paid and free stars; the effect's rarity dots (one
                 // for N, two for R).

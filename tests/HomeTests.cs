@@ -3,6 +3,7 @@
 // titles, background, transfer password, help, back to the title); then the rules they rest on (an unknown friend
 // code, a refused transfer password, an item used on full stamina).
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using EngineStandIn;
@@ -338,6 +339,32 @@ namespace Tests
             Tap("HelpClose");
             Launcher.Wait(1f);
             Go("TitleMenu", "Title");
+        }
+
+        [Fact]
+        public void AStartWithoutEnoughIpOffersTheRefillAndAnItemRefillsIt()
+        {
+            AtHome();
+            var me = Account();
+            me.G1.Value = 0;
+            Go("StudioButton", "Studio");
+            Tap("Studio4");
+            Tap("Stage1Detail");
+            Tap("G1StartBtn");
+            Launcher.Wait(2f);
+            Assert.Contains("text start_win_desc: 必要なIPが不足しています IPを回復しますか？", Launcher.Look());
+            Tap("IPAPItem");
+            Launcher.Wait(2f);
+            Tap("IPAPItem0");
+            Launcher.Wait(2f);
+            Assert.Contains("text kaif_item_item_name: IPドリンク", Launcher.Look());
+            Tap("IPAPItemUse");
+            Launcher.Wait(3f);
+            Assert.True(me.G1.Value > 0);
+            Assert.Equal(0, me.Items.GetValueOrDefault(50001));
+            Tap("IPAPEnd");
+            Launcher.Wait(2f);
+            Assert.Equal("Studio", Launcher.SceneName);
         }
     }
 }
