@@ -84,6 +84,18 @@ namespace Tests
             Tap("SelectVoice/OK");
             Launcher.Wait(3f);
             Assert.Contains("text CountDownDate: 01/01 ～ 12/31", Launcher.Look());
+            // Then the notices, once after the title.
+            Tap("OnClickEndButton");
+            Launcher.Wait(1f);
+            Tap("SelectVoice/OK");
+            Launcher.Wait(3f);
+            Assert.Contains("text Title: サーバーの代わり", Launcher.Look());
+            Tap("NoticeClose");
+            Launcher.Wait(1f);
+            // A banner of the scout's title leads there.
+            Go("Banner(Clone)#0", "Scout");
+            Assert.Equal(100002, ScoutSceneManager.actual_tab_id);
+            Go("HomeButton", "Home");
 
             PlayerPrefs.SetInt("StorySelect_tutorial", 11);                    // the story screen's own tutorial seen
             foreach (var to in new[] { ("StudioButton", "Studio"), ("NewDormButton", "NewDorm"), ("ScoutButton", "Scout"), ("MenuButton", "Menu") })
