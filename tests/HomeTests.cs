@@ -218,6 +218,22 @@ namespace Tests
         }
 
         [Fact]
+        public void NoGiftIsSentWhileTheStaminaIsFull()
+        {
+            AtHome();
+            var friend = Other("なかま");
+            var me = Account();
+            me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
+            friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
+            Tap("FriendButton");
+            Launcher.Wait(3f);
+            Tap("IPPresentAll");
+            Launcher.Wait(1f);
+            Assert.Contains("text WindowMiddleTitle: IP送付失敗", Launcher.Look());
+            Assert.Empty(friend.Ips);
+        }
+
+        [Fact]
         public void ASpotOfTheAreaMapTellsItsTalkInTheStoryPlayerAndHomeComesBack()
         {
             AtHome();
