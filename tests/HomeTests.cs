@@ -241,6 +241,12 @@ namespace Tests
             Launcher.Wait(2f);
             Assert.Contains("学園の外", Launcher.Look());                       // the area talk's tutorial
             for (int i = 0; i < 20 && Launcher.Tap("black_cur"); i++) Launcher.Wait(0.5f);
+            Launcher.Wait(1f);
+            Tap("rigth_butt");                                                   // then its three slides
+            Tap("rigth_butt");
+            Tap("close_button");
+            Launcher.Wait(1f);
+            Assert.Equal(1, PlayerPrefs.GetInt("SpotTalk_tutorial"));
             Tap("Spot1");
             Assert.True(Host.RunUntil(() => Launcher.SceneName == "StoryV3", 30f));
             Launcher.Wait(3f);
