@@ -93,6 +93,7 @@ namespace Tests
             Tap("NoticeClose");
             Launcher.Wait(1f);
             // A banner of the scout's title leads there.
+            ScoutSceneManager.actual_tab_id = 0;
             Go("Banner(Clone)#0", "Scout");
             Assert.Equal(100002, ScoutSceneManager.actual_tab_id);
             Go("HomeButton", "Home");
