@@ -401,5 +401,39 @@ namespace Tests
             Launcher.Wait(2f);
             Assert.Equal("Studio", Launcher.SceneName);
         }
+
+        // Crown stars refill the whole gauge at their cost; with fewer stars than the cost, the shortage window opens
+        // and nothing is sent.
+        [Theory]
+        [InlineData(300)]
+        [InlineData(5)]
+        public void CrownStarsRefillTheIpOnlyWhenThereAreEnough(int stars)
+        {
+            AtHome();
+            var me = Account();
+            me.G1.Value = 0;
+            me.FreeMoney3 = stars;
+            Go("HomeButton", "Home");                                           // the rank header reads the stars
+            Go("StudioButton", "Studio");
+            Tap("Studio4");
+            Tap("Stage1Detail");
+            Tap("G1StartBtn");
+            Launcher.Wait(2f);
+            Tap("IPAPCrown");
+            Launcher.Wait(2f);
+            if (stars >= Server.Api.StaminaRecoveryCost)
+            {
+                Tap("IPAPCrownUse");
+                Launcher.Wait(3f);
+                Assert.Equal(stars - Server.Api.StaminaRecoveryCost, me.FreeMoney3);
+                Assert.Equal(20, me.G1.Value);
+            }
+            else
+            {
+                Assert.Contains("text fail_crown_remain: -5", Launcher.Look());
+                Assert.Equal(0, me.G1.Value);
+                Assert.Equal(stars, me.FreeMoney3);
+            }
+        }
     }
 }
