@@ -159,6 +159,9 @@ namespace Player
                 // The result's two pages each wait for a tap.
                 new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)") { Inactive = true },
                 new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)") { Inactive = true },
+                // The option window: its arrow opens the panel, whose own arrow closes it.
+                new Wire("AuditionOptionWindow.dispChangeBtn", "AuditionOptionWindow.OnArrowBtnTap"),
+                new Wire("closeArrow", "AuditionOptionWindow.OnArrowBtnTap", "AuditionOptionWindow.mainWindow"),
                 // The stamina lack window and its OK.
                 new Wire("OnOk_StaminaLackWin", M + ".OnOk_StaminaLackWin", M + ".staminaLackWindow"),
                 new Wire(M + ".staminaLackWindow", null) { Inactive = true },

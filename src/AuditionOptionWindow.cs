@@ -28,6 +28,11 @@ public class AuditionOptionWindow : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        Initialize();
+    }
+
     public void Initialize()
     {
         Debug.Log("CanvasAlphaChanger 作動します");
