@@ -7,7 +7,7 @@ using EngineStandIn;
 
 namespace Player
 {
-    public static class SceneList
+    public static partial class SceneList
     {
         // The over-scene managers: one object that keeps itself across scenes, with a child a manager.
         static ObjectSpec OverScenes()
@@ -41,6 +41,16 @@ namespace Player
             };
         }
 
+        // The footer of Home and Menu: a button a scene, named "<Scene>Button", which loads its scene (SceneChangeCtrl).
+        static ObjectSpec Footer()
+        {
+            return new ObjectSpec("Footer", "HomeButtonCtrl")
+            {
+                Children = new[] { "Home", "Studio", "Stroll", "Story", "NewDorm", "Scout", "Menu" }
+                    .Select(s => new ObjectSpec(s + "Button", "UnityEngine.UI.Button", "SceneChangeCtrl")).ToArray(),
+            };
+        }
+
         // Scene name -> its root objects. Build order follows the game's scene names.
         public static Dictionary<string, ObjectSpec[]> Scenes()
         {
@@ -51,9 +61,10 @@ namespace Player
                     "Title.CacheClearWindowController", "Title.MailCheckWindowController", "Title.TranferCheckWindowController")).ToArray(),
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
-                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController") },
-                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu"),
-                ["Studio"] = Roots("StudioAPIController", "PlayerRankController", "UnitEditor", "EventController", "PuReDeckController"),
+                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController"),
+                    new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController"), Footer() },
+                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
+                ["Studio"] = StudioScene(),
                 // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
                 ["Audition"] = new[]
                 {
@@ -69,14 +80,41 @@ namespace Player
                 ["Recording"] = Roots("PuReController"),
                 ["Scout"] = Roots("ScoutSceneManager"),
                 ["GachaEffect"] = Roots("GachaEffectSceneManager"),
-                ["Story"] = Roots("APICallerStory", "PlayerRankController", "StoryStartController", "StorySelectTutorial"),
-                ["StoryV3"] = Roots("Story.S3StoryV3Manager"),
-                ["Story_PrologueX"] = Roots("StoryPrologueXmanager"),
+                ["Story"] = StoryScene(),
+                ["StoryV3"] = StoryV3Scene(),
+                ["Story_PrologueX"] = StoryPrologueXScene(),
                 ["Stroll"] = Roots("WalkAPIController", "PlayerRankController", "WalkStartController", "WalkController", "StrollAudioController"),
-                ["NewDorm"] = Roots("APIControllerInDorm", "PlayerRankController", "DormItemManager"),
+                ["NewDorm"] = DormScene(),
                 ["Transfer"] = Roots("TransferManager"),
                 ["Cheat"] = Roots("CheatManager"),
             };
+        }
+
+        // The card list where its code looks first ("Canvas/SafeArea/CardList/..."): the list and the unit editor, and
+        // what the scene holds beside them.
+        static ObjectSpec CardListCanvas(ObjectSpec unitEditor, params ObjectSpec[] beside)
+        {
+            var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor } };
+            return new ObjectSpec("Canvas") { Children = new[] { new ObjectSpec("SafeArea") { Children = new[] { cardList }.Concat(beside).ToArray() } } };
+        }
+
+        // Studio: its manager with the rank header, the event top, the producer race deck, and the unit editor of the
+        // party change (not the dorm's).
+        static ObjectSpec[] StudioScene()
+        {
+            var unitEditor = ObjectSpec.Of("UnitEditor");
+            unitEditor.Fields["inDorm"] = false;
+            return new[]
+            {
+                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController"), ObjectSpec.Of("EventController"),
+                ObjectSpec.Of("PuReDeckController"), CardListCanvas(unitEditor),
+            };
+        }
+
+        static ObjectSpec[] DormScene()
+        {
+            return new[] { new ObjectSpec("APIControllerInDorm", "APIControllerInDorm", "PlayerRankController"), ObjectSpec.Of("DormItemManager"),
+                CardListCanvas(ObjectSpec.Of("UnitEditor")) };
         }
 
         public static Dictionary<string, ObjectSpec> Prefabs()
@@ -125,6 +163,7 @@ namespace Player
                 },
                 ["Title"] = TitleWiring(),
                 ["Audition"] = AuditionWiring(),
+                ["StoryV3"] = StoryV3Wiring(),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 ["Home"] = new[]
                 {
@@ -238,6 +277,20 @@ namespace Player
                 ["AuditionButtlesPrefab.sprCP_Juushi"] = 3, ["AuditionButtlesPrefab.sprCP_TyouJuushi"] = 3, ["AuditionButtlesPrefab.sprCP_Only"] = 3,
                 ["AuditionResult.sprTakeN_win"] = 5, ["AuditionResult.sprTakeN_lose"] = 5, ["AuditionResult.sprExtraWin"] = 3,
                 ["AuditionResult.sprTakara"] = 8, ["AuditionResult.member"] = 5,
+                // The card list and the units: a tile's five hearts and jewels; the unit editor's five selected cards,
+                // pages and tabs, its 55 unit places (5 studio and 5 audition units, the favourite), ten sub-unit cards,
+                // the four rarities and elements and seven units' sprites.
+                ["ListCard.Hearts"] = 5, ["ListCard.Hearts_m"] = 5, ["ListCard.HeartImages"] = 5, ["ListCard.Jewels"] = 5,
+                ["CardListDirector.ElementSprites"] = 4, ["CardListDirector.GroupSprites"] = 7,
+                ["UnitEditor.SelectedCardImages"] = 5, ["UnitEditor._SelectedCardIcon"] = 5, ["UnitEditor.ColoredFrames"] = 5,
+                ["UnitEditor.PlayingTabs"] = 5, ["UnitEditor._UnitCards"] = 55, ["UnitEditor.SubUnitImages"] = 10,
+                ["UnitEditor._SubUnitCards"] = 10, ["UnitEditor.FrameSprites"] = 4, ["UnitEditor.ElementSprites"] = 4,
+                ["UnitEditor.GroupSprites"] = 7, ["UnitEditor.SkillLinkRaritySprite"] = 4,
+                ["UnitCard.Hearts"] = 5, ["UnitCard.HeartImages"] = 5, ["UnitCard.Stars"] = 4,
+                ["PageChange.page"] = 5, ["PageChange.point"] = 5,
+                // The studio's names and bases of its 14 studios (the event's the last).
+                ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14,
+                ["APICallerStory.News"] = 4,              // a "new" mark a story kind
             };
         }
     }
