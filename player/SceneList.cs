@@ -169,6 +169,13 @@ namespace Player
                 {
                     new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
                     new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
+                    // An unfinished audition: go on or give up, then give up for sure or go back (closed until asked).
+                    new Wire("GoToAudition", "CheckStartAudition.GoToAudition", "CheckStartAudition/CheckAudition"),
+                    new Wire("GoToStopAudition", "CheckStartAudition.GoToStopAudition", "CheckStartAudition/CheckAudition"),
+                    new Wire("StopAudition", "CheckStartAudition.StopAudition", "CheckStartAudition/CheckAuditionSub"),
+                    new Wire("ReturnToAudition", "CheckStartAudition.ReturnToAudition", "CheckStartAudition/CheckAuditionSub"),
+                    new Wire("CheckStartAudition/CheckAudition", null) { Inactive = true },
+                    new Wire("CheckStartAudition/CheckAuditionSub", null) { Inactive = true },
                 },
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
