@@ -185,8 +185,13 @@ namespace Player
             selectAll.Fields["SelectAllOKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
             return new[]
             {
-                // The producer race deck reads the rank header's stamina from its own object, as the manager does.
-                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController"),
+                // The producer race deck reads the rank header's stamina from its own object, as the manager does. The
+                // audition's rival panel and the lesson's stage list hold their first visit's tutorial (closed until opened).
+                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController")
+                {
+                    Children = new[] { new ObjectSpec("StudioPVP", "RivalTutorial") { Active = false }, new ObjectSpec("EtudeList1", "DeckTutorial") { Active = false } },
+                    Fields = { ["StudioPVP"] = ObjectSpec.At("StudioAPIController/StudioPVP"), ["EtudeList1"] = ObjectSpec.At("StudioAPIController/EtudeList1") },
+                },
                 ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
                 CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), selectAll), Footer(),
             };

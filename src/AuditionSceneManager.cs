@@ -1440,6 +1440,7 @@ public class AuditionSceneManager : SingletonMonoBehaviour<AuditionSceneManager>
     {
         // The Studio scene is told to fetch the card list again on every visit from here.
         SetCallCardListAPI();
+        AuditionDataManager.Instance.SetG2ReadyAPIFlag(0);     // g2EndAPIの結果で相手一覧が上書きされたので、スタジオで取り直す
         SingletonMonoBehaviour<LoadSceneDataManager>.Instance.LoadScene("Studio");
     }
 

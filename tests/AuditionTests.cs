@@ -1,0 +1,216 @@
+// The audition part's jobs, through the start's joining: an audition from Studio (its five matches, the result, back
+// to Studio), too little stamina, the resume or give-up from Home, the event top and the rival and deck tutorials.
+using System;
+using EngineStandIn;
+using Player;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Tests
+{
+    [Collection("game")]
+    public class AuditionTests
+    {
+        readonly ITestOutputHelper output;
+        public AuditionTests(ITestOutputHelper o) { output = o; }
+
+        static Server.Player Account(string uid) { return Launcher.RunningServer.Api.Player(uid); }
+
+        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen"); }
+
+        static bool Shows(string line) { return Launcher.Look().Contains(line); }
+
+        static void WaitFor(string line, float seconds = 60) { Assert.True(Host.RunUntil(() => Shows(line), seconds), line + " never showed"); }
+
+        // A player past the tutorial, in Studio. The PlayerPrefs that the tutorial's end and Download leave (a device id,
+        // tutorial 7, the resources' version; the tutorials named seen), then a real loginAPI from Title's tap (the
+        // server makes the user); the cards from the development Cheat scene (every card, the first in each unit);
+        // Home's footer. before: what happens to the player meanwhile (the server's state), before Studio loads.
+        string InStudio(Action<Server.Player> before = null, params string[] seen)
+        {
+            Phone.BootNew("Title");
+            PlayerPrefs.SetString("DID", Guid.NewGuid().ToString("N"));
+            PlayerPrefs.SetInt("tutorial", 7);
+            PlayerPrefs.SetInt("download_version", 1);
+            foreach (var key in seen) PlayerPrefs.SetInt(key, key == "Audition_Tutorial" ? 2 : 1);
+            Tap("tap_to_start");
+            Launcher.Wait(5);
+            var uid = PlayerPrefs.GetString("UID");
+            Launcher.Boot("Title");
+            Tap("Dev_button");
+            Tap("Click_DebugButton_Cheat");
+            Launcher.Wait(2);
+            Tap("CheatCard");
+            Launcher.Wait(1);
+            Tap("BackToTitle");
+            Launcher.Wait(3);
+            Tap("tap_to_start");
+            Launcher.Wait(5);
+            Assert.Equal("Home", Launcher.SceneName);
+            before?.Invoke(Account(uid));
+            Tap("StudioButton");
+            Launcher.Wait(5);
+            Assert.Equal("Studio", Launcher.SceneName);
+            return uid;
+        }
+
+        // Studio's audition: the place of episode 1, the first rival, start.
+        static void StartAudition()
+        {
+            Tap("Audition4");   // episode 1
+            Launcher.Wait(3);
+            Tap("Rival1");
+            Launcher.Wait(2);
+            Tap("AuditionStart");
+            Launcher.Wait(3);
+        }
+
+        [Fact]
+        public void AnAuditionFromStudioPlaysItsFiveMatchesThenTheResultAndGoesBackToStudio()
+        {
+            var uid = InStudio(null, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
+            var p = Account(uid);
+            int money = p.Money1, stamina = p.G2.Value;
+            StartAudition();
+            Assert.Equal("Audition", Launcher.SceneName);
+            Assert.Equal(1, p.G2Playing);
+
+            // The first match: each side's card; its skip ends the running animations and the match window goes on.
+            WaitFor("text txtOurCardCharaName: [");
+            output.WriteLine(Launcher.Look());
+            Tap("skipBtn");
+            // The option window's arrow opens its panel (the arrow is off while it is open); the panel's arrow closes it.
+            Tap("dispChangeBtn");
+            Assert.True(Shows("button dispChangeBtn (not interactable)"));
+            Tap("closeArrow");
+            Launcher.Wait(2);
+            Assert.True(Shows("button dispChangeBtn\n") || !Shows("dispChangeBtn (not interactable)"));
+
+            // The result (g2EndAPI(1)): the pieces gained, then the unit and class points; each page waits for a tap.
+            WaitFor("button skipBtn_Member", 120);
+            output.WriteLine(Launcher.Look());
+            Assert.Equal(0, p.G2Playing);
+            Assert.True(Shows("text txtGetPiece: +" + (p.Money1 - money)));
+            Tap("skipBtn_Member");
+            WaitFor("button skipBtn_Result2");
+            output.WriteLine(Launcher.Look());
+            Tap("skipBtn_Result2");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Studio", 20));
+            Assert.True(p.Money1 > money);
+            Assert.True(p.LeaguePoint > 0);
+            Assert.Equal(stamina - 1, p.G2.Value);
+
+            // The result left only its rival: Studio asks for the three again, and the next audition's panel lists them.
+            Launcher.Wait(5);
+            Tap("Audition4");
+            Launcher.Wait(2);
+            Assert.True(Shows("text NickName2: 慎のライバル"));
+        }
+
+        // A tutorial: the teacher's lines (a tap on the curtain each), then the slides (the right arrow, then close).
+        static void ReadTutorial(int lines, int slides)
+        {
+            for (int i = 0; i < lines; i++)
+            {
+                Tap("black_cur");
+                Launcher.Wait(1);
+            }
+            for (int i = 1; i < slides; i++)
+            {
+                Tap("rigth_butt");
+                Launcher.Wait(1);
+            }
+            Tap("close_button");
+            Launcher.Wait(1);
+        }
+
+        [Fact]
+        public void TheRivalAndDeckTutorialsShowOnTheFirstVisitOfTheirPanels()
+        {
+            InStudio(null, "Audition_Tutorial");
+            // The audition's rival panel: thirteen lines, five slides; then the panel is the user's.
+            Tap("Audition4");
+            Launcher.Wait(1);
+            Assert.True(Shows("text serifu_text: ついに来たな、特待生！"));
+            Assert.Equal(0, PlayerPrefs.GetInt("Rival_tutorial", -1));
+            ReadTutorial(13, 5);
+            Assert.Equal(1, PlayerPrefs.GetInt("Rival_tutorial"));
+            Assert.False(Shows("button black_cur"));
+
+            // The lesson's stage list (a studio's place): eight lines, two slides.
+            Launcher.Boot("Title");
+            Tap("tap_to_start");
+            Launcher.Wait(5);
+            Tap("StudioButton");
+            Launcher.Wait(5);
+            Tap("Studio4");
+            Launcher.Wait(1);
+            Assert.True(Shows("text serifu_text: 偉いな、 早速"));
+            ReadTutorial(8, 2);
+            Assert.Equal(1, PlayerPrefs.GetInt("Deck_tutorial"));
+            Assert.True(Shows("button Stage1Detail"));
+        }
+
+        [Fact]
+        public void WithTooLittleStaminaStudioShowsTheLackWindowAndNoAuditionStarts()
+        {
+            // The day's five auditions played (the server's state): no stamina when Studio loads.
+            var uid = InStudio(p => { p.G2.Value = 0; p.G2.Since = DateTime.Now; }, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
+            StartAudition();
+
+            Assert.Equal("Studio", Launcher.SceneName);
+            Assert.True(Shows("text start_win_desc: 必要なAPが不足しています"));
+            Assert.Equal(0, Account(uid).G2Playing);
+            Assert.Equal(0, Account(uid).G2.Value);
+        }
+
+        // The phone opened again: Title's tap, Home.
+        static void ReopenToHome()
+        {
+            Launcher.Boot("Title");
+            Tap("tap_to_start");
+            Launcher.Wait(5);
+            Assert.Equal("Home", Launcher.SceneName);
+        }
+
+        [Fact]
+        public void AnUnfinishedAuditionIsResumedFromHomeOrGivenUp()
+        {
+            var uid = InStudio(null, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
+            var p = Account(uid);
+            StartAudition();
+            WaitFor("text txtOurCardCharaName: [");
+            int stamina = p.G2.Value;
+
+            // Closed in the first match; Home asks. Going on settles it (g2EndAPI(2)) without a new start: the result.
+            ReopenToHome();
+            Assert.Equal(1, p.G2Playing);
+            Tap("GoToAudition");
+            Launcher.Wait(3);
+            Assert.Equal("Audition", Launcher.SceneName);
+            WaitFor("button skipBtn_Member");
+            Assert.Equal(0, p.G2Playing);
+            Assert.True(p.LeaguePoint > 0);
+            Assert.Equal(stamina, p.G2.Value);
+            Tap("skipBtn_Member");
+            WaitFor("button skipBtn_Result2");
+            Tap("skipBtn_Result2");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Studio", 20));
+
+            // Another, closed again; given up (g2EndAPI(0)): no points, no pieces, nothing to go on with.
+            StartAudition();
+            WaitFor("text txtOurCardCharaName: [");
+            int points = p.LeaguePoint, money = p.Money1;
+            ReopenToHome();
+            Tap("GoToStopAudition");
+            Launcher.Wait(1);
+            Tap("StopAudition");
+            Launcher.Wait(2);
+            Assert.Equal(0, p.G2Playing);
+            Assert.Equal(new[] { points, money }, new[] { p.LeaguePoint, p.Money1 });
+            Assert.False(Shows("button GoToAudition"));
+            Assert.Equal("Home", Launcher.SceneName);
+        }
+    }
+}
