@@ -78,7 +78,7 @@ namespace Tests
 
             // The first match: each side's card; its skip ends the running animations and the match window goes on.
             WaitFor("text txtOurCardCharaName: [");
-            output.WriteLine(Launcher.Look());
+            output?.WriteLine(Launcher.Look());
             Tap("skipBtn");
             // The option window's arrow opens its panel (the arrow is off while it is open); the panel's arrow closes it.
             Tap("dispChangeBtn");
@@ -89,12 +89,12 @@ namespace Tests
 
             // The result (g2EndAPI(1)): the pieces gained, then the unit and class points; each page waits for a tap.
             WaitFor("button skipBtn_Member", 120);
-            output.WriteLine(Launcher.Look());
+            output?.WriteLine(Launcher.Look());
             Assert.Equal(0, p.G2Playing);
             Assert.True(Shows("text txtGetPiece: +" + (p.Money1 - money)));
             Tap("skipBtn_Member");
             WaitFor("button skipBtn_Result2");
-            output.WriteLine(Launcher.Look());
+            output?.WriteLine(Launcher.Look());
             Tap("skipBtn_Result2");
             Assert.True(Host.RunUntil(() => Launcher.SceneName == "Studio", 20));
             Assert.True(p.Money1 > money);
@@ -123,6 +123,40 @@ namespace Tests
             }
             Tap("close_button");
             Launcher.Wait(1);
+        }
+
+        // The tutorials open until the line "until" shows: each teacher's line, each slide, a tap. Returns the taps.
+        static int ReadTutorialsUntil(string until)
+        {
+            int taps = 0;
+            for (; taps < 60 && !Shows(until); taps++)
+            {
+                Assert.True(Host.RunUntil(() => Shows(until) || Shows("button black_cur") || Shows("button rigth_butt") || Shows("button close_button"), 30), until + " never showed");
+                if (Shows(until)) break;
+                Tap(Shows("button black_cur") ? "black_cur" : Shows("button rigth_butt") ? "rigth_butt" : "close_button");
+                Launcher.Wait(1);
+            }
+            return taps;
+        }
+
+        [Fact]
+        public void TheFirstAuditionTeachesItsStartBeforeTheMatchesAndItsResultBeforeTheLastTap()
+        {
+            InStudio(null, "Rival_tutorial", "Deck_tutorial");
+            StartAudition();
+            // The start's tutorial: seen once it has begun (a scene left meanwhile does not show it again).
+            WaitFor("text serifu_text: どーしたー、いよいよ始まるな");
+            Assert.Equal(1, PlayerPrefs.GetInt("Audition_Tutorial"));
+            Assert.False(Shows("text txtOurCardCharaName: ["));
+            Assert.True(ReadTutorialsUntil("text txtOurCardCharaName: [") >= 2 + 6);   // two lines, six slides
+
+            // The result's tutorial comes after the unit and class points, before their tap.
+            WaitFor("button skipBtn_Member", 120);
+            Tap("skipBtn_Member");
+            WaitFor("button black_cur");
+            Assert.Equal(2, PlayerPrefs.GetInt("Audition_Tutorial"));
+            Assert.False(Shows("button skipBtn_Result2"));
+            Assert.True(ReadTutorialsUntil("button skipBtn_Result2") > 5);
         }
 
         [Fact]
