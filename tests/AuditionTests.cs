@@ -5,15 +5,12 @@ using EngineStandIn;
 using Player;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Tests
 {
     [Collection("game")]
     public class AuditionTests
     {
-        readonly ITestOutputHelper output;
-        public AuditionTests(ITestOutputHelper o) { output = o; }
 
         static Server.Player Account(string uid) { return Launcher.RunningServer.Api.Player(uid); }
 
@@ -55,12 +52,12 @@ namespace Tests
             return uid;
         }
 
-        // Studio's audition: the place of episode 1, the first rival, start.
-        static void StartAudition()
+        // Studio's audition: the place of episode 1, a rival (the first), start.
+        static void StartAudition(int rival = 1)
         {
             Tap("Audition4");   // episode 1
             Launcher.Wait(3);
-            Tap("Rival1");
+            Tap("Rival" + rival);
             Launcher.Wait(2);
             Tap("AuditionStart");
             Launcher.Wait(3);
@@ -78,7 +75,6 @@ namespace Tests
 
             // The first match: each side's card; its skip ends the running animations and the match window goes on.
             WaitFor("text txtOurCardCharaName: [");
-            output?.WriteLine(Launcher.Look());
             Tap("skipBtn");
             // The option window's arrow opens its panel (the arrow is off while it is open); the panel's arrow closes it.
             Tap("dispChangeBtn");
@@ -89,12 +85,10 @@ namespace Tests
 
             // The result (g2EndAPI(1)): the pieces gained, then the unit and class points; each page waits for a tap.
             WaitFor("button skipBtn_Member", 120);
-            output?.WriteLine(Launcher.Look());
             Assert.Equal(0, p.G2Playing);
             Assert.True(Shows("text txtGetPiece: +" + (p.Money1 - money)));
             Tap("skipBtn_Member");
             WaitFor("button skipBtn_Result2");
-            output?.WriteLine(Launcher.Look());
             Tap("skipBtn_Result2");
             Assert.True(Host.RunUntil(() => Launcher.SceneName == "Studio", 20));
             Assert.True(p.Money1 > money);
@@ -123,6 +117,34 @@ namespace Tests
             }
             Tap("close_button");
             Launcher.Wait(1);
+        }
+
+        [Fact]
+        public void AMatchLostToAStrongerRivalEndsTheWinStreakAndTheResultCountsEachMatch()
+        {
+            // Three auditions won in a row before (the server's state).
+            var uid = InStudio(p => p.G2Wins = 3, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
+            var account = Account(uid);
+            int points = account.LeaguePoint;
+            StartAudition(3);
+            WaitFor("text txtOurCardCharaName: [");
+            Assert.True(Shows("text txtSeriesWinCount: 3\n"));
+
+            // The server's verdicts (our card's total against theirs): a win adds one to the streak, a loss ends it.
+            int streak = 3, wins = 0;
+            foreach (var match in account.G2Matches)
+            {
+                streak = match[1] == 1 ? streak + 1 : 0;
+                wins += match[1];
+            }
+            Assert.InRange(wins, 1, 4);
+            WaitFor("button skipBtn_Member", 120);
+            Assert.True(Shows("text txtSeriesWinCount: " + streak + "\n"));
+            Tap("skipBtn_Member");
+            WaitFor("button skipBtn_Result2");
+            Assert.Equal(streak > 0, Shows("text txtSeriesCount: " + streak + "\n"));
+            Assert.True(Shows("text txtUpClassExp: +" + (account.LeaguePoint - points) + "\n"));
+            Assert.Equal(points + wins * 10 + (5 - wins) * 2, account.LeaguePoint);
         }
 
         // The tutorials open until the line "until" shows: each teacher's line, each slide, a tap. Returns the taps.
