@@ -69,6 +69,9 @@ namespace Tests
             var uid = InStudio(null, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
             var p = Account(uid);
             int money = p.Money1, stamina = p.G2.Value;
+            var thrown = new System.Collections.Generic.List<string>();
+            Action<string, string> log = (level, text) => { if (level == "Exception") thrown.Add(text); };
+            Debug.Logged += log;
             StartAudition();
             Assert.Equal("Audition", Launcher.SceneName);
             Assert.Equal(1, p.G2Playing);
@@ -91,6 +94,8 @@ namespace Tests
             WaitFor("button skipBtn_Result2");
             Tap("skipBtn_Result2");
             Assert.True(Host.RunUntil(() => Launcher.SceneName == "Studio", 20));
+            Debug.Logged -= log;
+            Assert.Empty(thrown);   // the opening and closing effects, each window and the result ran through
             Assert.True(p.Money1 > money);
             Assert.True(p.LeaguePoint > 0);
             Assert.Equal(stamina - 1, p.G2.Value);
