@@ -226,6 +226,27 @@ namespace Tests
             Assert.Equal(0, Account(uid).G2.Value);
         }
 
+        [Fact]
+        public void ALeagueClosedBeforeTheStartSaysSoAndGoesHomeWithNoAuditionPlayed()
+        {
+            var uid = InStudio(null, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
+            var p = Account(uid);
+            int stamina = p.G2.Value;
+            Tap("Audition4");
+            Launcher.Wait(3);
+            Tap("Rival1");
+            Launcher.Wait(2);
+            // Meanwhile the player's league moved on (the server's state): g2StartAPI answers it closed.
+            p.G2League = 2;
+            Tap("AuditionStart");
+            WaitFor("は終了しました");
+            Assert.Equal("Audition", Launcher.SceneName);
+            Assert.False(Shows("text txtOurCardCharaName: ["));
+            Tap("buttons0");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Home", 20));
+            Assert.Equal(new[] { 0, stamina }, new[] { p.G2Playing, p.G2.Value });
+        }
+
         // The phone opened again: Title's tap, Home.
         static void ReopenToHome()
         {
