@@ -1,6 +1,7 @@
 // The audition part's jobs, through the start's joining: an audition from Studio (its five matches, the result, back
 // to Studio), too little stamina, the resume or give-up from Home, the event top and the rival and deck tutorials.
 using System;
+using System.Collections.Generic;
 using EngineStandIn;
 using Player;
 using UnityEngine;
@@ -69,7 +70,7 @@ namespace Tests
             var uid = InStudio(null, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
             var p = Account(uid);
             int money = p.Money1, stamina = p.G2.Value;
-            var thrown = new System.Collections.Generic.List<string>();
+            var thrown = new List<string>();
             Action<string, string> log = (level, text) => { if (level == "Exception") thrown.Add(text); };
             Debug.Logged += log;
             StartAudition();
@@ -84,7 +85,7 @@ namespace Tests
             Assert.True(Shows("button dispChangeBtn (not interactable)"));
             Tap("closeArrow");
             Launcher.Wait(2);
-            Assert.True(Shows("button dispChangeBtn\n") || !Shows("dispChangeBtn (not interactable)"));
+            Assert.False(Shows("button dispChangeBtn (not interactable)"));
 
             // The result (g2EndAPI(1)): the pieces gained, then the unit and class points; each page waits for a tap.
             WaitFor("button skipBtn_Member", 120);
