@@ -77,9 +77,11 @@ namespace Tests
             Assert.Equal("Audition", Launcher.SceneName);
             Assert.Equal(1, p.G2Playing);
 
-            // The first match: each side's card; its skip ends the running animations and the match window goes on.
+            // The first match: each side's card; its skip cuts the cards' lines short and the match window goes on to the
+            // totals (7 s without it).
             WaitFor("text txtOurCardCharaName: [");
             Tap("skipBtn");
+            WaitFor("text ourTotalTxt: ", 5);
             // The option window's arrow opens its panel (the arrow is off while it is open); the panel's arrow closes it.
             Tap("dispChangeBtn");
             Assert.True(Shows("button dispChangeBtn (not interactable)"));
