@@ -421,12 +421,15 @@ namespace Player
             selectAll.Fields["SelectAllOKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
             return new[]
             {
-                // The producer race deck reads the rank header's stamina from its own object, as the manager does.
+                // The producer race deck reads the rank header's stamina from its own object, as the manager does. The
+                // audition's rival panel and the lesson's stage list hold their first visit's tutorial (closed until opened).
                 // The stamina refill window that a start without enough IP copies, kept closed.
                 new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController")
                 {
-                    Fields = { ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow") },
-                    Children = new[] { Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("IPAPWindow", "IPAPWindowController") } }) },
+                    Children = new[] { new ObjectSpec("StudioPVP", "RivalTutorial") { Active = false }, new ObjectSpec("EtudeList1", "DeckTutorial") { Active = false },
+                        Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("IPAPWindow", "IPAPWindowController") } }) },
+                    Fields = { ["StudioPVP"] = ObjectSpec.At("StudioAPIController/StudioPVP"), ["EtudeList1"] = ObjectSpec.At("StudioAPIController/EtudeList1"),
+                        ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow") },
                 },
                 ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
                 CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), selectAll), Footer(),
@@ -656,6 +659,13 @@ namespace Player
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
                 new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
+                // An unfinished audition: go on or give up, then give up for sure or go back (closed until asked).
+                new Wire("GoToAudition", "CheckStartAudition.GoToAudition", "CheckStartAudition/CheckAudition"),
+                new Wire("GoToStopAudition", "CheckStartAudition.GoToStopAudition", "CheckStartAudition/CheckAudition"),
+                new Wire("StopAudition", "CheckStartAudition.StopAudition", "CheckStartAudition/CheckAuditionSub"),
+                new Wire("ReturnToAudition", "CheckStartAudition.ReturnToAudition", "CheckStartAudition/CheckAuditionSub"),
+                new Wire("CheckStartAudition/CheckAudition", null) { Inactive = true },
+                new Wire("CheckStartAudition/CheckAuditionSub", null) { Inactive = true },
             };
             foreach (var part in new[] { "FriendListContent", "FriendInfo", "NoFriend", "LoadingCover", "ButtonsHeader", "ButtonsOrder1", "ButtonsOrder2", "ButtonsFooter", "Scrollbar" })
                 wires.Add(new Wire("FriendWindow." + part, null, "FriendWindow.FriendView"));
@@ -818,6 +828,9 @@ namespace Player
                 // The result's two pages each wait for a tap.
                 new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)") { Inactive = true },
                 new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)") { Inactive = true },
+                // The option window: its arrow opens the panel, whose own arrow closes it.
+                new Wire("AuditionOptionWindow.dispChangeBtn", "AuditionOptionWindow.OnArrowBtnTap"),
+                new Wire("closeArrow", "AuditionOptionWindow.OnArrowBtnTap", "AuditionOptionWindow.mainWindow"),
                 // The stamina lack window and its OK.
                 new Wire("OnOk_StaminaLackWin", M + ".OnOk_StaminaLackWin", M + ".staminaLackWindow"),
                 new Wire(M + ".staminaLackWindow", null) { Inactive = true },
