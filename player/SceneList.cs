@@ -586,6 +586,7 @@ namespace Player
                 new Wire(P + "/Input/Window/OK", "ProfileInputWindow.OnClickOKButton"), new Wire(P + "/Input/Window/Cancel", "ProfileInputWindow.OnClickCancelButton"),
                 new Wire("ItemManager._possessItemPrefab", "ItemSelect.OnClick"),
                 new Wire("ItemManager/Detail/DetailClose", "ItemManager.OnClickDetailWindowCloseButton"),
+                new Wire("ItemManager._detailWindowCenterButton", null, "ItemManager/Detail"),
                 new Wire(I + "/Detail/Use", I + ".OnClickDetailWindowItemUseButton"), new Wire(I + "/Detail/DetailClose", I + ".OnClickDetailWindowCloseButton"),
                 new Wire(I + "/Confirm/UseOK", I + ".OnClickConfirmWindowOKButton"), new Wire(I + "/Confirm/UseCancel", I + ".OnClickConfirmWindowCancelButton"),
                 new Wire(I + "/Complete/CompleteClose", I + ".OnClickCompleteWindowCloseButton"), new Wire(I + "/Failure/FailureClose", I + ".OnClickFailureWindowCloseButton"),

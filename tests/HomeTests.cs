@@ -295,6 +295,13 @@ namespace Tests
             Launcher.Wait(3f);
             Assert.True(me.G1.Value > 2);
             Assert.False(me.Items.TryGetValue(50001, out var left) && left > 0);
+            Assert.DoesNotContain("IPドリンク", Launcher.Look());                // its row gone with the last one
+            Tap("CompleteClose");
+
+            // Another item's detail leads where it is used: a lesson note to the dorm.
+            Tap(Before("Item(Clone)", "text _nameText: レッスンノート (小)"));
+            Launcher.Wait(1f);
+            Go("_detailWindowCenterButton", "NewDorm");
         }
 
         [Fact]
