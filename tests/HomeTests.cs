@@ -22,8 +22,6 @@ namespace Tests
 
         static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
 
-        static bool Shows(string text) { return Launcher.Look().Contains(text); }
-
         // A returning phone (its DID and tutorial step in PlayerPrefs, as the title's code reads them; the resources
         // already downloaded) taps the title: loginAPI, then Home.
         static void AtHome(int tutorial = 7)
