@@ -163,6 +163,7 @@ namespace Tests
             var other = Other("となり");
             var friend = Other("なかま");
             var me = Account();
+            // Friends already (both links as an accepted request leaves them, set in the server's state), and IP spent.
             me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
             friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
             me.G1.Value = 10;
@@ -222,7 +223,7 @@ namespace Tests
             AtHome();
             var friend = Other("なかま");
             var me = Account();
-            me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
+            me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };   // friends already, the IP full
             friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
             Tap("FriendButton");
             Launcher.Wait(3f);
