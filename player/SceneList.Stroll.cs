@@ -104,7 +104,7 @@ namespace Player
             manager.Fields["ACWindow"] = ObjectSpec.At("Canvas/ACWindow");
             manager.Fields["btnAcConfirmOK"] = ObjectSpec.At(confirm + "OK");
             manager.Fields["m_pure"] = ObjectSpec.At("Canvas/Prefabs/m_pure");
-            var confirmation = Window("ACConfirmation", "ImproACConfirmation");
+            var confirmation = UIChild("ACConfirmation", "ImproACConfirmation");
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
             confirmation.Children = new[] { Obj("Cancel", "UnityEngine.UI.Button"), Obj("OK", "UnityEngine.UI.Button") };
@@ -113,7 +113,7 @@ namespace Player
             var result = ObjectSpec.Of("ImproResultWindow");
             var pages = new[] { "commonWindow", "result1_Window", "result2_Window", "mvpChara", "sceneBtns" };
             foreach (var page in pages) result.Fields[page] = ObjectSpec.At("Canvas/ImproResultWindow/" + page);
-            result.Children = pages.Select(page => Window(page)).ToArray();
+            result.Children = pages.Select(page => UIChild(page)).ToArray();
             return new[]
             {
                 new ObjectSpec("Main Camera", "UnityEngine.Camera"),
@@ -121,13 +121,13 @@ namespace Player
                 {
                     Fields = { ["renderMode"] = (int)UnityEngine.RenderMode.ScreenSpaceCamera, ["worldCamera"] = ObjectSpec.At("Main Camera") },
                     Children = new[] { manager, result }.Concat(Roots("ImproCardDadaFrame", "ImproCharacter"))
-                        .Concat(new[] { Window("ACWindow"), confirmation, prefabs }).ToArray(),
+                        .Concat(new[] { UIChild("ACWindow"), confirmation, prefabs }).ToArray(),
                 },
             };
         }
 
         // A window that a S3UIChild opens (shows) and closes (hides), closed until opened.
-        static ObjectSpec Window(string name, params string[] components)
+        static ObjectSpec UIChild(string name, params string[] components)
         {
             return new ObjectSpec(name, new[] { "S3UIChild" }.Concat(components).ToArray())
             {

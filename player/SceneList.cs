@@ -104,6 +104,242 @@ namespace Player
             };
         }
 
+        // Home: its manager (the rank header first: the manager's load reads it at once); the home block (the banners,
+        // the sub buttons, the options) and the public block (the footer) that the full windows hide; the notices (with
+        // a banner carousel), presents, friends and missions, closed until opened; the SNS.
+        static ObjectSpec[] HomeScene()
+        {
+            var home = ObjectSpec.At("HomeMainBlock");
+            var @public = ObjectSpec.At("PublicBlock");
+            return new[]
+            {
+                new ObjectSpec("APICallerHome", "PlayerRankController", "APICallerHome"),
+                new ObjectSpec("HomeMainBlock")
+                {
+                    Children = new[]
+                    {
+                        Carousel("BannerCtrl", "Controller", "HomeMainBlock/"),
+                        new ObjectSpec("SubButtons", "SubButtonCtrl")
+                        {
+                            Children = new[]
+                            {
+                                new ObjectSpec("NewsButton", "UnityEngine.UI.Button"), new ObjectSpec("PresentButton", "UnityEngine.UI.Button"),
+                                new ObjectSpec("MissionButton", "UnityEngine.UI.Button", "MissionWindowOpen") { Fields = { ["HomeMainBlock"] = home, ["PublicBlock"] = @public } },
+                                new ObjectSpec("FriendButton", "UnityEngine.UI.Button"), new ObjectSpec("TwiineButton", "UnityEngine.UI.Button"),
+                            },
+                        },
+                        new ObjectSpec("Option", "MenuOptionOpener"),
+                    },
+                },
+                new ObjectSpec("PublicBlock") { Children = new[] { Footer() } },
+                Closed(Carousel("NotificationListCtrl", "BannerController", "")),
+                Closed(ObjectSpec.Of("PresentListCtrl")),
+                Closed(new ObjectSpec("FriendWindow", "FriendWindow")
+                {
+                    Fields = { ["ToOpenObjects"] = new object[] { home, @public }, ["ToCloseObjects"] = new object[] { ObjectSpec.At("FriendWindow") } },
+                }),
+                Closed(new ObjectSpec("MissionWindowController", "MissionWindowController")
+                {
+                    Fields =
+                    {
+                        ["HomeMainBlock"] = home, ["PublicBlock"] = @public, ["Freind"] = ObjectSpec.At("FriendWindow"),
+                        ["NormalWindow"] = ObjectSpec.At("MissionWindowController/Normal"), ["BeginnerWindow"] = ObjectSpec.At("MissionWindowController/Beginner"),
+                    },
+                    Children = new[]
+                    {
+                        // The daily, weekly and event missions: a tab each, with the count to receive in a badge.
+                        // The reward window, closed: the reward rows are copies of ItemFrame, which it keeps.
+                        Closed(new ObjectSpec("Award", "MissionAward")
+                        {
+                            Fields = { ["ItemElement"] = ObjectSpec.At("MissionWindowController/Award/Items/ItemFrame") },
+                            Children = new[] { new ObjectSpec("Items") { Children = new[] { new ObjectSpec("ItemFrame", "MissionAwardItem") } } },
+                        }),
+                        Closed(new ObjectSpec("Normal", "NormalMissionWindow")
+                        {
+                            Fields =
+                            {
+                                ["tabBTN"] = new[] { "Daily", "Weekly", "Event" }.Select(t => (object)ObjectSpec.At("MissionWindowController/Normal/" + t)).ToArray(),
+                                ["RecieveWindow"] = ObjectSpec.At("MissionWindowController/Award"),
+                            },
+                            Children = new[] { "Daily", "Weekly", "Event" }.Select(t => new ObjectSpec(t, "UnityEngine.UI.Button", "NormalMissionTabButton")
+                            {
+                                Fields = { ["MissionCount"] = ObjectSpec.At("MissionWindowController/Normal/" + t + "/Badge/Count") },
+                                Children = new[] { new ObjectSpec("Badge") { Children = new[] { new ObjectSpec("Count", "UnityEngine.UI.Text") } } },
+                            }).ToArray(),
+                        }),
+                        Closed(new ObjectSpec("Beginner", "BeginnerMissionWindow") { Fields = { ["RecieveWindow"] = ObjectSpec.At("MissionWindowController/Award") } }),
+                    },
+                }),
+                Twiine(),
+                AreaMap(),
+            };
+        }
+
+        // The area map: its spots (buttons) and their name plates, which its Awake collects (so not inside the closed
+        // area talk); the area talk, closed until opened (its tutorial shows on its first opening), with the rank gains
+        // shown on the return from a talk.
+        static ObjectSpec AreaMap()
+        {
+            const string A = "SpotTalkAPI/AreaTalk";
+            var spots = Enumerable.Range(1, 9).Select(i => new ObjectSpec("Spot" + i, "UnityEngine.UI.Button")).ToArray();
+            var names = Enumerable.Range(1, 9).Select(i => new ObjectSpec("Spot" + i)).ToArray();
+            return new ObjectSpec("SpotTalkAPI", "SpotTalkAPI")
+            {
+                Fields =
+                {
+                    ["AreaTalk"] = ObjectSpec.At(A), ["BGMap"] = ObjectSpec.At("SpotTalkAPI/Map"), ["HomeMapParent"] = ObjectSpec.At("SpotTalkAPI/Map/Spots"),
+                    ["NameNewParent"] = ObjectSpec.At("SpotTalkAPI/Map/Names"), ["UnitRankTemp"] = ObjectSpec.At(A + "/Ranks/UnitRank"),
+                },
+                Children = new[]
+                {
+                    new ObjectSpec("Map") { Children = new[] { new ObjectSpec("Spots") { Children = spots }, new ObjectSpec("Names") { Children = names } } },
+                    Closed(new ObjectSpec("AreaTalk", "AreaTalkTutorial")
+                    {
+                        Children = new[] { new ObjectSpec("Talk"), new ObjectSpec("Ranks") { Children = new[] { new ObjectSpec("Rank"), new ObjectSpec("UnitRank") } } },
+                    }),
+                },
+            };
+        }
+
+        // The SNS: its window closed, with the timeline (a row a post), a post's detail and a profile (which switches
+        // back to where it was opened from).
+        static ObjectSpec Twiine()
+        {
+            const string W = "TwiineManager/Window";
+            var panels = new Dictionary<string, object>
+            {
+                ["PostList"] = ObjectSpec.At(W + "/PostList"), ["Detail"] = ObjectSpec.At(W + "/Detail"), ["Profile"] = ObjectSpec.At(W + "/Profile"),
+            };
+            var manager = new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController")
+            {
+                Children = new[]
+                {
+                    Closed(new ObjectSpec("Window")
+                    {
+                        Children = new[]
+                        {
+                            new ObjectSpec("PostList") { Children = new[] { new ObjectSpec("Post", "UnityEngine.UI.Button") } },
+                            new ObjectSpec("Detail"),
+                            new ObjectSpec("Profile", "ProfileBackButton", "ProfileAnimation") { Fields = new Dictionary<string, object>(panels) },
+                        },
+                    }),
+                },
+            };
+            foreach (var pair in panels) manager.Fields[pair.Key] = pair.Value;
+            manager.Fields["TwiineWindow"] = ObjectSpec.At(W);
+            manager.Fields["PostRow"] = ObjectSpec.At(W + "/PostList/Post");
+            manager.Fields["ProfileSwitcher"] = ObjectSpec.At(W + "/Profile");
+            manager.Fields["ProfileAnimator"] = ObjectSpec.At(W + "/Profile");
+            return manager;
+        }
+
+        // Menu: its manager (with the rank header, the item list's caller and the options' opener), the item list (rows
+        // copied from a kept prefab) and its use window, the profile (its four fields, the input window), the home
+        // backgrounds (buttons copied from a kept prefab), the transfer password and the help; a system window each.
+        static ObjectSpec[] MenuScene()
+        {
+            var P = "ProfileManager";
+            var fields = new[] { ("NickName", 0, "_nickNameChange"), ("FamilyName", 1, "_familyNameChange"), ("FirstName", 2, "_firstNameChange"), ("Comment", 3, "_commentChange") };
+            var profile = Closed(new ObjectSpec(P, P)
+            {
+                Fields = { ["_inputWindow"] = ObjectSpec.At(P + "/Input"), ["WorningNGWordWidnow"] = ObjectSpec.At(P + "/NGWord") },
+                Children = fields.Select(f => new ObjectSpec(f.Item1, "UnityEngine.UI.Button", "ProfileChange")
+                {
+                    Fields = { ["_type"] = f.Item2, ["_profileManager"] = ObjectSpec.At(P) },
+                }).Concat(new[]
+                {
+                    new ObjectSpec("Input", "ProfileInputWindow")
+                    {
+                        Fields = { ["_inputWindow"] = ObjectSpec.At(P + "/Input/Window"), ["_inputField"] = ObjectSpec.At(P + "/Input/Window/NameInput"), ["_okButton"] = ObjectSpec.At(P + "/Input/Window/OK"), ["_profileManager"] = ObjectSpec.At(P) },
+                        Children = new[] { Window("Window", TextField("NameInput"), new ObjectSpec("OK", "UnityEngine.UI.Button")) },
+                    },
+                    Window("NGWord"),
+                }).ToArray(),
+            });
+            foreach (var f in fields) profile.Fields[f.Item3] = ObjectSpec.At(P + "/" + f.Item1);
+            const string I = "ItemUseWindow", B = "BackUpWindow";
+            return new[]
+            {
+                new ObjectSpec("MenuSceneManager", "PlayerRankController", "MenuSceneManager", "APIControllerInMenu", "MenuOptionOpener")
+                {
+                    Fields = { ["_ItemManager"] = ObjectSpec.At("ItemManager") },
+                },
+                new ObjectSpec("ItemManager", "ItemManager")
+                {
+                    Fields = { ["_possessItemPrefab"] = ObjectSpec.At("ItemManager/Prefabs/Item"), ["_itemUseWindow"] = ObjectSpec.At(I), ["_detailWindow"] = ObjectSpec.At("ItemManager/Detail") },
+                    Children = new[] { Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("Item", "UnityEngine.UI.Button", "ItemSelect") } }), Window("Detail") },
+                },
+                new ObjectSpec(I, I)
+                {
+                    Fields =
+                    {
+                        ["_detailWindow"] = ObjectSpec.At(I + "/Detail"), ["_confirmWindow"] = ObjectSpec.At(I + "/Confirm"),
+                        ["_completeWindow"] = ObjectSpec.At(I + "/Complete"), ["_failureWindow"] = ObjectSpec.At(I + "/Failure"),
+                    },
+                    Children = new[] { Window("Detail"), Window("Confirm"), Window("Complete"), Window("Failure") },
+                },
+                profile,
+                new ObjectSpec("BackGroundSetup", "BackGroundSetup")
+                {
+                    Active = false,
+                    Fields = { ["_bgButtonPrefab"] = ObjectSpec.At("BackGroundSetup/Prefabs/Background") },
+                    Children = new[] { Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("Background", "UnityEngine.UI.Button", "UnityEngine.UI.Image", "BackGroundButton") } }) },
+                },
+                // The transfer password: typed into its input field, shown in the text that the window reads.
+                new ObjectSpec(B, B)
+                {
+                    Fields =
+                    {
+                        ["_inputFrame"] = ObjectSpec.At(B + "/Input"), ["txtTransferPass"] = ObjectSpec.At(B + "/Input/Password/textComponent"),
+                        ["OkBtn"] = ObjectSpec.At(B + "/Input/PasswordOK"), ["error_win"] = ObjectSpec.At(B + "/Error"), ["completeWindow"] = ObjectSpec.At(B + "/Complete"),
+                    },
+                    Children = new[] { Window("Input", TextField("Password"), new ObjectSpec("PasswordOK", "UnityEngine.UI.Button")), Window("Error"), Window("Complete") },
+                },
+                new ObjectSpec("HelpWebView", "HelpWebView") { Fields = { ["_window"] = ObjectSpec.At("HelpWebView/Window") }, Children = new[] { Window("Window") } },
+                Footer(),
+            };
+        }
+
+        // A system window (closed until opened), holding what is given.
+        static ObjectSpec Window(string name, params ObjectSpec[] children)
+        {
+            return new ObjectSpec(name, "UnityEngine.CanvasGroup", "SystemWindow") { Active = false, Children = children };
+        }
+
+        // An input field whose typed text shows in its child "textComponent".
+        static ObjectSpec TextField(string name)
+        {
+            return new ObjectSpec(name, "UnityEngine.UI.InputField") { Children = new[] { new ObjectSpec("textComponent", "UnityEngine.UI.Text") } };
+        }
+
+        static ObjectSpec Closed(ObjectSpec spec)
+        {
+            spec.Active = false;
+            return spec;
+        }
+
+        // An object of the class whose carousel field holds a BannerSnapCtrlNew, and whose BannerContenter is the
+        // carousel's content (path: the object's parents in the scene, "" at the root).
+        static ObjectSpec Carousel(string owner, string field, string path)
+        {
+            var at = path + owner + "/Carousel";
+            return new ObjectSpec(owner, owner)
+            {
+                Fields = { [field] = ObjectSpec.At(at), ["BannerContenter"] = ObjectSpec.At(at + "/ScrollView/content") },
+                Children = new[]
+                {
+                    new ObjectSpec("Carousel", "BannerSnapCtrlNew")
+                    {
+                        Fields = { ["ItemScrollView"] = ObjectSpec.At(at + "/ScrollView"), ["ItemPrefab"] = ObjectSpec.At(at + "/ScrollView/content/Banner") },
+                        Children = new[] { new ObjectSpec("ScrollView", "UnityEngine.UI.ScrollRect")
+                        {
+                            Children = new[] { new ObjectSpec("content") { Children = new[] { new ObjectSpec("Banner", "UnityEngine.UI.Image", "UnityEngine.UI.Button") } } },
+                        } },
+                    },
+                },
+            };
+        }
+
         // Scene name -> its root objects. Build order follows the game's scene names.
         public static Dictionary<string, ObjectSpec[]> Scenes()
         {
@@ -114,9 +350,8 @@ namespace Player
                     "Title.CacheClearWindowController", "Title.MailCheckWindowController", "Title.TranferCheckWindowController")).ToArray(),
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
-                ["Home"] = new[] { new ObjectSpec("APICallerHome", "APICallerHome", "PlayerRankController"),
-                    new ObjectSpec("TwiineManager", "TwiineManager", "TwiSEController"), Footer() },
-                ["Menu"] = Roots("MenuSceneManager", "APIControllerInMenu").Concat(new[] { Footer() }).ToArray(),
+                ["Home"] = HomeScene(),
+                ["Menu"] = MenuScene(),
                 ["Studio"] = StudioScene(),
                 // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
                 ["Audition"] = new[]
@@ -186,8 +421,16 @@ namespace Player
             selectAll.Fields["SelectAllOKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
             return new[]
             {
-                // The producer race deck reads the rank header's stamina from its own object, as the manager does.
-                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController"),
+                // The producer race deck reads the rank header's stamina from its own object, as the manager does. The
+                // audition's rival panel and the lesson's stage list hold their first visit's tutorial (closed until opened).
+                // The stamina refill window that a start without enough IP copies, kept closed.
+                new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController")
+                {
+                    Children = new[] { new ObjectSpec("StudioPVP", "RivalTutorial") { Active = false }, new ObjectSpec("EtudeList1", "DeckTutorial") { Active = false },
+                        Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("IPAPWindow", "IPAPWindowController") } }) },
+                    Fields = { ["StudioPVP"] = ObjectSpec.At("StudioAPIController/StudioPVP"), ["EtudeList1"] = ObjectSpec.At("StudioAPIController/EtudeList1"),
+                        ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow") },
+                },
                 ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
                 CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), selectAll), Footer(),
             };
@@ -295,6 +538,13 @@ namespace Player
                     new Wire("V2Load.V2ResourceManager.total_bar_text", null, "V2Load.V2ResourceManager.LoadWindow"),
                     new Wire("V2Load.V2ResourceManager.single_bar", null, "V2Load.V2ResourceManager.LoadWindow/single"),
                     new Wire("V2Load.V2ResourceManager.single_bar_text", null, "V2Load.V2ResourceManager.LoadWindow/single"),
+                    // The options window, closed: its volumes and light mode inside it, and its close button.
+                    new Wire("MenuOptionManager.OptionWindow", null) { Inactive = true },
+                    new Wire("MenuOptionManager.BgmSlider", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.SeSlider", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.VoiceSlider", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.LowEndToggle", null, "MenuOptionManager.OptionWindow"),
+                    new Wire("MenuOptionManager.OptionWindow/OptionClose", "MenuOptionManager.Close"),
                     // The characters' dialogue over the scenes: a tap on its curtain shows the next line; closed until a
                     // dialogue starts. The slides: the arrows turn the pages, the close button ends them.
                     new Wire("KyaraOverSceneDialogueController.black_cur", "KyaraOverSceneDialogueController.SwipeIndex") { Inactive = true },
@@ -306,6 +556,7 @@ namespace Player
                     new Wire("SlideWinController.main_win", null) { Inactive = true }, new Wire("SlideWinController.black_cur", null) { Inactive = true },
                 }.Concat(ShopWiring()).ToArray(),
                 ["Title"] = TitleWiring(),
+                ["Home"] = HomeWiring(),
                 ["Studio"] = StudioWiring(),
                 ["NewDorm"] = DormWiring(),
                 ["Audition"] = AuditionWiring(),
@@ -313,15 +564,9 @@ namespace Player
                 ["Stroll"] = StrollWiring(),
                 ["Improvisation"] = ImproWiring(),
                 ["Recording"] = RecordingWiring(),
-                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
-                ["Home"] = new[]
-                {
-                    new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
-                    new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
-                },
                 ["Scout"] = ScoutWiring(),
                 ["GachaEffect"] = new[] { new Wire("Effect.GachaFallManager.skip_button", "Effect.GachaFallManager.SkipGacha") },
-                ["Menu"] = ExchangeShopWiring(),
+                ["Menu"] = MenuWiring().Concat(ExchangeShopWiring()).ToArray(),
                 ["Movie"] = new[] { new Wire("Skip", "MovieSceneManager.OnMovieEndBtnTap") },
                 ["Download"] = new[] { new Wire("Left", "DownloadSceneManager.OnTapLeft"), new Wire("Right", "DownloadSceneManager.OnTapRight") },
                 ["Cheat"] = new[]
@@ -335,6 +580,128 @@ namespace Player
                     + "Scenario3 ScenarioCard SpotTalk2 Card UserRank NowTime Walk2 Walk APIErrorType1 APIErrorType2 EtudeDropCheck EtudeTimeCheck EtudeProgress")
                     .Split(' ').Select(t => new Wire("Test_" + t + "_Progress", "TransferManager.StartTest(Test_" + t + "_Progress)")).ToArray(),
             };
+        }
+
+        // Menu: a button a page (profile, background, transfer password, help, options, back to the title), and the
+        // pages' buttons.
+        static Wire[] MenuWiring()
+        {
+            const string M = "MenuSceneManager/", P = "ProfileManager", I = "ItemUseWindow", G = "BackGroundSetup", B = "BackUpWindow";
+            var wires = new List<Wire>
+            {
+                new Wire(M + "ProfileMenu", P + ".gameObject.SetActive(true)"), new Wire(M + "ProfileMenu", P + ".Initialize"),
+                new Wire(P + "/ProfileBack", P + ".OnClickBackButton"), new Wire(P + "/ProfileBack", P + ".gameObject.SetActive(false)"),
+                new Wire(P + "/TitleButton", P + ".OnClickTitleButton"), new Wire(P + "/BirthdayButton", P + ".ChangeShowStatus"),
+                new Wire(P + "/NickName", P + "/NickName.OnClick"), new Wire(P + "/FamilyName", P + "/FamilyName.OnClick"),
+                new Wire(P + "/FirstName", P + "/FirstName.OnClick"), new Wire(P + "/Comment", P + "/Comment.OnClick"),
+                new Wire(P + "/Input/Window/OK", "ProfileInputWindow.OnClickOKButton"), new Wire(P + "/Input/Window/Cancel", "ProfileInputWindow.OnClickCancelButton"),
+                new Wire("ItemManager._possessItemPrefab", "ItemSelect.OnClick"),
+                new Wire("ItemManager/Detail/DetailClose", "ItemManager.OnClickDetailWindowCloseButton"),
+                new Wire("ItemManager._detailWindowCenterButton", null, "ItemManager/Detail"),
+                new Wire(I + "/Detail/Use", I + ".OnClickDetailWindowItemUseButton"), new Wire(I + "/Detail/DetailClose", I + ".OnClickDetailWindowCloseButton"),
+                new Wire(I + "/Confirm/UseOK", I + ".OnClickConfirmWindowOKButton"), new Wire(I + "/Confirm/UseCancel", I + ".OnClickConfirmWindowCancelButton"),
+                new Wire(I + "/Complete/CompleteClose", I + ".OnClickCompleteWindowCloseButton"), new Wire(I + "/Failure/FailureClose", I + ".OnClickFailureWindowCloseButton"),
+                new Wire(M + "BackgroundMenu", G + ".Setup"), new Wire(G + "._bgButtonPrefab", "BackGroundButton.OnClick"),
+                new Wire(G + "/BackgroundSave", G + ".Save"), new Wire(G + "/BackgroundBack", G + ".OnClickBackButton"),
+                new Wire(M + "TransferMenu", B + ".Open"), new Wire(B + "/Input/Password", B + ".OnValueChanged"),
+                new Wire(B + "/Input/PasswordOK", B + ".OnOKTouch"), new Wire(B + "/Input/InputClose", B + ".Close"),
+                new Wire(B + "/Error/ErrorClose", B + ".OnClickErrorWindowCloseButton(cancel_se)"),
+                new Wire(B + "/Complete/CompleteClose", B + ".OnClickCompleteWindowCloseButton(cancel_se)"),
+                new Wire(M + "HelpMenu", "HelpWebView.Open"), new Wire("HelpWebView/Window/HelpClose", "HelpWebView.Close"),
+                new Wire(M + "OptionMenu", "MenuOptionOpener.Open"), new Wire(M + "TitleMenu", "MenuSceneManager.GoTitle"),
+                // The titles: a title's button opens its detail, whose set button (for a title the player has) sets it.
+                new Wire("ProfileTitleWindow._titleButonPrefab", "ProfileTitleButton.OnClick"),
+                new Wire("ProfileTitleWindow._caseHaveButtons/TitleSet", "ProfileTitleWindow.OnClickTitleDetailSetButton"),
+            };
+            // The use window's texts and images, each inside its window.
+            foreach (var part in new[] { "Image", "Name", "Description" }) wires.Add(new Wire(I + "._detailWindow" + part, null, I + "._detailWindow"));
+            foreach (var field in new[] { "_confirmWindowImage", "_confirmWindowTitleText", "_confirmWindowDescription", "_confirmWindowItemName",
+                "_confirmWIndowItemNumBefore", "_confirmWindowItemNumAfter", "_confirmWindowParamName", "_confirmWindowParamBefore", "_confirmWindowParamAfter" })
+                wires.Add(new Wire(I + "." + field, null, I + "._confirmWindow"));
+            foreach (var part in new[] { "Text", "TitleText" }) wires.Add(new Wire(I + "._completeWindow" + part, null, I + "._completeWindow"));
+            return wires.ToArray();
+        }
+
+        static Wire[] HomeWiring()
+        {
+            const string Caller = "APICallerHome.", Login = "LoginBonusNewCtrl.", Mission = "MissionWindowController.", Normal = "NormalMissionWindow.";
+            var wires = new List<Wire>
+            {
+                // The sub buttons open the notices, presents, friends and the SNS (the missions: MissionWindowOpen).
+                new Wire("SubButtonCtrl/NewsButton", Caller + "NotificationController.SetActive(true)"),
+                new Wire("SubButtonCtrl/PresentButton", Caller + "PresentController.SetActive(true)"),
+                new Wire("SubButtonCtrl/FriendButton", Caller + "FriendController.SetActive(true)"),
+                new Wire("SubButtonCtrl/FriendButton", "MissionWindowOpen.HomeClose"),
+                new Wire("SubButtonCtrl/TwiineButton", "TwiineManager.Open"),
+                new Wire("MenuOptionOpener/OptionButton", "MenuOptionOpener.Open"),
+                new Wire("NotificationListCtrl/NoticeClose", Caller + "NotificationController.SetActive(false)"),
+                new Wire("PresentListCtrl/PresentClose", Caller + "PresentController.SetActive(false)"),
+                // The present window's counts, each in its badge.
+                new Wire("PresentListCtrl.PresentCountText1", null, "PresentListCtrl/PresentBadge1"),
+                new Wire("PresentListCtrl.PresentCountText2", null, "PresentListCtrl/PresentBadge2"),
+                new Wire("PresentListCtrl.IPCountText1", null, "PresentListCtrl/IPBadge1"), new Wire("PresentListCtrl.IPCountText2", null, "PresentListCtrl/IPBadge2"),
+                new Wire("FriendWindow/FriendBack", "FriendWindow.ToCallHomeAPI"),
+                // The friend window's pages: the list, a profile, the two-step and one-step popups and the search popups,
+                // each with its parts inside it; all but the list closed.
+                new Wire("FriendWindow.FriendProfile", null) { Inactive = true }, new Wire("FriendWindow.WindowSmall", null) { Inactive = true },
+                new Wire("FriendWindow.WindowMiddle", null) { Inactive = true }, new Wire("FriendWindow.SearchFriends", null) { Inactive = true },
+                new Wire("FriendWindow.SearchFriends2", null) { Inactive = true },
+                new Wire("FriendWindow.searchID", null, "FriendWindow.SearchFriends/Window"),
+                // The login bonus: its screens inside the bonus layer, closed until their turn; the reward popup.
+                new Wire(Login + "LoginBonusSub", null, Login + "LoginBonus") { Inactive = true },
+                new Wire(Login + "NormalBonus", null, Login + "LoginBonusSub") { Inactive = true },
+                new Wire(Login + "SpecialBonus", null, Login + "LoginBonusSub") { Inactive = true },
+                new Wire(Login + "BirthdayBonus", null, Login + "LoginBonusSub") { Inactive = true },
+                new Wire(Login + "GetItem", null, Login + "LoginBonus") { Inactive = true },
+                new Wire(Login + "NormalLoginButton", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusDaysAfter", null, Login + "NormalBonus"),
+                new Wire(Login + "NormalBonusCharaName", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusCharaMessage", null, Login + "NormalBonus"),
+                new Wire(Login + "BirthdayButton", null, Login + "BirthdayBonus"),
+                new Wire(Login + "NormalBonusDailies[0]", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusDailies[1]", null, Login + "NormalBonus"),
+                new Wire(Login + "NormalBonusDailies[2]", null, Login + "NormalBonus"), new Wire(Login + "NormalBonusDailies[3]", null, Login + "NormalBonus"),
+                new Wire("TwiineManager.TwiineWindow/TwiineClose", "TwiineManager.Close"),
+                new Wire("TwiineManager.Detail/DetailBack", "TwiineManager.Open"),
+                new Wire("ProfileBackButton/ProfileBack", "ProfileBackButton.Back"),
+                // The missions: the two lists closed until the list is read; the daily, weekly and event tabs; the reward
+                // window closed; back home.
+                new Wire(Normal + "tabBTN[0]", Normal + "MissionDisp(2)"), new Wire(Normal + "tabBTN[1]", Normal + "MissionDisp(3)"),
+                new Wire(Normal + "tabBTN[2]", Normal + "MissionDisp(4)"),
+                new Wire("MissionAward/AwardOK", "MissionAward.WindowClose"),
+                new Wire(Normal + "rect/MissionClose", Mission + "NormalWindow.SetActive(false)"),
+                new Wire(Normal + "rect/MissionClose", "MissionWindowOpen.HomeOpen"),
+                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
+                new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
+                new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
+                // An unfinished audition: go on or give up, then give up for sure or go back (closed until asked).
+                new Wire("GoToAudition", "CheckStartAudition.GoToAudition", "CheckStartAudition/CheckAudition"),
+                new Wire("GoToStopAudition", "CheckStartAudition.GoToStopAudition", "CheckStartAudition/CheckAudition"),
+                new Wire("StopAudition", "CheckStartAudition.StopAudition", "CheckStartAudition/CheckAuditionSub"),
+                new Wire("ReturnToAudition", "CheckStartAudition.ReturnToAudition", "CheckStartAudition/CheckAuditionSub"),
+                new Wire("CheckStartAudition/CheckAudition", null) { Inactive = true },
+                new Wire("CheckStartAudition/CheckAuditionSub", null) { Inactive = true },
+            };
+            foreach (var part in new[] { "FriendListContent", "FriendInfo", "NoFriend", "LoadingCover", "ButtonsHeader", "ButtonsOrder1", "ButtonsOrder2", "ButtonsFooter", "Scrollbar" })
+                wires.Add(new Wire("FriendWindow." + part, null, "FriendWindow.FriendView"));
+            foreach (var part in new[] { "Title", "Rank", "UserName", "Comment", "UnitRanks", "Characters", "ButtonListForProfile" })
+                wires.Add(new Wire("FriendWindow." + part, null, "FriendWindow.FriendProfile"));
+            foreach (var window in new[] { "WindowSmall", "WindowMiddle" })
+                foreach (var part in new[] { "Title", "Message", "OK", "Cancel", "Close" })
+                    wires.Add(new Wire("FriendWindow." + window + part, null, "FriendWindow." + window));
+            wires.Add(new Wire("FriendWindow.WindowSmallSafePanel", null, "FriendWindow.WindowSmall"));
+            // The notices' filter tabs: all, then the three notice types, each with its Selected mark.
+            for (int i = 0; i < 4; i++) wires.Add(new Wire("NotificationListCtrl.ButtonContenter/Tab" + i, null));
+            // The area map: opened and closed; a spot's talk; each spot's icon on the home's map button and its round
+            // icon (two characters, then their faces).
+            wires.Add(new Wire("SpotTalkAPI/MapButton", "SpotTalkAPI.AreaTalk.SetActive(true)"));
+            wires.Add(new Wire("SpotTalkAPI.AreaTalk/MapClose", "SpotTalkAPI.AreaTalk.SetActive(false)"));
+            wires.Add(new Wire("SpotTalkAPI.AreaTalk/MapClose", "APICallerHome.CloseAreaTalk"));
+            for (int i = 1; i <= 9; i++)
+            {
+                wires.Add(new Wire("SpotTalkAPI.HomeMapParent/Spot" + i, "SpotTalkAPI.SetSpotTalkID(" + i + ")"));
+                wires.Add(new Wire("SpotTalkAPI/Icon/Spot" + i, null));
+                foreach (var part in new[] { "Character1", "Character2", "Face1", "Face2" })
+                    wires.Add(new Wire("SpotTalkAPI.MaruChara[" + (i - 1) + "]/" + part, null));
+            }
+            return wires.ToArray();
         }
 
         // Studio: a studio's and a stage's buttons and the start; the party change (select all, OK, clear, the name).
@@ -354,6 +721,13 @@ namespace Player
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
             wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart"));
+            // The stamina refill window that a start without enough IP copies: by an item (the first shown) or by crown
+            // stars, and the end window's close.
+            const string C = "IPAPWindowController";
+            foreach (var b in new[] { ("IPAPItem", "OpenItemKaif", "start_win"), ("IPAPCrown", "OpenCrownKaif", "start_win"), ("IPAPCancel", "CancelStartWin", "start_win"),
+                ("IPAPItem0", "SelectItem(0)", "item_group[0]"), ("IPAPItemUse", "UseItem", "item_kaif_win"), ("IPAPCrownUse", "UseCrownKaif", "crown_kaif_win"),
+                ("IPAPEnd", "CloseEndWin", "end_win") })
+                wires.Add(new Wire(b.Item1, C + "." + b.Item2, C + "." + b.Item3));
             wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
@@ -467,6 +841,9 @@ namespace Player
                 // The result's two pages each wait for a tap.
                 new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)") { Inactive = true },
                 new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)") { Inactive = true },
+                // The option window: its arrow opens the panel, whose own arrow closes it.
+                new Wire("AuditionOptionWindow.dispChangeBtn", "AuditionOptionWindow.OnArrowBtnTap"),
+                new Wire("closeArrow", "AuditionOptionWindow.OnArrowBtnTap", "AuditionOptionWindow.mainWindow"),
                 // The stamina lack window and its OK.
                 new Wire("OnOk_StaminaLackWin", M + ".OnOk_StaminaLackWin", M + ".staminaLackWindow"),
                 new Wire(M + ".staminaLackWindow", null) { Inactive = true },
@@ -534,6 +911,14 @@ namespace Player
                 ["ErrorWindow.buttons"] = 3,              // three buttons a window
                 ["ErrorWindow.ButtonsTexts"] = 3,
                 ["ErrorWindow.ButtonSprite"] = 2,         // normal and pink
+                ["NormalMissionWindow.borderImg"] = 3,
+                ["NormalMissionTabButton.TapSprite"] = 2, // open, closed
+                ["ProfileManager.Card"] = 5,              // the favourite unit's five cards, with their rarity stars and elements
+                ["ProfileUnitCard.RarityStars"] = 4, ["ProfileUnitCard.Elements"] = 4,
+                // The stamina refill's item choice: three items shown.
+                ["IPAPWindowController.item_group"] = 3, ["IPAPWindowController.select_item_name"] = 3, ["IPAPWindowController.select_item_desc"] = 3,
+                ["IPAPWindowController.select_item_poss"] = 3, ["IPAPWindowController.select_item_frame"] = 3, ["IPAPWindowController.select_item_img"] = 3,
+                ["IPAPWindowController.item_base_img"] = 3,
                 // Scout: a tab's three draws, the cost icons (types 1 to 6, tickets 40001 to 40003), a button's digits (two
                 // for the scouts, four for the cost) and colours, the paid and free stars; the effect's rarity dots (one
                 // for N, two for R).

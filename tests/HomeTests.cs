@@ -1,0 +1,445 @@
+// The home part's jobs, through the start's joining: Home (its opening and the tutorial's closing dialogue, the
+// footer, presents, missions, friends, the area map's spot talk, the SNS, the options) and Menu (items, profile,
+// titles, background, transfer password, help, back to the title); then the rules they rest on (an unknown friend
+// code, a refused transfer password, an item used on full stamina).
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using EngineStandIn;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("game")]
+    public class HomeTests
+    {
+        static Server.Player Account() { return Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID")); }
+
+        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen\n" + Launcher.Look()); }
+
+        static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
+
+        // A returning phone (its DID and tutorial step in PlayerPrefs, as the title's code reads them; the resources
+        // already downloaded) taps the title: loginAPI, then Home.
+        static void AtHome(int tutorial = 7)
+        {
+            Phone.BootNew("Title");
+            PlayerPrefs.SetString("DID", "home-" + Guid.NewGuid().ToString("N"));
+            PlayerPrefs.SetInt("tutorial", tutorial);
+            PlayerPrefs.SetInt("download_version", 1);
+            Tap("tap_to_start");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Home", 60f), "not at Home but " + Launcher.SceneName);
+            Launcher.Wait(3f);
+        }
+
+        static void Go(string button, string scene)
+        {
+            Tap(button);
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == scene, 30f), button + " led to " + Launcher.SceneName);
+            Launcher.Wait(3f);
+        }
+
+        // Menu from Home's footer; the server's player changed first (the header and lists read it on the way).
+        static void AtMenu(Action<Server.Player> change = null)
+        {
+            AtHome();
+            change?.Invoke(Account());
+            Go("MenuButton", "Menu");
+        }
+
+        // The n-th button of that name on the screen (look's order) that comes before the text.
+        static string Before(string button, string text)
+        {
+            var lines = Launcher.Look().Split('\n');
+            var end = Array.FindIndex(lines, l => l.Contains(text));
+            Assert.True(end >= 0, text + " is not on the screen");
+            return button + "#" + (lines.Take(end).Count(l => l.TrimEnd() == "button " + button) - 1);
+        }
+
+        // Another player, logged in on the server stand-in by its own loginAPI call.
+        static Server.Player Other(string name)
+        {
+            var api = Launcher.RunningServer.Api;
+            var answer = api.Call("loginAPI", new NameValueCollection { ["did"] = "other-" + Guid.NewGuid().ToString("N"), ["params"] = "{\"playerName\":\"" + name + "\"}" });
+            var uid = System.Text.Json.Nodes.JsonNode.Parse(answer)["uid"].ToString();
+            return api.Player(uid);
+        }
+
+        [Fact]
+        public void HomeOpensWithTheRankBannersBonusAndNoticesAndItsFooterLeadsToEachScene()
+        {
+            AtHome();
+            var screen = Launcher.Look();
+            Assert.Contains("text Money2: 1000", screen);                       // the rank header from playerAPI
+            Assert.Contains("text NormalBonusCharaName:", screen);              // the login bonus of the day
+            Assert.Equal(2, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
+            // The day's bonus received, the period's bonus comes next.
+            Tap("NormalLoginButton");
+            Launcher.Wait(1f);
+            Tap("SelectVoice/OK");
+            Launcher.Wait(3f);
+            Assert.Contains("text CountDownDate: 01/01 ～ 12/31", Launcher.Look());
+            // Then the notices, once after the title.
+            Tap("OnClickEndButton");
+            Launcher.Wait(1f);
+            Tap("SelectVoice/OK");
+            Launcher.Wait(3f);
+            Assert.Contains("text Title: サーバーの代わり", Launcher.Look());
+            Tap("NoticeClose");
+            Launcher.Wait(1f);
+            // A banner of the scout's title leads there.
+            ScoutSceneManager.actual_tab_id = 0;
+            Go("Banner(Clone)#0", "Scout");
+            Assert.Equal(100002, ScoutSceneManager.actual_tab_id);
+            Go("HomeButton", "Home");
+
+            PlayerPrefs.SetInt("StorySelect_tutorial", 11);                    // the story screen's own tutorial seen
+            foreach (var to in new[] { ("StudioButton", "Studio"), ("NewDormButton", "NewDorm"), ("ScoutButton", "Scout"), ("MenuButton", "Menu") })
+            {
+                Go(to.Item1, to.Item2);
+                Go("HomeButton", "Home");
+            }
+            Go("StoryButton", "Story");
+        }
+
+        [Fact]
+        public void TheTutorialsLastStepAtHomeEndsWithTheTeachersDialogue()
+        {
+            AtHome(6);
+            Assert.Contains("ひどい講師", Launcher.Look());
+            for (int i = 0; i < 40 && Launcher.Tap("black_cur"); i++) Launcher.Wait(0.5f);
+            Assert.Equal(7, PlayerPrefs.GetInt("tutorial"));
+            Assert.DoesNotContain("button black_cur", Launcher.Look());
+        }
+
+        [Fact]
+        public void ThePresentsAreListedReceivedAllAtOnceAndThenInTheHistory()
+        {
+            AtHome();
+            Tap("PresentButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text PresentCountText1: 4", Launcher.Look());
+            Assert.Contains("text ItemName: クラウンスター × 100", Launcher.Look());
+
+            Tap("ButtonPresents");
+            Launcher.Wait(3f);
+            Assert.Contains("プレゼントを全て受け取りました！", Launcher.Look());
+            Assert.All(Account().Presents, p => Assert.False(string.IsNullOrEmpty(p.Received)));
+            Assert.Contains("text Money2: 1200", Launcher.Look());             // the pieces in the rank header
+            Assert.Contains("button ButtonPresents (not interactable)", Launcher.Look());
+
+            Launcher.Tap("OK");
+            Tap("ButtonHistory");
+            Launcher.Wait(3f);
+            Assert.Equal(4, Launcher.Look().Split('\n').Count(l => l.StartsWith("text ItemEndDate:")));
+        }
+
+        [Fact]
+        public void AMissionsRewardIsReceivedAndAnotherMissionsChallengeLeadsToItsScene()
+        {
+            AtHome();
+            Tap("MissionButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text ProgressText: 1 / 1", Launcher.Look());       // the day's login
+
+            Tap(Before("MissionButton", "text MissionTitle: ログインする"));
+            Launcher.Wait(3f);
+            var login = Account().MissionsReceived;
+            Assert.Single(login);
+
+            Tap("AwardOK");
+            Launcher.Wait(1f);
+            Tap(Before("MissionButton", "text MissionTitle: ストーリーを1話読む"));
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Story", 30f), "at " + Launcher.SceneName);
+        }
+
+        [Fact]
+        public void AFriendIsFoundByCodeAndAskedAndAFriendGetsAGift()
+        {
+            AtHome();
+            var other = Other("となり");
+            var friend = Other("なかま");
+            var me = Account();
+            // Friends already (both links as an accepted request leaves them, set in the server's state), and IP spent.
+            me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
+            friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
+            me.G1.Value = 10;
+            Go("HomeButton", "Home");                                           // the rank header reads the stamina
+
+            Tap("FriendButton");
+            Launcher.Wait(3f);
+            Assert.Contains("なかま", Launcher.Look());
+            Tap("IPPresentAll");
+            Launcher.Wait(1f);
+            Tap("WindowSmallOK");
+            Launcher.Wait(3f);
+            Assert.Single(friend.Ips);
+            Assert.Equal(me.Nickname, friend.Ips[0].FromNickname);
+
+            Tap("Button4/NotSelect");
+            Launcher.Wait(2f);
+            Tap("Search");
+            Type("searchID", other.FriendId);
+            Tap("SearchFriends/Window/Search");
+            Launcher.Wait(3f);
+            Assert.Contains("text UserName: となり", Launcher.Look());
+            Tap("Approval");
+            Launcher.Wait(3f);
+            Assert.Equal(1, me.Friends[other.FriendId].Status);
+            Assert.Equal(2, other.Friends[me.FriendId].Status);
+        }
+
+        [Fact]
+        public void AnUnknownFriendCodeOrOneOfAnotherFormIsRefused()
+        {
+            AtHome();
+            Tap("FriendButton");
+            Launcher.Wait(3f);
+            Tap("Button4/NotSelect");
+            Launcher.Wait(2f);
+            // Nine digits that no player has: the server refuses it.
+            Tap("Search");
+            Type("searchID", "111111111");
+            Tap("SearchFriends/Window/Search");
+            Launcher.Wait(3f);
+            Assert.Contains("text WindowMiddleTitle: フレンド申請エラー", Launcher.Look());
+            Assert.DoesNotContain("存在しないIDです。", Launcher.Look());
+            Tap("WindowMiddleOK");
+            Launcher.Wait(1f);
+            // Not nine digits: refused before any call.
+            Type("searchID", "12ab");
+            Tap("SearchFriends/Window/Search");
+            Launcher.Wait(1f);
+            Assert.Contains("text WindowMiddleMessage: 存在しないIDです。", Launcher.Look());
+            Assert.Empty(Account().Friends);
+        }
+
+        [Fact]
+        public void NoGiftIsSentWhileTheStaminaIsFull()
+        {
+            AtHome();
+            var friend = Other("なかま");
+            var me = Account();
+            me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };   // friends already, the IP full
+            friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
+            Tap("FriendButton");
+            Launcher.Wait(3f);
+            Tap("IPPresentAll");
+            Launcher.Wait(1f);
+            Assert.Contains("text WindowMiddleTitle: IP送付失敗", Launcher.Look());
+            Assert.Empty(friend.Ips);
+        }
+
+        [Fact]
+        public void ASpotOfTheAreaMapTellsItsTalkInTheStoryPlayerAndHomeComesBack()
+        {
+            AtHome();
+            Tap("MapButton");
+            Launcher.Wait(2f);
+            Assert.Contains("学園の外", Launcher.Look());                       // the area talk's tutorial
+            for (int i = 0; i < 20 && Launcher.Tap("black_cur"); i++) Launcher.Wait(0.5f);
+            Launcher.Wait(1f);
+            Tap("rigth_butt");                                                   // then its three slides
+            Tap("rigth_butt");
+            Tap("close_button");
+            Launcher.Wait(1f);
+            Assert.Equal(1, PlayerPrefs.GetInt("SpotTalk_tutorial"));
+            Tap("Spot1");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "StoryV3", 30f));
+            Launcher.Wait(3f);
+            Assert.Contains("text ChatBox_Message: 中庭は気持ちいいね。", Launcher.Look());
+            for (int i = 0; i < 30 && Launcher.SceneName == "StoryV3"; i++) { Launcher.Tap("ChatBox"); Launcher.Tap("InformationBox_EnterButton"); }
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Home", 30f), "at " + Launcher.SceneName);
+            Launcher.Wait(3f);
+            Assert.True(Account().Spots.Count > 0);
+        }
+
+        [Fact]
+        public void TheSnsListsThePostsAndALikeIsCounted()
+        {
+            AtHome();
+            Tap("TwiineButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text Content: 今日から新学期！", Launcher.Look());
+            Tap("Like1");
+            Launcher.Wait(2f);
+            Assert.Contains(1, Account().LikedPosts);
+        }
+
+        [Fact]
+        public void TheOptionsWindowKeepsTheLightModeWhenItCloses()
+        {
+            AtHome();
+            Tap("OptionButton");
+            Launcher.Wait(1f);
+            Tap("LowEndToggle");
+            Tap("OptionClose");
+            Assert.Equal(1, PlayerPrefs.GetInt("low_end"));
+        }
+
+        [Fact]
+        public void MenuOpensWithTheItemsAndAnItemRefillsTheStamina()
+        {
+            AtMenu(p => p.G1.Value = 2);
+            Assert.Contains("text _nameText: IPドリンク", Launcher.Look());
+            var me = Account();
+            Tap(Before("Item(Clone)", "text _nameText: IPドリンク") );
+            Launcher.Wait(1f);
+            Tap("Use");
+            Launcher.Wait(1f);
+            Tap("UseOK");
+            Launcher.Wait(3f);
+            Assert.True(me.G1.Value > 2);
+            Assert.False(me.Items.TryGetValue(50001, out var left) && left > 0);
+            Assert.DoesNotContain("IPドリンク", Launcher.Look());                // its row gone with the last one
+            Tap("CompleteClose");
+
+            // Another item's detail leads where it is used: a lesson note to the dorm.
+            Tap(Before("Item(Clone)", "text _nameText: レッスンノート (小)"));
+            Launcher.Wait(1f);
+            Go("_detailWindowCenterButton", "NewDorm");
+        }
+
+        [Fact]
+        public void AnItemOnAFullGaugeOpensTheFailureWindowAndIsKept()
+        {
+            AtMenu();
+            Tap(Before("Item(Clone)", "text _nameText: IPドリンク"));
+            Launcher.Wait(1f);
+            Tap("Use");
+            Launcher.Wait(1f);
+            Assert.Contains("button FailureClose", Launcher.Look());
+            Assert.DoesNotContain("button UseOK", Launcher.Look());
+            Assert.Equal(1, Account().Items[50001]);
+        }
+
+        [Fact]
+        public void TheProfilesNicknameIsSavedAndTheTitlesListed()
+        {
+            AtMenu(p => p.Titles.Add(2));
+            Tap("ProfileMenu");
+            Launcher.Wait(2f);
+            Tap("NickName");
+            Launcher.Wait(1f);
+            Type("NameInput", "ゆうき");
+            Tap("OK");
+            Launcher.Wait(3f);
+            Assert.Equal("ゆうき", Account().Nickname);
+            Tap("TitleButton");
+            Launcher.Wait(2f);
+            Assert.True(UnityEngine.Object.FindObjectsOfType<ProfileTitleButton>().Length >= 3);    // the kept prefab, then one a title
+            Tap("_titleButonPrefab(Clone)#1");
+            Launcher.Wait(1f);
+            Assert.Contains("text _requirementText: スカウトをした", Launcher.Look());
+            Tap("TitleSet");
+            Launcher.Wait(2f);
+            Assert.Equal(2, Account().Title);
+        }
+
+        [Fact]
+        public void TheHomeBackgroundIsChosenAndSaved()
+        {
+            AtMenu(p => p.Backgrounds.Add(2));
+            Tap("BackgroundMenu");
+            Launcher.Wait(2f);
+            Tap("Background(Clone)#1");
+            Tap("BackgroundSave");
+            Launcher.Wait(1f);
+            Assert.Equal(2, PlayerPrefs.GetInt("Home_bgId"));
+        }
+
+        [Fact]
+        public void ATransferPasswordIsSetAndOneTheRulesRefuseIsNot()
+        {
+            AtMenu();
+            Tap("TransferMenu");
+            Launcher.Wait(1f);
+            Type("Password", "ab");
+            Assert.Contains("button PasswordOK (not interactable)", Launcher.Look());
+            Tap("PasswordOK");
+            Launcher.Wait(2f);
+            Assert.Equal("", Account().TransferPw);
+
+            Type("Password", "abcd1234");
+            Tap("PasswordOK");
+            Launcher.Wait(3f);
+            Assert.Contains("text txtTransferCompPass: abcd1234", Launcher.Look());
+            Assert.Equal("abcd1234", Account().TransferPw);
+        }
+
+        [Fact]
+        public void TheHelpOpensItsPageAndTheMenuLeadsBackToTheTitle()
+        {
+            AtMenu();
+            Tap("HelpMenu");
+            Launcher.Wait(2f);
+            Assert.Contains("/help/", UnityEngine.Object.FindObjectOfType<WebViewObject>().Url);
+            Tap("HelpClose");
+            Launcher.Wait(1f);
+            Go("TitleMenu", "Title");
+        }
+
+        [Fact]
+        public void AStartWithoutEnoughIpOffersTheRefillAndAnItemRefillsIt()
+        {
+            AtHome();
+            var me = Account();
+            me.G1.Value = 0;
+            Go("StudioButton", "Studio");
+            Tap("Studio4");
+            Tap("Stage1Detail");
+            Tap("G1StartBtn");
+            Launcher.Wait(2f);
+            Assert.Contains("text start_win_desc: 必要なIPが不足しています IPを回復しますか？", Launcher.Look());
+            Tap("IPAPItem");
+            Launcher.Wait(2f);
+            Tap("IPAPItem0");
+            Launcher.Wait(2f);
+            Assert.Contains("text kaif_item_item_name: IPドリンク", Launcher.Look());
+            Tap("IPAPItemUse");
+            Launcher.Wait(3f);
+            Assert.True(me.G1.Value > 0);
+            Assert.Equal(0, me.Items.GetValueOrDefault(50001));
+            Tap("IPAPEnd");
+            Launcher.Wait(2f);
+            Assert.Equal("Studio", Launcher.SceneName);
+        }
+
+        // Crown stars refill the whole gauge at their cost; with fewer stars than the cost, the shortage window opens
+        // and nothing is sent.
+        [Theory]
+        [InlineData(300)]
+        [InlineData(5)]
+        public void CrownStarsRefillTheIpOnlyWhenThereAreEnough(int stars)
+        {
+            AtHome();
+            var me = Account();
+            me.G1.Value = 0;
+            me.FreeMoney3 = stars;
+            Go("HomeButton", "Home");                                           // the rank header reads the stars
+            Go("StudioButton", "Studio");
+            Tap("Studio4");
+            Tap("Stage1Detail");
+            Tap("G1StartBtn");
+            Launcher.Wait(2f);
+            Tap("IPAPCrown");
+            Launcher.Wait(2f);
+            if (stars >= Server.Api.StaminaRecoveryCost)
+            {
+                Tap("IPAPCrownUse");
+                Launcher.Wait(3f);
+                Assert.Equal(stars - Server.Api.StaminaRecoveryCost, me.FreeMoney3);
+                Assert.Equal(20, me.G1.Value);
+            }
+            else
+            {
+                Assert.Contains("text fail_crown_remain: -5", Launcher.Look());
+                Assert.Equal(0, me.G1.Value);
+                Assert.Equal(stars, me.FreeMoney3);
+            }
+        }
+    }
+}
