@@ -108,8 +108,10 @@ namespace Player
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
             confirmation.Children = new[] { Obj("Cancel", "UnityEngine.UI.Button"), Obj("OK", "UnityEngine.UI.Button") };
-            // What the manager copies, kept under an inactive holder (a race's offer, copied when one occurs in an event's lesson).
-            var prefabs = new ObjectSpec("Prefabs") { Active = false, Children = new[] { new ObjectSpec("m_pure", "PureImpro") } };
+            // What the manager copies, kept under an inactive holder (a race's offer, copied when one occurs in an event's lesson,
+            // and the stamina refill window, copied when an act finds too little IP).
+            manager.Fields["ipap_lack_win_prefab"] = ObjectSpec.At("Canvas/Prefabs/IPAPWindow");
+            var prefabs = new ObjectSpec("Prefabs") { Active = false, Children = new[] { new ObjectSpec("m_pure", "PureImpro"), RefillWindow("Canvas/Prefabs/IPAPWindow") } };
             var result = ObjectSpec.Of("ImproResultWindow");
             var pages = new[] { "commonWindow", "result1_Window", "result2_Window", "mvpChara", "sceneBtns" };
             foreach (var page in pages) result.Fields[page] = ObjectSpec.At("Canvas/ImproResultWindow/" + page);
@@ -156,7 +158,7 @@ namespace Player
                 new Wire("MenuStudio", M + ".GoScene_Home", M + ".menuWindow"),
                 new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
                 new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),
-            };
+            }.Concat(RefillWiring()).ToArray();
         }
 
         // Recording: the show's controller and its five guests; the success and failure banners, the result window (its

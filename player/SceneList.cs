@@ -427,7 +427,7 @@ namespace Player
                 new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController")
                 {
                     Children = new[] { new ObjectSpec("StudioPVP", "RivalTutorial") { Active = false }, new ObjectSpec("EtudeList1", "DeckTutorial") { Active = false },
-                        Closed(new ObjectSpec("Prefabs") { Children = new[] { new ObjectSpec("IPAPWindow", "IPAPWindowController") } }) },
+                        Closed(new ObjectSpec("Prefabs") { Children = new[] { RefillWindow("StudioAPIController/Prefabs/IPAPWindow") } }) },
                     Fields = { ["StudioPVP"] = ObjectSpec.At("StudioAPIController/StudioPVP"), ["EtudeList1"] = ObjectSpec.At("StudioAPIController/EtudeList1"),
                         ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow") },
                 },
@@ -705,6 +705,23 @@ namespace Player
         }
 
         // Studio: a studio's and a stage's buttons and the start; the party change (select all, OK, clear, the name).
+        // The stamina refill window at its path: the window is its own fading group (a lesson waits until it is closed).
+        static ObjectSpec RefillWindow(string path)
+        {
+            return new ObjectSpec("IPAPWindow", "IPAPWindowController", "UnityEngine.CanvasGroup") { Fields = { ["main_win"] = ObjectSpec.At(path) } };
+        }
+
+        // The stamina refill window that a start (Studio) or an act (a lesson) without enough IP copies: by an item (the
+        // first shown) or by crown stars, and the end window's close.
+        static IEnumerable<Wire> RefillWiring()
+        {
+            const string C = "IPAPWindowController";
+            foreach (var b in new[] { ("IPAPItem", "OpenItemKaif", "start_win"), ("IPAPCrown", "OpenCrownKaif", "start_win"), ("IPAPCancel", "CancelStartWin", "start_win"),
+                ("IPAPItem0", "SelectItem(0)", "item_group[0]"), ("IPAPItemUse", "UseItem", "item_kaif_win"), ("IPAPCrownUse", "UseCrownKaif", "crown_kaif_win"),
+                ("IPAPEnd", "CloseEndWin", "end_win") })
+                yield return new Wire(b.Item1, C + "." + b.Item2, C + "." + b.Item3);
+        }
+
         static Wire[] StudioWiring()
         {
             const string S = "StudioAPIController", U = "UnitEditor";
@@ -721,13 +738,7 @@ namespace Player
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
             wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart"));
-            // The stamina refill window that a start without enough IP copies: by an item (the first shown) or by crown
-            // stars, and the end window's close.
-            const string C = "IPAPWindowController";
-            foreach (var b in new[] { ("IPAPItem", "OpenItemKaif", "start_win"), ("IPAPCrown", "OpenCrownKaif", "start_win"), ("IPAPCancel", "CancelStartWin", "start_win"),
-                ("IPAPItem0", "SelectItem(0)", "item_group[0]"), ("IPAPItemUse", "UseItem", "item_kaif_win"), ("IPAPCrownUse", "UseCrownKaif", "crown_kaif_win"),
-                ("IPAPEnd", "CloseEndWin", "end_win") })
-                wires.Add(new Wire(b.Item1, C + "." + b.Item2, C + "." + b.Item3));
+            wires.AddRange(RefillWiring());
             wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));

@@ -417,7 +417,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TooLittleStaminaForTheNextActOpensTheRecoveryWindowAndNoActIsPlayed()
+        public void TooLittleStaminaForTheNextActWaitsForTheRecoveryWindowAndARefillGoesOn()
         {
             // Three of stamina: the lesson starts (an act takes 2), the first act leaves 1.
             var p = InLesson(99, user => { user.G1.Value = 3; user.G1.Since = DateTime.Now; });
@@ -432,6 +432,20 @@ namespace Tests
             Assert.Equal(1, p.G1ActCount);
             Assert.Contains("remainingCount: 4", Launcher.Look());
             Assert.Contains("start_win_desc: 必要なIPが不足しています", Launcher.Look());
+
+            // Refilled by the new user's IP drink, the window closes and the lesson goes on: the situation picked while it
+            // waited is played.
+            Tap("IPAPItem");
+            Launcher.Wait(2);
+            Tap("IPAPItem0");
+            Launcher.Wait(2);
+            Tap("IPAPItemUse");
+            Launcher.Wait(3);
+            Tap("IPAPEnd");
+            Launcher.Wait(2);
+            Assert.True(p.G1.Value > 1);
+            Launcher.Wait(12);
+            Assert.Equal(2, p.G1ActCount);
         }
 
         // UserAtHome with a producer race running (as a lesson of the event's stage makes one occur; set on the server, as
