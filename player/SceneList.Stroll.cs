@@ -88,6 +88,9 @@ namespace Player
             {
                 wires.Add(new Wire(A + ".StageButton[" + i + "]", A + ".StageControll(" + i + ")"));
                 wires.Add(new Wire(A + ".StageButton[" + i + "]", A + ".SetStageDetail(" + i + ")"));
+                // What a stage's status shows (its lock and its condition, or its detail; a new one's mark) is held closed.
+                foreach (var part in new[] { A + ".Spot/Image" + (i + 1) + "/Mask", A + ".Spot/Image" + (i + 1) + "/Detail", A + ".StageButton[" + i + "]/Lock", A + ".StageButton[" + i + "]/New" })
+                    wires.Add(new Wire(part, null) { Inactive = true });
             }
             return wires.ToArray();
         }
