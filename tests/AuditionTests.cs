@@ -6,19 +6,13 @@ using EngineStandIn;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Tests.Phone;
 
 namespace Tests
 {
     [Collection("game")]
     public class AuditionTests
     {
-
-        static Server.Player Account(string uid) { return Launcher.RunningServer.Api.Player(uid); }
-
-        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen"); }
-
-        static bool Shows(string line) { return Launcher.Look().Contains(line); }
-
         static void WaitFor(string line, float seconds = 60) { Assert.True(Host.RunUntil(() => Shows(line), seconds), line + " never showed"); }
 
         // A player past the tutorial, in Studio. The PlayerPrefs that the tutorial's end and Download leave (a device id,
@@ -35,17 +29,7 @@ namespace Tests
             Tap("tap_to_start");
             Launcher.Wait(5);
             var uid = PlayerPrefs.GetString("UID");
-            Launcher.Boot("Title");
-            Tap("Dev_button");
-            Tap("Click_DebugButton_Cheat");
-            Launcher.Wait(2);
-            Tap("CheatCard");
-            Launcher.Wait(1);
-            Tap("BackToTitle");
-            Launcher.Wait(3);
-            Tap("tap_to_start");
-            Launcher.Wait(5);
-            Assert.Equal("Home", Launcher.SceneName);
+            CheatCardsThenHome();
             before?.Invoke(Account(uid));
             Tap("StudioButton");
             Launcher.Wait(5);

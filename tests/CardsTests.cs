@@ -9,14 +9,13 @@ using fentaNor;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Tests.Phone;
 
 namespace Tests
 {
     [Collection("game")]
     public class CardsTests
     {
-        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen"); }
-
         static CardListDirector List { get { return UnityEngine.Object.FindObjectOfType<CardListDirector>(); } }
 
         // A user past the tutorial with cards, in the scene that the footer leads to: the title's new user (loginAPI),
@@ -24,21 +23,7 @@ namespace Tests
         // PlayerPrefs that the tutorial's end and the download write; then the phone again through Title to Home.
         static Server.Player UserIn(string scene, Action<Server.Player> before = null)
         {
-            Phone.BootNew("SplashScreen");
-            Launcher.Wait(2);
-            Tap("tap_to_start");
-            Tap("AcceptDownload");
-            Launcher.Wait(1);
-            Tap("AcceptKiyaku");
-            Launcher.Wait(1);
-            Launcher.TypeInto("game_username", "ひかり");
-            Launcher.TypeInto("month_input", "4");
-            Launcher.TypeInto("day_input", "3");
-            Tap("new_user_appact_button");
-            Launcher.Wait(1);
-            Tap("ConfirmNewUser");
-            Launcher.Wait(2);
-            var user = Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID"));
+            var user = Account(NewUser("ひかり", "3"));
             foreach (var card in new[] { 1001, 1002, 1003, 1004, 1005, 1001, 1002 }) Server.Rules.NewCard(user, card, DateTime.Now);
             // Bought in the exchange shop: three gift cookies and three voice lesson scores.
             user.Items[20001] = 3;

@@ -10,30 +10,15 @@ using EngineStandIn;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Tests.Phone;
 
 namespace Tests
 {
     [Collection("game")]
     public class HomeTests
     {
-        static Server.Player Account() { return Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID")); }
-
-        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen\n" + Launcher.Look()); }
-
-        static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
-
-        // A returning phone (its DID and tutorial step in PlayerPrefs, as the title's code reads them; the resources
-        // already downloaded) taps the title: loginAPI, then Home.
-        static void AtHome(int tutorial = 7)
-        {
-            Phone.BootNew("Title");
-            PlayerPrefs.SetString("DID", "home-" + Guid.NewGuid().ToString("N"));
-            PlayerPrefs.SetInt("tutorial", tutorial);
-            PlayerPrefs.SetInt("download_version", 1);
-            Tap("tap_to_start");
-            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Home", 60f), "not at Home but " + Launcher.SceneName);
-            Launcher.Wait(3f);
-        }
+        // A returning phone at its tutorial step taps the title: loginAPI, then Home.
+        static void AtHome(int tutorial = 7) { LogIn(tutorial, "Home"); }
 
         static void Go(string button, string scene)
         {

@@ -10,31 +10,13 @@ using Player;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static Tests.Phone;
 
 namespace Tests
 {
     [Collection("game")]
     public class ScoutTests
     {
-        static Server.Player Account() { return Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID")); }
-
-        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen"); }
-
-        static bool Shows(string text) { return Launcher.Look().Contains(text); }
-
-        // A returning phone (its DID and tutorial step in PlayerPrefs, as the title's code reads them; the resources
-        // already downloaded) taps the title: loginAPI, then the scene that its tutorial step leads to.
-        static void LogIn(int tutorial, string scene)
-        {
-            Phone.BootNew("Title");
-            PlayerPrefs.SetString("DID", "scout-" + Guid.NewGuid().ToString("N"));
-            PlayerPrefs.SetInt("tutorial", tutorial);
-            PlayerPrefs.SetInt("download_version", 1);
-            Tap("tap_to_start");
-            Assert.True(Host.RunUntil(() => Launcher.SceneName == scene, 60f), "not at " + scene + " but " + Launcher.SceneName);
-            Launcher.Wait(3f);
-        }
-
         // Past the tutorial: Home, then Scout by the footer's button (gachaListAPI and playerAPI first).
         static void AtScout()
         {

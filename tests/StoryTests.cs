@@ -6,18 +6,13 @@ using EngineStandIn;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Tests.Phone;
 
 namespace Tests
 {
     [Collection("game")]
     public class StoryTests
     {
-        static Server.Player Account() { return Launcher.RunningServer.Api.Player(PlayerPrefs.GetString("UID")); }
-
-        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen\n" + Launcher.Look()); }
-
-        static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
-
         // A new user at the title: terms, names and birthday, then loginAPI makes the user on the server.
         static void NewUser()
         {
@@ -27,13 +22,8 @@ namespace Tests
             Launcher.Wait(1);
             Tap("AcceptKiyaku");
             Launcher.Wait(1);
-            Type("game_username", "ひかり");
-            Type("month_input", "4");
-            Type("day_input", "3");
-            Tap("new_user_appact_button");
-            Launcher.Wait(1);
-            Tap("ConfirmNewUser");
-            Launcher.Wait(5);
+            GiveNames("ひかり", "3");
+            Launcher.Wait(3);
         }
 
         // A user past the tutorial at Home: the title's developer window sets every tutorial done (SetAllTutorialDone)

@@ -6,39 +6,20 @@ using System.Linq;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Tests.Phone;
 
 namespace Tests
 {
     [Collection("game")]
     public class StrollTests
     {
-        static Server.Player Account(string uid) { return Launcher.RunningServer.Api.Player(uid); }
-
-        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen"); }
-
-        static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
-
         // A user at Home with cards: made through the title's windows (the title part's job), past the tutorials as the
         // title's developer button marks them and with the download's version (the PlayerPrefs that they write), his
         // cards from the Cheat scene that the developer window opens; then back at Title and logged in. walkTutorials:
         // whether the walk's tutorials count as seen. Returns the uid.
         static string UserAtHome(bool walkTutorials = true)
         {
-            Phone.BootNew("SplashScreen");
-            Launcher.Wait(2);
-            Tap("tap_to_start");
-            Tap("AcceptDownload");
-            Launcher.Wait(1);
-            Tap("AcceptKiyaku");
-            Launcher.Wait(1);
-            Type("game_username", "ひかり");
-            Type("month_input", "4");
-            Type("day_input", "1");
-            Tap("new_user_appact_button");
-            Launcher.Wait(1);
-            Tap("ConfirmNewUser");
-            Launcher.Wait(2);
-            var uid = PlayerPrefs.GetString("UID");
+            var uid = NewUser("ひかり", "1");
             Tap("Dev_button");
             Launcher.Wait(1);
             Tap("SetAllTutorialDone");
@@ -48,18 +29,7 @@ namespace Tests
             PlayerPrefs.Save();
 
             // The app again, at Title: the Cheat scene logs in as this user and releases the cards.
-            Launcher.Boot("Title");
-            Tap("Dev_button");
-            Launcher.Wait(1);
-            Tap("Click_DebugButton_Cheat");
-            Launcher.Wait(3);
-            Tap("CheatCard");
-            Launcher.Wait(3);
-            Tap("BackToTitle");
-            Launcher.Wait(2);
-            Tap("tap_to_start");
-            Launcher.Wait(5);
-            Assert.Equal("Home", Launcher.SceneName);
+            CheatCardsThenHome();
             Assert.NotEmpty(Account(uid).Cards);
             return uid;
         }

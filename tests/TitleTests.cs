@@ -5,46 +5,17 @@ using System.Linq;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Tests.Phone;
 
 namespace Tests
 {
     [Collection("game")]
     public class TitleTests
     {
-        static Server.Player Account(string uid) { return Launcher.RunningServer.Api.Player(uid); }
-
         static string Cache { get { return Path.Combine(Application.persistentDataPath, "cache"); } }
 
-        static void Tap(string name) { Assert.True(Launcher.Tap(name), name + " is not on the screen"); }
-
-        static void Type(string field, string text) { Assert.True(Launcher.TypeInto(field, text), field + " is not on the screen"); }
-
-        // A new phone from the start: SplashScreen, Title, the download and terms windows, then the names and birthday.
-        static void OpenNamesWindow()
-        {
-            Phone.BootNew("SplashScreen");
-            Launcher.Wait(2);
-            Assert.Equal("Title", Launcher.SceneName);
-            Tap("tap_to_start");
-            Tap("AcceptDownload");
-            Launcher.Wait(1);
-            Tap("AcceptKiyaku");
-            Launcher.Wait(1);
-        }
-
-        // The new user's job up to loginAPI (the user is made on the server); returns the uid saved.
-        static string NewUser(string username = "ひかり")
-        {
-            OpenNamesWindow();
-            Type("game_username", username);
-            Type("month_input", "4");
-            Type("day_input", "31");
-            Tap("new_user_appact_button");
-            Launcher.Wait(1);
-            Tap("ConfirmNewUser");
-            Launcher.Wait(2);
-            return PlayerPrefs.GetString("UID");
-        }
+        // The new user's job up to loginAPI (born on April 31st, which April lacks); returns the uid saved.
+        static string NewUser(string username = "ひかり") { return Phone.NewUser(username, "31"); }
 
         [Fact]
         public void ANewUserAcceptsTheTermsGivesNamesAndBirthdayAndLoginMakesTheUserThenThePrologue()
