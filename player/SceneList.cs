@@ -451,21 +451,34 @@ namespace Player
                     .Concat(new[] { ObjectSpec.Of("DormExpansion") }).ToArray(),
             };
             var list = new ObjectSpec("List") { Children = new[] { new ObjectSpec("Detail") { Children = new[] { ObjectSpec.Of("CardDetailManager") } }, Hidden("LargeFrame") } };
-            // The lesson's button is the one ListCard names.
+            // The lesson's button is the one ListCard names. Its tabs (partners or notes, each tab's button shown while the
+            // other is open) and the notes' frame, closed until a card is chosen.
+            const string L = area + "Lesson/";
+            var tab = new ObjectSpec("LessonTab", "LessonTab")
+            {
+                Children = new[] { Hidden("PartnerButton", "UnityEngine.UI.Button"), Hidden("ItemButton", "UnityEngine.UI.Button") },
+                Fields =
+                {
+                    ["PartnerButton"] = ObjectSpec.At(L + "LessonTab/PartnerButton"), ["ItemButton"] = ObjectSpec.At(L + "LessonTab/ItemButton"),
+                    ["PartnerFrame"] = ObjectSpec.At(L + "PartnerFrame"), ["ItemFrame"] = ObjectSpec.At(L + "ItemFrame"),
+                },
+            };
             var lesson = new ObjectSpec("Lesson", "LessonManager")
             {
                 Active = false,
-                Children = new[] { new ObjectSpec("LargeFrame", "LessonCardSelect"), Hidden("PartnerFrame"),
-                    new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") } } },
-                Fields = { ["LessonButton"] = ObjectSpec.At(area + "Lesson/Button/LessonButton") },
+                Children = new[] { new ObjectSpec("LargeFrame", "LessonCardSelect") { Fields = { ["_LessonTab"] = ObjectSpec.At(L + "LessonTab") } }, Hidden("PartnerFrame"),
+                    new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") } }, tab, Hidden("ItemFrame") },
+                Fields = { ["LessonButton"] = ObjectSpec.At(L + "Button/LessonButton"), ["ItemTab"] = ObjectSpec.At(L + "LessonTab/ItemButton") },
             };
             // The gift's item list: its content, and the item icon that the list copies (a tap picking its item), kept
-            // closed where the scene keeps its templates.
+            // closed where the scene keeps its templates; its OK, off until an item is chosen.
             var present = new ObjectSpec("Present", "PresentManager")
             {
                 Active = false,
                 Children = new[] { new ObjectSpec("LargeFrame"), Hidden("ItemSelect"), new ObjectSpec("ItemContent"),
-                    new ObjectSpec("Templates") { Active = false, Children = new[] { new ObjectSpec("ItemIcon", "UnityEngine.UI.Button", "PresentItemIcon") } } },
+                    new ObjectSpec("Templates") { Active = false, Children = new[] { new ObjectSpec("ItemIcon", "UnityEngine.UI.Button", "PresentItemIcon") } },
+                    new ObjectSpec("OKButton", "UnityEngine.UI.Button") { Fields = { ["interactable"] = false } } },
+                Fields = { ["OKButton"] = ObjectSpec.At(area + "Present/OKButton") },
             };
             var items = ObjectSpec.Of("DormItemManager");
             items.Fields["ItemIconPrefab"] = ObjectSpec.At(area + "Present/Templates/ItemIcon");
@@ -477,8 +490,10 @@ namespace Player
                 // The studio's manager is not in this scene: a closed one answers the unit cards' field of it.
                 Hidden("StudioAPIController", "StudioAPIController"), Footer(),
                 CardListCanvas(UnitEditor(true, area + "Unit/SelectFrame/OKButton"), new[] { list },
-                    Hidden("Retake", "RetakeManager"), new ObjectSpec("RetakeConfirm") { Children = new[] { Hidden("Panel") } },
-                    lesson, new ObjectSpec("LessonConfirm") { Children = new[] { Hidden("Panel") } },
+                    Alerts(Hidden("Retake", "RetakeManager"), area + "Retake", "InRetakeConfirm", "CheckSR", "CheckRaised", "CheckBonus"),
+                    new ObjectSpec("RetakeConfirm") { Children = new[] { Hidden("Panel") } },
+                    Alerts(lesson, area + "Lesson", "InLessonConfirm", "CheckSR", "CheckRaised", "CheckOver"),
+                    new ObjectSpec("LessonConfirm") { Children = new[] { Hidden("Panel") } },
                     new ObjectSpec("Unit")
                     {
                         Active = false,
@@ -493,6 +508,20 @@ namespace Player
                     // What the screens share: the help line, the curtain, the effects and the character.
                     ObjectSpec.Of("ExpTextChange"), ObjectSpec.Of("TmpCurtain"), ObjectSpec.Of("Effect.DormitoryEffectManager"), ObjectSpec.Of("CharaMove")),
             };
+        }
+
+        // A confirmation's alerts (an SR card, a raised card, then the retake's event bonus or the lesson's rate past 100 %),
+        // closed until it shows them, each with its check box that counts for the manager at path (flag: which one).
+        static ObjectSpec Alerts(ObjectSpec manager, string path, string flag, params string[] alerts)
+        {
+            manager.Children = manager.Children.Concat(alerts.Select(a => new ObjectSpec(a)
+            {
+                Active = false,
+                Children = new[] { new ObjectSpec("CheckBox", "UnityEngine.UI.Button", "ConfirmCheckBox") { Fields = { [flag] = true } } },
+            })).ToArray();
+            foreach (var a in alerts) manager.Fields[a] = ObjectSpec.At(path + "/" + a);
+            manager.Fields["_ConfirmCheckBoxes"] = alerts.Select(a => (object)ObjectSpec.At(path + "/" + a + "/CheckBox")).ToArray();
+            return manager;
         }
 
         public static Dictionary<string, ObjectSpec> Prefabs()
@@ -704,7 +733,7 @@ namespace Player
             return wires.ToArray();
         }
 
-        // Studio: a studio's and a stage's buttons and the start; the party change (select all, OK, clear, the name).
+        // Studio: a studio's and a stage's buttons and the start; the party change (select all, OK, clear, the name and its edit button).
         // The stamina refill window at its path: the window is its own fading group (a lesson waits until it is closed).
         static ObjectSpec RefillWindow(string path)
         {
@@ -743,13 +772,16 @@ namespace Player
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
             wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit"));
+            wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)"));
             return wires.Concat(SortWiring()).ToArray();
         }
 
-        // NewDorm: the top's buttons (each opens its screen and shows the card list for it); the card detail (lock, close,
-        // an off-record story with voice); the lesson (confirm, start), the voice lesson (confirm, start), the retake
-        // (confirm, start), the gift (an item, start), the dorm expansion (open, ten more, expand); the unit screen's
-        // select-all, OK, clear and name; the sort window.
+        // NewDorm: the top's buttons (each opens its screen and shows the card list for it; the unit screen's reads the
+        // units' names); the card detail (lock, close, an off-record story with voice), closed until a card is shown; the
+        // lesson (confirm, start; the partners' and the notes' tabs, a note's plus and max), the voice lesson (confirm,
+        // start), the retake (confirm, start), the alerts' check boxes of both, the gift (an item, start), the dorm
+        // expansion (open, ten more, expand; its windows closed until it opens one); the unit screen's select-all, OK,
+        // clear, name and the name's edit button; the sort window.
         static Wire[] DormWiring()
         {
             const string area = "Canvas/SafeArea/", C = "CardDetailManager", L = "LessonManager", V = "CVLessonManager", R = "RetakeManager";
@@ -760,32 +792,48 @@ namespace Player
                 wires.Add(new Wire(area + "DormTop/" + menu.Item1, "DormTopButton.OnClick(false)"));
                 wires.Add(new Wire(area + "DormTop/" + menu.Item1, "CardListDirector.CardListUpdate(" + menu.Item2 + ")"));
             }
-            wires.Add(new Wire(C + ".LockButton", C + ".ChangeLockFlag"));
+            wires.Add(new Wire(area + "DormTop/UnitMenu", "UnitNameInput.GetUnitName"));
+            wires.Add(new Wire(C + ".LockButton", C + ".ChangeLockFlag", C + ".CardDetail"));
             wires.Add(new Wire("CloseDetail", C + ".CloseDetailWindow", C + ".CardDetail"));
-            wires.Add(new Wire(C + ".OffrecoButtons[0]", C + ".OnClickOffrecoButton(0)"));
+            wires.Add(new Wire(C + ".OffrecoButtons[0]", C + ".OnClickOffrecoButton(0)", C + ".CardDetail"));
             wires.Add(new Wire("OffrecoWithVoice", C + ".StartOffrecoStory(1)", C + ".CardDetail"));
+            wires.Add(new Wire(C + ".CardDetail", null) { Inactive = true });
             wires.Add(new Wire(L + ".OKButton", L + ".LessonButtonOnClick"));
             wires.Add(new Wire(L + ".LessonButton", L + ".AlertOKButtonOnClick"));
+            wires.Add(new Wire("LessonTab.PartnerButton", "LessonTab.ShowPartnerFrame"));
+            wires.Add(new Wire("LessonTab.ItemButton", "LessonTab.ShowItemFrame"));
+            for (int i = 0; i < 3; i++)
+            {
+                wires.Add(new Wire("PlusButton" + i, L + ".OnClickPlusButton(" + i + ")", L + "/ItemFrame"));
+                wires.Add(new Wire("MaxButton" + i, L + ".OnClickMaxButton(" + i + ")", L + "/ItemFrame"));
+            }
             wires.Add(new Wire(V + ".OKButton", V + ".EndSelect"));
             wires.Add(new Wire("CVLessonStart", V + ".StartCVLesson", "ImageChange.CVLessonConfirm"));
+            wires.Add(new Wire("ImageChange.CVLessonConfirm", null) { Inactive = true });
             wires.Add(new Wire(R + ".OKButton", R + ".RetakeButtonOnClick"));
             wires.Add(new Wire(R + ".RetakeButton", R + ".RetakeConfirmButtonOnClick"));
+            foreach (var alert in new[] { L + ".CheckSR", L + ".CheckRaised", L + ".CheckOver", R + ".CheckSR", R + ".CheckRaised", R + ".CheckBonus" })
+                wires.Add(new Wire(alert + "/CheckBox", "ConfirmCheckBox.OnClick"));
             wires.Add(new Wire(area + "Present/Templates/ItemIcon", "PresentItemIcon.OnClick"));
             wires.Add(new Wire(P + ".OKButton", P + ".StartPresent"));
             wires.Add(new Wire("ExpandOpen", E + ".OpenWindow", area + "DormTop"));
-            wires.Add(new Wire("ExpandPlus", E + ".Plus", area + "DormTop"));
-            wires.Add(new Wire("ExpandOK", E + ".Expand", area + "DormTop"));
+            wires.Add(new Wire("ExpandPlus", E + ".Plus", E + ".ExpansionWindows[2]"));
+            wires.Add(new Wire("ExpandOK", E + ".Expand", E + ".ExpansionWindows[2]"));
+            for (int i = 0; i < 3; i++) wires.Add(new Wire(E + ".ExpansionWindows[" + i + "]", null) { Inactive = true });
             wires.Add(new Wire(U + ".selectAllButton", "UnitSelectButton.OnClick"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
             wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit"));
+            wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)"));
             return wires.Concat(SortWiring()).ToArray();
         }
 
-        // The card list's sort window (open, a sort type, a narrow box, confirm, cancel) and order button.
+        // The card list's tiles (a tile's selection number inside its selection frame), its sort window (open, a sort
+        // type, a narrow box, confirm, cancel) and order button.
         static IEnumerable<Wire> SortWiring()
         {
             const string D = "SortButtonDirector", window = "Canvas/SafeArea/CardList/SortWindow/";
+            yield return new Wire("ListCard.selectNumText", null, "ListCard.SelectFrame");
             yield return new Wire("SortOpen", D + ".SortWindowOpen");
             for (int i = 0; i < 15; i++) yield return new Wire(window + "Sort" + i, "SortButton.OnClick");
             for (int i = 0; i < 15; i++) yield return new Wire(window + "Narrow" + i, "NarrowCheckbox.Onclick");
@@ -969,7 +1017,8 @@ namespace Player
                 ["EventController.Base"] = 3, ["EventController.Off"] = 3, ["EventController.RankPage"] = 3, ["EventController.RankBanner"] = 3,
                 ["ItemOrderButton.OrderButtonImages"] = 2, ["DormItemManager.RarityFrames"] = 4, ["DormExpansion.ExpansionWindows"] = 3,
                 // The dorm's card screens: hearts and jewels (five), rarities and elements (four), units (seven), the
-                // off-record stories (three), the profile's panels (eight), the lesson items (three).
+                // off-record stories (three), the profile's panels (eight), the lesson items (three); the effects' large
+                // images (three texts and their flash).
                 ["CardDetailManager.UnitButtonImage"] = 7, ["CardDetailManager.UnitDetailImage"] = 7, ["CardDetailManager.ElementIcons"] = 4,
                 ["CardDetailManager.NameFrames"] = 4, ["CardDetailManager.HeartFrames"] = 5, ["CardDetailManager.Hearts_m"] = 5,
                 ["CardDetailManager.Jewels"] = 5, ["CardDetailManager.HeartImages"] = 5, ["CardDetailManager.OffrecoButtons"] = 3,
@@ -985,6 +1034,7 @@ namespace Player
                 ["PresentManager.HeartsPlusMax"] = 5, ["PresentManager.ResultHeartFrames"] = 5, ["PresentManager.ResultHearts"] = 5, ["PresentManager.ResultHeartsMax"] = 5,
                 ["CVLessonResultAnimation.HeartFrames"] = 5, ["CVLessonResultAnimation.Jewels"] = 5, ["PresentResultAnimation.HeartGage"] = 5,
                 ["PresentResultAnimation.HeartGageMax"] = 5, ["PresentResultAnimation.Heart"] = 5,
+                ["Effect.DormitoryEffectManager.large_img_ef"] = 4,
                 ["UnitTab1.ImproUnits"] = 5, ["UnitTab1.AuditionUnits"] = 5, ["UnitTab2.ButtonSelected"] = 5, ["ArrowButton.ButtonSelected"] = 5,
                 ["APICallerStory.News"] = 4,              // a "new" mark a story kind
                 // The walk: the characters' eleven move routines (three kinds of four, as AnimationPlayer picks them), the

@@ -5,6 +5,7 @@
 using System;
 using System.Linq;
 using Data;
+using EngineStandIn;
 using fentaNor;
 using Player;
 using UnityEngine;
@@ -25,9 +26,10 @@ namespace Tests
         {
             var user = Account(NewUser("ひかり", "3"));
             foreach (var card in new[] { 1001, 1002, 1003, 1004, 1005, 1001, 1002 }) Server.Rules.NewCard(user, card, DateTime.Now);
-            // Bought in the exchange shop: three gift cookies and three voice lesson scores.
+            // Bought in the exchange shop: three gift cookies, three voice lesson scores and three small lesson notes.
             user.Items[20001] = 3;
             user.Items[10011] = 3;
+            user.Items[10001] = 3;
             if (before != null) before(user);
             PlayerPrefs.SetInt("tutorial", 7);
             PlayerPrefs.SetInt("download_version", 1);
@@ -132,6 +134,7 @@ namespace Tests
             var party = user.Parties.First(p => p.Type == 1 && p.No == 1);
             Tap("selectAllButton");
             Tap("ClearButton");
+            Assert.Empty(Lines("selectNumText"));    // the cleared tiles show no number
             // The list shows the newest first: ListCard0 is uid 9.
             for (int i = 0; i < 5; i++) Tap("ListCard" + i);
             Tap("OKButton");
@@ -162,6 +165,37 @@ namespace Tests
             Assert.Contains("text PossessNumText: 7/50", Lines("PossessNumText"));
             Assert.Equal(3, SingletonMonoBehaviour<TotalDataManager>.Instance.TakeData.TakeInt("ItemInfo", "PossessionCount", "20001"));
             Assert.Contains(UnityEngine.Object.FindObjectOfType<UnitEditor>().topCharaCID, new[] { 1001, 1002, 1003, 1004, 1005 });
+            // The detail, the voice lesson's confirmation and the expansion's windows are closed until opened.
+            foreach (var button in new[] { "LockButton", "CloseDetail", "CVLessonStart", "ExpandPlus", "ExpandOK" }) Assert.Empty(Lines("button " + button));
+        }
+
+        // A unit's name: read as the unit screen opens, kept when its cards change, typed in the dorm; in Studio the
+        // name's edit button opens the field again for another name.
+        [Fact]
+        public void AUnitIsNamedInTheDormAndRenamedInStudio()
+        {
+            var user = UserIn("NewDorm");
+            var party = user.Parties.First(p => p.Type == 1 && p.No == 1);
+            Tap("UnitMenu");
+            Tap("selectAllButton");
+            Tap("ClearButton");
+            for (int i = 0; i < 5; i++) Tap("ListCard" + i);
+            Tap("SelectFrame/OKButton");
+            Launcher.Wait(2);
+            Assert.Equal(new[] { 9, 8, 7, 6, 5 }, party.Cards);
+            Assert.Equal("ユニット1", party.Name);
+            Type("UnitNameInput", "寮のユニット");
+            Launcher.Wait(2);
+            Assert.Equal("寮のユニット", party.Name);
+
+            Tap("StudioButton");
+            Launcher.Wait(4);
+            Assert.Contains("field UnitNameInput: 寮のユニット", Lines("UnitNameInput"));
+            Type("UnitNameInput", "新ユニット");
+            Tap("inputButton");
+            Type("UnitNameInput", "二つ目の名前");
+            Launcher.Wait(2);
+            Assert.Equal("二つ目の名前", party.Name);
         }
 
         [Fact]
@@ -202,6 +236,49 @@ namespace Tests
             Assert.False(user.Cards.ContainsKey(8) || user.Cards.ContainsKey(9));
             Assert.Equal(1000 - 367 * 8 / 10, user.Money1);
             Assert.Equal(5, List.showCount);
+            // The effect plays to its end, then the result counts up to the new skill level.
+            Assert.True(Host.RunUntil(() => UnityEngine.Object.FindObjectOfType<LessonResultAnimation>().SkillText.text == "2", 15f));
+        }
+
+        // A lesson with notes (the notes' tab, a note's plus twice): the notes' exp for pieces.
+        [Fact]
+        public void ALessonWithNotesSpendsThem()
+        {
+            var user = UserIn("NewDorm");
+            Tap("LessonMenu");
+            Tap("ListCard6");          // uid 3, card 1001
+            Tap("ItemButton");
+            Tap("PlusButton0");
+            Tap("PlusButton0");
+            Tap("OKButton");
+            Tap("LessonButton");
+            Launcher.Wait(3);
+
+            Assert.Equal(1, user.Items[10001]);
+            Assert.Contains(user.Cards[3].Exp, new[] { 100, 150 });   // 150 with the server's big bonus
+            Assert.Equal(1000 - 100 * 8 / 10, user.Money1);
+            Assert.Equal(7, List.showCount);
+        }
+
+        // A lesson whose skill-up chance passes 100 % (two partners of its own card) warns: it starts only once the
+        // warning is checked.
+        [Fact]
+        public void ALessonThatNeedsAWarningStartsOnlyWhenItIsChecked()
+        {
+            var user = UserIn("NewDorm", u => Server.Rules.NewCard(u, 1001, DateTime.Now));   // uid 10
+            Tap("LessonMenu");
+            Tap("ListCard7");          // uid 3, card 1001
+            Tap("ListCard0");          // partners: uids 10 and 8, card 1001 too
+            Tap("ListCard2");
+            Tap("OKButton");
+            Tap("LessonButton");
+            Launcher.Wait(2);
+            Assert.True(user.Cards.ContainsKey(10) && user.Cards.ContainsKey(8));
+
+            Tap("CheckOver/CheckBox");
+            Tap("LessonButton");
+            Launcher.Wait(3);
+            Assert.False(user.Cards.ContainsKey(10) || user.Cards.ContainsKey(8));
         }
 
         [Fact]
@@ -218,6 +295,7 @@ namespace Tests
             Assert.Equal(1, user.Cards[9].CvLessons);
             Assert.Equal(2, user.Items[10011]);
             Assert.Equal(1, List.cardInfo[List.UIDini.IndexOf(9)].CvCount);
+            Assert.True(Host.RunUntil(() => UnityEngine.Object.FindObjectOfType<CVLessonResultAnimation>().SkillText.text == "2", 15f));
         }
 
         [Fact]
@@ -238,18 +316,40 @@ namespace Tests
             Assert.Contains("text PossessNumText: 5/50", Lines("PossessNumText"));
         }
 
+        // An SR card's retake warns: it goes on only once the warning is checked.
+        [Fact]
+        public void AnSRCardsRetakeGoesOnOnlyWhenItsWarningIsChecked()
+        {
+            var user = UserIn("NewDorm", u => Server.Rules.NewCard(u, 1003, DateTime.Now));   // uid 10, SR
+            Tap("RetakeMenu");
+            Tap("ListCard0");
+            Tap("OKButton");
+            Tap("RetakeButton");
+            Launcher.Wait(2);
+            Assert.True(user.Cards.ContainsKey(10));
+
+            Tap("CheckSR/CheckBox");
+            Tap("RetakeButton");
+            Launcher.Wait(3);
+            Assert.False(user.Cards.ContainsKey(10));
+        }
+
+        // The gift's OK waits for an item; the gift's effect plays to its end and its result shows the parameters raised.
         [Fact]
         public void AGiftRaisesTheCardsIntimacy()
         {
             var user = UserIn("NewDorm");
             Tap("PresentMenu");
             Tap("ListCard0");          // uid 9
+            Assert.False(UnityEngine.Object.FindObjectOfType<PresentManager>().OKButton.interactable);
             Tap("ItemIcon(Clone)");
             Tap("OKButton");
             Launcher.Wait(3);
 
             Assert.Equal(10, user.Cards[9].Intimacy);
             Assert.Equal(2, user.Items[20001]);
+            Launcher.TapScreen();      // the item, held out to the card, is dragged to it
+            Assert.True(Host.RunUntil(() => UnityEngine.Object.FindObjectOfType<PresentResultAnimation>().VoiceText.text == "1", 15f));
         }
 
         [Fact]

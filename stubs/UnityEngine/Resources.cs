@@ -45,9 +45,9 @@ namespace UnityEngine
         public static readonly (Regex name, string type)[] Kinds =
         {
             (new Regex("_mat$"), "UnityEngine.Material"),
-            (new Regex("(_par|_par_low_?end|_effect_start|_effect_end)$"), "UnityEngine.GameObject"),
+            (new Regex("(_par|_par_low_?end|_effect_start|_effect_end|^dormitory_cv_less_(n|up)_exp)$"), "UnityEngine.GameObject"),
             (new Regex("(_non|_non_one|^impro_adlib_fail_manpu(_down)?)$"), "UnityEngine.Video.VideoClip"),
-            (new Regex("(_mask|_mask_\\d+|_loop_bg|_flash|_ef_add_\\d+|_flash_add)$"), "UnityEngine.Texture2D"),
+            (new Regex("(_mask|_mask_\\d+|_loop_bg|_flash|_ef_add_\\d+|_flash_add|_rog)$"), "UnityEngine.Texture2D"),
             (new Regex("^gacha_((r|sr|ssr)(_up|_ball|_fade_ball|_fog|_star|_stroke1|_shine|_halo)?|stage_(r|sr|ssr)|kyara_silouette)$|_pr$"), "UnityEngine.GameObject"),
             (new Regex("^(element_|gacha_name_waku_)"), "UnityEngine.Texture2D"),
             (new Regex("^(white_curtain|adlib_chance_anim|adlib_star_after_pass_group)$"), "UnityEngine.GameObject"),
