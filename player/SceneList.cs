@@ -111,6 +111,8 @@ namespace Player
         {
             var home = ObjectSpec.At("HomeMainBlock");
             var @public = ObjectSpec.At("PublicBlock");
+            var banners = Carousel("BannerCtrl", "Controller", "HomeMainBlock/");
+            banners.Fields["Notification"] = ObjectSpec.At("NotificationListCtrl");   // a notice's banner opens the notices
             return new[]
             {
                 new ObjectSpec("APICallerHome", "PlayerRankController", "APICallerHome"),
@@ -118,7 +120,7 @@ namespace Player
                 {
                     Children = new[]
                     {
-                        Carousel("BannerCtrl", "Controller", "HomeMainBlock/"),
+                        banners,
                         new ObjectSpec("SubButtons", "SubButtonCtrl")
                         {
                             Children = new[]
@@ -668,6 +670,8 @@ namespace Player
                 new Wire("MissionAward/AwardOK", "MissionAward.WindowClose"),
                 new Wire(Normal + "rect/MissionClose", Mission + "NormalWindow.SetActive(false)"),
                 new Wire(Normal + "rect/MissionClose", "MissionWindowOpen.HomeOpen"),
+                new Wire("BeginnerMissionWindow/MissionClose", Mission + "BeginnerWindow.SetActive(false)"),
+                new Wire("BeginnerMissionWindow/MissionClose", "MissionWindowOpen.HomeOpen"),
                 // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
                 new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
                 new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
@@ -679,6 +683,13 @@ namespace Player
                 new Wire("CheckStartAudition/CheckAudition", null) { Inactive = true },
                 new Wire("CheckStartAudition/CheckAuditionSub", null) { Inactive = true },
             };
+            // The present window's popups (received, received but the dorm full, an error, a present's message): closed
+            // until opened, each closed by its OK.
+            foreach (var popup in new[] { "SubWindow", "SubWindowM", "ErrorWindow", "MessageWindow" })
+            {
+                wires.Add(new Wire("PresentListCtrl." + popup + "/Window/Buttons/OK", "PresentListCtrl." + popup + ".SetActive(false)"));
+                wires.Add(new Wire("PresentListCtrl." + popup, null) { Inactive = true });
+            }
             foreach (var part in new[] { "FriendListContent", "FriendInfo", "NoFriend", "LoadingCover", "ButtonsHeader", "ButtonsOrder1", "ButtonsOrder2", "ButtonsFooter", "Scrollbar" })
                 wires.Add(new Wire("FriendWindow." + part, null, "FriendWindow.FriendView"));
             foreach (var part in new[] { "Title", "Rank", "UserName", "Comment", "UnitRanks", "Characters", "ButtonListForProfile" })
@@ -712,12 +723,15 @@ namespace Player
         }
 
         // The stamina refill window that a start (Studio) or an act (a lesson) without enough IP copies: by an item (the
-        // first shown) or by crown stars, and the end window's close.
+        // first shown) or by crown stars, the shortage of stars' way to their shop, each window's close and the end window's.
         static IEnumerable<Wire> RefillWiring()
         {
             const string C = "IPAPWindowController";
             foreach (var b in new[] { ("IPAPItem", "OpenItemKaif", "start_win"), ("IPAPCrown", "OpenCrownKaif", "start_win"), ("IPAPCancel", "CancelStartWin", "start_win"),
                 ("IPAPItem0", "SelectItem(0)", "item_group[0]"), ("IPAPItemUse", "UseItem", "item_kaif_win"), ("IPAPCrownUse", "UseCrownKaif", "crown_kaif_win"),
+                ("IPAPShop", "OpenShopWin", "crown_fail_win"), ("IPAPCrownFailClose", "CloseCrownFailWin", "crown_fail_win"),
+                ("IPAPCrownClose", "CloseCrownKaifWin", "crown_kaif_win"), ("IPAPItemSelectClose", "CloseItemSelectWin", "item_select_win"),
+                ("IPAPItemUseClose", "CloseItemUseWin", "item_kaif_win"), ("IPAPItemFailClose", "CloseItemFailWin", "item_fail_win"),
                 ("IPAPEnd", "CloseEndWin", "end_win") })
                 yield return new Wire(b.Item1, C + "." + b.Item2, C + "." + b.Item3);
         }

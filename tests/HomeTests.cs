@@ -60,7 +60,7 @@ namespace Tests
             var screen = Launcher.Look();
             Assert.Contains("text Money2: 1000", screen);                       // the rank header from playerAPI
             Assert.Contains("text NormalBonusCharaName:", screen);              // the login bonus of the day
-            Assert.Equal(2, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
+            Assert.Equal(3, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
             // The day's bonus received, the period's bonus comes next.
             Tap("NormalLoginButton");
             Launcher.Wait(1f);
@@ -73,6 +73,12 @@ namespace Tests
             Tap("SelectVoice/OK");
             Launcher.Wait(3f);
             Assert.Contains("text Title: サーバーの代わり", Launcher.Look());
+            Tap("NoticeClose");
+            Launcher.Wait(1f);
+            // A notice's banner opens the notices.
+            Tap("Banner(Clone)#2");
+            Launcher.Wait(2f);
+            Assert.Contains("button NoticeClose", Launcher.Look());
             Tap("NoticeClose");
             Launcher.Wait(1f);
             // A banner of the scout's title leads there.
@@ -88,6 +94,14 @@ namespace Tests
                 Go("HomeButton", "Home");
             }
             Go("StoryButton", "Story");
+        }
+
+        [Fact]
+        public void TheHomeCharacterSaysALine()
+        {
+            AtHome();
+            CheatCardsThenHome();                                               // the favourite unit's cards
+            Assert.Contains("text CharaMessageText: ", Launcher.Look());
         }
 
         [Fact]
@@ -116,24 +130,112 @@ namespace Tests
             Assert.Contains("text Money2: 1200", Launcher.Look());             // the pieces in the rank header
             Assert.Contains("button ButtonPresents (not interactable)", Launcher.Look());
 
-            Launcher.Tap("OK");
+            Tap("OK");
+            Launcher.Wait(1f);
+            Assert.DoesNotContain("プレゼントを全て受け取りました！", Launcher.Look());
             Tap("ButtonHistory");
             Launcher.Wait(3f);
             Assert.Equal(4, Launcher.Look().Split('\n').Count(l => l.StartsWith("text ItemEndDate:")));
         }
 
         [Fact]
+        public void AFriendsIpGiftRaisesTheIpByWhatThePopupSays()
+        {
+            AtHome();
+            var friend = Other("なかま");
+            var me = Account();
+            me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
+            friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
+            friend.G1.Value = 0;
+            Launcher.RunningServer.Api.Call("friendGiftAPI", new NameValueCollection { ["uid"] = friend.Uid, ["params"] = "{\"friendIdList\":[\"" + me.FriendId + "\"]}" });
+            me.G1.Value = 10;
+            Go("HomeButton", "Home");                                           // the rank header reads the stamina
+
+            Tap("PresentButton");
+            Launcher.Wait(3f);
+            Tap("ButtonNotSelect2");
+            Launcher.Wait(2f);
+            Tap("ButtonIPs");
+            Launcher.Wait(3f);
+            Assert.Contains("text Text: IPが5回復しました！ IP 10 → 15", Launcher.Look());
+            Assert.Equal(15, me.G1.Value);
+        }
+
+        // The beginner missions (8 their all-clear, 9 to 17 the nine tiles) received but those given.
+        static void BeginnerReceived(Server.Player p, int from, int to)
+        {
+            foreach (var id in Enumerable.Range(from, to - from + 1)) p.MissionsReceived[id] = "all";
+        }
+
+        [Fact]
+        public void ABeginnerMissionsTitleIsAnnouncedAtHomeAndSetInMenu()
+        {
+            AtHome();
+            Tap("MissionButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text RemainingMission: 9", Launcher.Look());      // a new account's are the beginner missions
+            int rare = Account().Money2;
+            Tap(Before("MissionButton", "text MissionTitle: ログインする"));
+            Launcher.Wait(5f);
+            Assert.Contains(3, Account().Titles);
+            Assert.Equal(rare + 10, Account().Money2);                          // with its reward
+            Tap("AwardOK");
+            Launcher.Wait(1f);
+            Tap("MissionClose");
+            Launcher.Wait(1f);
+
+            Go("HomeButton", "Home");                                           // homeAPI tells the new title
+            Assert.Contains("text AwardName: " + IFCode.Money2 + " <color=#FF5191FF>10個</color>", Launcher.Look());
+            Tap("Background/OK");
+            Launcher.Wait(1f);
+            Go("MenuButton", "Menu");
+            Tap("ProfileMenu");
+            Launcher.Wait(2f);
+            Tap("TitleButton");
+            Launcher.Wait(2f);
+            Tap("_titleButonPrefab(Clone)#2");
+            Launcher.Wait(1f);
+            Assert.Contains("text _rewardText: " + IFCode.Money2 + " <color=#FF5191FF>10個</color>", Launcher.Look());
+            Tap("TitleSet");
+            Launcher.Wait(2f);
+            Assert.Equal(3, Account().Title);
+        }
+
+        [Fact]
+        public void TheLastBeginnerMissionReceivedPlaysTheirAllClearsCard()
+        {
+            AtHome();
+            var me = Account();
+            BeginnerReceived(me, 9, 16);
+            me.Counters["10:all"] = 10;                                         // ten acts: the last one achieved
+            Tap("MissionButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text RemainingMission: 1", Launcher.Look());
+            Tap(Before("MissionButton", "text MissionTitle: レッスンで10回演技する"));
+            Launcher.Wait(5f);
+            Tap("AwardOK");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "GachaEffect", 30f), "at " + Launcher.SceneName);
+            Assert.Equal(1004, GachaEffectSceneManager.singleCard);
+            Launcher.Wait(2f);
+            for (int i = 0; i < 80 && Launcher.SceneName == "GachaEffect"; i++) Launcher.TapScreen();
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Home", 30f), "at " + Launcher.SceneName);
+            Launcher.Wait(3f);
+            Assert.Contains(1004, me.Obtained);
+            Assert.Contains("text Title: ビギナーミッションをすべてクリアする", Launcher.Look());
+        }
+
+        [Fact]
         public void AMissionsRewardIsReceivedAndAnotherMissionsChallengeLeadsToItsScene()
         {
             AtHome();
+            BeginnerReceived(Account(), 8, 17);                                // the beginner missions cleared: the daily ones show
             Tap("MissionButton");
             Launcher.Wait(3f);
             Assert.Contains("text ProgressText: 1 / 1", Launcher.Look());       // the day's login
 
             Tap(Before("MissionButton", "text MissionTitle: ログインする"));
             Launcher.Wait(3f);
-            var login = Account().MissionsReceived;
-            Assert.Single(login);
+            Assert.True(Account().MissionsReceived.ContainsKey(3));
 
             Tap("AwardOK");
             Launcher.Wait(1f);
@@ -394,7 +496,7 @@ namespace Tests
         }
 
         // Crown stars refill the whole gauge at their cost; with fewer stars than the cost, the shortage window opens
-        // and nothing is sent.
+        // and nothing is sent: it leads to the crown star shop (its age question first), or closes back to the start.
         [Theory]
         [InlineData(300)]
         [InlineData(5)]
@@ -424,6 +526,15 @@ namespace Tests
                 Assert.Contains("text fail_crown_remain: -5", Launcher.Look());
                 Assert.Equal(0, me.G1.Value);
                 Assert.Equal(stars, me.FreeMoney3);
+                Tap("IPAPShop");
+                Launcher.Wait(2f);
+                Tap("ageCheckWindow/_activeButtons0");
+                Tap("IPAPCrown");
+                Launcher.Wait(2f);
+                Tap("IPAPCrownFailClose");
+                Launcher.Wait(2f);
+                Assert.Contains("button IPAPCancel", Launcher.Look());
+                Assert.DoesNotContain("button IPAPCrownFailClose", Launcher.Look());
             }
         }
     }

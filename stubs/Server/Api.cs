@@ -385,7 +385,7 @@ namespace Server
                         break;
                     case "notice":
                         var notices = new JsonObject();
-                        foreach (var n in Tables.Read("Server/notices.csv").Where(n => DateTime.Parse(n.Str("opened_time")) <= now))
+                        foreach (var n in Notices(now))
                         {
                             notices[n.Id.ToString()] = new JsonObject
                             {
@@ -461,7 +461,8 @@ namespace Server
             };
         }
 
-        // Home banners: the open event (type 1, to the studio) and the open scout titles but the tutorial's (type 2).
+        // Home banners: the open event (type 1, to the studio), the open scout titles but the tutorial's (type 2) and the
+        // notices that have a banner (type 3, to the notices).
         static JsonObject Banners(DateTime now)
         {
             var banners = new JsonObject();
@@ -470,7 +471,15 @@ namespace Server
             if (ev != null) banners[(id++).ToString()] = new JsonObject { ["hBannerTypeCode"] = 1, ["tgtId"] = ev.Id, ["bannerFilename"] = "event_banner_" + ev.Id };
             foreach (var title in Tables.Get("mst_gacha_title").Where(t => t.Id != TutorialGacha && Tables.IsOpen(t, now)))
                 banners[(id++).ToString()] = new JsonObject { ["hBannerTypeCode"] = 2, ["tgtId"] = title.Id, ["bannerFilename"] = title.Str("tab_filename") };
+            foreach (var n in Notices(now).Where(n => n.Str("banner_filename").Length > 0))
+                banners[(id++).ToString()] = new JsonObject { ["hBannerTypeCode"] = 3, ["tgtId"] = n.Id, ["bannerFilename"] = n.Str("banner_filename") };
             return banners;
+        }
+
+        // The notices opened by now (the server's own list).
+        static IEnumerable<Row> Notices(DateTime now)
+        {
+            return Tables.Read("Server/notices.csv").Where(n => DateTime.Parse(n.Str("opened_time")) <= now);
         }
 
         static List<Present> OpenPresents(Player p, DateTime now)

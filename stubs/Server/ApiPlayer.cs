@@ -7,7 +7,8 @@ namespace Server
 {
     public sealed partial class Api
     {
-        const int IpStamina = 1;        // studio stamina that a friend's IP gift gives
+        const int IpStamina = 1;        // studio stamina that sending a friend an IP gift gives
+        const int IpGift = 5;           // studio stamina that a friend's IP gift gives when received (the client shows 5 a gift)
 
         // typeCode 1 family name, 2 first name, 3 nickname, 4 comment, 5 title (one the player has).
         JsonObject Profile(Call c)
@@ -96,7 +97,7 @@ namespace Server
             {
                 var ip = OpenIps(p, c.Now).FirstOrDefault(x => x.Id == id);
                 if (ip == null) continue;
-                p.G1.Value += IpStamina;
+                p.G1.Value += IpGift;
                 p.Ips.Remove(ip);
             }
             var r = Ok();
@@ -115,11 +116,22 @@ namespace Server
             }).ToList();
         }
 
-        // mission_2: category -> mission title -> mission -> progress and status.
-        static JsonObject MissionTree(Player p, DateTime now)
+        // The beginner missions (category 1) by id: the first is their all-clear, whose reward is the card.
+        static System.Collections.Generic.List<Row> Beginner(DateTime now)
+        {
+            return Missions(now).Where(m => Tables.ById("mst_mission_title", m.Int("mission_title_id")).Int("mission_category_code") == 1).OrderBy(m => m.Id).ToList();
+        }
+
+        // mission_2: category -> mission title -> mission -> progress, status and the row of its reward group that it
+        // gives (the first; the client reads the all-clear's card there). The beginner missions are left out once their
+        // all-clear is received, but for the answer of the receive that cleared them (cleared): the client plays their
+        // all-clear from it.
+        static JsonObject MissionTree(Player p, DateTime now, bool cleared = false)
         {
             var tree = new JsonObject();
-            foreach (var m in Missions(now))
+            var beginner = Beginner(now);
+            var done = !cleared && beginner.Count > 0 && Rules.MissionStatus(p, beginner[0], now) == 3;
+            foreach (var m in Missions(now).Except(done ? beginner : Enumerable.Empty<Row>()))
             {
                 var title = Tables.ById("mst_mission_title", m.Int("mission_title_id"));
                 var category = title.Int("mission_category_code").ToString();
@@ -128,7 +140,7 @@ namespace Server
                 if (!byTitle.ContainsKey(title.Id.ToString())) byTitle[title.Id.ToString()] = new JsonObject();
                 byTitle[title.Id.ToString()]![m.Id.ToString()] = new JsonObject
                 {
-                    ["progressParam"] = Rules.Progress(p, m, now), ["missionStatusCode"] = Rules.MissionStatus(p, m, now), ["fixedRewardNo"] = 0,
+                    ["progressParam"] = Rules.Progress(p, m, now), ["missionStatusCode"] = Rules.MissionStatus(p, m, now), ["fixedRewardNo"] = 1,
                 };
             }
             return tree;
@@ -143,19 +155,24 @@ namespace Server
         }
 
         // An achieved mission's reward (a mst_drop group) is granted, and the mission counts as received for its
-        // period; missions not achieved are refused.
+        // period; missions not achieved are refused. The beginner missions' all-clear is received with the last of the
+        // others.
         JsonObject MissionReceive(Call c)
         {
             var p = c.P;
             var missions = c.Ints("missionIdList").Select(id => Missions(c.Now).FirstOrDefault(m => m.Id == id)).ToList();
             if (missions.Count == 0 || missions.Any(m => m == null || Rules.MissionStatus(p, m, c.Now) != 2)) return Fail(Codes.BadRequest);
-            foreach (var m in missions)
+            var beginner = Beginner(c.Now);
+            var allClear = beginner.Count > 0 && Rules.MissionStatus(p, beginner[0], c.Now) != 3
+                && beginner.Skip(1).All(m => missions.Contains(m) || Rules.MissionStatus(p, m, c.Now) == 3);
+            foreach (var m in allClear ? missions.Append(beginner[0]) : missions)
             {
                 Rules.Drop(p, m.Int("reward_id"), 1, c.Now);
                 p.MissionsReceived[m.Id] = Rules.Period(m, c.Now);
             }
             var r = Ok();
             r["player"] = Blocks(c, "prm", "mission_2", "mission_1");
+            if (allClear) r["player"]!["mission_2"] = MissionTree(p, c.Now, true);
             return r;
         }
 

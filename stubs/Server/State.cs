@@ -336,7 +336,8 @@ namespace Server
         }
 
         // Grants one reward row: drop type 1 pieces, 2 rare pieces, 3 free crown stars, 5 a card, 6 an item,
-        // 8 a background, 9 a BGM, 10 a title. A card past the dorm's size is refused (false).
+        // 8 a background, 9 a BGM, 10 a title (with its reward, the mst_present row that it names, which the new-title
+        // popup shows). A card past the dorm's size is refused (false).
         public static bool Grant(Player p, int dropType, int target, int count, DateTime now)
         {
             switch (dropType)
@@ -352,7 +353,11 @@ namespace Server
                 case 8: if (!p.Backgrounds.Contains(target)) p.Backgrounds.Add(target); break;
                 case 9: if (!p.Bgms.Contains(target)) p.Bgms.Add(target); break;
                 case 10:
-                    if (!p.Titles.Contains(target)) { p.Titles.Add(target); p.NewTitles.Add(target); }
+                    if (p.Titles.Contains(target)) break;
+                    p.Titles.Add(target);
+                    p.NewTitles.Add(target);
+                    var reward = Tables.ById("mst_present", Tables.ById("mst_player_title", target)?.Int("reward_id") ?? 0);
+                    if (reward != null) Grant(p, reward.Int("drop_type_code"), reward.Int("tgt_id"), reward.Int("tgt_count"), now);
                     break;
             }
             return true;
