@@ -107,6 +107,7 @@ namespace Player
             manager.Fields["ACWindow"] = ObjectSpec.At("Canvas/ACWindow");
             manager.Fields["btnAcConfirmOK"] = ObjectSpec.At(confirm + "OK");
             manager.Fields["m_pure"] = ObjectSpec.At("Canvas/Prefabs/m_pure");
+            manager.Fields["autoChoiceWait"] = 2f;   // auto mode's pause before it confirms the picked situation, and after
             var confirmation = UIChild("ACConfirmation", "ImproACConfirmation");
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };

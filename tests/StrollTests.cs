@@ -337,7 +337,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AutoModePlaysTheActsItselfAndIsKeptForTheNextLesson()
+        public void AutoModePlaysTheActsItselfOneByOneAndIsKeptForTheNextLesson()
         {
             var p = InLesson(99);
             Tap("autoBtn");
@@ -352,13 +352,14 @@ namespace Tests
             Launcher.Wait(20);
             Assert.Equal(acts, p.G1ActCount);
 
-            // On again to the lesson's end; the next lesson (retried) reads it and plays itself.
+            // On again to the lesson's end; the next lesson (retried) reads it and plays itself, each act sent once, after
+            // the one before it has played out: as the third is sent, the screen shows two played.
             Tap("autoBtn");
             Assert.True(EngineStandIn.Host.RunUntil(() => p.G1Playing == 0, 60));
             ThroughResult();
             Tap("ResultRetry");
-            Launcher.Wait(30);
-            Assert.True(p.G1ActCount >= 2, "acts: " + p.G1ActCount);
+            Assert.True(EngineStandIn.Host.RunUntil(() => p.G1ActCount == 3, 60), "acts: " + p.G1ActCount);
+            Assert.Contains("remainingCount: 3", Launcher.Look());
         }
 
         [Fact]
