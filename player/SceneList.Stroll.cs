@@ -113,9 +113,14 @@ namespace Player
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
             confirmation.Children = new[] { Obj("Cancel", "UnityEngine.UI.Button"), Obj("OK", "UnityEngine.UI.Button") };
             // What the manager copies, kept under an inactive holder (a race's offer, copied when one occurs in an event's lesson,
-            // and the stamina refill window, copied when an act finds too little IP).
+            // the stamina refill window, copied when an act finds too little IP, and the rank-up window, when an act ranks up).
             manager.Fields["ipap_lack_win_prefab"] = ObjectSpec.At("Canvas/Prefabs/IPAPWindow");
-            var prefabs = new ObjectSpec("Prefabs") { Active = false, Children = new[] { new ObjectSpec("m_pure", "PureImpro"), RefillWindow("Canvas/Prefabs/IPAPWindow") } };
+            manager.Fields["rankUpWinEffect"] = ObjectSpec.At("Canvas/Prefabs/rankUpWinEffect");
+            var prefabs = new ObjectSpec("Prefabs")
+            {
+                Active = false,
+                Children = new[] { new ObjectSpec("m_pure", "PureImpro"), RefillWindow("Canvas/Prefabs/IPAPWindow"), new ObjectSpec("rankUpWinEffect", "Effect.RankUpWinEffect") },
+            };
             var result = ObjectSpec.Of("ImproResultWindow");
             var pages = new[] { "commonWindow", "result1_Window", "result2_Window", "mvpChara", "sceneBtns" };
             foreach (var page in pages) result.Fields[page] = ObjectSpec.At("Canvas/ImproResultWindow/" + page);
@@ -143,11 +148,12 @@ namespace Player
         }
 
         // Improvisation: a situation (the icons are copies of the template), the auto button, the menu (open, close, and
-        // back to Studio), the adlib chance (normal, crystal, none; the confirmation's cancel and OK), the result's
-        // footer (retry, Studio).
+        // back to Studio), the adlib chance (normal, crystal, none; the confirmation's cancel and OK), the rank-up window
+        // (a tap closes it; its reward's and story's popups, closed until it opens them, close), the result's footer
+        // (retry, Studio).
         static Wire[] ImproWiring()
         {
-            const string M = "ImproSceneManager";
+            const string M = "ImproSceneManager", R = "Effect.RankUpWinEffect";
             return new[]
             {
                 new Wire(M + ".prefab_situ", "SituationIcon.OnTap") { Inactive = true },
@@ -159,6 +165,9 @@ namespace Player
                 new Wire("ImproACConfirmation/Cancel", "S3UIChild.Close"), new Wire("ImproACConfirmation/OK", "S3UIChild.Close"),
                 new Wire(M + ".m_failScreen", null) { Inactive = true },
                 new Wire(M + "._SuccessADPopup", null) { Inactive = true },
+                new Wire("Canvas/Prefabs/rankUpWinEffect/CloseWindow", R + ".CloseWindow"),
+                new Wire(R + ".present_win/ClosePresentWin", R + ".ClosePresentWin"), new Wire(R + ".present_win", null) { Inactive = true },
+                new Wire(R + ".story_win/CloseStoryWin", R + ".CloseStoryWin"), new Wire(R + ".story_win", null) { Inactive = true },
                 new Wire("MenuStudio", M + ".GoScene_Home", M + ".menuWindow"),
                 new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
                 new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),

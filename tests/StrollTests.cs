@@ -363,6 +363,23 @@ namespace Tests
         }
 
         [Fact]
+        public void AnActThatRanksThePlayerUpShowsTheRankUpWindowWhichATapClosesAndTheLessonGoesOn()
+        {
+            // Five rank exp short of rank 2 (100): the first act's five rank the player up.
+            var p = InLesson(99, user => user.RankExp = 95);
+            Act();
+            Assert.Contains("num_text: 2", Launcher.Look());
+            Assert.Contains("ip_new_text: 21", Launcher.Look());
+            Tap("CloseWindow");
+            Launcher.Wait(2);
+            Assert.DoesNotContain("num_text", Launcher.Look());
+            Launcher.Wait(10);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+            Act();
+            Assert.Equal(2, p.G1ActCount);
+        }
+
+        [Fact]
         public void TheMenuShowsTheStagePausesAutoModeAndLeadsBackToStudio()
         {
             var p = InLesson(99);
