@@ -966,6 +966,7 @@ namespace Player
                 ["PageChange.page"] = 5, ["PageChange.point"] = 5,
                 // The studio's names and bases of its 14 studios (the event's the last).
                 ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14, ["StudioAPIController.BestScore"] = 7,
+                ["StudioAPIController.IconSprite"] = 14,   // and their icons (the event's studio shows the last)
                 ["EventController.Base"] = 3, ["EventController.Off"] = 3, ["EventController.RankPage"] = 3, ["EventController.RankBanner"] = 3,
                 ["ItemOrderButton.OrderButtonImages"] = 2, ["DormItemManager.RarityFrames"] = 4, ["DormExpansion.ExpansionWindows"] = 3,
                 // The dorm's card screens: hearts and jewels (five), rarities and elements (four), units (seven), the
