@@ -460,7 +460,7 @@ namespace Tests
         [Fact]
         public void TheShowPlaysToItsResultAndATapLeadsBackToStudio()
         {
-            // The party's deposit (1298) passes the hurdle: the race is won, 50 event points and the party's 50 % bonus.
+            // The party's deposit (8100 at 1 AP) passes the hurdle: the race is won, 50 event points and the party's 50 % bonus.
             var p = AtRecording(1000);
             Assert.Equal(0, p.PuReType);
             Assert.Equal(75, p.TotalEventPoint);
@@ -525,7 +525,7 @@ namespace Tests
         {
             var p = AtRecording(100000);
             Assert.Equal(1, p.PuReType);
-            Assert.Equal(1298, p.PuReDeposit);
+            Assert.Equal(8100, p.PuReDeposit);
             Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button ToDeck"), 120));
             Tap("ToDeck");
             Launcher.Wait(5);
@@ -572,17 +572,44 @@ namespace Tests
             Assert.Contains("button prefab_situ(Clone)", Launcher.Look());
         }
 
+        // The race's offer estimates the show's points at the AP chosen (1 AP at first) and shows what they fall short of the
+        // race's hurdle (10000); the show (g4StartAPI) deposits just that.
         [Fact]
-        public void ARaceTakenFromALessonIsWonAndATapLeadsBackToTheLesson()
+        public void ARaceTakenFromALessonAtOneAPFallsShortByWhatItsOfferShowedAndTheLessonGoesOn()
         {
             var p = RaceOfferedInAnEventsLesson();
-            Tap("m_go");            // g4StartAPI(1): the party's deposit passes the race's hurdle (300)
+            Assert.Contains("m_successLine: 1900　pt", Launcher.Look());
+            Assert.Contains("m_successPer: 81%", Launcher.Look());
+            Tap("m_go");
+            Launcher.Wait(5);
+            Assert.Equal("Recording", Launcher.SceneName);
+            Assert.Equal(p.PuReHurdle - 1900, p.PuReDeposit);
+            Assert.Equal(1, p.PuReType);
+            Assert.Equal(0, p.TotalEventPoint);
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button Back"), 120));
+            Tap("Back");
+            Launcher.Wait(15);
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+        }
+
+        [Fact]
+        public void ARaceTakenFromALessonAtTwoAPIsWonAndATapLeadsBackToTheLesson()
+        {
+            var p = RaceOfferedInAnEventsLesson();
+            Tap("m_multiplier1");
+            Assert.Contains("m_successLine: 0　pt", Launcher.Look());
+            Assert.Contains("m_successPer: 100%", Launcher.Look());
+            Tap("m_go");            // g4StartAPI(2): the party's deposit passes the race's hurdle
             Launcher.Wait(5);
             Assert.Equal("Recording", Launcher.SceneName);
             Assert.Equal(0, p.PuReType);
-            Assert.Equal(75, p.TotalEventPoint);
-            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 75 個"), 120));
+            // Twice the race's 50 event points, and the party's 50 % bonus: the event's first reward (at 100) is won.
+            Assert.Equal(150, p.TotalEventPoint);
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 150 個"), 120));
             Launcher.Wait(10);
+            Tap("m_activeButtons0#1");   // the reward's popup
+            Launcher.Wait(3);
             Launcher.TapScreen();
             Launcher.Wait(15);
             Assert.Equal("Improvisation", Launcher.SceneName);

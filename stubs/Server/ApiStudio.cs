@@ -387,7 +387,7 @@ namespace Server
         // ---- producer race (G4) ----
 
         // typeCode 0 gives the race up; a rate above 0 spends that much audition stamina and adds the party's
-        // deposit (its power and intimacy times the rate); reaching the hurdle ends the race with event points.
+        // deposit (ShowPoints, as the race offer estimates it); reaching the hurdle ends the race with event points.
         JsonObject G4Start(Call c)
         {
             var p = c.P;
@@ -414,19 +414,18 @@ namespace Server
             if (PuReNode(p, c.Now) == null || party.Count == 0) return Fail(Codes.BadRequest);
             if (!Rules.SpendStamina(p.G2, Rules.G2Max, rate, c.Now)) return Fail(Codes.NoStamina);
             r["depositOri"] = p.PuReDeposit;
+            var race = Tables.Get("mst_event_pu_re").FirstOrDefault(x => x.Int("event_id") == ev.Id && x.Int("pu_re_type_code") == p.PuReType);
+            var subs = FindParty(p, 1, c.Int("partyNo")).Subs.Where(p.Cards.ContainsKey).Select(id => p.Cards[id]).ToList();
             var ups = new JsonObject();
             for (int i = 0; i < 5; i++)
             {
-                var card = i < party.Count ? party[i] : null;
-                var up1 = card == null ? 0 : Rules.Power(card) / 10 * rate;
-                var up2 = card == null ? 0 : card.Intimacy * rate;
-                p.PuReDeposit += up1 + up2;
-                ups[(i + 1).ToString()] = new JsonObject { ["up_1"] = up1, ["up_2"] = up2, ["occurredLinkIds"] = new JsonArray() };
+                var up1 = ShowPoints(i < party.Count ? party[i] : null, subs, race == null ? 0 : race.Int("element_code"), ev, rate);
+                p.PuReDeposit += up1;
+                ups[(i + 1).ToString()] = new JsonObject { ["up_1"] = up1, ["up_2"] = 0, ["occurredLinkIds"] = new JsonArray() };
             }
             r["depositUp"] = ups;
             if (p.PuReDeposit >= p.PuReHurdle)
             {
-                var race = Tables.Get("mst_event_pu_re").FirstOrDefault(x => x.Int("event_id") == ev.Id && x.Int("pu_re_type_code") == p.PuReType);
                 var points = (race == null ? 0 : race.Int("event_point_up")) * rate;
                 var spRate = SpUpRate(party, ev);
                 var plus = points * spRate / 100;
@@ -437,6 +436,30 @@ namespace Server
             r["occurredPuRe2"] = null;
             r["player"] = Blocks(c, "event");
             return r;
+        }
+
+        // The AP factors of the race offer's five rates (1 to 5 AP).
+        static readonly float[] ShowFactors = { 1f, 2.5f, 4.5f, 7f, 10f };
+
+        // A member's (or an empty place's) points in a show, as the race offer estimates them (_pureData): each practice
+        // parameter with the event card's bonus (its rate, and its level's and voice lessons' tier by rarity) and 20 % for
+        // the host's element, plus 3 % of the support cards' total of it, times the rate's factor, rounded up.
+        static int ShowPoints(Card card, List<Card> subs, int element, Row ev, int rate)
+        {
+            int bonus = 0;
+            if (card != null)
+            {
+                var row = Rules.CardRow(card);
+                var sp = Tables.Get("mst_event_sp_card").FirstOrDefault(x => x.Int("event_id") == ev.Id && x.Int("character_card_id") == card.CardId);
+                int level = Rules.Level(card), rarity = row.Int("rarity_code");
+                int tier = level < 20 ? 0 : level < 40 ? 1 : level < 60 ? 2 : level < 80 ? 3 : level < 99 ? 4 : 5;
+                if (sp != null) bonus += sp.Int("sp_up_rate") + (tier + card.CvLessons) * (rarity < 3 ? 1 : rarity == 3 ? 2 : 3);
+                if (row.Int("element_code") == element) bonus += 20;
+            }
+            int points = 0;
+            for (int n = 1; n <= 3; n++)
+                points += (int)Math.Ceiling(((card == null ? 0 : Rules.Prac(card, n)) * (100f + bonus) / 100f + subs.Sum(s => Rules.Prac(s, n)) * 0.03f) * ShowFactors[rate - 1]);
+            return points;
         }
 
         // The second race never occurs with these tables (pu_re_2_occur_rate 0), so its launch adds nothing.
