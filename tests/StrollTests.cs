@@ -337,7 +337,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AutoModePlaysTheActsItselfAndIsKeptForTheNextLesson()
+        public void AutoModePlaysTheActsItselfOneByOneAndIsKeptForTheNextLesson()
         {
             var p = InLesson(99);
             Tap("autoBtn");
@@ -352,13 +352,31 @@ namespace Tests
             Launcher.Wait(20);
             Assert.Equal(acts, p.G1ActCount);
 
-            // On again to the lesson's end; the next lesson (retried) reads it and plays itself.
+            // On again to the lesson's end; the next lesson (retried) reads it and plays itself, each act sent once, after
+            // the one before it has played out: as the third is sent, the screen shows two played.
             Tap("autoBtn");
             Assert.True(EngineStandIn.Host.RunUntil(() => p.G1Playing == 0, 60));
             ThroughResult();
             Tap("ResultRetry");
-            Launcher.Wait(30);
-            Assert.True(p.G1ActCount >= 2, "acts: " + p.G1ActCount);
+            Assert.True(EngineStandIn.Host.RunUntil(() => p.G1ActCount == 3, 60), "acts: " + p.G1ActCount);
+            Assert.Contains("remainingCount: 3", Launcher.Look());
+        }
+
+        [Fact]
+        public void AnActThatRanksThePlayerUpShowsTheRankUpWindowWhichATapClosesAndTheLessonGoesOn()
+        {
+            // Five rank exp short of rank 2 (100): the first act's five rank the player up.
+            var p = InLesson(99, user => user.RankExp = 95);
+            Act();
+            Assert.Contains("num_text: 2", Launcher.Look());
+            Assert.Contains("ip_new_text: 21", Launcher.Look());
+            Tap("CloseWindow");
+            Launcher.Wait(2);
+            Assert.DoesNotContain("num_text", Launcher.Look());
+            Launcher.Wait(10);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+            Act();
+            Assert.Equal(2, p.G1ActCount);
         }
 
         [Fact]
@@ -442,7 +460,7 @@ namespace Tests
         [Fact]
         public void TheShowPlaysToItsResultAndATapLeadsBackToStudio()
         {
-            // The party's deposit (1298) passes the hurdle: the race is won, 50 event points and the party's 50 % bonus.
+            // The party's deposit (8100 at 1 AP) passes the hurdle: the race is won, 50 event points and the party's 50 % bonus.
             var p = AtRecording(1000);
             Assert.Equal(0, p.PuReType);
             Assert.Equal(75, p.TotalEventPoint);
@@ -507,7 +525,7 @@ namespace Tests
         {
             var p = AtRecording(100000);
             Assert.Equal(1, p.PuReType);
-            Assert.Equal(1298, p.PuReDeposit);
+            Assert.Equal(8100, p.PuReDeposit);
             Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button ToDeck"), 120));
             Tap("ToDeck");
             Launcher.Wait(5);
@@ -554,17 +572,44 @@ namespace Tests
             Assert.Contains("button prefab_situ(Clone)", Launcher.Look());
         }
 
+        // The race's offer estimates the show's points at the AP chosen (1 AP at first) and shows what they fall short of the
+        // race's hurdle (10000); the show (g4StartAPI) deposits just that.
         [Fact]
-        public void ARaceTakenFromALessonIsWonAndATapLeadsBackToTheLesson()
+        public void ARaceTakenFromALessonAtOneAPFallsShortByWhatItsOfferShowedAndTheLessonGoesOn()
         {
             var p = RaceOfferedInAnEventsLesson();
-            Tap("m_go");            // g4StartAPI(1): the party's deposit passes the race's hurdle (300)
+            Assert.Contains("m_successLine: 1900　pt", Launcher.Look());
+            Assert.Contains("m_successPer: 81%", Launcher.Look());
+            Tap("m_go");
+            Launcher.Wait(5);
+            Assert.Equal("Recording", Launcher.SceneName);
+            Assert.Equal(p.PuReHurdle - 1900, p.PuReDeposit);
+            Assert.Equal(1, p.PuReType);
+            Assert.Equal(0, p.TotalEventPoint);
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button Back"), 120));
+            Tap("Back");
+            Launcher.Wait(15);
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+        }
+
+        [Fact]
+        public void ARaceTakenFromALessonAtTwoAPIsWonAndATapLeadsBackToTheLesson()
+        {
+            var p = RaceOfferedInAnEventsLesson();
+            Tap("m_multiplier1");
+            Assert.Contains("m_successLine: 0　pt", Launcher.Look());
+            Assert.Contains("m_successPer: 100%", Launcher.Look());
+            Tap("m_go");            // g4StartAPI(2): the party's deposit passes the race's hurdle
             Launcher.Wait(5);
             Assert.Equal("Recording", Launcher.SceneName);
             Assert.Equal(0, p.PuReType);
-            Assert.Equal(75, p.TotalEventPoint);
-            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 75 個"), 120));
+            // Twice the race's 50 event points, and the party's 50 % bonus: the event's first reward (at 100) is won.
+            Assert.Equal(150, p.TotalEventPoint);
+            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 150 個"), 120));
             Launcher.Wait(10);
+            Tap("m_activeButtons0#1");   // the reward's popup
+            Launcher.Wait(3);
             Launcher.TapScreen();
             Launcher.Wait(15);
             Assert.Equal("Improvisation", Launcher.SceneName);
