@@ -33,7 +33,10 @@ namespace Player
         // kinds (APIGetterStory, main, unit, off-record, event), and under SafeArea the screens that StoryStartController
         // finds by name: the select screen with a tab button a kind, the main story list, the unit choice and its list,
         // the off-record units, cards and stories, the events and an event's list. The off-record screen holds a row a
-        // unit with a button a character, as many as the character table of the server stand-in has (two of two).
+        // unit with a button a character, as many as the character table of the server stand-in has (two of two). Each
+        // screen has its back button (StoryWiring); the unit screen's is the one the tutorial's unit step holds
+        // (Tutorial2Close). The tutorial's guide over the unit tab (Tutorial1) holds its button; the footer is in the
+        // public parts, which the tutorial hides.
         static ObjectSpec[] StoryScene()
         {
             var kinds = new[] { "MainStoryAPI", "UnitStoryAPI", "OffRecordStoryAPI", "EventStoryAPI" };
@@ -48,6 +51,8 @@ namespace Player
             manager.Fields["StoryAPI"] = api;
             manager.Fields["SafeAreaObject"] = ObjectSpec.At("SafeArea");
             manager.Fields["Tutorial1"] = ObjectSpec.At("SafeArea/Tutorial1");
+            manager.Fields["Tutorial2Close"] = ObjectSpec.At("SafeArea/UnitStory/Back");
+            manager.Fields["PublicParts"] = ObjectSpec.At("PublicParts");
             manager.Fields["Rank"] = new[] { ObjectSpec.At("APICallerStory/Rank") };
             // The rank header: its money counts read the text inside them.
             var rank = Obj("Rank");
@@ -124,16 +129,34 @@ namespace Player
             {
                 select,
                 StoryList("MainStory", 0, "MainStoryButton", "MainStory"),
-                new ObjectSpec("UnitStory") { Active = false, Children = new[] { Obj("ScenarioContenter") } },
+                new ObjectSpec("UnitStory") { Active = false, Children = new[] { Obj("ScenarioContenter"), Obj("Back", "UnityEngine.UI.Button") } },
                 unitList,
                 offRecord,
                 offRecordSub,
                 offRecordStories,
                 events,
                 StoryList("EventStorySub", 3, "EventStoryButton", "EventStory"),
-                Hidden("Tutorial1"),
+                new ObjectSpec("Tutorial1") { Active = false, Children = new[] { Obj("StorySelectTutorial2", "UnityEngine.UI.Button") } },
             };
-            return new[] { manager, apis, safeArea };
+            return new[] { manager, apis, safeArea, new ObjectSpec("PublicParts") { Children = new[] { Footer() } } };
+        }
+
+        // The Story scene's buttons: each screen's back button closes it and opens the one it came from (a unit's list
+        // opens the unit tab again; the card's stories only close); the story tutorial's guide over the unit tab
+        // closes, opens the unit tab and runs the tutorial's unit step.
+        static Wire[] StoryWiring()
+        {
+            const string A = "SafeArea/";
+            var back = new[] { ("MainStory", "StorySelect"), ("UnitStory", "StorySelect"), ("OffRecordStory", "StorySelect"), ("OffRecordStorySub", "OffRecordStory"),
+                ("OffRecordStorySubStory", null), ("EventStory", "StorySelect"), ("EventStorySub", "EventStory"), ("UnitStorySub", null) };
+            var wires = back.Select(b => new Wire(A + b.Item1 + "/Back", A + b.Item1 + ".SetActive(false)"))
+                .Concat(back.Where(b => b.Item2 != null).Select(b => new Wire(A + b.Item1 + "/Back", A + b.Item2 + ".SetActive(true)"))).ToList();
+            wires.Add(new Wire(A + "UnitStorySub/Back", A + "UnitStorySub.OpenTab"));
+            const string T = A + "Tutorial1/StorySelectTutorial2";
+            wires.Add(new Wire(T, A + "Tutorial1.SetActive(false)"));
+            wires.Add(new Wire(T, A + "UnitStorySub.OpenTab"));
+            wires.Add(new Wire(T, "StorySelectTutorial.StorySelectTutorial2"));
+            return wires.ToArray();
         }
 
         // The story player: its manager, and under StoryUI the boxes it finds by name that hold buttons the inspector
@@ -159,7 +182,8 @@ namespace Player
                     Box("LogBox", Button("LogBox_CloseButton"), Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent")))),
                     Button("Full_Box"),
                     Button("Wait_Box"),
-                    Box("TestLoadBox", Obj("TestLoadBox_Input"), Obj("TestLoadBox_Message"), Obj("TestLoadBox_EnterButton")),
+                    Box("TestLoadBox", new ObjectSpec("TestLoadBox_Input", "UnityEngine.UI.InputField", "InputFieldController") { Fields = { ["infd"] = ObjectSpec.At("StoryUI/TestLoadBox/TestLoadBox_Input") } },
+                        Obj("TestLoadBox_Message"), Button("TestLoadBox_EnterButton")),
                     Box("SettingBox", new[] { Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Button("SettingBox_Ok"), Button("SettingBox_Cancel"),
                         Button("SettingBox_Default"), Button("SettingBox_Push_Button") }.Concat(new[] { "Bgm", "VO", "SE", "Tran" }.SelectMany(v => new[]
                         { Obj("SettingBox_" + v + "_Slider", "UnityEngine.UI.Slider"), Obj("SettingBox_" + v + "_Value") })).Concat(new[] { "On", "OnBar", "Off", "OffBar", "Base" }
@@ -178,7 +202,8 @@ namespace Player
         };
 
         // The story player's buttons: the message box moves the story on; the chapter title, the choices, the menu,
-        // the information window (skip, reward, next story), the log, the full view, the wait box and the settings.
+        // the information window (skip, reward, next story), the log, the full view, the wait box, the test box's load
+        // (a test story's name typed in) and the settings.
         static Wire[] StoryV3Wiring()
         {
             const string M = "Story.S3StoryV3Manager.", U = "StoryUI/";
@@ -189,7 +214,8 @@ namespace Player
                 new Wire(U + "InformationBox/InformationBox_EnterButton", M + "Click_InformationBox_OK"),
                 new Wire(U + "InformationBox/InformationBox_CancelButton", M + "Click_InformationBox_Cancel"),
                 new Wire(U + "LogBox/LogBox_CloseButton", M + "Click_Log_CloseButton"), new Wire(U + "Full_Box", M + "Click_Menu_Full_CloseButton"),
-                new Wire(U + "Wait_Box", M + "Click_Wait_Box"), new Wire(U + "SettingBox/SettingBox_Ok", M + "Click_Option_Ok"),
+                new Wire(U + "Wait_Box", M + "Click_Wait_Box"), new Wire(U + "TestLoadBox/TestLoadBox_EnterButton", M + "Click_LoadStory_Null"),
+                new Wire(U + "SettingBox/SettingBox_Ok", M + "Click_Option_Ok"),
                 new Wire(U + "SettingBox/SettingBox_Cancel", M + "Click_Option_Cancel"), new Wire(U + "SettingBox/SettingBox_Default", M + "Click_Option_Default"),
                 new Wire(U + "SettingBox/SettingBox_Push_Button", M + "Click_Option_Push_Button"),
             };

@@ -560,6 +560,7 @@ namespace Player
                 ["Studio"] = StudioWiring(),
                 ["NewDorm"] = DormWiring(),
                 ["Audition"] = AuditionWiring(),
+                ["Story"] = StoryWiring(),
                 ["StoryV3"] = StoryV3Wiring(),
                 ["Stroll"] = StrollWiring(),
                 ["Improvisation"] = ImproWiring(),

@@ -44,7 +44,7 @@ public class OpenStory : MonoBehaviour
     /// Loads what the tab's screen shows (the same sprites StoryStartController loads to resume a
     /// story of that kind), then leaves the select screen for it.
     /// </summary>
-    void OpenTab()
+    public void OpenTab()
     {
         SECtrl.TapSE_Small_Static();
         List<string> SpriteList = new List<string>();

@@ -88,9 +88,11 @@ public class StorySelectTutorial : SingletonMonoBehaviour<StorySelectTutorial>
 
 	/// <summary>
 	/// The close button of the second panel is made non-interactable before the dialogue starts.
-	/// Nothing here turns it back on.
+	/// Nothing here turns it back on. The step is stored as 2, which the end of a story read moves
+	/// on to 4.
 	/// </summary>
 	public void StorySelectTutorial2(){
+		PlayerPrefs.SetInt ("StorySelect_tutorial", 2);
 		OpenTutorial2();
 		var diaList = new List<KyaraDialogueInfo>();
 		var dia = new KyaraDialogueInfo();

@@ -123,33 +123,35 @@ namespace Tests
             Launcher.Wait(1);
             Assert.NotNull(GameObject.Find("Tutorial1"));
             Assert.Equal(0, PlayerPrefs.GetInt("StorySelect_tutorial", -1));
-        }
+            Assert.False(Shows("button HomeButton"));      // the footer is hidden during the tutorial
 
-        [Fact]
-        public void TheStoryTutorialsLaterStepsEachShowTheirOwnLinesThenEnd()
-        {
-            NewUserAtHome();
-            // After the first unit story (StoryV3 moves 2 or 3 to 4): the unit rank lines, then the tutorial ends.
-            PlayerPrefs.SetInt("StorySelect_tutorial", 4);
-            LoadScene("Story");
-            Assert.Contains("ユニスト読了", Launcher.Look());
-            TapThrough("black_cur", 7);
-            Launcher.Wait(1);
-            Assert.Equal(11, PlayerPrefs.GetInt("StorySelect_tutorial"));
-            Assert.DoesNotContain("ユニスト読了", Launcher.Look());
-
-            // A step of 2 or 3 becomes 4 when a story ends, and the story screen then shows step 4's lines.
-            PlayerPrefs.SetInt("StorySelect_tutorial", 2);
-            Open("MainStoryButton");
-            Read("Story1");
+            // The guide over the unit tab opens the unit screen (whose back button the step holds) and the unit step (2).
+            Tap("StorySelectTutorial2");
+            Launcher.Wait(3);
+            Assert.Contains("どのユニットから", Launcher.Look());
+            Assert.Contains("button Back (not interactable)", Launcher.Look());
+            Assert.Equal(2, PlayerPrefs.GetInt("StorySelect_tutorial"));
+            TapThrough("black_cur", 8);
+            Open("Unit1");
+            Read("Story1", "VoiceOff");
             Skip();
+            // The end of the unit story moves the step to 4; back at the story screen, the unit rank lines, then the end.
             Assert.Equal(4, PlayerPrefs.GetInt("StorySelect_tutorial"));
             Tap("InformationBox_EnterButton");
             Launcher.Wait(10);
             Assert.Contains("ユニスト読了", Launcher.Look());
             TapThrough("black_cur", 7);
             Launcher.Wait(1);
+            Assert.Equal(11, PlayerPrefs.GetInt("StorySelect_tutorial"));
+            LoadScene("Home");
+            LoadScene("Story");
+            Assert.DoesNotContain("serifu_text", Launcher.Look());
+        }
 
+        [Fact]
+        public void AStoryTutorialLeftAtTheSlidesShowsTheLastTwoThenEnds()
+        {
+            NewUserAtHome();
             // A step left at 1: only the last two slides, then it ends.
             PlayerPrefs.SetInt("StorySelect_tutorial", 1);
             LoadScene("Home");
@@ -159,6 +161,51 @@ namespace Tests
             Tap("close_button");
             Launcher.Wait(1);
             Assert.Equal(11, PlayerPrefs.GetInt("StorySelect_tutorial"));
+        }
+
+        [Fact]
+        public void EachStoryScreensBackButtonGoesBackAndTheFooterLeavesTheStoryScene()
+        {
+            NewUserAtHome();
+            LoadScene("Story");
+            Open("MainStoryButton", "Back");
+            Assert.True(Shows("button MainStoryButton"));
+            // A unit's list goes back to the units, the units to the tabs.
+            Open("UnitStoryButton", "Unit1", "Back");
+            Assert.True(Shows("button Unit1"));
+            Assert.False(Shows("text StoryName"));
+            Open("Back", "EventStoryButton", "EventButton", "Back");
+            Assert.True(Shows("button EventButton"));
+            Open("Back");
+            Assert.True(Shows("button UnitStoryButton"));
+            Tap("HomeButton");
+            Launcher.Wait(10);
+            Assert.Equal("Home", Launcher.SceneName);
+        }
+
+        // The title's developer window opens the story player's test box: a name typed in plays that test story from the
+        // server (then back to the title); the local one looks for a file on the machine.
+        [Fact]
+        public void TheStoryPlayersTestBoxPlaysATestStoryFromTheServerAndReportsAMissingLocalOne()
+        {
+            Phone.BootNew("SplashScreen");
+            Launcher.Wait(2);
+            foreach (var button in new[] { "ClickGotoStorySceneV3_Online", "ClickGotoStorySceneV3_Local" })
+            {
+                Tap("Dev_button");
+                Tap(button);
+                Launcher.Wait(5);
+                Assert.Equal("StoryV3", Launcher.SceneName);
+                Type("TestLoadBox_Input", "test_story");
+                Tap("TestLoadBox_EnterButton");
+                Launcher.Wait(5);
+                if (button.EndsWith("Local")) break;
+                Assert.Contains("text ChatBox_Message: テストストーリーの台詞です。", Launcher.Look());
+                Tap("ChatBox");
+                Launcher.Wait(5);
+                Assert.Equal("Title", Launcher.SceneName);
+            }
+            Assert.Contains("指定したファイルが見つからない", Launcher.Look());
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace Server
         const string ApiPath = "/index.php/game/";
         const string BundlePath = "S3_DEV/AssetBundles/";
         const string ScenarioPath = "S3_DEV/Scripts/scenario/";
+        const string TestStoryPath = "S3_DEV/Scripts/Test/";   // the story player's test stories (its test box)
         // A blank bundle names its one asset, as a real bundle holds its assets' names.
         static byte[] BlankBundle(string name) { return Encoding.UTF8.GetBytes("blank asset (server stand-in): " + name + "\n"); }
 
@@ -129,7 +130,8 @@ namespace Server
 
         // The path is kept whatever host prefix came before it: the file is looked up from the first segment
         // that names a folder of the data folder (S3_DEV, gacha_detail, event_tokkou_detail, help). Asset
-        // bundles and videos are blank (the art is missing); a story's pages other than Story are the shared ones.
+        // bundles and videos are blank (the art is missing); a story's pages other than Story are the shared ones (a test
+        // story's too).
         static byte[] FindFile(string path)
         {
             var segments = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
@@ -141,7 +143,7 @@ namespace Server
                 var full = Path.Combine(DataFolder, relative);
                 if (File.Exists(full)) return File.ReadAllBytes(full);
                 if (relative.StartsWith(BundlePath)) return BlankBundle(segments[segments.Length - 1]);
-                if (relative.StartsWith(ScenarioPath))
+                if (relative.StartsWith(ScenarioPath) || relative.StartsWith(TestStoryPath))
                 {
                     var page = segments[segments.Length - 1];
                     var cut = page.LastIndexOf("_CSV_", StringComparison.Ordinal);
