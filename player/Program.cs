@@ -1,5 +1,6 @@
 // The start: `dotnet run --project player [-- --scene NAME]`. Boots the game at SplashScreen (or NAME), then reads
-// typed lines: tap NAME, tap (the screen where no button is), type NAME TEXT, wait SECONDS, look, quit.
+// typed lines: tap NAME, tap (the screen where no button is), type NAME TEXT (NAME alone: an empty text), wait SECONDS,
+// look, quit.
 using System;
 using System.Globalization;
 using EngineStandIn;
@@ -40,7 +41,7 @@ namespace Player
                         else if (!Launcher.Tap(line.Trim().Substring(4).Trim())) Console.WriteLine("no such button on the screen");
                         break;
                     case "type":
-                        if (parts.Length < 3 || !Launcher.TypeInto(parts[1], parts[2])) Console.WriteLine("no such field on the screen");
+                        if (parts.Length < 2 || !Launcher.TypeInto(parts[1], parts.Length > 2 ? parts[2] : "")) Console.WriteLine("no such field on the screen");
                         break;
                     default:
                         Console.WriteLine("commands: tap NAME, tap, type NAME TEXT, wait SECONDS, look, quit");
