@@ -351,7 +351,7 @@ namespace Player
                 ["Movie"] = Roots("MovieSceneManager"),
                 ["Download"] = Roots("DownloadSceneManager"),
                 ["Home"] = HomeScene(),
-                ["Menu"] = MenuScene(),
+                ["Menu"] = MenuScene().Concat(new[] { ExchangeShop() }).ToArray(),
                 ["Studio"] = StudioScene(),
                 // The audition's windows animate in a canvas drawn by a camera (S3UIChild's moves read its view).
                 ["Audition"] = new[]
@@ -826,8 +826,21 @@ namespace Player
             return wires.ToArray();
         }
 
+        // Menu's exchange shop with its own windows: the purchase and its completion (inside the purchase object, closed
+        // until the code opens them), a product's detail.
+        static ObjectSpec ExchangeShop()
+        {
+            const string I = "ItemShopManager/";
+            return new ObjectSpec("ItemShopManager", "ItemShopManager")
+            {
+                Fields = { ["_purchaseWindow"] = ObjectSpec.At(I + "_purchaseObject/Purchase"), ["_purchaseCompleteWindow"] = ObjectSpec.At(I + "_purchaseObject/Complete"),
+                    ["_infoWindow"] = ObjectSpec.At(I + "Info") },
+                Children = new[] { new ObjectSpec("_purchaseObject") { Children = new[] { Window("Purchase"), Window("Complete") } }, Window("Info") },
+            };
+        }
+
         // Menu's exchange shop: its opener, a tab a shop, a product's purchase (the product prefab is kept closed), the
-        // purchase window's OK.
+        // purchase window's OK, the completion window's close.
         static Wire[] ExchangeShopWiring()
         {
             const string I = "ItemShopManager";
@@ -837,6 +850,7 @@ namespace Player
                 new Wire(I + "._shopItemPrefab", null, I + "/Prefabs"), new Wire(I + "/Prefabs", null) { Inactive = true },
                 new Wire("ShopItem._purchaseButton", "ShopItem.OnClickPurchaseButton"),
                 new Wire(I + "._purchaseWindowOKButton", I + ".OnClickPurchaseOKButton"), new Wire(I + "._purchaseObject", null) { Inactive = true },
+                new Wire("CompleteClose", I + ".OnClickCompleteWindowCloseButton", I + "._purchaseCompleteWindow"),
             }.Concat(Enumerable.Range(0, 3).Select(i => new Wire(I + "._shopTabButton[" + i + "]", I + ".OnClickShopTabButton(" + i + ")"))).ToArray();
         }
 

@@ -212,6 +212,9 @@ namespace Tests
             Assert.Equal(900, account.Money1);
             Assert.Equal(1, account.Purchases[1]);
             Assert.True(Shows("text _moneyNumText: 900"));
+            Tap("CompleteClose");
+            Launcher.Wait(1);
+            Assert.False(Shows("button CompleteClose"));
 
             // An IP drink: 10 rare pieces, five in stock, with no rare pieces at hand.
             var rare = UnityEngine.Object.FindObjectsOfType<ShopItem>().Single(i => i.transform.parent.name == "_productScrollViewContent1");
