@@ -213,6 +213,13 @@ namespace Tests
             var g2 = Account(uid).G2.Value;
             Assert.Contains("TransferMessage: User Rank Test 状態確認：0  Test 経験: " + Account(uid).RankExp + ",", Launcher.Look());
             Assert.Contains("Test Stamina2 : " + g2 + ",", Launcher.Look());
+
+            // The gacha test draws title 4's scout, one ticket for one card.
+            Account(uid).Items[40001] = 1;
+            Tap("Test_Gacha_Progress");
+            Launcher.Wait(12);
+            Assert.Contains("GachaResultCount[1]: Order[1],CardID[", Launcher.Look());
+            Assert.Equal(0, Account(uid).Items[40001]);
         }
     }
 }
