@@ -60,7 +60,7 @@ namespace Tests
             var screen = Launcher.Look();
             Assert.Contains("text Money2: 1000", screen);                       // the rank header from playerAPI
             Assert.Contains("text NormalBonusCharaName:", screen);              // the login bonus of the day
-            Assert.Equal(2, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
+            Assert.Equal(3, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));   // the event's and three scout titles' (the first is the carousel's own)
             // The day's bonus received, the period's bonus comes next.
             Tap("NormalLoginButton");
             Launcher.Wait(1f);

@@ -26,12 +26,13 @@ namespace Tests
             Launcher.Wait(3f);
         }
 
-        // The draw's effect: it starts at a tap, and taps move it on until it goes back.
+        // The draw's effect: it starts at a tap, and taps move it on until it goes back (ten cards take 60 to 100 taps, the
+        // rarer the cards the more).
         static void WatchTheEffect(string back)
         {
             Assert.True(Host.RunUntil(() => Launcher.SceneName == "GachaEffect", 30f));
             Launcher.Wait(2f);
-            for (int i = 0; i < 80 && Launcher.SceneName == "GachaEffect"; i++) Launcher.TapScreen();
+            for (int i = 0; i < 200 && Launcher.SceneName == "GachaEffect"; i++) Launcher.TapScreen();
             Assert.True(Host.RunUntil(() => Launcher.SceneName == back, 30f));
             Launcher.Wait(3f);
         }
