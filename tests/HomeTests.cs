@@ -60,7 +60,7 @@ namespace Tests
             var screen = Launcher.Look();
             Assert.Contains("text Money2: 1000", screen);                       // the rank header from playerAPI
             Assert.Contains("text NormalBonusCharaName:", screen);              // the login bonus of the day
-            Assert.Equal(3, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));
+            Assert.Equal(4, screen.Split('\n').Count(l => l.TrimEnd() == "button Banner(Clone)"));   // the event's, the open scout titles' and the notice's
             // The day's bonus received, the period's bonus comes next.
             Tap("NormalLoginButton");
             Launcher.Wait(1f);
@@ -76,7 +76,7 @@ namespace Tests
             Tap("NoticeClose");
             Launcher.Wait(1f);
             // A notice's banner opens the notices.
-            Tap("Banner(Clone)#2");
+            Tap("Banner(Clone)#3");
             Launcher.Wait(2f);
             Assert.Contains("button NoticeClose", Launcher.Look());
             Tap("NoticeClose");
