@@ -423,13 +423,15 @@ namespace Player
             {
                 // The producer race deck reads the rank header's stamina from its own object, as the manager does. The
                 // audition's rival panel and the lesson's stage list hold their first visit's tutorial (closed until opened).
-                // The stamina refill window that a start without enough IP copies, kept closed.
+                // The stamina refill window that a start without enough IP copies, kept closed. The producer race deck's
+                // button is off until a race runs (the deck turns it on).
                 new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController")
                 {
                     Children = new[] { new ObjectSpec("StudioPVP", "RivalTutorial") { Active = false }, new ObjectSpec("EtudeList1", "DeckTutorial") { Active = false },
-                        Closed(new ObjectSpec("Prefabs") { Children = new[] { RefillWindow("StudioAPIController/Prefabs/IPAPWindow") } }) },
+                        Closed(new ObjectSpec("Prefabs") { Children = new[] { RefillWindow("StudioAPIController/Prefabs/IPAPWindow") } }),
+                        new ObjectSpec("PuReButton", "UnityEngine.UI.Button") { Fields = { ["enabled"] = false } } },
                     Fields = { ["StudioPVP"] = ObjectSpec.At("StudioAPIController/StudioPVP"), ["EtudeList1"] = ObjectSpec.At("StudioAPIController/EtudeList1"),
-                        ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow") },
+                        ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow"), ["PuReButton"] = ObjectSpec.At("StudioAPIController/PuReButton") },
                 },
                 ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
                 CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), selectAll), Footer(),
@@ -727,17 +729,37 @@ namespace Player
             const string S = "StudioAPIController", U = "UnitEditor";
             var wires = new List<Wire>();
             for (int i = 0; i < 6; i++) wires.Add(new Wire("Studio" + (i + 1), S + ".G1PlayingConfirm(" + i + ")", S + ".StudioList"));
-            for (int i = 0; i < 4; i++) wires.Add(new Wire("Stage" + (i + 1) + "Detail", S + ".StageDetailOnclick(" + i + ")", S + ".EtudeList1"));
+            // A stage's row (closed until its studio's stages open it) holds its detail button.
+            for (int i = 0; i < 4; i++)
+            {
+                var row = S + ".EtudeList1/Main/ScrollView/Viewport/Content/Stage" + (i + 1);
+                wires.Add(new Wire("Stage" + (i + 1) + "Detail", S + ".StageDetailOnclick(" + i + ")", row));
+                wires.Add(new Wire(row, null) { Inactive = true });
+            }
             wires.Add(new Wire(S + ".G1StartBtn", S + ".G1Start"));
+            // A lesson left unfinished: the place's popup resumes it or gives it up (the give-up's confirmation, then the act
+            // drops that it keeps, then the end); each closed until opened.
+            const string P = S + ".Popup/";
+            wires.Add(new Wire("ReStartImpro", S + ".ReStartImpro", P + "ImproConfirm"));
+            wires.Add(new Wire(P + "ImproConfirm/GiveUpImpro", P + "ImproConfirm.SetActive(false)"));
+            wires.Add(new Wire(P + "ImproConfirm/GiveUpImpro", P + "StopConfirm.SetActive(true)"));
+            wires.Add(new Wire("DropConfirm", S + ".DropConfirm", P + "StopConfirm"));
+            wires.Add(new Wire("StopImpro", S + ".StopImpro", P + "ItemConfirm"));
+            foreach (var popup in new[] { "ImproConfirm", "StopConfirm", "ItemConfirm" }) wires.Add(new Wire(P + popup, null) { Inactive = true });
             for (int i = 0; i < 6; i++) wires.Add(new Wire("Audition" + (i + 1), S + ".CallAuditionReadyAPI(" + i + ")", S + ".StudioList"));
             for (int i = 1; i <= 3; i++) wires.Add(new Wire("Rival" + i, S + ".SetRivalConfirm(" + i + ")", S + ".StudioPVP"));
             wires.Add(new Wire("AuditionStart", S + ".AuditionStartDetect", S + ".RivalConfirm"));
+            wires.Add(new Wire(S + ".RivalConfirm", null) { Inactive = true });   // opened once a rival is chosen
+            wires.Add(new Wire(S + ".ResetButton", S + ".ResetRival", S + ".StudioPVP"));
             wires.Add(new Wire("EventTop", S + ".ToeventTop", S + ".StudioList"));
             wires.Add(new Wire(S + ".EventButton", S + ".G1PlayingConfirm(7)"));   // the event's own studio (episode 15)
             wires.Add(new Wire("EventRanking", "EventController.EventButton1", S + ".EventGameobject"));
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
+            wires.Add(new Wire("ToStoryscene", "EventController.ToStoryscene", S + ".EventGameobject"));
+            wires.Add(new Wire("ToMenuscene", "EventController.ToMenuscene", S + ".EventGameobject"));
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
             wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart"));
+            for (int i = 0; i < 5; i++) wires.Add(new Wire("PuReDeckController.RateButton[" + i + "]", "PuReDeckController.SetRate(" + (i + 1) + ")"));
             wires.AddRange(RefillWiring());
             wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
@@ -964,8 +986,9 @@ namespace Player
                 ["UnitEditor.GroupSprites"] = 7, ["UnitEditor.SkillLinkRaritySprite"] = 4,
                 ["UnitCard.Hearts"] = 5, ["UnitCard.HeartImages"] = 5, ["UnitCard.Stars"] = 4, ["SelectedCardIcon.RarityFrames"] = 4,
                 ["PageChange.page"] = 5, ["PageChange.point"] = 5,
-                // The studio's names and bases of its 14 studios (the event's the last).
-                ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14, ["StudioAPIController.BestScore"] = 7,
+                // The studio's names, bases and icons of its 14 studios (the event's the last).
+                ["StudioAPIController.NameSprite"] = 14, ["StudioAPIController.BaseSprite"] = 14, ["StudioAPIController.IconSprite"] = 14,
+                ["StudioAPIController.BestScore"] = 7,
                 ["EventController.Base"] = 3, ["EventController.Off"] = 3, ["EventController.RankPage"] = 3, ["EventController.RankBanner"] = 3,
                 ["ItemOrderButton.OrderButtonImages"] = 2, ["DormItemManager.RarityFrames"] = 4, ["DormExpansion.ExpansionWindows"] = 3,
                 // The dorm's card screens: hearts and jewels (five), rarities and elements (four), units (seven), the

@@ -1106,7 +1106,7 @@ namespace Title
             PlayerPrefs.SetInt("dormitory_tutorial", 1);
             PlayerPrefs.SetInt("spottalk_tutorial", 1);
             PlayerPrefs.SetInt("StorySelect_tutorial", 11);
-            PlayerPrefs.SetInt("studio_tutorial", 1);
+            PlayerPrefs.SetInt("Studio_tutorial", 1);
             PlayerPrefs.SetInt("Home_bgId", 1);
 
             PlayerPrefs.Save();

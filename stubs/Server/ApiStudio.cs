@@ -338,7 +338,7 @@ namespace Server
             return reached;
         }
 
-        List<Player> Ranking() { return players.Values.OrderByDescending(x => x.TotalEventPoint).ThenBy(x => int.Parse(x.Uid)).ToList(); }
+        List<Player> Ranking() { return players.Values.Where(x => x.TotalEventPoint > 0).OrderByDescending(x => x.TotalEventPoint).ThenBy(x => int.Parse(x.Uid)).ToList(); }
 
         int EventRank(Player p) { return Ranking().IndexOf(p) + 1; }
 
@@ -593,7 +593,8 @@ namespace Server
         }
 
         // typeCode 0 gives the audition up (no result); 1 and 2 (a resumed one) settle it: league points per
-        // match, rank and unit rank exp, pieces, intimacy, the episode's drop; three wins count as a win.
+        // match, rank and unit rank exp, pieces, intimacy, the episode's drop; a match won adds one to the win
+        // streak, a match lost ends it.
         JsonObject G2End(Call c)
         {
             var p = c.P;
@@ -611,11 +612,10 @@ namespace Server
                 p.G2Playing = 0;
                 var pointsBefore = p.LeaguePoint;
                 var match = new JsonObject();
-                var wins = 0;
                 for (int i = 0; i < p.G2Matches.Count; i++)
                 {
                     var won = p.G2Matches[i][1];
-                    wins += won;
+                    p.G2Wins = won == 1 ? p.G2Wins + 1 : 0;
                     var classBefore = LeagueClass(p, p.LeaguePoint);
                     p.LeaguePoint += won == 1 ? WinPoint : LosePoint;
                     Card card;
@@ -628,7 +628,6 @@ namespace Server
                         ["intimacyUp"] = intimacy, ["offrecoUp"] = new JsonArray(),
                     };
                 }
-                if (wins >= 3) p.G2Wins++;
                 var group = party.Select(Rules.Group).FirstOrDefault(g => g > 0);
                 var drop = new JsonObject { [episode.Int("g2_result_drop_id").ToString()] = Array(Rules.Drop(p, episode.Int("g2_result_drop_id"), episode.Int("g2_result_drop_drawing_count"), c.Now)) };
                 p.Money1 += episode.Int("g2_money1_up");
