@@ -114,16 +114,16 @@ namespace Tests
         [Fact]
         public void AMatchLostToAStrongerRivalEndsTheWinStreakAndTheResultCountsEachMatch()
         {
-            // Three auditions won in a row before (the server's state).
-            var uid = InStudio(p => p.G2Wins = 3, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
+            // Seven matches won in a row before (the server's state).
+            var uid = InStudio(p => p.G2Wins = 7, "Rival_tutorial", "Audition_Tutorial", "Deck_tutorial");
             var account = Account(uid);
             int points = account.LeaguePoint;
             StartAudition(3);
             WaitFor("text txtOurCardCharaName: [");
-            Assert.True(Shows("text txtSeriesWinCount: 3\n"));
+            Assert.True(Shows("text txtSeriesWinCount: 7\n"));
 
             // The server's verdicts (our card's total against theirs): a win adds one to the streak, a loss ends it.
-            int streak = 3, wins = 0;
+            int streak = 7, wins = 0;
             foreach (var match in account.G2Matches)
             {
                 streak = match[1] == 1 ? streak + 1 : 0;
@@ -137,6 +137,15 @@ namespace Tests
             Assert.Equal(streak > 0, Shows("text txtSeriesCount: " + streak + "\n"));
             Assert.True(Shows("text txtUpClassExp: +" + (account.LeaguePoint - points) + "\n"));
             Assert.Equal(points + wins * 10 + (5 - wins) * 2, account.LeaguePoint);
+
+            // The server keeps the streak as it ended, and the next audition goes on from it.
+            Assert.Equal(streak, account.G2Wins);
+            Tap("skipBtn_Result2");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Studio", 20));
+            Launcher.Wait(5);
+            StartAudition();
+            WaitFor("text txtOurCardCharaName: [");
+            Assert.True(Shows("text txtSeriesWinCount: " + streak + "\n"));
         }
 
         // The tutorials open until the line "until" shows: each teacher's line, each slide, a tap. Returns the taps.

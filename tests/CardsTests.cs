@@ -65,64 +65,119 @@ namespace Tests
             Assert.Equal(7, Lines("button ListCard").Length);
         }
 
+        // Studio again from its footer.
+        static void ReloadStudio()
+        {
+            Tap("StudioButton");
+            Launcher.Wait(4);
+        }
+
         [Fact]
-        public void ALessonStartsTheStageOfTheStudioThenImprovisation()
+        public void EachPlaceListsItsOpenStagesWhoseDetailStartsTheLessonThenImprovisation()
         {
             var user = UserIn("Studio");
-            Tap("Studio4");          // the place of episode 1
-            Tap("Stage1Detail");
+            // The places Studio1 to Studio6 are episodes 2, 4, 5, 1, 3, 6: each lists its first stage (N01), whose detail
+            // names the episode. Episode 1's second stage (102) is locked until the first is cleared: no detail of it.
+            var episodes = new[] { 2, 4, 5, 1, 3, 6 };
+            for (int i = 0; i < 6; i++)
+            {
+                if (i > 0) ReloadStudio();
+                Tap("Studio" + (i + 1));
+                Assert.False(Shows("button Stage2Detail"));
+                Tap("Stage1Detail");
+                Assert.True(Shows("text Name: " + Server.Tables.ById("mst_episode", episodes[i]).Str("episode_name")), "place " + (i + 1));
+            }
             Tap("G1StartBtn");
             Launcher.Wait(3);
 
             Assert.Equal("Improvisation", Launcher.SceneName);
-            Assert.Equal(new[] { 1, 101, 1 }, new[] { user.G1Playing, user.G1Stage, user.G1Party });
+            Assert.Equal(new[] { 1, 601, 1 }, new[] { user.G1Playing, user.G1Stage, user.G1Party });
         }
 
         [Fact]
-        public void AnAuditionGoesFromItsRivalToTheAuditionScene()
+        public void TheAuditionPanelDrawsNewRivalsAndOnceOneIsChosenStartsTheAuditionOfItsPlace()
         {
-            UserIn("Studio");
-            Tap("Audition4");
+            var user = UserIn("Studio");
+            Tap("Audition1");        // the place of episode 2
+            var first = user.Rivals[0];
+            Tap("ResetButton");      // g2ReadyAPI: three rivals drawn again; the button rests a while
+            Assert.NotSame(first, user.Rivals[0]);
+            Assert.True(Shows("button ResetButton (not interactable)"));
+            Assert.False(Shows("button AuditionStart"));
             Tap("Rival1");
             Tap("AuditionStart");
             Launcher.Wait(3);
 
             Assert.Equal("Audition", Launcher.SceneName);
             var audition = SingletonMonoBehaviour<AuditionDataManager>.Instance;
-            Assert.Equal(new[] { 1, 1, 1 }, new[] { audition.GetEpisodeIDSetting(), audition.GetPartyNoSetting(), audition.GetRivalNoSetting() });
+            Assert.Equal(new[] { 2, 1, 1 }, new[] { audition.GetEpisodeIDSetting(), audition.GetPartyNoSetting(), audition.GetRivalNoSetting() });
+            Assert.Equal(new[] { 1, 2 }, new[] { user.G2Playing, user.G2Episode });
         }
 
         [Fact]
-        public void TheEventTopShowsTheRankingAndTheRewards()
+        public void TheEventTopRanksThePlayersWhoTookPartAndShowsTheRewards()
         {
-            UserIn("Studio");
+            // A new user who never played the event (and has no card), then one who won a point in it.
+            NewUser("みのる", "5");
+            UserIn("Studio", u => u.TotalEventPoint = u.EventPoint = 1);
+            var thrown = new System.Collections.Generic.List<string>();
+            Action<string, string> log = (level, text) => { if (level == "Exception") thrown.Add(text); };
+            Debug.Logged += log;
             Tap("EventTop");
             Tap("EventRanking");
             Tap("EventReward");
+            Debug.Logged -= log;
 
             var ev = SingletonMonoBehaviour<EventDataManager>.Instance;
-            Assert.NotEmpty(ev.Top50s);
+            Assert.Empty(thrown);
+            var listed = ev.Top50s.Values.Concat(ev.EventRankings.Values).ToArray();
+            Assert.Contains(listed, t => t.GetTotalEventPoint() == 1 && t.GetCharacterCardID() > 0);
+            Assert.All(listed, t => Assert.True(t.GetTotalEventPoint() > 0));
             Assert.NotEmpty(ev.EventRewards);
             Assert.Equal("Studio", Launcher.SceneName);
         }
 
         [Fact]
-        public void TheProducerRaceDeckStartsTheRecording()
+        public void TheEventsStudioListsItsStageAndTheEventTopLeadsToMenuAndStory()
         {
-            // A producer race that an improvisation made occur.
-            UserIn("Studio", user =>
+            UserIn("Studio");
+            Tap("EventButton");
+            Launcher.Wait(2);
+            Assert.True(Shows("button Stage1Detail"));
+
+            // The top's links: Menu (its exchange shop at the event's tab), then Story.
+            foreach (var scene in new[] { "Menu", "Story" })
             {
-                user.PuReType = 1;
-                user.PuReLevel = 1;
-                user.PuReHurdle = 1000;
-                user.PuReEnd = DateTime.Now.AddHours(1);
-            });
+                ReloadStudio();
+                Tap("EventTop");
+                Tap("To" + scene + "scene");
+                Launcher.Wait(5);
+                Assert.Equal(scene, Launcher.SceneName);
+                Assert.Equal(scene == "Menu", Shows("text _moneyTypeText: スター"));
+            }
+        }
+
+        [Fact]
+        public void TheProducerRaceDeckIsOffWithoutARaceAndStartsTheRecordingAtTheRateChosen()
+        {
+            var user = UserIn("Studio");
+            Assert.False(Shows("button PuReButton"));
+
+            // A producer race that an improvisation made occur.
+            user.PuReType = 1;
+            user.PuReLevel = 1;
+            user.PuReHurdle = 1000;
+            user.PuReEnd = DateTime.Now.AddHours(1);
+            ReloadStudio();
+            int stamina = user.G2.Value;
             Tap("PuReButton");
+            Tap("RateButton1");      // rate 2: twice the deposit for twice the audition stamina
             Tap("PuReStartButton");
             Launcher.Wait(3);
 
             Assert.Equal("Recording", Launcher.SceneName);
             Assert.NotEmpty(SingletonMonoBehaviour<PuReDataManager>.Instance.DepositUps);
+            Assert.Equal(stamina - 2, user.G2.Value);
         }
 
         [Fact]

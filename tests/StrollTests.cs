@@ -378,12 +378,45 @@ namespace Tests
             Tap("MenuClose");
             Assert.True(EngineStandIn.Host.RunUntil(() => p.G1ActCount > acts, 20));
 
+            ToStudioByTheMenu();
+            Assert.Equal(1, p.G1Playing);
+        }
+
+        // The lesson's menu, then its way back to Studio (the lesson left unfinished).
+        static void ToStudioByTheMenu()
+        {
             Tap("MenuButton");
             Launcher.Wait(1);
             Tap("MenuStudio");
             Launcher.Wait(10);
             Assert.Equal("Studio", Launcher.SceneName);
-            Assert.Equal(1, p.G1Playing);
+        }
+
+        [Fact]
+        public void ALessonLeftUnfinishedIsResumedFromItsPlaceOrGivenUp()
+        {
+            var p = InLesson(99);
+            Act();
+            // Back in Studio, whose tutorial the developer window marked seen; the lesson's place asks to go on.
+            ToStudioByTheMenu();
+            Assert.Equal(1, PlayerPrefs.GetInt("Studio_tutorial"));
+            Tap("Studio4");
+            Tap("ReStartImpro");
+            Launcher.Wait(15);
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+
+            // Given up: the confirmation, the act's drop that it keeps, then the end (g1EndAPI(0)); the place lists its
+            // stages again.
+            ToStudioByTheMenu();
+            Tap("Studio4");
+            Tap("GiveUpImpro");
+            Tap("DropConfirm");
+            Tap("StopImpro");
+            Launcher.Wait(2);
+            Assert.Equal(0, p.G1Playing);
+            Tap("Studio4");
+            Assert.Contains("button Stage1Detail", Launcher.Look());
         }
 
         [Fact]
