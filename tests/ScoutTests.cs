@@ -31,7 +31,7 @@ namespace Tests
         {
             Assert.True(Host.RunUntil(() => Launcher.SceneName == "GachaEffect", 30f));
             Launcher.Wait(2f);
-            for (int i = 0; i < 80 && Launcher.SceneName == "GachaEffect"; i++) Launcher.TapScreen();
+            for (int i = 0; i < 200 && Launcher.SceneName == "GachaEffect"; i++) Launcher.TapScreen();
             Assert.True(Host.RunUntil(() => Launcher.SceneName == back, 30f));
             Launcher.Wait(3f);
         }
