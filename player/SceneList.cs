@@ -412,6 +412,8 @@ namespace Player
             unitEditor.Fields["inDorm"] = inDorm;
             unitEditor.Fields["OKButton"] = ObjectSpec.At(okButton);
             unitEditor.Fields["_UnitNameInput"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/UnitNameInput");
+            // In the dorm the name field is the unit screen's, hidden while cards are chosen.
+            if (inDorm) unitEditor.Fields["UnitNameInput"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/UnitNameInput");
             return unitEditor;
         }
 
@@ -458,6 +460,12 @@ namespace Player
             // The lesson's button is the one ListCard names. Its tabs (partners or notes, each tab's button shown while the
             // other is open) and the notes' frame, closed until a card is chosen.
             const string L = area + "Lesson/";
+            // The select-all screen's OK goes back to the unit screen: its frame closes, the list and the name field open.
+            var dormOK = UnitOKButton();
+            dormOK.Fields["disappear"] = new[] { ObjectSpec.At(area + "Unit/SelectFrame") };
+            dormOK.Fields["disappearMax"] = 1;
+            dormOK.Fields["appear"] = new[] { ObjectSpec.At(area + "Unit/UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput") };
+            dormOK.Fields["appearMax"] = 2;
             var tab = new ObjectSpec("LessonTab", "LessonTab")
             {
                 Children = new[] { Hidden("PartnerButton", "UnityEngine.UI.Button"), Hidden("ItemButton", "UnityEngine.UI.Button") },
@@ -501,10 +509,11 @@ namespace Player
                     new ObjectSpec("Unit")
                     {
                         Active = false,
-                        Children = new[] { new ObjectSpec("UnitScrollView"), new ObjectSpec("SelectFrame") { Active = false, Children = new[] { UnitOKButton() } },
+                        Children = new[] { new ObjectSpec("UnitScrollView"), new ObjectSpec("SelectFrame") { Active = false, Children = new[] { dormOK } },
                             new ObjectSpec("UnitSelect", "UnitSelectButton")
                             {
-                                Fields = { ["SelectFrame"] = ObjectSpec.At(area + "Unit/SelectFrame"), ["SelectAllOKButton"] = ObjectSpec.At(area + "Unit/SelectFrame/OKButton") },
+                                Fields = { ["SelectFrame"] = ObjectSpec.At(area + "Unit/SelectFrame"), ["SelectAllOKButton"] = ObjectSpec.At(area + "Unit/SelectFrame/OKButton"),
+                                    ["UnitNameInput"] = ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput") },
                             } },
                     },
                     Hidden("CVLesson", "CVLessonManager"), present,
@@ -860,8 +869,8 @@ namespace Player
             wires.Add(new Wire(U + ".selectAllButton", "UnitSelectButton.OnClick"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
-            wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit"));
-            wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)"));
+            wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit", area + "Unit"));
+            wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)", area + "Unit"));
             return wires.Concat(SortWiring()).ToArray();
         }
 

@@ -231,8 +231,10 @@ namespace Tests
         {
             var user = UserIn("NewDorm");
             var party = user.Parties.First(p => p.Type == 1 && p.No == 1);
+            Assert.DoesNotContain("field UnitNameInput", Launcher.Look());   // the unit screen's, closed
             Tap("UnitMenu");
             Tap("selectAllButton");
+            Assert.DoesNotContain("field UnitNameInput", Launcher.Look());   // hidden while the cards are chosen
             Tap("ClearButton");
             for (int i = 0; i < 5; i++) Tap("ListCard" + i);
             Tap("SelectFrame/OKButton");
