@@ -488,8 +488,6 @@ namespace Tests
             return p;
         }
 
-        static bool Shows(string text) { return Launcher.Look().Contains(text); }
-
         [Fact]
         public void TheShowPlaysToItsResultAndATapLeadsBackToStudio()
         {
