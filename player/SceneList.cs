@@ -169,7 +169,16 @@ namespace Player
                                 Children = new[] { new ObjectSpec("Badge") { Children = new[] { new ObjectSpec("Count", "UnityEngine.UI.Text") } } },
                             }).ToArray(),
                         }),
-                        Closed(new ObjectSpec("Beginner", "BeginnerMissionWindow") { Fields = { ["RecieveWindow"] = ObjectSpec.At("MissionWindowController/Award") } }),
+                        // The beginner missions, with a mission's detail: its reward rows are copies of its own ItemFrame.
+                        Closed(new ObjectSpec("Beginner", "BeginnerMissionWindow")
+                        {
+                            Fields = { ["RecieveWindow"] = ObjectSpec.At("MissionWindowController/Award"), ["MissionDetailWin"] = ObjectSpec.At("MissionWindowController/Beginner/Detail") },
+                            Children = new[] { new ObjectSpec("Detail", "MissionDetail")
+                            {
+                                Fields = { ["ItemElement"] = ObjectSpec.At("MissionWindowController/Beginner/Detail/Items/ItemFrame") },
+                                Children = new[] { new ObjectSpec("Items") { Children = new[] { new ObjectSpec("ItemFrame", "MissionAwardItem") } } },
+                            } },
+                        }),
                     },
                 }),
                 Twiine(),
@@ -236,8 +245,9 @@ namespace Player
         }
 
         // Menu: its manager (with the rank header, the item list's caller and the options' opener), the item list (rows
-        // copied from a kept prefab) and its use window, the profile (its four fields, the input window), the home
-        // backgrounds (buttons copied from a kept prefab), the transfer password and the help; a system window each.
+        // copied from a kept prefab) and its use window, the profile (its four fields, the input window, the titles' list,
+        // detail and completion), the home backgrounds (buttons copied from a kept prefab), the transfer password and the
+        // help; a system window each.
         static ObjectSpec[] MenuScene()
         {
             var P = "ProfileManager";
@@ -256,6 +266,11 @@ namespace Player
                         Children = new[] { Window("Window", TextField("NameInput"), new ObjectSpec("OK", "UnityEngine.UI.Button")) },
                     },
                     Window("NGWord"),
+                    new ObjectSpec("Titles", "ProfileTitleWindow")
+                    {
+                        Fields = { ["_titelListWindow"] = ObjectSpec.At(P + "/Titles/List"), ["_titleDetailWindow"] = ObjectSpec.At(P + "/Titles/Detail"), ["_completeWindow"] = ObjectSpec.At(P + "/Titles/Complete") },
+                        Children = new[] { Window("List"), Window("Detail"), Window("Complete") },
+                    },
                 }).ToArray(),
             });
             foreach (var f in fields) profile.Fields[f.Item3] = ObjectSpec.At(P + "/" + f.Item1);
@@ -646,16 +661,20 @@ namespace Player
                 new Wire(I + "/Complete/CompleteClose", I + ".OnClickCompleteWindowCloseButton"), new Wire(I + "/Failure/FailureClose", I + ".OnClickFailureWindowCloseButton"),
                 new Wire(M + "BackgroundMenu", G + ".Setup"), new Wire(G + "._bgButtonPrefab", "BackGroundButton.OnClick"),
                 new Wire(G + "/BackgroundSave", G + ".Save"), new Wire(G + "/BackgroundBack", G + ".OnClickBackButton"),
-                new Wire(M + "TransferMenu", B + ".Open"), new Wire(B + "/Input/Password", B + ".OnValueChanged"),
+                new Wire(M + "TransferMenu", B + ".Open"), new Wire(B + "/Input/Password", B + ".OnValueChanged"), new Wire(B + ".txtTransferId", null, B + "._inputFrame"),
                 new Wire(B + "/Input/PasswordOK", B + ".OnOKTouch"), new Wire(B + "/Input/InputClose", B + ".Close"),
                 new Wire(B + "/Error/ErrorClose", B + ".OnClickErrorWindowCloseButton(cancel_se)"),
                 new Wire(B + "/Complete/CompleteClose", B + ".OnClickCompleteWindowCloseButton(cancel_se)"),
                 new Wire(M + "HelpMenu", "HelpWebView.Open"), new Wire("HelpWebView/Window/HelpClose", "HelpWebView.Close"),
                 new Wire(M + "OptionMenu", "MenuOptionOpener.Open"), new Wire(M + "TitleMenu", "MenuSceneManager.GoTitle"),
-                // The titles: a title's button opens its detail, whose set button (for a title the player has) sets it.
-                new Wire("ProfileTitleWindow._titleButonPrefab", "ProfileTitleButton.OnClick"),
+                // The titles: the list (closed until opened) copies its kept button (closed) a title; a title's button opens its
+                // detail (closed until then, its texts and buttons inside it), whose set button (for a title the player has) sets it.
+                new Wire("ProfileTitleWindow._titleButonPrefab", "ProfileTitleButton.OnClick") { Inactive = true },
                 new Wire("ProfileTitleWindow._caseHaveButtons/TitleSet", "ProfileTitleWindow.OnClickTitleDetailSetButton"),
             };
+            wires.Add(new Wire("ProfileTitleWindow._titleListContent", null, "ProfileTitleWindow._titelListWindow"));
+            foreach (var part in new[] { "_titleDetailWindowImage", "_requirementText", "_rewardIconFrame", "_rewardIcon", "_rewardText", "_caseHaveButtons", "_caseNotHaveButtons" })
+                wires.Add(new Wire("ProfileTitleWindow." + part, null, "ProfileTitleWindow._titleDetailWindow"));
             // The use window's texts and images, each inside its window.
             foreach (var part in new[] { "Image", "Name", "Description" }) wires.Add(new Wire(I + "._detailWindow" + part, null, I + "._detailWindow"));
             foreach (var field in new[] { "_confirmWindowImage", "_confirmWindowTitleText", "_confirmWindowDescription", "_confirmWindowItemName",
@@ -713,9 +732,12 @@ namespace Player
                 new Wire(Normal + "rect/MissionClose", "MissionWindowOpen.HomeOpen"),
                 new Wire("BeginnerMissionWindow/MissionClose", Mission + "BeginnerWindow.SetActive(false)"),
                 new Wire("BeginnerMissionWindow/MissionClose", "MissionWindowOpen.HomeOpen"),
-                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent).
+                // The beginner missions' tile: a closed row that the window copies nine times (Element.transform.parent), its
+                // detail button opening the mission's detail (closed until then; its challenge leads to the mission's place).
                 new Wire("BeginnerMissionWindow.Element", null, "BeginnerMissionWindow/Tiles/Tile"),
                 new Wire("BeginnerMissionWindow/Tiles/Tile", null) { Inactive = true },
+                new Wire("BeginnerMissionElement.DetailButton", "BeginnerMissionElement.ShowDetail"),
+                new Wire("BeginnerMissionWindow.MissionDetailWin", null) { Inactive = true }, new Wire("MissionDetail/DetailClose", "MissionDetail.WindowClose"),
                 // An unfinished audition: go on or give up, then give up for sure or go back (closed until asked).
                 new Wire("GoToAudition", "CheckStartAudition.GoToAudition", "CheckStartAudition/CheckAudition"),
                 new Wire("GoToStopAudition", "CheckStartAudition.GoToStopAudition", "CheckStartAudition/CheckAudition"),
@@ -763,18 +785,30 @@ namespace Player
             return new ObjectSpec("IPAPWindow", "IPAPWindowController", "UnityEngine.CanvasGroup") { Fields = { ["main_win"] = ObjectSpec.At(path) } };
         }
 
-        // The stamina refill window that a start (Studio) or an act (a lesson) without enough IP copies: by an item (the
-        // first shown) or by crown stars, the shortage of stars' way to their shop, each window's close and the end window's.
+        // The stamina refill window that a start (Studio) or an act (a lesson) without enough IP copies: by an item (one of
+        // the three shown, each with its texts in its group, the groups inside the item choice) or by crown stars, the
+        // shortage of stars' way to their shop, each window's close and the end window's; each window's texts inside it.
         static IEnumerable<Wire> RefillWiring()
         {
             const string C = "IPAPWindowController";
             foreach (var b in new[] { ("IPAPItem", "OpenItemKaif", "start_win"), ("IPAPCrown", "OpenCrownKaif", "start_win"), ("IPAPCancel", "CancelStartWin", "start_win"),
-                ("IPAPItem0", "SelectItem(0)", "item_group[0]"), ("IPAPItemUse", "UseItem", "item_kaif_win"), ("IPAPCrownUse", "UseCrownKaif", "crown_kaif_win"),
+                ("IPAPItem0", "SelectItem(0)", "item_group[0]"), ("IPAPItem1", "SelectItem(1)", "item_group[1]"), ("IPAPItem2", "SelectItem(2)", "item_group[2]"),
+                ("IPAPItemUse", "UseItem", "item_kaif_win"), ("IPAPCrownUse", "UseCrownKaif", "crown_kaif_win"),
                 ("IPAPShop", "OpenShopWin", "crown_fail_win"), ("IPAPCrownFailClose", "CloseCrownFailWin", "crown_fail_win"),
                 ("IPAPCrownClose", "CloseCrownKaifWin", "crown_kaif_win"), ("IPAPItemSelectClose", "CloseItemSelectWin", "item_select_win"),
                 ("IPAPItemUseClose", "CloseItemUseWin", "item_kaif_win"), ("IPAPItemFailClose", "CloseItemFailWin", "item_fail_win"),
                 ("IPAPEnd", "CloseEndWin", "end_win") })
                 yield return new Wire(b.Item1, C + "." + b.Item2, C + "." + b.Item3);
+            foreach (var w in new[] { ("start_win", "start_win_desc"), ("end_win", "end_win_text"), ("crown_fail_win", "fail_crown_poss fail_crown_remain fail_crown_win_desc"),
+                ("crown_kaif_win", "kaif_crown_poss kaif_crown_remain kaif_crown_win_desc kaif_crown_val_name kaif_crown_val_poss kaif_crown_val_remain"),
+                ("item_kaif_win", "kaif_item_poss kaif_item_remain kaif_item_win_desc kaif_item_item_name kaif_item_val_name kaif_item_val_poss kaif_item_val_remain kaif_item_frame_img kaif_item_img") })
+                foreach (var field in w.Item2.Split(' ')) yield return new Wire(C + "." + field, null, C + "." + w.Item1);
+            for (int i = 0; i < 3; i++)
+            {
+                yield return new Wire(C + ".item_group[" + i + "]", null, C + ".item_select_win");
+                foreach (var part in new[] { "select_item_name", "select_item_desc", "select_item_poss", "select_item_frame", "select_item_img", "item_base_img" })
+                    yield return new Wire(C + "." + part + "[" + i + "]", null, C + ".item_group[" + i + "]");
+            }
         }
 
         static Wire[] StudioWiring()
@@ -919,32 +953,35 @@ namespace Player
             return wires.ToArray();
         }
 
-        // Menu's exchange shop with its own windows: the purchase and its completion (inside the purchase object, closed
-        // until the code opens them), a product's detail.
+        // Menu's exchange shop, closed until its opener opens it, with its own windows: the purchase and its completion
+        // (inside the purchase object, closed until the code opens them), a product's detail.
         static ObjectSpec ExchangeShop()
         {
             const string I = "ItemShopManager/";
             return new ObjectSpec("ItemShopManager", "ItemShopManager")
             {
+                Active = false,
                 Fields = { ["_purchaseWindow"] = ObjectSpec.At(I + "_purchaseObject/Purchase"), ["_purchaseCompleteWindow"] = ObjectSpec.At(I + "_purchaseObject/Complete"),
                     ["_infoWindow"] = ObjectSpec.At(I + "Info") },
                 Children = new[] { new ObjectSpec("_purchaseObject") { Children = new[] { Window("Purchase"), Window("Complete") } }, Window("Info") },
             };
         }
 
-        // Menu's exchange shop: its opener, a tab a shop, a product's purchase (the product prefab is kept closed), the
-        // purchase window's OK, the completion window's close.
+        // Menu's exchange shop: its opener (on the menu's page), a tab a shop, a product's purchase (the product prefab is
+        // kept closed), the purchase window's texts, icons and OK inside it, the completion window's close.
         static Wire[] ExchangeShopWiring()
         {
             const string I = "ItemShopManager";
             return new[]
             {
-                new Wire("ExchangeShopButton", I + ".OpenWindow"),
+                new Wire("MenuSceneManager/ExchangeShopButton", I + ".OpenWindow"),
                 new Wire(I + "._shopItemPrefab", null, I + "/Prefabs"), new Wire(I + "/Prefabs", null) { Inactive = true },
                 new Wire("ShopItem._purchaseButton", "ShopItem.OnClickPurchaseButton"),
-                new Wire(I + "._purchaseWindowOKButton", I + ".OnClickPurchaseOKButton"), new Wire(I + "._purchaseObject", null) { Inactive = true },
+                new Wire(I + "._purchaseWindowOKButton", I + ".OnClickPurchaseOKButton", I + "._purchaseWindow"), new Wire(I + "._purchaseObject", null) { Inactive = true },
                 new Wire("CompleteClose", I + ".OnClickCompleteWindowCloseButton", I + "._purchaseCompleteWindow"),
-            }.Concat(Enumerable.Range(0, 3).Select(i => new Wire(I + "._shopTabButton[" + i + "]", I + ".OnClickShopTabButton(" + i + ")"))).ToArray();
+            }.Concat(Enumerable.Range(0, 3).Select(i => new Wire(I + "._shopTabButton[" + i + "]", I + ".OnClickShopTabButton(" + i + ")")))
+                .Concat("Icon IconFrame ProductName ProductName2 ProductNum MoneyName MoneyNum SelectedNum".Split(' ')
+                    .Select(p => new Wire(I + "._purchaseWindow" + p, null, I + "._purchaseWindow"))).ToArray();
         }
 
         static Wire[] AuditionWiring()

@@ -225,6 +225,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ABeginnerMissionsDetailOpensFromItsTileAndItsChallengeLeadsToItsScene()
+        {
+            AtHome();
+            Tap("MissionButton");
+            Launcher.Wait(3f);
+            Assert.DoesNotContain("button ChallengeButton", Launcher.Look());   // the detail closed until a tile opens it
+            Tap(Before("DetailButton", "text MissionTitle: ストーリーを1話読む"));
+            Launcher.Wait(2f);
+            Assert.Contains("text Detail: ストーリーを1話読む", Launcher.Look());
+            Tap("ChallengeButton");
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "Story", 30f), "at " + Launcher.SceneName);
+        }
+
+        [Fact]
         public void AMissionsRewardIsReceivedAndAnotherMissionsChallengeLeadsToItsScene()
         {
             AtHome();
@@ -365,6 +379,15 @@ namespace Tests
             Tap("LowEndToggle");
             Tap("OptionClose");
             Assert.Equal(1, PlayerPrefs.GetInt("low_end"));
+        }
+
+        [Fact]
+        public void MenusFirstScreenHoldsTheExchangeShopAndItsPurchaseWindowClosed()
+        {
+            AtMenu();
+            Assert.Contains("button ExchangeShopButton", Launcher.Look());
+            Assert.DoesNotContain("button _shopTabButton0", Launcher.Look());
+            Assert.DoesNotContain("button _purchaseWindowOKButton", Launcher.Look());
         }
 
         [Fact]
