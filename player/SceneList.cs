@@ -381,18 +381,19 @@ namespace Player
         }
 
         // The card list where its code looks first ("Canvas/SafeArea/CardList/..."): the list, the unit editor, the order
-        // button and the sort window (a button a sort type and a box a narrow condition, each with its number), and what
-        // the scene holds beside them.
+        // button and the sort window (closed until opened: a button a sort type and a box a narrow condition, each with its
+        // number), and what the scene holds beside them.
         static ObjectSpec CardListCanvas(ObjectSpec unitEditor, params ObjectSpec[] beside) { return CardListCanvas(unitEditor, new ObjectSpec[0], beside); }
 
         static ObjectSpec CardListCanvas(ObjectSpec unitEditor, ObjectSpec[] inList, params ObjectSpec[] beside)
         {
-            const string window = "Canvas/SafeArea/CardList/SortWindow/";
+            const string window = "Canvas/SafeArea/CardList/SortWindow/Sort/";
             var sort = new ObjectSpec("SortWindow", "SortButtonDirector")
             {
-                Children = Enumerable.Range(0, 15).Select(i => new ObjectSpec("Sort" + i, "SortButton") { Fields = { ["thisID"] = i } })
-                    .Concat(Enumerable.Range(0, 15).Select(i => new ObjectSpec("Narrow" + i, "NarrowCheckbox") { Fields = { ["boxID"] = i } })).ToArray(),
+                Children = new[] { Closed(new ObjectSpec("Sort") { Children = Enumerable.Range(0, 15).Select(i => new ObjectSpec("Sort" + i, "SortButton") { Fields = { ["thisID"] = i } })
+                    .Concat(Enumerable.Range(0, 15).Select(i => new ObjectSpec("Narrow" + i, "NarrowCheckbox") { Fields = { ["boxID"] = i } })).ToArray() }) },
             };
+            sort.Fields["Sort"] = ObjectSpec.At("Canvas/SafeArea/CardList/SortWindow/Sort");
             sort.Fields["_SortButtons"] = Enumerable.Range(0, 15).Select(i => ObjectSpec.At(window + "Sort" + i)).ToArray();
             sort.Fields["_NarrowCheckboxes"] = Enumerable.Range(0, 15).Select(i => ObjectSpec.At(window + "Narrow" + i)).ToArray();
             var cardList = new ObjectSpec("CardList") { Children = new[] { ObjectSpec.Of("CardListDirector"), unitEditor, ObjectSpec.Of("OrderButton"), sort }.Concat(inList).ToArray() };
@@ -418,11 +419,13 @@ namespace Player
         }
 
         // Studio: its manager with the rank header and the producer race deck, the event top, its sounds, and the unit
-        // editor of the party change (not the dorm's) with its select-all button.
+        // editor of the party change (not the dorm's) with its select-all button, which opens the card list to choose
+        // from (closed until then).
         static ObjectSpec[] StudioScene()
         {
             var selectAll = ObjectSpec.Of("StudioUnitSelectButton");
             selectAll.Fields["SelectAllOKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
+            selectAll.Fields["appear"] = new[] { ObjectSpec.At("Canvas/SafeArea/CardList/List") };
             return new[]
             {
                 // The producer race deck reads the rank header's stamina from its own object, as the manager does. The
@@ -438,7 +441,7 @@ namespace Player
                         ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow"), ["PuReButton"] = ObjectSpec.At("StudioAPIController/PuReButton") },
                 },
                 ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
-                CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), selectAll), Footer(),
+                CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), new[] { Hidden("List") }, selectAll), Footer(),
             };
         }
 
@@ -756,7 +759,10 @@ namespace Player
             return wires.ToArray();
         }
 
-        // Studio: a studio's and a stage's buttons and the start; the party change (select all, OK, clear, the name and its edit button).
+        // Studio: a studio's and a stage's buttons and the start (in the stage's detail, closed until StageDetailSet opens it);
+        // the event top and the producer race deck, closed until ToeventTop and ToPuReDeck open them; the party change (the
+        // deck, closed until a stage's detail or the race deck opens it, with select all, auto, the unit cards, the name and
+        // its edit button; the card list that select all opens, with OK, clear, sort and order), a card's detail (closed).
         // The stamina refill window at its path: the window is its own fading group (a lesson waits until it is closed).
         static ObjectSpec RefillWindow(string path)
         {
@@ -782,14 +788,16 @@ namespace Player
             const string S = "StudioAPIController", U = "UnitEditor";
             var wires = new List<Wire>();
             for (int i = 0; i < 6; i++) wires.Add(new Wire("Studio" + (i + 1), S + ".G1PlayingConfirm(" + i + ")", S + ".StudioList"));
-            // A stage's row (closed until its studio's stages open it) holds its detail button.
+            // A stage's row (closed until its studio's stages open it) holds its detail button, which opens the party's deck too.
             for (int i = 0; i < 4; i++)
             {
                 var row = S + ".EtudeList1/Main/ScrollView/Viewport/Content/Stage" + (i + 1);
                 wires.Add(new Wire("Stage" + (i + 1) + "Detail", S + ".StageDetailOnclick(" + i + ")", row));
+                wires.Add(new Wire(row + "/Stage" + (i + 1) + "Detail", "PuReDeckController.Deck.SetActive(true)"));
                 wires.Add(new Wire(row, null) { Inactive = true });
             }
-            wires.Add(new Wire(S + ".G1StartBtn", S + ".G1Start"));
+            wires.Add(new Wire(S + ".G1StartBtn", S + ".G1Start", S + ".EtudeList2"));
+            wires.Add(new Wire(S + ".EtudeList2", null) { Inactive = true });
             // A lesson left unfinished: the place's popup resumes it or gives it up (the give-up's confirmation, then the act
             // drops that it keeps, then the end); each closed until opened.
             const string P = S + ".Popup/";
@@ -810,24 +818,39 @@ namespace Player
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
             wires.Add(new Wire("ToStoryscene", "EventController.ToStoryscene", S + ".EventGameobject"));
             wires.Add(new Wire("ToMenuscene", "EventController.ToMenuscene", S + ".EventGameobject"));
+            // The event top's rank, points, next story and deadline (the top's and the ranking's), and the bars its lists copy.
+            foreach (var part in new[] { "AchievementBar", "TotalPointBar", "MyRankBar", "Top50Bar", "DeadLine" }) wires.Add(new Wire("EventController." + part, null, S + ".EventGameobject"));
+            foreach (var part in new[] { "NowRank", "TotalNumber", "StoryNo", "NextRequire", "DeadLine", "NowRank", "TotalNumber" }) wires.Add(new Wire("EventController/" + part, null, S + ".EventGameobject"));
+            wires.Add(new Wire(S + ".EventGameobject", null) { Inactive = true });
+            const string R = "PuReDeckController.PuReobj";
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
-            wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart"));
-            for (int i = 0; i < 5; i++) wires.Add(new Wire("PuReDeckController.RateButton[" + i + "]", "PuReDeckController.SetRate(" + (i + 1) + ")"));
+            wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart", R));
+            for (int i = 0; i < 5; i++) wires.Add(new Wire("PuReDeckController.RateButton[" + i + "]", "PuReDeckController.SetRate(" + (i + 1) + ")", R));
+            wires.Add(new Wire("PuReDeckController.PuReStopButton", null, R)); wires.Add(new Wire("PuReDeckController.StopPopButton", null, R));
+            wires.Add(new Wire(R, null) { Inactive = true });
             wires.AddRange(RefillWiring());
-            wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick"));
-            wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
-            wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
-            wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit"));
-            wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)"));
-            return wires.Concat(SortWiring()).ToArray();
+            const string D = "PuReDeckController.Deck", L = "Canvas/SafeArea/CardList/List";
+            wires.Add(new Wire(U + ".selectAllButton", "StudioUnitSelectButton.onClick", D));
+            wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick", L));
+            wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick", L));
+            wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit", D));
+            wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)", D));
+            wires.Add(new Wire(U + ".autoButton", null, D));
+            for (int i = 0; i < 55; i++) wires.Add(new Wire(U + "._UnitCards[" + i + "]", null, D));
+            wires.Add(new Wire("CardListDirector.Content", null, L)); wires.Add(new Wire("CardListDirector.PossessNumText", null, L));
+            foreach (var total in new[] { "VoiceText", "ActText", "SenseText", "TotalText" }) wires.Add(new Wire("CardListDirector." + total, null, D));   // the unit's totals
+            wires.Add(new Wire(D, null, S + ".Popup") { Inactive = true });   // the deck popup (StageDetailSet lays it out, PuReOver closes it)
+            foreach (var part in new[] { "LockButton", "VoiceButton", "PridesText" }) wires.Add(new Wire("CardDetailManager." + part, null, "CardDetailManager.CardDetail"));
+            wires.Add(new Wire("CardDetailManager.CardDetail", null) { Inactive = true });
+            return wires.Concat(SortWiring(L)).ToArray();
         }
 
         // NewDorm: the top's buttons (each opens its screen and shows the card list for it; the unit screen's reads the
-        // units' names); the card detail (lock, close, an off-record story with voice), closed until a card is shown; the
-        // lesson (confirm, start; the partners' and the notes' tabs, a note's plus and max), the voice lesson (confirm,
-        // start), the retake (confirm, start), the alerts' check boxes of both, the gift (an item, start), the dorm
-        // expansion (open, ten more, expand; its windows closed until it opens one); the unit screen's select-all, OK,
-        // clear, name and the name's edit button; the sort window.
+        // units' names); the card detail (lock, voice, close, an off-record story with voice), closed until a card is shown;
+        // the lesson (confirm, start; the partners' and the notes' tabs, a note's plus and max), the voice lesson (confirm,
+        // start, which closes the confirm), the retake (confirm, start), the alerts' check boxes of both, the gift (an item,
+        // start), the dorm expansion (open, ten more, expand; its windows closed until it opens one); the unit screen's
+        // select-all, auto, OK, clear (in the select-all frame), name and the name's edit button; the sort window.
         static Wire[] DormWiring()
         {
             const string area = "Canvas/SafeArea/", C = "CardDetailManager", L = "LessonManager", V = "CVLessonManager", R = "RetakeManager";
@@ -843,6 +866,8 @@ namespace Player
             wires.Add(new Wire("CloseDetail", C + ".CloseDetailWindow", C + ".CardDetail"));
             wires.Add(new Wire(C + ".OffrecoButtons[0]", C + ".OnClickOffrecoButton(0)", C + ".CardDetail"));
             wires.Add(new Wire("OffrecoWithVoice", C + ".StartOffrecoStory(1)", C + ".CardDetail"));
+            wires.Add(new Wire(C + ".VoiceButton", null, C + ".CardDetail"));
+            wires.Add(new Wire(C + ".PridesText", null, C + ".CardDetail"));
             wires.Add(new Wire(C + ".CardDetail", null) { Inactive = true });
             wires.Add(new Wire(L + ".OKButton", L + ".LessonButtonOnClick"));
             wires.Add(new Wire(L + ".LessonButton", L + ".AlertOKButtonOnClick"));
@@ -855,6 +880,7 @@ namespace Player
             }
             wires.Add(new Wire(V + ".OKButton", V + ".EndSelect"));
             wires.Add(new Wire("CVLessonStart", V + ".StartCVLesson", "ImageChange.CVLessonConfirm"));
+            wires.Add(new Wire("ImageChange.CVLessonConfirm/CVLessonStart", "ImageChange.CVLessonConfirm.SetActive(false)"));
             wires.Add(new Wire("ImageChange.CVLessonConfirm", null) { Inactive = true });
             wires.Add(new Wire(R + ".OKButton", R + ".RetakeButtonOnClick"));
             wires.Add(new Wire(R + ".RetakeButton", R + ".RetakeConfirmButtonOnClick"));
@@ -866,26 +892,29 @@ namespace Player
             wires.Add(new Wire("ExpandPlus", E + ".Plus", E + ".ExpansionWindows[2]"));
             wires.Add(new Wire("ExpandOK", E + ".Expand", E + ".ExpansionWindows[2]"));
             for (int i = 0; i < 3; i++) wires.Add(new Wire(E + ".ExpansionWindows[" + i + "]", null) { Inactive = true });
-            wires.Add(new Wire(U + ".selectAllButton", "UnitSelectButton.OnClick"));
+            wires.Add(new Wire(U + ".selectAllButton", "UnitSelectButton.OnClick", area + "Unit"));
+            wires.Add(new Wire(U + ".autoButton", null, area + "Unit"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
-            wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick"));
+            wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick", area + "Unit/SelectFrame"));
             wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit", area + "Unit"));
             wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)", area + "Unit"));
             return wires.Concat(SortWiring()).ToArray();
         }
 
-        // The card list's tiles (a tile's selection number inside its selection frame), its sort window (open, a sort
-        // type, a narrow box, confirm, cancel) and order button.
-        static IEnumerable<Wire> SortWiring()
+        // The card list's tiles (a tile's selection number inside its selection frame), its sort window (open, which shows
+        // it; a sort type, a narrow box, confirm, cancel, inside it) and order button; the open and order buttons inside the
+        // list (path) where the scene gives one.
+        static IEnumerable<Wire> SortWiring(string list = null)
         {
-            const string D = "SortButtonDirector", window = "Canvas/SafeArea/CardList/SortWindow/";
+            const string D = "SortButtonDirector", window = "Canvas/SafeArea/CardList/SortWindow/Sort/";
             yield return new Wire("ListCard.selectNumText", null, "ListCard.SelectFrame");
-            yield return new Wire("SortOpen", D + ".SortWindowOpen");
+            yield return new Wire("SortOpen", D + ".SortWindowOpen", list);
+            yield return new Wire((list ?? D) + "/SortOpen", D + ".Sort.SetActive(true)");
             for (int i = 0; i < 15; i++) yield return new Wire(window + "Sort" + i, "SortButton.OnClick");
             for (int i = 0; i < 15; i++) yield return new Wire(window + "Narrow" + i, "NarrowCheckbox.Onclick");
-            yield return new Wire("SortOK", D + ".ChangeSort");
-            yield return new Wire("SortCancel", D + ".SortCansel");
-            yield return new Wire("Canvas/SafeArea/CardList/OrderButton", "OrderButton.OnClick");
+            yield return new Wire("SortOK", D + ".ChangeSort", D + ".Sort");
+            yield return new Wire("SortCancel", D + ".SortCansel", D + ".Sort");
+            yield return new Wire("Canvas/SafeArea/CardList/OrderButton", "OrderButton.OnClick", list);
         }
 
         // The crown star shop's age buttons (0 closes, 1 under 15, 2 from 16 to 19, 3 the rest): each tells its id first.

@@ -61,10 +61,31 @@ namespace Tests
             var user = UserIn("Studio");
 
             Assert.Equal(user.Cards.Keys.OrderBy(u => u), List.UIDini);
-            Assert.Contains("text PossessNumText: 7/50", Lines("PossessNumText"));
             Assert.Equal(new[] { 3, 4, 5, 6, 7 }, UnityEngine.Object.FindObjectOfType<UnitEditor>().UnitMemberCardUID.Take(5));
             Assert.Equal(1, SingletonMonoBehaviour<AuditionDataManager>.Instance.GetG2ReadyAPIFlag());
+            OpenDeck();
+            Tap("selectAllButton");
+            Assert.Contains("text PossessNumText: 7/50", Lines("PossessNumText"));
             Assert.Equal(7, Lines("button ListCard").Length);
+        }
+
+        // Studio's first screen is its places, auditions and event: the party's deck and card list, the sort window, a
+        // card's detail, the stage's start, the race deck and the event top are closed until opened.
+        [Fact]
+        public void StudiosFirstScreenHoldsItsWindowsClosed()
+        {
+            UserIn("Studio");
+            Assert.True(Shows("button Studio1") && Shows("button Audition1") && Shows("button EventTop"));
+            foreach (var part in new[] { "field UnitNameInput", "button selectAllButton", "button ListCard", "button Sort0", "button SortOK", "button LockButton",
+                "button VoiceButton", "button G1StartBtn", "button PuReStartButton", "button RateButton0", "button EventRanking", "text NowRank" })
+                Assert.Empty(Lines(part));
+        }
+
+        // The party's deck, which a stage's detail opens.
+        static void OpenDeck()
+        {
+            Tap("Studio1");
+            Tap("Stage1Detail");
         }
 
         // Studio again from its footer.
@@ -187,6 +208,7 @@ namespace Tests
         {
             var user = UserIn("Studio");
             var party = user.Parties.First(p => p.Type == 1 && p.No == 1);
+            OpenDeck();
             Tap("selectAllButton");
             Tap("ClearButton");
             Assert.Empty(Lines("selectNumText"));    // the cleared tiles show no number
@@ -221,7 +243,8 @@ namespace Tests
             Assert.Equal(3, SingletonMonoBehaviour<TotalDataManager>.Instance.TakeData.TakeInt("ItemInfo", "PossessionCount", "20001"));
             Assert.Contains(UnityEngine.Object.FindObjectOfType<UnitEditor>().topCharaCID, new[] { 1001, 1002, 1003, 1004, 1005 });
             // The detail, the voice lesson's confirmation and the expansion's windows are closed until opened.
-            foreach (var button in new[] { "LockButton", "CloseDetail", "CVLessonStart", "ExpandPlus", "ExpandOK" }) Assert.Empty(Lines("button " + button));
+            foreach (var button in new[] { "LockButton", "VoiceButton", "CloseDetail", "CVLessonStart", "ExpandPlus", "ExpandOK", "Sort0", "SortOK", "selectAllButton" })
+                Assert.Empty(Lines("button " + button));
         }
 
         // A unit's name: read as the unit screen opens, kept when its cards change, typed in the dorm; in Studio the
@@ -247,6 +270,7 @@ namespace Tests
 
             Tap("StudioButton");
             Launcher.Wait(4);
+            OpenDeck();
             Assert.Contains("field UnitNameInput: 寮のユニット", Lines("UnitNameInput"));
             Type("UnitNameInput", "新ユニット");
             Tap("inputButton");
@@ -348,6 +372,7 @@ namespace Tests
             Launcher.Wait(1);
             Tap("CVLessonStart");
             Launcher.Wait(3);
+            Assert.Empty(Lines("button CVLessonStart"));   // the confirm closes as the lesson starts
 
             Assert.Equal(1, user.Cards[9].CvLessons);
             Assert.Equal(2, user.Items[10011]);
@@ -431,6 +456,7 @@ namespace Tests
         {
             var user = UserIn("Studio");
             var party = user.Parties.First(p => p.Type == 1 && p.No == 1);
+            OpenDeck();
             Tap("selectAllButton");
             Tap("ClearButton");
             Tap("OKButton");
@@ -454,6 +480,10 @@ namespace Tests
         public void TheSortIsKeptInPlayerPrefsAndTheNarrowingWhileTheGameRuns()
         {
             UserIn("Studio");
+            OpenDeck();
+            Tap("selectAllButton");
+            Tap("OKButton");           // the unit's five again: the list is the unit editor's (screen 4)
+            Launcher.Wait(1);
             Tap("SortOpen");
             Tap("Sort1");
             Tap("Narrow0");
