@@ -960,6 +960,13 @@ namespace Player
                 // The result's two pages each wait for a tap.
                 new Wire(R + ".skipBtn_Member", R + ".set_skip_Member(true)") { Inactive = true },
                 new Wire(R + ".skipBtn_Result2", R + ".set_skip_Result2(true)") { Inactive = true },
+                // The result's pages (the pieces gained and the drops, whose row is a closed template that the page copies; the
+                // win streak, the unit and class points), closed until their turn, and each match's totals, closed until the
+                // parameters gather into them: each with its texts.
+                new Wire(R + ".pnlResult1", null) { Inactive = true }, new Wire(R + ".pnlResult2", null) { Inactive = true },
+                new Wire(R + ".dropItemPrefab", null, R + ".pnlResult1") { Inactive = true }, new Wire(R + ".txtSeriesCount", null, R + ".seriesCountObj"),
+                new Wire(B + ".ourTotalTxt", null, B + ".ourTotalParent"), new Wire(B + ".rivTotalTxt", null, B + ".rivTotalParent"),
+                new Wire(B + ".ourTotalParent", null) { Inactive = true }, new Wire(B + ".rivTotalParent", null) { Inactive = true },
                 // The option window: its arrow opens the panel, whose own arrow closes it.
                 new Wire("AuditionOptionWindow.dispChangeBtn", "AuditionOptionWindow.OnArrowBtnTap"),
                 new Wire("closeArrow", "AuditionOptionWindow.OnArrowBtnTap", "AuditionOptionWindow.mainWindow"),
@@ -971,7 +978,9 @@ namespace Player
                 new Wire(M + ".skillWindow", null) { Inactive = true }, new Wire(M + ".friendWindow", null) { Inactive = true },
                 new Wire(M + ".winOrLoseWindow", null) { Inactive = true }, new Wire(M + ".windowPerfect", null) { Inactive = true },
                 new Wire(M + ".windowResult", null) { Inactive = true },
-            };
+            }.Concat(new[] { "txtUserRank", "txtObtainPiece", "txtGetPiece" }.Select(t => new Wire(R + "." + t, null, R + ".pnlResult1")))
+                .Concat(new[] { "seriesCountObj", "txtUnitRank", "txtUnitExp", "txtUpUnitExp", "txtClassExp", "txtUpClassExp" }
+                .Select(t => new Wire(R + "." + t, null, R + ".pnlResult2"))).ToArray();
         }
 
         static Wire[] TitleWiring()
