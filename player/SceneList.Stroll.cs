@@ -98,7 +98,8 @@ namespace Player
         // Improvisation, in a canvas drawn by a camera (the windows' moves read its view): the lesson's manager, its card
         // table, its characters and its result window (found as singletons, so in the scene from the start; its pages, the
         // MVP and the footer windows of their own, closed until the result opens them); the adlib chance's window and its
-        // confirmation (cancel and OK, whose OK the manager's auto mode taps).
+        // confirmation (cancel and OK, whose OK the manager's auto mode taps); the won chance's popup, closed until the chance
+        // is won, whose OK is the manager's success OK.
         static ObjectSpec[] ImproScene()
         {
             const string confirm = "Canvas/ACConfirmation/";
@@ -108,20 +109,29 @@ namespace Player
             manager.Fields["btnAcConfirmOK"] = ObjectSpec.At(confirm + "OK");
             manager.Fields["m_pure"] = ObjectSpec.At("Canvas/Prefabs/m_pure");
             manager.Fields["autoChoiceWait"] = 2f;   // auto mode's pause before it confirms the picked situation, and after
+            const string success = "Canvas/ImproSceneManager/_SuccessADPopup", successOK = success + "/_activeButtons0";
+            manager.Fields["_SuccessADPopup"] = ObjectSpec.At(success);
+            manager.Fields["btnAcSuccessOK"] = ObjectSpec.At(successOK);
+            var popup = new ObjectSpec("_SuccessADPopup", "ImproSuccessConfirmation") { Children = new[] { new ObjectSpec("_activeButtons0", "UnityEngine.UI.Button") } };
+            popup.Fields["_activeButtons"] = new[] { ObjectSpec.At(successOK) };
+            manager.Children = new[] { popup };
             var confirmation = UIChild("ACConfirmation", "ImproACConfirmation");
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
             confirmation.Children = new[] { Obj("Cancel", "UnityEngine.UI.Button"), Obj("OK", "UnityEngine.UI.Button") };
             // What the manager copies, kept under an inactive holder (a race's offer, copied when one occurs in an event's lesson,
-            // the stamina refill window, copied when an act finds too little IP, and the rank-up window, when an act ranks up).
+            // the stamina refill window, copied when an act finds too little IP, and the rank-up window, when an act ranks up),
+            // and what the result window copies (a reward's popup).
             manager.Fields["ipap_lack_win_prefab"] = ObjectSpec.At("Canvas/Prefabs/IPAPWindow");
             manager.Fields["rankUpWinEffect"] = ObjectSpec.At("Canvas/Prefabs/rankUpWinEffect");
             var prefabs = new ObjectSpec("Prefabs")
             {
                 Active = false,
-                Children = new[] { new ObjectSpec("m_pure", "PureImpro"), RefillWindow("Canvas/Prefabs/IPAPWindow"), new ObjectSpec("rankUpWinEffect", "Effect.RankUpWinEffect") },
+                Children = new[] { RaceOffer("Canvas/Prefabs/m_pure"), RefillWindow("Canvas/Prefabs/IPAPWindow"), new ObjectSpec("rankUpWinEffect", "Effect.RankUpWinEffect"),
+                    new ObjectSpec("m_missionPopUp", "popupMission") },
             };
             var result = ObjectSpec.Of("ImproResultWindow");
+            result.Fields["m_missionPopUp"] = ObjectSpec.At("Canvas/Prefabs/m_missionPopUp");
             var pages = new[] { "commonWindow", "result1_Window", "result2_Window", "mvpChara", "sceneBtns" };
             foreach (var page in pages) result.Fields[page] = ObjectSpec.At("Canvas/ImproResultWindow/" + page);
             result.Children = pages.Select(page => UIChild(page)).ToArray();
@@ -137,6 +147,17 @@ namespace Player
             };
         }
 
+        // A race's offer that a scene copies (path: where it is held): its cancel's confirmation popup, which the scene holds
+        // scaled to nothing until the cancel scales it up.
+        static ObjectSpec RaceOffer(string path)
+        {
+            return new ObjectSpec(path.Substring(path.LastIndexOf('/') + 1), "PureImpro")
+            {
+                Fields = { ["m_popUp"] = ObjectSpec.At(path + "/m_popUp") },
+                Children = new[] { new ObjectSpec("m_popUp") { Fields = { ["localScale"] = UnityEngine.Vector3.zero } } },
+            };
+        }
+
         // A window that a S3UIChild opens (shows) and closes (hides), closed until opened.
         static ObjectSpec UIChild(string name, params string[] components)
         {
@@ -148,9 +169,9 @@ namespace Player
         }
 
         // Improvisation: a situation (the icons are copies of the template), the auto button, the menu (open, close, and
-        // back to Studio), the adlib chance (normal, crystal, none; the confirmation's cancel and OK), the rank-up window
-        // (a tap closes it; its reward's and story's popups, closed until it opens them, close), the result's footer
-        // (retry, Studio).
+        // back to Studio), the adlib chance (normal, crystal, none, with their rate and costs in its window; the
+        // confirmation's cancel and OK), the rank-up window (a tap closes it; its reward's and story's popups, closed until
+        // it opens them, close), the result's footer (retry, Studio), the race offer's cancel popup (its OK and cancel in it).
         static Wire[] ImproWiring()
         {
             const string M = "ImproSceneManager", R = "Effect.RankUpWinEffect";
@@ -171,12 +192,19 @@ namespace Player
                 new Wire("MenuStudio", M + ".GoScene_Home", M + ".menuWindow"),
                 new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
                 new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),
-            }.Concat(RefillWiring()).ToArray();
+            }.Concat(new[] { "_ADSuccessRateText", "_ADChallengeCostAmount", "_ADChallengeCrystalCount" }.Select(text => new Wire(M + "." + text, null, M + ".ACWindow")))
+                .Concat(RaceOfferWiring()).Concat(RefillWiring()).ToArray();
+        }
+
+        // A race offer's cancel popup: its OK and cancel inside it.
+        static Wire[] RaceOfferWiring()
+        {
+            return new[] { new Wire("PureImpro.m_popupOK", null, "PureImpro.m_popUp"), new Wire("PureImpro.m_popupCancel[0]", null, "PureImpro.m_popUp") };
         }
 
         // Recording: the show's controller and its five guests; the success and failure banners, the result window (its
         // texts' holder) and the failure's popup, which the scene holds scaled to nothing until the show's end scales them up;
-        // the next race's offer that it copies, under an inactive holder.
+        // the next race's offer and a reward's popup that it copies, under an inactive holder.
         static ObjectSpec[] RecordingScene()
         {
             var show = ObjectSpec.Of("PuReController");
@@ -185,15 +213,17 @@ namespace Player
             show.Fields["m_resultClass"] = ObjectSpec.At("PuReController/m_resultWindow");
             show.Fields["m_guests"] = Enumerable.Range(0, 5).Select(i => (object)ObjectSpec.At("PuReController/Guest" + i)).ToArray();
             show.Fields["m_pureImpro"] = ObjectSpec.At("PuReController/Prefabs/m_pureImpro");
+            show.Fields["m_missionPopUp"] = ObjectSpec.At("PuReController/Prefabs/m_missionPopUp");
             show.Children = closed.Select(name => new ObjectSpec(name, name == "m_resultWindow" ? new[] { "PuReResult" } : new string[0])
             {
                 Fields = { ["localScale"] = UnityEngine.Vector3.zero },
             }).Concat(Enumerable.Range(0, 5).Select(i => new ObjectSpec("Guest" + i, "PuReGuest")))
-                .Concat(new[] { new ObjectSpec("Prefabs") { Active = false, Children = new[] { new ObjectSpec("m_pureImpro", "PureImpro") } } }).ToArray();
+                .Concat(new[] { new ObjectSpec("Prefabs") { Active = false, Children = new[] { RaceOffer("PuReController/Prefabs/m_pureImpro"), new ObjectSpec("m_missionPopUp", "popupMission") } } }).ToArray();
             return new[] { show };
         }
 
-        // Recording: the good and bad stamps, the menu (pause, skip), the failure's popup (back to the deck, or back).
+        // Recording: the good and bad stamps, the menu (pause, skip), the failure's popup (back to the deck, or back), the next
+        // race offer's cancel popup.
         static Wire[] RecordingWiring()
         {
             const string P = "PuReController";
@@ -202,7 +232,7 @@ namespace Player
                 new Wire(P + ".m_goodButton", P + ".AddGoodPoint"), new Wire(P + ".m_badButton", P + ".AddBadPoint"),
                 new Wire("ShowMenu", P + ".Menu"), new Wire(P + ".m_pause", P + ".Pause"), new Wire(P + ".m_skip", P + ".Skip"),
                 new Wire("ToDeck", P + ".FailPopUp(true)", P + ".m_failPopUp"), new Wire("Back", P + ".FailPopUp(false)", P + ".m_failPopUp"),
-            };
+            }.Concat(RaceOfferWiring()).ToArray();
         }
     }
 }

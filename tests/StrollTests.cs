@@ -258,6 +258,16 @@ namespace Tests
             Assert.Contains("remainingCount: 5", Launcher.Look());
         }
 
+        [Fact]
+        public void TheLessonsFirstScreenHoldsTheWonChancesAndTheRewardsPopupsClosed()
+        {
+            InLesson(99);
+            var screen = Launcher.Look();
+            Assert.Contains("button prefab_situ(Clone)", screen);
+            Assert.DoesNotContain("btnAcSuccessOK", screen);
+            Assert.DoesNotContain("m_activeButtons0", screen);
+        }
+
         // The adlib chance that an act made occur, taken: its button, then the confirmation's OK (g1LuckyAPI).
         static void Challenge(string button)
         {
@@ -639,7 +649,7 @@ namespace Tests
             Assert.Equal(150, p.TotalEventPoint);
             Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total: 150 個"), 120));
             Launcher.Wait(10);
-            Tap("m_activeButtons0#1");   // the reward's popup
+            Tap("m_missionPopUp(Clone)/m_activeButtons0");   // the reward's popup
             Launcher.Wait(3);
             Launcher.TapScreen();
             Launcher.Wait(15);
