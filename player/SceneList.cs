@@ -951,10 +951,14 @@ namespace Player
             yield return new Wire("Canvas/SafeArea/CardList/OrderButton", "OrderButton.OnClick", list);
         }
 
-        // The crown star shop's age buttons (0 closes, 1 under 15, 2 from 16 to 19, 3 the rest): each tells its id first.
+        // The crown star shop's age buttons (0 closes, 1 under 15, 2 from 16 to 19, 3 the rest): each tells its id first;
+        // the close closes the shop (ShopManager.Close). The shop's curtain, with the player's stars on it, is closed until
+        // the shop opens it.
         static Wire[] ShopWiring()
         {
-            return Enumerable.Range(0, 4).Select(i => new Wire("StoreAgeConfirmation._activeButtons[" + i + "]", "StoreAgeConfirmation.SetID(" + i + ")")).ToArray();
+            return Enumerable.Range(0, 4).Select(i => new Wire("StoreAgeConfirmation._activeButtons[" + i + "]", "StoreAgeConfirmation.SetID(" + i + ")"))
+                .Concat(new[] { new Wire("StoreAgeConfirmation._activeButtons[0]", "ShopManager.Close"), new Wire("ShopManager.curtain", null) { Inactive = true },
+                    new Wire("ShopManager.free_crown_view", null, "ShopManager.curtain"), new Wire("ShopManager.paid_crown_view", null, "ShopManager.curtain") }).ToArray();
         }
 
         static Wire[] ScoutWiring()
