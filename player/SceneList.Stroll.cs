@@ -10,10 +10,10 @@ namespace Player
     public static partial class SceneList
     {
         // Stroll: the manager on the root "Canvas" (the card list's walk tiles find it there) with its rank header; the
-        // prepare screen (the footer, the pair with its two character buttons, the stage detail with the start) and the
-        // card list; the walk, closed until a walk runs: its page (WalkController, whose rank refresh is the Canvas's,
-        // two levels up), the walk's main page and the result page, which the manager fills as well. Beside it the
-        // background's mover, the sounds and the characters' moves.
+        // prepare screen (the footer, the pair with its two character buttons and its OK, off until a card of the list is
+        // chosen, the stage detail with the start) and the card list; the walk, closed until a walk runs: its page
+        // (WalkController, whose rank refresh is the Canvas's, two levels up), the walk's main page and the result page,
+        // which the manager fills as well. Beside it the background's mover, the sounds and the characters' moves.
         static ObjectSpec[] StrollScene()
         {
             const string walkGame = "Canvas/WalkGame/";
@@ -26,11 +26,13 @@ namespace Player
             canvas.Fields["StageDetail"] = ObjectSpec.At("Canvas/WalkGamePrepare/StageDetail");
             canvas.Fields["Chara1Button"] = ObjectSpec.At("Canvas/WalkGamePrepare/Pair/Chara1Button");
             canvas.Fields["Chara2Button"] = ObjectSpec.At("Canvas/WalkGamePrepare/Pair/Chara2Button");
+            canvas.Fields["OKButton"] = ObjectSpec.At("Canvas/WalkGamePrepare/Pair/OKButton");
             var pair = Obj("Pair");
             pair.Children = new[]
             {
                 new ObjectSpec("Chara1Button", "UnityEngine.UI.Button", "WalkCard") { Fields = { ["order"] = 0 } },
                 new ObjectSpec("Chara2Button", "UnityEngine.UI.Button", "WalkCard") { Fields = { ["order"] = 1 } },
+                new ObjectSpec("OKButton", "UnityEngine.UI.Button") { Fields = { ["interactable"] = false } },
             };
             var prepare = Obj("WalkGamePrepare");
             prepare.Children = new[] { Footer(), pair, Obj("StageDetail") };

@@ -58,6 +58,7 @@ namespace Tests
             var p = AtStroll();
             Assert.Contains("Name: 新田", Launcher.Look());
             Assert.Contains("Name: 結菜", Launcher.Look());
+            Assert.Contains("button OKButton (not interactable)", Launcher.Look());   // until a card of the list is chosen
 
             Tap("Chara2Button");
             // The first card's character (新田) is locked for the second place.
