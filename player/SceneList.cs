@@ -852,7 +852,8 @@ namespace Player
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
             wires.Add(new Wire("ToStoryscene", "EventController.ToStoryscene", S + ".EventGameobject"));
             wires.Add(new Wire("ToMenuscene", "EventController.ToMenuscene", S + ".EventGameobject"));
-            // The event top's rank, points, next story and deadline (the top's and the ranking's), and the bars its lists copy.
+            // The event top's rank, points, next story and deadline (the top's and the ranking's: a name given twice moves both
+            // objects of that name, the second lookup finding the one still under EventController), and the bars its lists copy.
             foreach (var part in new[] { "AchievementBar", "TotalPointBar", "MyRankBar", "Top50Bar", "DeadLine" }) wires.Add(new Wire("EventController." + part, null, S + ".EventGameobject"));
             foreach (var part in new[] { "NowRank", "TotalNumber", "StoryNo", "NextRequire", "DeadLine", "NowRank", "TotalNumber" }) wires.Add(new Wire("EventController/" + part, null, S + ".EventGameobject"));
             wires.Add(new Wire(S + ".EventGameobject", null) { Inactive = true });
