@@ -435,28 +435,38 @@ namespace Player
 
         // Studio: its manager with the rank header and the producer race deck, the event top, its sounds, and the unit
         // editor of the party change (not the dorm's) with its select-all button, which opens the card list to choose
-        // from (closed until then).
+        // from (closed until then), and its auto button, which opens the popup's auto confirm (closed until then).
         static ObjectSpec[] StudioScene()
         {
             var selectAll = ObjectSpec.Of("StudioUnitSelectButton");
             selectAll.Fields["SelectAllOKButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/OKButton");
             selectAll.Fields["appear"] = new[] { ObjectSpec.At("Canvas/SafeArea/CardList/List") };
+            var unitEditor = UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton");
+            unitEditor.Children = unitEditor.Children.Concat(new[] { new ObjectSpec("autoButton", "UnityEngine.UI.Button", "UnitAutoButton")
+                { Fields = { ["AutoConfirmFrame"] = ObjectSpec.At("StudioAPIController/Popup/RecomondImpro") } } }).ToArray();
+            unitEditor.Fields["autoButton"] = ObjectSpec.At("Canvas/SafeArea/CardList/UnitEditor/autoButton");
             return new[]
             {
                 // The producer race deck reads the rank header's stamina from its own object, as the manager does. The
                 // audition's rival panel and the lesson's stage list hold their first visit's tutorial (closed until opened).
                 // The stamina refill window that a start without enough IP copies, kept closed. The producer race deck's
-                // button is off until a race runs (the deck turns it on).
+                // button is off until a race runs (the deck turns it on); the list that the race deck hides and shows again
+                // is the studio list. The popup: the unit pages (their page is the party that a start plays), the deck
+                // (closed by its wiring) with its arrows and unit tabs, the auto confirm (closed).
                 new ObjectSpec("StudioAPIController", "StudioAPIController", "PlayerRankController", "PuReDeckController")
                 {
                     Children = new[] { new ObjectSpec("StudioPVP", "RivalTutorial") { Active = false }, new ObjectSpec("EtudeList1", "DeckTutorial") { Active = false },
                         Closed(new ObjectSpec("Prefabs") { Children = new[] { RefillWindow("StudioAPIController/Prefabs/IPAPWindow") } }),
-                        new ObjectSpec("PuReButton", "UnityEngine.UI.Button") { Fields = { ["enabled"] = false } } },
+                        new ObjectSpec("PuReButton", "UnityEngine.UI.Button") { Fields = { ["enabled"] = false } }, new ObjectSpec("StudioList"),
+                        new ObjectSpec("Popup") { Children = new[] { new ObjectSpec("UnitPages", "PageChange") { Fields = { ["contentType"] = 1 } },
+                            new ObjectSpec("Deck") { Children = Roots("ArrowButton", "UnitTab2") }, Hidden("RecomondImpro") } } },
                     Fields = { ["StudioPVP"] = ObjectSpec.At("StudioAPIController/StudioPVP"), ["EtudeList1"] = ObjectSpec.At("StudioAPIController/EtudeList1"),
-                        ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow"), ["PuReButton"] = ObjectSpec.At("StudioAPIController/PuReButton") },
+                        ["ipap_lack_win_prefab"] = ObjectSpec.At("StudioAPIController/Prefabs/IPAPWindow"), ["PuReButton"] = ObjectSpec.At("StudioAPIController/PuReButton"),
+                        ["StudioList"] = ObjectSpec.At("StudioAPIController/StudioList"), ["Listobj"] = ObjectSpec.At("StudioAPIController/StudioList"),
+                        ["Popup"] = ObjectSpec.At("StudioAPIController/Popup"), ["Deck"] = ObjectSpec.At("StudioAPIController/Popup/Deck") },
                 },
                 ObjectSpec.Of("EventController"), ObjectSpec.Of("StudioAudioController"),
-                CardListCanvas(UnitEditor(false, "Canvas/SafeArea/CardList/UnitEditor/OKButton"), new[] { Hidden("List") }, selectAll), Footer(),
+                CardListCanvas(unitEditor, new[] { Hidden("List") }, selectAll), Footer(),
             };
         }
 
@@ -785,6 +795,7 @@ namespace Player
         // the event top and the producer race deck, closed until ToeventTop and ToPuReDeck open them; the party change (the
         // deck, closed until a stage's detail or the race deck opens it, with select all, auto, the unit cards, the name and
         // its edit button; the card list that select all opens, with OK, clear, sort and order), a card's detail (closed).
+        // Each screen's back; the deck's unit pages, sub unit and skill review, the rival confirm's skills; the race's stop.
         // The stamina refill window at its path: the window is its own fading group (a lesson waits until it is closed).
         static ObjectSpec RefillWindow(string path)
         {
@@ -830,6 +841,12 @@ namespace Player
                 wires.Add(new Wire(row + "/Stage" + (i + 1) + "Detail", "PuReDeckController.Deck.SetActive(true)"));
                 wires.Add(new Wire(row, null) { Inactive = true });
             }
+            // Each screen's back closes it and shows what it covered: the stage list's (its rows reset) the studio list, the
+            // stage detail's (its layout and the deck's reset) the stage list.
+            foreach (var call in new[] { S + ".StageAPIReset", S + ".EtudeList1.SetActive(false)", S + ".StudioList.SetActive(true)" })
+                wires.Add(new Wire(S + ".EtudeList1/Back", call));
+            foreach (var call in new[] { S + ".StageDetailReset", S + ".EtudeList2.SetActive(false)", "PuReDeckController.Deck.SetActive(false)", S + ".EtudeList1.SetActive(true)" })
+                wires.Add(new Wire(S + ".EtudeList2/Back", call));
             wires.Add(new Wire(S + ".G1StartBtn", S + ".G1Start", S + ".EtudeList2"));
             wires.Add(new Wire(S + ".EtudeList2", null) { Inactive = true });
             // A lesson left unfinished: the place's popup resumes it or gives it up (the give-up's confirmation, then the act
@@ -846,10 +863,21 @@ namespace Player
             wires.Add(new Wire("AuditionStart", S + ".AuditionStartDetect", S + ".RivalConfirm"));
             wires.Add(new Wire(S + ".RivalConfirm", null) { Inactive = true });   // opened once a rival is chosen
             wires.Add(new Wire(S + ".ResetButton", S + ".ResetRival", S + ".StudioPVP"));
+            // The rival panel's rivals' texts (in it) and the confirm's totals (in the confirm); the panel's back closes it and
+            // its confirm and shows the studio list.
+            foreach (var part in new[] { "RivalRank", "LeagueClass", "RivalParamTotal", "NickName" })
+                for (int i = 0; i < 3; i++) wires.Add(new Wire(S + "." + part + "[" + i + "]", null, S + ".StudioPVP"));
+            foreach (var total in new[] { "PlayerTotalText", "RivalTotalText" }) wires.Add(new Wire(S + "." + total, null, S + ".RivalConfirm"));
+            foreach (var call in new[] { S + ".StudioPVP.SetActive(false)", S + ".RivalConfirm.SetActive(false)", S + ".StudioList.SetActive(true)" })
+                wires.Add(new Wire(S + ".StudioPVP/Back", call));
             wires.Add(new Wire("EventTop", S + ".ToeventTop", S + ".StudioList"));
             wires.Add(new Wire(S + ".EventButton", S + ".G1PlayingConfirm(7)"));   // the event's own studio (episode 15)
             wires.Add(new Wire("EventRanking", "EventController.EventButton1", S + ".EventGameobject"));
             wires.Add(new Wire("EventReward", "EventController.EventButton2", S + ".EventGameobject"));
+            wires.Add(new Wire("EventPointReward", "EventController.EventButton3", S + ".EventGameobject"));   // the point rewards' page
+            // The event top's back closes it and the ranking's background and shows the studio list with its buttons and rank.
+            foreach (var call in new[] { S + ".EventGameobject.SetActive(false)", S + ".RankingBG.SetActive(false)", S + ".StudioList.SetActive(true)", S + "/MainButton.SetActive(true)", S + "/Rank.SetActive(true)" })
+                wires.Add(new Wire(S + ".EventGameobject/Back", call));
             wires.Add(new Wire("ToStoryscene", "EventController.ToStoryscene", S + ".EventGameobject"));
             wires.Add(new Wire("ToMenuscene", "EventController.ToMenuscene", S + ".EventGameobject"));
             // The event top's rank, points, next story and deadline (the top's and the ranking's: a name given twice moves both
@@ -861,7 +889,11 @@ namespace Player
             wires.Add(new Wire("PuReDeckController.PuReButton", "PuReDeckController.ToPuReDeck"));
             wires.Add(new Wire("PuReDeckController.PuReStartButton", "PuReDeckController.PureStart", R));
             for (int i = 0; i < 5; i++) wires.Add(new Wire("PuReDeckController.RateButton[" + i + "]", "PuReDeckController.SetRate(" + (i + 1) + ")", R));
-            wires.Add(new Wire("PuReDeckController.PuReStopButton", null, R)); wires.Add(new Wire("PuReDeckController.StopPopButton", null, R));
+            wires.Add(new Wire(R + "/Back", "PuReDeckController.LeavePuReDeck"));
+            // The race's stop: its button opens the stop window (closed), whose button stops the race (the start API at rate 0).
+            wires.Add(new Wire("PuReDeckController.PuReStopButton", R + "/StopPop.SetActive(true)", R));
+            wires.Add(new Wire("PuReDeckController.StopPopButton", "PuReDeckController.StopPuRe", R + "/StopPop"));
+            wires.Add(new Wire(R + "/StopPop", null) { Inactive = true });
             wires.Add(new Wire(R, null) { Inactive = true });
             wires.AddRange(RefillWiring());
             const string D = "PuReDeckController.Deck", L = "Canvas/SafeArea/CardList/List";
@@ -870,7 +902,26 @@ namespace Player
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick", L));
             wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit", D));
             wires.Add(new Wire(U + ".inputButton", "UnityEngine.UI.InputField.set_enabled(true)", D));
-            wires.Add(new Wire(U + ".autoButton", null, D));
+            wires.Add(new Wire(U + ".autoButton", "UnitAutoButton.OnClick", D));
+            wires.Add(new Wire(P + "RecomondImpro/OK", "UnitAutoButton.OKButtonOnClick")); wires.Add(new Wire(P + "RecomondImpro/Cancel", "UnitAutoButton.CanselButtonOnClick"));
+            // The deck's unit pages: the arrows turn them, a unit's tab goes to its page.
+            wires.Add(new Wire("LeftClick", "ArrowButton.LeftClick")); wires.Add(new Wire("RightClick", "ArrowButton.RightClick"));
+            for (int i = 0; i < 5; i++) wires.Add(new Wire("Unit" + (i + 1), "UnitTab2.OnClick(" + i + ")"));
+            // The skills: the rival confirm's own (0) and rival's (1), the deck's review (2); each opens its window, whose rows
+            // copy its template (held closed in a holder of its own). The deck's sub unit opens its window. Each window's close.
+            foreach (var skill in new[] { (S + ".RivalConfirm/SkillDetail0", 0, "LinkSkill"), (S + ".RivalConfirm/SkillDetail1", 1, "LinkSkill"), (D + "/SkillReviewButton", 2, "SkillReview") })
+            {
+                wires.Add(new Wire(skill.Item1, S + ".SkillDetail(" + skill.Item2 + ")"));
+                wires.Add(new Wire(skill.Item1, P + skill.Item3 + ".SetActive(true)"));
+            }
+            foreach (var row in new[] { ("Skill", "LinkSkill/PlayerRows"), ("RivalSkill", "LinkSkill/RivalRows"), ("PuReSkill", "SkillReview/Rows") })
+                wires.Add(new Wire(S + "." + row.Item1, null, P + row.Item2) { Inactive = true });
+            wires.Add(new Wire(D + "/SubUnitButton", S + ".SubUnit(false)")); wires.Add(new Wire(D + "/SubUnitButton", P + "SubUnit.SetActive(true)"));
+            foreach (var window in new[] { "SubUnit", "LinkSkill", "SkillReview" })
+            {
+                wires.Add(new Wire(P + window + "/Close", P + window + ".SetActive(false)"));
+                wires.Add(new Wire(P + window, null) { Inactive = true });
+            }
             for (int i = 0; i < 55; i++) wires.Add(new Wire(U + "._UnitCards[" + i + "]", null, D));
             wires.Add(new Wire("CardListDirector.Content", null, L)); wires.Add(new Wire("CardListDirector.PossessNumText", null, L));
             foreach (var total in new[] { "VoiceText", "ActText", "SenseText", "TotalText" }) wires.Add(new Wire("CardListDirector." + total, null, D));   // the unit's totals

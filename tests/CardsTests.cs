@@ -232,6 +232,22 @@ namespace Tests
             Assert.Equal("text LabelText: 200", Lines("LabelText").First());
         }
 
+        // The deck's unit pages: its arrow turns to the second, and the stage is played with party 2 (g1StartAPI).
+        [Fact]
+        public void AStagePlayedFromTheDecksSecondPageSendsParty2()
+        {
+            var user = UserIn("Studio");
+            OpenDeck();
+            Tap("RightClick");
+            Launcher.Wait(1);
+            Assert.True(Shows("field UnitNameInput: ユニット2"));
+            Tap("G1StartBtn");
+            Launcher.Wait(3);
+
+            Assert.Equal("Improvisation", Launcher.SceneName);
+            Assert.Equal(2, user.G1Party);
+        }
+
         [Fact]
         public void NewDormOpensWithTheCardsAndTheGiftItems()
         {
