@@ -212,11 +212,13 @@ namespace Player
             };
         }
 
-        // The SNS: its window closed, with the timeline (a row a post), a post's detail and a profile (which switches
-        // back to where it was opened from).
+        // The SNS: its window closed, with the timeline (a row a post; in its buttons' group five characters' accounts, each a
+        // ProfileButton that opens its character's profile: the profile's CharaButtons, which its opening animates), a post's
+        // detail and a profile (which switches back to where it was opened from).
         static ObjectSpec Twiine()
         {
             const string W = "TwiineManager/Window";
+            var accounts = Enumerable.Range(1, 5).ToArray();
             var panels = new Dictionary<string, object>
             {
                 ["PostList"] = ObjectSpec.At(W + "/PostList"), ["Detail"] = ObjectSpec.At(W + "/Detail"), ["Profile"] = ObjectSpec.At(W + "/Profile"),
@@ -229,9 +231,15 @@ namespace Player
                     {
                         Children = new[]
                         {
-                            new ObjectSpec("PostList") { Children = new[] { new ObjectSpec("Post", "UnityEngine.UI.Button") } },
+                            new ObjectSpec("PostList") { Children = new[] { new ObjectSpec("Post", "UnityEngine.UI.Button"), new ObjectSpec("Buttons", "UnityEngine.CanvasGroup")
+                            {
+                                Children = accounts.Select(i => new ObjectSpec("Account" + i, "UnityEngine.UI.Button", "UnityEngine.CanvasGroup", "ProfileButton") { Fields = { ["charaID"] = i } }).ToArray(),
+                            } } },
                             new ObjectSpec("Detail"),
-                            new ObjectSpec("Profile", "ProfileBackButton", "ProfileAnimation") { Fields = new Dictionary<string, object>(panels) },
+                            new ObjectSpec("Profile", "ProfileBackButton", "ProfileAnimation") { Fields = new Dictionary<string, object>(panels)
+                            {
+                                ["CharaButtons"] = accounts.Select(i => (object)ObjectSpec.At(W + "/PostList/Buttons/Account" + i)).ToArray(),
+                            } },
                         },
                     }),
                 },
@@ -664,8 +672,17 @@ namespace Player
                 new Wire(I + "/Complete/CompleteClose", I + ".OnClickCompleteWindowCloseButton"), new Wire(I + "/Failure/FailureClose", I + ".OnClickFailureWindowCloseButton"),
                 new Wire(M + "BackgroundMenu", G + ".Setup"), new Wire(G + "._bgButtonPrefab", "BackGroundButton.OnClick"),
                 new Wire(G + "/BackgroundSave", G + ".Save"), new Wire(G + "/BackgroundBack", G + ".OnClickBackButton"),
+                // The page's back closes it (as the profile's does); the preview (its image and character closed until ShowPreview
+                // opens them, its back inside it).
+                new Wire(G + "/BackgroundBack", G + ".gameObject.SetActive(false)"),
+                new Wire(G + "._previewButton", G + ".ShowPreview"), new Wire("PreviewBack", G + ".OnClickPreivewBackButton", G + "._previewImage"),
+                new Wire(G + "._previewImage", null) { Inactive = true }, new Wire(G + "._previewCharacter", null) { Inactive = true },
                 new Wire(M + "TransferMenu", B + ".Open"), new Wire(B + "/Input/Password", B + ".OnValueChanged"), new Wire(B + ".txtTransferId", null, B + "._inputFrame"),
                 new Wire(B + "/Input/PasswordOK", B + ".OnOKTouch"), new Wire(B + "/Input/InputClose", B + ".Close"),
+                // The transfer ID's and the profile's friend ID's copies; the bad-word warning's close; the completion's texts inside it.
+                new Wire(B + "/Input/CopyTransferID", B + ".OnClickCopyIDButton"), new Wire(P + "/CopyFriendID", P + ".CopyID"),
+                new Wire(P + "/NGWord/NGWordClose", "SystemWindow.Close"),
+                new Wire(B + ".txtTransferCompId", null, B + ".completeWindow"), new Wire(B + ".txtTransferCompPass", null, B + ".completeWindow"),
                 new Wire(B + "/Error/ErrorClose", B + ".OnClickErrorWindowCloseButton(cancel_se)"),
                 new Wire(B + "/Complete/CompleteClose", B + ".OnClickCompleteWindowCloseButton(cancel_se)"),
                 new Wire(M + "HelpMenu", "HelpWebView.Open"), new Wire("HelpWebView/Window/HelpClose", "HelpWebView.Close"),
@@ -674,6 +691,12 @@ namespace Player
                 // detail (closed until then, its texts and buttons inside it), whose set button (for a title the player has) sets it.
                 new Wire("ProfileTitleWindow._titleButonPrefab", "ProfileTitleButton.OnClick") { Inactive = true },
                 new Wire("ProfileTitleWindow._caseHaveButtons/TitleSet", "ProfileTitleWindow.OnClickTitleDetailSetButton"),
+                // Each titles window's close: the list's, an owned title's detail (close) and another's (OK), the completion's.
+                new Wire("ProfileTitleWindow._titelListWindow/TitleListClose", "ProfileTitleWindow.OnClickTitleWindowCloseButton"),
+                new Wire("ProfileTitleWindow._caseHaveButtons/TitleDetailClose", "ProfileTitleWindow.OnClickTitleDetailCloseButton"),
+                new Wire("ProfileTitleWindow._caseNotHaveButtons/TitleDetailOK", "ProfileTitleWindow.OnClickTitleDetailOKButton"),
+                new Wire("ProfileTitleWindow._completeWindow/TitleCompleteOK", "ProfileTitleWindow.OnClickCompleteWindowOKButton"),
+                new Wire("ProfileTitleWindow._completeWindow/TitleCompleteClose", "ProfileTitleWindow.OnClickCompleteWindowCloseButton"),
             };
             wires.Add(new Wire("ProfileTitleWindow._titleListContent", null, "ProfileTitleWindow._titelListWindow"));
             foreach (var part in new[] { "_titleDetailWindowImage", "_requirementText", "_rewardIconFrame", "_rewardIcon", "_rewardText", "_caseHaveButtons", "_caseNotHaveButtons" })
@@ -692,14 +715,15 @@ namespace Player
             const string Caller = "APICallerHome.", Login = "LoginBonusNewCtrl.", Mission = "MissionWindowController.", Normal = "NormalMissionWindow.";
             var wires = new List<Wire>
             {
-                // The sub buttons open the notices, presents, friends and the SNS (the missions: MissionWindowOpen).
+                // The sub buttons open the notices, presents, friends (over the footer) and the SNS (the missions: MissionWindowOpen).
                 new Wire("SubButtonCtrl/NewsButton", Caller + "NotificationController.SetActive(true)"),
                 new Wire("SubButtonCtrl/PresentButton", Caller + "PresentController.SetActive(true)"),
                 new Wire("SubButtonCtrl/FriendButton", Caller + "FriendController.SetActive(true)"),
-                new Wire("SubButtonCtrl/FriendButton", "MissionWindowOpen.HomeClose"),
+                new Wire("SubButtonCtrl/FriendButton", "MissionWindowOpen.HomeClose"), new Wire("SubButtonCtrl/FriendButton", "MissionWindowOpen.PublicBlockClose"),
                 new Wire("SubButtonCtrl/TwiineButton", "TwiineManager.Open"),
                 new Wire("MenuOptionOpener/OptionButton", "MenuOptionOpener.Open"),
                 new Wire("NotificationListCtrl/NoticeClose", Caller + "NotificationController.SetActive(false)"),
+                new Wire("NotificationListCtrl.SubWindow/NoticeDetailClose", "NotificationListCtrl.SubWindow.SetActive(false)"),
                 new Wire("PresentListCtrl/PresentClose", Caller + "PresentController.SetActive(false)"),
                 // The present window's counts, each in its badge.
                 new Wire("PresentListCtrl.PresentCountText1", null, "PresentListCtrl/PresentBadge1"),
@@ -764,6 +788,8 @@ namespace Player
                 foreach (var part in new[] { "Title", "Message", "OK", "Cancel", "Close" })
                     wires.Add(new Wire("FriendWindow." + window + part, null, "FriendWindow." + window));
             wires.Add(new Wire("FriendWindow.WindowSmallSafePanel", null, "FriendWindow.WindowSmall"));
+            // The SNS timeline's accounts: each opens its character's profile.
+            for (int i = 1; i <= 5; i++) wires.Add(new Wire("TwiineManager.PostList/Buttons/Account" + i, "ProfileButton.OnClick"));
             // The notices' filter tabs: all, then the three notice types, each with its Selected mark.
             for (int i = 0; i < 4; i++) wires.Add(new Wire("NotificationListCtrl.ButtonContenter/Tab" + i, null));
             // The area map: opened and closed; a spot's talk; each spot's icon on the home's map button and its round
@@ -988,7 +1014,7 @@ namespace Player
         }
 
         // Menu's exchange shop, closed until its opener opens it, with its own windows: the purchase and its completion
-        // (inside the purchase object, closed until the code opens them), a product's detail.
+        // (inside the purchase object, closed until the code opens them), a product's detail; its back closes it.
         static ObjectSpec ExchangeShop()
         {
             const string I = "ItemShopManager/";
@@ -996,13 +1022,14 @@ namespace Player
             {
                 Active = false,
                 Fields = { ["_purchaseWindow"] = ObjectSpec.At(I + "_purchaseObject/Purchase"), ["_purchaseCompleteWindow"] = ObjectSpec.At(I + "_purchaseObject/Complete"),
-                    ["_infoWindow"] = ObjectSpec.At(I + "Info") },
+                    ["_infoWindow"] = ObjectSpec.At(I + "Info"), ["_backButtonDisappearObj"] = new object[] { ObjectSpec.At("ItemShopManager") } },
                 Children = new[] { new ObjectSpec("_purchaseObject") { Children = new[] { Window("Purchase"), Window("Complete") } }, Window("Info") },
             };
         }
 
-        // Menu's exchange shop: its opener (on the menu's page), a tab a shop, a product's purchase (the product prefab is
-        // kept closed), the purchase window's texts, icons and OK inside it, the completion window's close.
+        // Menu's exchange shop: its opener (on the menu's page), a tab a shop, a product's purchase and info (the product prefab
+        // is kept closed), the purchase window's texts, icons, OK, close and counts inside it, the info's inside it with its
+        // close, the completion's close, the shop's back.
         static Wire[] ExchangeShopWiring()
         {
             const string I = "ItemShopManager";
@@ -1013,7 +1040,11 @@ namespace Player
                 new Wire("ShopItem._purchaseButton", "ShopItem.OnClickPurchaseButton"),
                 new Wire(I + "._purchaseWindowOKButton", I + ".OnClickPurchaseOKButton", I + "._purchaseWindow"), new Wire(I + "._purchaseObject", null) { Inactive = true },
                 new Wire("CompleteClose", I + ".OnClickCompleteWindowCloseButton", I + "._purchaseCompleteWindow"),
+                new Wire("InfoButton", "ShopItem.OnClickInfoButton", I + "._shopItemPrefab"),
+                new Wire("InfoClose", I + ".OnClickInfoWindowCloseButton", I + "._infoWindow"), new Wire("ShopBack", I + ".OnClickBackButton"),
             }.Concat(Enumerable.Range(0, 3).Select(i => new Wire(I + "._shopTabButton[" + i + "]", I + ".OnClickShopTabButton(" + i + ")")))
+                .Concat("PurchaseClose Plus Minus Plus10 Minus10".Split(' ').Select(b => new Wire(b, I + ".OnClick" + b + "Button", I + "._purchaseWindow")))
+                .Concat("Icon IconFrame ProductName ProductDesc".Split(' ').Select(p => new Wire(I + "._infoWindow" + p, null, I + "._infoWindow")))
                 .Concat("Icon IconFrame ProductName ProductName2 ProductNum MoneyName MoneyNum SelectedNum".Split(' ')
                     .Select(p => new Wire(I + "._purchaseWindow" + p, null, I + "._purchaseWindow"))).ToArray();
         }

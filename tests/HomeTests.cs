@@ -390,6 +390,29 @@ namespace Tests
             Assert.DoesNotContain("button _purchaseWindowOKButton", Launcher.Look());
         }
 
+        // The purchase window's counts: three lesson notes (100 pieces each) in one shopBuyAPI call; the shop's back leaves it.
+        [Fact]
+        public void ThreeNotesAreBoughtWithTheCountButtons()
+        {
+            AtMenu();
+            Tap("ExchangeShopButton");
+            Launcher.Wait(3f);
+            Tap("_productScrollViewContent0/_shopItemPrefab(Clone)/_purchaseButton");
+            Launcher.Wait(1f);
+            foreach (var count in new[] { "Plus10", "Minus10", "Plus", "Plus", "Minus", "Plus" }) Tap(count);
+            Assert.True(Shows("text _purchaseWindowSelectedNum: 3"));
+            Tap("_purchaseWindowOKButton");
+            Launcher.Wait(2f);
+            Assert.Equal(3, Account().Purchases[1]);
+            Assert.Equal(700, Account().Money1);
+            Assert.Equal(8, Account().Items[10001]);
+            Assert.True(Shows("text _remainingText: 残り 7"));
+            Tap("CompleteClose");
+            Launcher.Wait(1f);
+            Tap("ShopBack");
+            Assert.False(Shows("_shopTabButton0"));
+        }
+
         [Fact]
         public void MenuOpensWithTheItemsAndAnItemRefillsTheStamina()
         {
