@@ -964,17 +964,27 @@ namespace Player
 
         static Wire[] ScoutWiring()
         {
-            const string S = "ScoutSceneManager", P = "ScoutPopUpWindow", R = "ScoutGachaResultDisplayer";
+            const string S = "ScoutSceneManager", P = "ScoutPopUpWindow", R = "ScoutGachaResultDisplayer", C = "CardDetailManager";
             var wires = new List<Wire>
             {
                 new Wire(S + ".GachaTabPrefab", "ScoutTab.OnBtnTap"),
                 new Wire(S + ".shousai_button", S + ".OpenWebView"), new Wire("HomeButton", S + ".SceneChange_GoHome"),
+                // The detail page, closed until the detail button opens it, and its close.
+                new Wire("Close", "WebViewInitializer.Close", S + ".webView"), new Wire(S + ".webView", null) { Inactive = true },
                 new Wire(P + ".btn_Yes", P + ".Close(false)"), new Wire(P + ".btn_Yes", S + ".OnOk_GachaConfirm"),
                 new Wire(P + ".btn_No", P + ".Close(true)"), new Wire(P + ".btn_cancel", P + ".Close(true)"),
                 new Wire(P + ".btn_goto_shop", P + ".Close(false)"), new Wire(P + ".btn_goto_shop", "ShopManagerOpener.OpenShop"),
-                // The result: closed by its button, or in the tutorial (no button) by a tap on it; a card's detail is closed.
+                // The draw confirmation's light mode row, which switches it.
+                new Wire("EndLowEffectToggle", P + ".EndLowEffectToggle", P + ".low_end_group"),
+                // The result: closed by its button, or in the tutorial (no button) by a tap on it; the step-up bonus popup,
+                // closed until the result opens it, and its close.
                 new Wire(R + ".close_button", R + ".CloseWin"), new Wire(R + ".displayer_bg", R + ".CloseWin"),
-                new Wire(R + ".card_detail", null) { Inactive = true },
+                new Wire("Close", "ScoutPresentsPopup.Close", "ScoutPresentsPopup.window"), new Wire(R + ".presentsPopup", null) { Inactive = true },
+                // A drawn card's detail, closed until a card is tapped, and its close; the card list and unit editor that the
+                // detail names elsewhere, which Scout has not, stay off.
+                new Wire(C + ".CardDetail/CloseDetail", C + ".CloseDetailWindow"), new Wire(C + ".CardDetail/CloseDetail", C + ".StopFlash"),
+                new Wire(C + ".CardDetail/CloseDetail", C + ".CardDetail.SetActive(false)"), new Wire(C + ".CardDetail", null) { Inactive = true },
+                new Wire(C + "._CardListDirector", null) { Inactive = true }, new Wire(C + "._UnitEditor", null) { Inactive = true },
                 // The tutorial's unit choice: the unit shown, the next and the previous ones.
                 new Wire("SelectUnitButton", S + ".SelectTutorialUnit", S + ".tutorial_unit_select_win"),
                 new Wire("NextUnitButton", S + ".SlideKyara(1)", S + ".tutorial_unit_select_win"),
@@ -984,6 +994,11 @@ namespace Player
             for (int i = 0; i < 3; i++)
                 foreach (var holder in new[] { S, R })
                     wires.Add(new Wire(holder + ".scout_gacha_buttons[" + i + "]/this_button", "ScoutButton.OnBtnTap"));
+            for (int i = 0; i < 10; i++) wires.Add(new Wire(R + ".kyara_images[" + i + "]", R + ".TapKyara(" + i + ")"));
+            // What the card's detail shows is inside it.
+            foreach (var part in ("CardNameText NameText ctText ExpText VoiceText ActText SenseText VoicePlusText ActPlusText SensePlusText LuckyText FeverText "
+                + "LSNameText LSExpText ASNameText ASExpText ASLevelText PridesText LockButton VoiceButton").Split(' '))
+                wires.Add(new Wire(C + "." + part, null, C + ".CardDetail"));
             return wires.ToArray();
         }
 

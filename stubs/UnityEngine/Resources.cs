@@ -96,7 +96,8 @@ namespace UnityEngine
         internal static Object BlankUntyped(string path)
         {
             if (Host.Prefabs.ContainsKey(path)) return Host.Prefab(path);
-            var name = Path.GetFileName(path ?? "");
+            // The light mode's asset (the scout effect's "NAME_lowend") is of the type of NAME.
+            var name = Regex.Replace(Path.GetFileName(path ?? ""), "_lowend$", "");
             foreach (var kind in Kinds)
             {
                 if (!kind.name.IsMatch(name)) continue;
