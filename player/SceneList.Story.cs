@@ -165,6 +165,8 @@ namespace Player
         {
             ObjectSpec Box(string name, params ObjectSpec[] children) { return new ObjectSpec(name) { Children = children }; }
             ObjectSpec Button(string name, params ObjectSpec[] children) { return new ObjectSpec(name, "UnityEngine.UI.Button") { Children = children }; }
+            // The area test's list of a kind: its scroll, its content and the row that the code copies.
+            ObjectSpec AreaTestList(string kind) { return Box(kind + "Scroll", Box(kind + "Content", Obj(kind + "Row", "Story.S3StoryV3BasicRow"))); }
             return new[]
             {
                 Obj("S3StoryV3Manager", "Story.S3StoryV3Manager"),
@@ -179,11 +181,12 @@ namespace Player
                     Box("InformationBox", Obj("InformationBox_Background"), Box("InformationBox_TitleBlock", Obj("InformationBox_Title")),
                         Obj("InformationBox_Text"), Button("InformationBox_EnterButton"), Button("InformationBox_CancelButton"),
                         Box("InformationBox_PresentScrollView", Box("InformationBox_PresentContent", Obj("SinglePresentComponent")))),
-                    Box("LogBox", Button("LogBox_CloseButton"), Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent")))),
+                    Box("LogBox", Button("LogBox_CloseButton"), Box("LogBox_ScrollView", Box("LogContentBack", Obj("SingleLogComponent", "Story.S3StoryV3LogRow")))),
                     Button("Full_Box"),
                     Button("Wait_Box"),
                     Box("TestLoadBox", new ObjectSpec("TestLoadBox_Input", "UnityEngine.UI.InputField", "InputFieldController") { Fields = { ["infd"] = ObjectSpec.At("StoryUI/TestLoadBox/TestLoadBox_Input") } },
                         Obj("TestLoadBox_Message"), Button("TestLoadBox_EnterButton")),
+                    Box("AreaTestBox", AreaTestList("CharaSearch"), AreaTestList("MapSearch"), AreaTestList("FileName")),
                     Box("SettingBox", new[] { Obj("SettingBox_Background", "Story.S3StoryV3SettingWindow"), Button("SettingBox_Ok"), Button("SettingBox_Cancel"),
                         Button("SettingBox_Default"), Button("SettingBox_Push_Button") }.Concat(new[] { "Bgm", "VO", "SE", "Tran" }.SelectMany(v => new[]
                         { Obj("SettingBox_" + v + "_Slider", "UnityEngine.UI.Slider"), Obj("SettingBox_" + v + "_Value") })).Concat(new[] { "On", "OnBar", "Off", "OffBar", "Base" }
@@ -220,6 +223,10 @@ namespace Player
                 new Wire(U + "SettingBox/SettingBox_Push_Button", M + "Click_Option_Push_Button"),
             };
             for (int i = 1; i <= 2; i++) wires.Add(new Wire(U + "SelectBox/Select_" + i + "_Block/Select_" + i, M + "Click_Selection_" + i));
+            // A log row's voice replay; the area test's rows: a character's or a place's lists its files, a file's plays it.
+            wires.Add(new Wire(U + "LogBox/LogBox_ScrollView/LogContentBack/SingleLogComponent/ReplayButton", "Story.S3StoryV3LogRow.Click_Replay"));
+            foreach (var row in new[] { ("CharaSearch", "CharaPart"), ("MapSearch", "AreaPart"), ("FileName", "FileNamePart") })
+                wires.Add(new Wire(U + "AreaTestBox/" + row.Item1 + "Scroll/" + row.Item1 + "Content/" + row.Item1 + "Row/BasicButton", "Story.S3StoryV3BasicRow.Click_AreaTest_" + row.Item2));
             wires.AddRange(StoryV3Menu.Select(b => new Wire(U + "MenuBox/" + b.Key, M + b.Value)));
             return wires.ToArray();
         }

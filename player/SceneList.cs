@@ -1105,7 +1105,7 @@ namespace Player
                 wires.Add(new Wire(N + "." + field, null, N + ".new_user_check"));
             // The developer window (shown by Dev_button when Util.isDebug).
             foreach (var call in new[] { "Click_DebugButton_Cheat", "GoTransferButton", "LoginFakeIDButton", "TestNewLoadSceneByGoToHome", "StartPrologue1",
-                "OnOK_DeleteAll", "SkipDownload", "SetAllTutorialDone", "ClickGotoStorySceneV3_Online", "ClickGotoStorySceneV3_Local", "Click_to_story" })
+                "OnOK_DeleteAll", "SkipDownload", "SetAllTutorialDone", "ClickGotoStorySceneV3_Online", "ClickGotoStorySceneV3_Local", "ClickGotoStorySceneV3_OnlineArea", "Click_to_story" })
                 wires.Add(new Wire(call, T + "." + call, T + ".dev_win"));
             // Each window's pages are inside it; the windows are closed until the code opens them.
             foreach (var page in new[] { N + ".kiyaku_win", N + ".new_user_win", N + ".new_user_check", C + ".check_win", C + ".deleting_win",
