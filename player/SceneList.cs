@@ -977,8 +977,9 @@ namespace Player
                 // The draw confirmation's light mode row, which switches it.
                 new Wire("EndLowEffectToggle", P + ".EndLowEffectToggle", P + ".low_end_group"),
                 // The result: closed by its button, or in the tutorial (no button) by a tap on it; the step-up bonus popup,
-                // closed until the result opens it, and its close.
+                // closed until the result opens it, with the bonus list (its row closed, copied by the result) and its close.
                 new Wire(R + ".close_button", R + ".CloseWin"), new Wire(R + ".displayer_bg", R + ".CloseWin"),
+                new Wire(R + ".itemContent", null, "ScoutPresentsPopup.window"), new Wire(R + ".itemTemplate", null, R + ".itemContent") { Inactive = true },
                 new Wire("Close", "ScoutPresentsPopup.Close", "ScoutPresentsPopup.window"), new Wire(R + ".presentsPopup", null) { Inactive = true },
                 // A drawn card's detail, closed until a card is tapped, and its close; the card list and unit editor that the
                 // detail names elsewhere, which Scout has not, stay off.
