@@ -42,13 +42,13 @@ namespace Player
             walk.Fields["ResultPage"] = ObjectSpec.At(walkGame + "ResultPage");
             walk.Fields["Menu"] = ObjectSpec.At(walkGame + "MainPage/Menu");
             walk.Fields["ItemConfirmTutorial"] = ObjectSpec.At(walkGame + "ItemConfirmTutorial");
-            // The walk's main page: Home and Menu leave it running (SceneChangeCtrl); the speed-up's confirm and the
-            // tutorial's speed-up.
+            // The walk's main page: Home and Menu leave it running (SceneChangeCtrl); the speed-up's confirm and its
+            // shortage window, closed until the speed-up opens them.
             var mainPage = Hidden("MainPage");
             mainPage.Children = new[]
             {
                 Obj("Menu"), new ObjectSpec("HomeButton", "UnityEngine.UI.Button", "SceneChangeCtrl"),
-                new ObjectSpec("MenuButton", "UnityEngine.UI.Button", "SceneChangeCtrl"), Obj("SpeedUpConfirm"), Hidden("NoCrown"),
+                new ObjectSpec("MenuButton", "UnityEngine.UI.Button", "SceneChangeCtrl"), Hidden("SpeedUpConfirm"), Hidden("NoCrown"),
             };
             var itemTutorial = new ObjectSpec("ItemConfirmTutorial", "SpeedUptutorial") { Active = false };
             itemTutorial.Fields["SpeedUpTutorial"] = ObjectSpec.At(walkGame + "ItemConfirmTutorial/SpeedUpTutorial");
@@ -69,7 +69,8 @@ namespace Player
 
         // Stroll: the pair's character buttons, a card of the list, the pair's OK and cancel; a stage and the start (the
         // start button passes itself); on the walk, the characters, the stop (back to the Stroll screen), the
-        // speed-up (its confirm, OK and the shop) and the tutorial's free speed-up.
+        // speed-up (it opens its confirm: OK or cancel; too few stars, the shortage window: the shop or close) and the
+        // tutorial's free speed-up.
         static Wire[] StrollWiring()
         {
             const string A = "WalkAPIController", W = "WalkController";
@@ -81,9 +82,10 @@ namespace Player
                 new Wire("WalkStart", A + ".WalkStart()", A + ".StageDetail"),
                 new Wire(W + ".C1Frame/Button", W + ".TouchChara1"), new Wire(W + ".C2Frame/Button", W + ".TouchChara2"),
                 new Wire("StopWalk", A + ".StopWalk(Stroll)", W + ".MainPage"),
-                new Wire("SpeedUp", W + ".SetCrownStar(0)", W + ".MainPage"),
+                new Wire("SpeedUp", W + ".SetCrownStar(0)", W + ".MainPage"), new Wire(W + ".MainPage/SpeedUp", W + ".MainPage/SpeedUpConfirm.SetActive(true)"),
                 new Wire("SpeedUpOK", W + ".SetSpeedUp(0)", W + ".MainPage/SpeedUpConfirm"),
-                new Wire("GotoShop", W + ".GotoShop", W + ".MainPage/NoCrown"),
+                new Wire("SpeedUpCancel", W + ".MainPage/SpeedUpConfirm.SetActive(false)", W + ".MainPage/SpeedUpConfirm"),
+                new Wire("GotoShop", W + ".GotoShop", W + ".MainPage/NoCrown"), new Wire("NoCrownClose", W + ".MainPage/NoCrown.SetActive(false)", W + ".MainPage/NoCrown"),
                 new Wire("TutorialSpeedUp", W + ".SetSpeedUp(1)", "SpeedUptutorial.SpeedUpTutorial"),
             };
             for (int i = 0; i < 10; i++)
@@ -116,7 +118,19 @@ namespace Player
             manager.Fields["btnAcSuccessOK"] = ObjectSpec.At(successOK);
             var popup = new ObjectSpec("_SuccessADPopup", "ImproSuccessConfirmation") { Children = new[] { new ObjectSpec("_activeButtons0", "UnityEngine.UI.Button") } };
             popup.Fields["_activeButtons"] = new[] { ObjectSpec.At(successOK) };
-            manager.Children = new[] { popup };
+            // The menu (closed until opened) with the auto settings, as the manager holds them: how auto mode picks a
+            // situation (ImproAutoBtn, types 1 to 6), whether it takes the adlib chance (ImproAutoACBtn, 1 to 4) and which
+            // costs it may pay (ImproAutoACCheck: pieces, rare pieces, IP).
+            var menuWindow = new ObjectSpec("menuWindow", "ImproMenuWindow");
+            manager.Fields["menuWindow"] = ObjectSpec.At("Canvas/ImproSceneManager/menuWindow");
+            ObjectSpec[] Settings(string field, string component, string number, int count, int first)
+            {
+                manager.Fields[field] = Enumerable.Range(0, count).Select(i => (object)ObjectSpec.At("Canvas/ImproSceneManager/menuWindow/" + field + i)).ToArray();
+                return Enumerable.Range(0, count).Select(i => new ObjectSpec(field + i, "UnityEngine.UI.Button", component) { Fields = { [number] = first + i } }).ToArray();
+            }
+            menuWindow.Children = Settings("autoBtns", "ImproAutoBtn", "autoTypeNum", 6, 1).Concat(Settings("autoAcBtns", "ImproAutoACBtn", "autoAcTypeNum", 4, 1))
+                .Concat(Settings("autoAcChecks", "ImproAutoACCheck", "costType", 3, 0)).ToArray();
+            manager.Children = new[] { popup, menuWindow };
             var confirmation = UIChild("ACConfirmation", "ImproACConfirmation");
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
             confirmation.Fields["m_activeButtonPos"] = new[] { ObjectSpec.At(confirm + "Cancel"), ObjectSpec.At(confirm + "OK") };
@@ -171,9 +185,10 @@ namespace Player
         }
 
         // Improvisation: a situation (the icons are copies of the template), the auto button, the menu (open, close, and
-        // back to Studio), the adlib chance (normal, crystal, none, with their rate and costs in its window; the
-        // confirmation's cancel and OK), the rank-up window (a tap closes it; its reward's and story's popups, closed until
-        // it opens them, close), the result's footer (retry, Studio), the race offer's cancel popup (its OK and cancel in it).
+        // back to Studio; the auto settings, their checks' marks off until checked, and the rare-first switch in it), the
+        // adlib chance (normal, crystal, none, with their rate and costs in its window; the confirmation's cancel and OK),
+        // the rank-up window (a tap closes it; its reward's and story's popups, closed until it opens them, close), the
+        // result's footer (retry, Studio), the race offer's cancel popup (its OK and cancel in it).
         static Wire[] ImproWiring()
         {
             const string M = "ImproSceneManager", R = "Effect.RankUpWinEffect";
@@ -182,7 +197,7 @@ namespace Player
                 new Wire(M + ".prefab_situ", "SituationIcon.OnTap") { Inactive = true },
                 new Wire(M + ".autoBtn", M + ".OnAutoBtn"),
                 new Wire(M + "/MenuButton", "ImproMenuWindow.Open"), new Wire("MenuClose", "ImproMenuWindow.OnClose", M + ".menuWindow"),
-                new Wire(M + ".menuWindow", null) { Inactive = true },
+                new Wire(M + ".menuWindow", null) { Inactive = true }, new Wire("ChangeAutoPrioritize", M + ".ChangeAutoPrioritize", M + ".menuWindow"),
                 new Wire("ChallengeNormal", M + ".ChallengeAC(true)", M + ".ACWindow"), new Wire("ChallengeCrystal", M + ".ChallengeAC(false)", M + ".ACWindow"),
                 new Wire("NotChallenge", M + ".NotChallengeAC", M + ".ACWindow"),
                 new Wire("ImproACConfirmation/Cancel", "S3UIChild.Close"), new Wire("ImproACConfirmation/OK", "S3UIChild.Close"),
@@ -195,6 +210,9 @@ namespace Player
                 new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
                 new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),
             }.Concat(new[] { "_ADSuccessRateText", "_ADChallengeCostAmount", "_ADChallengeCrystalCount" }.Select(text => new Wire(M + "." + text, null, M + ".ACWindow")))
+                .Concat(new[] { ("autoBtns", "ImproAutoBtn", 6), ("autoAcBtns", "ImproAutoACBtn", 4), ("autoAcChecks", "ImproAutoACCheck", 3) }
+                    .SelectMany(s => Enumerable.Range(0, s.Item3).Select(i => new Wire(M + "." + s.Item1 + "[" + i + "]", s.Item2 + ".OnBtnTouch"))))
+                .Concat(Enumerable.Range(0, 3).Select(i => new Wire(M + ".autoAcChecks[" + i + "]/objCheck", null) { Inactive = true }))
                 .Concat(RaceOfferWiring()).Concat(RefillWiring()).ToArray();
         }
 

@@ -954,12 +954,19 @@ namespace Player
 
         // The crown star shop's age buttons (0 closes, 1 under 15, 2 from 16 to 19, 3 the rest): each tells its id first;
         // the close closes the shop (ShopManager.Close). The shop's curtain, with the player's stars on it, is closed until
-        // the shop opens it.
+        // the shop opens it. The store's important notice (its button on the store, its close in it), the age question's
+        // monthly-limit warning and the store's nothing-left warning (each closed by CloseButtonForConfirmation), closed
+        // until opened.
         static Wire[] ShopWiring()
         {
+            const string A = "StoreAgeConfirmation", P = "StorePhysical";
             return Enumerable.Range(0, 4).Select(i => new Wire("StoreAgeConfirmation._activeButtons[" + i + "]", "StoreAgeConfirmation.SetID(" + i + ")"))
                 .Concat(new[] { new Wire("StoreAgeConfirmation._activeButtons[0]", "ShopManager.Close"), new Wire("ShopManager.curtain", null) { Inactive = true },
-                    new Wire("ShopManager.free_crown_view", null, "ShopManager.curtain"), new Wire("ShopManager.paid_crown_view", null, "ShopManager.curtain") }).ToArray();
+                    new Wire("ShopManager.free_crown_view", null, "ShopManager.curtain"), new Wire("ShopManager.paid_crown_view", null, "ShopManager.curtain"),
+                    new Wire("OpenImortanStuff", P + ".OpenImortanStuff"), new Wire("CloseImportantStuff", P + ".CloseImportantStuff", P + ".importantStuff_obj"),
+                    new Wire(P + ".importantStuff_obj", null) { Inactive = true } })
+                .Concat(new[] { A + "._warningmessage", "ShopManager._nothingLeftWarning" }.SelectMany(warning => new[]
+                    { new Wire("CloseButtonForConfirmation", A + ".CloseButtonForConfirmation(" + warning + ")", warning), new Wire(warning, null) { Inactive = true } })).ToArray();
         }
 
         static Wire[] ScoutWiring()

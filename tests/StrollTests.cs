@@ -318,6 +318,23 @@ namespace Tests
         }
 
         [Fact]
+        public void AutoModeWithThePiecesCheckOnTakesTheChanceItself()
+        {
+            // The dice rolled low: the first act makes the chance (for pieces) occur, and it succeeds. The menu's check
+            // for pieces, off at first, tapped on.
+            var p = InLesson(0);
+            Tap("MenuButton");
+            Launcher.Wait(1);
+            Tap("autoAcChecks0");
+            Assert.Equal(1, PlayerPrefs.GetInt("Piece"));
+            Tap("MenuClose");
+            Tap("autoBtn");
+            Assert.True(EngineStandIn.Host.RunUntil(() => p.G1Lucky == 1, 30));
+            int pieces = p.Money1;
+            Assert.True(EngineStandIn.Host.RunUntil(() => p.Money1 == pieces - 10 + 100, 30));   // 10 pieces paid, 100 won
+        }
+
+        [Fact]
         public void AFailedChallengeCostsItsPiecesAndGivesItsConsolationAndTooFewStarsLeadToTheShop()
         {
             // Two crown stars, fewer than the crystal challenge's five.
