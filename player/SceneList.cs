@@ -462,8 +462,9 @@ namespace Player
 
         // NewDorm: its manager with the rank header, the items, the music, the curtain's lift; under SafeArea the screens
         // that the code finds by name (the card list's detail and large frame; the retake, lesson, unit, voice lesson and
-        // gift screens and their confirm panels, closed), the image and detail managers, the dorm expansion, and the top's
-        // buttons: each opens its screen (its appear list) and shows the card list for it.
+        // gift screens and their confirm panels, closed), the image and detail managers (the detail's return reopens the
+        // confirm panel that it closed), the dorm expansion, and the top's buttons: each closes the top and the screens (its
+        // disappear list), opens its screen (its appear list) and shows the card list for it; each screen's way back to the top.
         static ObjectSpec[] DormScene()
         {
             const string area = "Canvas/SafeArea/";
@@ -471,19 +472,46 @@ namespace Player
                 ("CVLessonMenu", "CVLesson", 6), ("RetakeMenu", "Retake", 0), ("PresentMenu", "Present", 7) };
             var top = new ObjectSpec("DormTop")
             {
-                Children = menus.Select(m => new ObjectSpec(m.Item1, "DormTopButton") { Fields = { ["appear"] = new[] { ObjectSpec.At(area + m.Item2) } } })
-                    .Concat(new[] { ObjectSpec.Of("DormExpansion") }).ToArray(),
+                Children = menus.Select(m => new ObjectSpec(m.Item1, "DormTopButton")
+                {
+                    Fields = { ["disappear"] = new[] { ObjectSpec.At(area + "DormTop") }.Concat(menus.Select(o => ObjectSpec.At(area + o.Item2))).ToArray(),
+                        ["appear"] = new[] { ObjectSpec.At(area + m.Item2) } },
+                }).Concat(new[] { ObjectSpec.Of("DormExpansion") }).ToArray(),
             };
-            var list = new ObjectSpec("List") { Children = new[] { new ObjectSpec("Detail") { Children = new[] { ObjectSpec.Of("CardDetailManager") } }, Hidden("LargeFrame") } };
+            var list = new ObjectSpec("List") { Children = new[] { new ObjectSpec("Detail") { Children = new[] { ObjectSpec.Of("CardDetailManager") } },
+                Closed(new ObjectSpec("LargeFrame") { Children = new[] { BackToTop("CardList/List/LargeFrame") } }) } };
             // The lesson's button is the one ListCard names. Its tabs (partners or notes, each tab's button shown while the
-            // other is open) and the notes' frame, closed until a card is chosen.
+            // other is open) and the notes' frame, closed until a card is chosen; its clear (the partners, or on the notes'
+            // tab the notes' counts), auto select (partners or notes, as the tab), the back to its card choice; its result
+            // (closed until the lesson ends), whose OK goes back to the card choice and whose again keeps the card.
             const string L = area + "Lesson/";
-            // The select-all screen's OK goes back to the unit screen: its frame closes, the list and the name field open.
+            // The select-all screen's OK goes back to the unit screen: its frame and its back close, the list, the name field
+            // and the way back to the top open.
+            const string U = area + "Unit/";
             var dormOK = UnitOKButton();
-            dormOK.Fields["disappear"] = new[] { ObjectSpec.At(area + "Unit/SelectFrame") };
-            dormOK.Fields["disappearMax"] = 1;
-            dormOK.Fields["appear"] = new[] { ObjectSpec.At(area + "Unit/UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput") };
-            dormOK.Fields["appearMax"] = 2;
+            dormOK.Fields["disappear"] = new[] { ObjectSpec.At(U + "SelectFrame"), ObjectSpec.At(U + "UnitBack") };
+            dormOK.Fields["disappearMax"] = 2;
+            dormOK.Fields["appear"] = new[] { ObjectSpec.At(U + "UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ObjectSpec.At(U + "BackToTop") };
+            dormOK.Fields["appearMax"] = 3;
+            // The unit screen's back, shown with the select-all frame (UnitBackController: a layer a tap; the frame's back
+            // clears the choice and sets the list's content 4), the way back to the top, the auto select (its confirm
+            // closed until asked) and the link skills' list (closed until asked).
+            var unitEditor = UnitEditor(true, U + "SelectFrame/OKButton");
+            unitEditor.Fields["autoButton"] = ObjectSpec.At(U + "autoButton");
+            unitEditor.Fields["BackButton1"] = ObjectSpec.At(U + "BackToTop");
+            unitEditor.Fields["BackButton2"] = ObjectSpec.At(U + "UnitBack");
+            var back = new[] { ObjectSpec.At(U + "UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ObjectSpec.At(U + "BackToTop") };
+            var unitBack = new ObjectSpec("UnitBack", "UnityEngine.UI.Button", "UnitBackController")
+            {
+                Active = false,
+                Fields =
+                {
+                    ["UnitSelectAllDisappear"] = new[] { ObjectSpec.At(U + "SelectFrame"), ObjectSpec.At(U + "UnitBack") }, ["UnitSelectAllAppear"] = back,
+                    ["UnitSelectDisappear"] = new[] { ObjectSpec.At(area + "CardList/List/LargeFrame"), ObjectSpec.At(U + "UnitBack") }, ["UnitSelectAppear"] = back,
+                    ["UnitEditor"] = ObjectSpec.At(area + "CardList/UnitEditor"), ["SelectFrame"] = ObjectSpec.At(U + "SelectFrame"), ["Unit"] = ObjectSpec.At(area + "Unit"),
+                    ["LargeFrame"] = ObjectSpec.At(area + "CardList/List/LargeFrame"), ["CardListDirector"] = ObjectSpec.At(area + "CardList/CardListDirector"),
+                },
+            };
             var tab = new ObjectSpec("LessonTab", "LessonTab")
             {
                 Children = new[] { Hidden("PartnerButton", "UnityEngine.UI.Button"), Hidden("ItemButton", "UnityEngine.UI.Button") },
@@ -497,30 +525,60 @@ namespace Player
             {
                 Active = false,
                 Children = new[] { new ObjectSpec("LargeFrame", "LessonCardSelect") { Fields = { ["_LessonTab"] = ObjectSpec.At(L + "LessonTab") } }, Hidden("PartnerFrame"),
-                    new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") } }, tab, Hidden("ItemFrame") },
-                Fields = { ["LessonButton"] = ObjectSpec.At(L + "Button/LessonButton"), ["ItemTab"] = ObjectSpec.At(L + "LessonTab/ItemButton") },
+                    new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") } }, tab, Hidden("ItemFrame"),
+                    new ObjectSpec("ClearButton", "UnityEngine.UI.Button", "LessonClearButton") { Fields = { ["PartnerFrame"] = ObjectSpec.At(L + "PartnerFrame") } },
+                    new ObjectSpec("LessonAuto", "UnityEngine.UI.Button", "LessonAutoButton") { Fields = { ["PartnerFrame"] = ObjectSpec.At(L + "PartnerFrame") } },
+                    new ObjectSpec("LessonBack", "UnityEngine.UI.Button", "LessonBackButton"), BackToTop("Lesson"),
+                    new ObjectSpec("AnimationFrame", "LessonResultButton")
+                    {
+                        Active = false,
+                        Fields = { ["Panel"] = ObjectSpec.At(area + "LessonConfirm/Panel"), ["LessonLargeFrame"] = ObjectSpec.At(L + "LargeFrame"),
+                            ["PartnerFrame"] = ObjectSpec.At(L + "PartnerFrame"), ["ItemFrame"] = ObjectSpec.At(L + "ItemFrame"), ["AnimationFrame"] = ObjectSpec.At(L + "AnimationFrame") },
+                    } },
+                Fields = { ["LessonButton"] = ObjectSpec.At(L + "Button/LessonButton"), ["ItemTab"] = ObjectSpec.At(L + "LessonTab/ItemButton"),
+                    ["ClearButton"] = ObjectSpec.At(L + "ClearButton"), ["AnimationFrame"] = ObjectSpec.At(L + "AnimationFrame") },
             };
             // The gift's item list: its content, and the item icon that the list copies (a tap picking its item), kept
-            // closed where the scene keeps its templates; its OK, off until an item is chosen.
+            // closed where the scene keeps its templates; its OK and clear, off until an item is chosen; the list's sort (its window
+            // closed until opened: a button a sort type 1 to 8) and order; its result, closed until the gift is given.
+            const string G = area + "Present/";
             var present = new ObjectSpec("Present", "PresentManager")
             {
                 Active = false,
                 Children = new[] { new ObjectSpec("LargeFrame"), Hidden("ItemSelect"), new ObjectSpec("ItemContent"),
                     new ObjectSpec("Templates") { Active = false, Children = new[] { new ObjectSpec("ItemIcon", "UnityEngine.UI.Button", "PresentItemIcon") } },
-                    new ObjectSpec("OKButton", "UnityEngine.UI.Button") { Fields = { ["interactable"] = false } } },
-                Fields = { ["OKButton"] = ObjectSpec.At(area + "Present/OKButton") },
+                    new ObjectSpec("OKButton", "UnityEngine.UI.Button") { Fields = { ["interactable"] = false } },
+                    new ObjectSpec("ClearButton", "UnityEngine.UI.Button") { Fields = { ["interactable"] = false } },
+                    new ObjectSpec("ItemSort", "ItemSortManager")
+                    {
+                        Children = new[] { new ObjectSpec("ItemSortOpen", "UnityEngine.UI.Button"), Closed(new ObjectSpec("SortWindow")
+                        {
+                            Children = Enumerable.Range(1, 8).Select(i => new ObjectSpec("ItemSort" + i, "UnityEngine.UI.Button", "ItemSortButton") { Fields = { ["thisID"] = i } })
+                                .Concat(new[] { new ObjectSpec("ItemSortOK", "UnityEngine.UI.Button"), new ObjectSpec("ItemSortCancel", "UnityEngine.UI.Button") }).ToArray(),
+                        }) },
+                        Fields = { ["SortWindow"] = ObjectSpec.At(G + "ItemSort/SortWindow"), ["ContentTransform"] = ObjectSpec.At(G + "ItemContent"),
+                            ["_ItemSortButtons"] = Enumerable.Range(1, 8).Select(i => ObjectSpec.At(G + "ItemSort/SortWindow/ItemSort" + i)).ToArray() },
+                    },
+                    new ObjectSpec("ItemOrderButton", "UnityEngine.UI.Button", "ItemOrderButton"), BackToTop("Present"),
+                    new ObjectSpec("AnimationFrame", "PresentResultButton") { Active = false, Fields = { ["disappears"] = new[] { ObjectSpec.At(G + "AnimationFrame") } } } },
+                Fields = { ["OKButton"] = ObjectSpec.At(G + "OKButton"), ["ClearButton"] = ObjectSpec.At(G + "ClearButton"), ["AnimationFrame"] = ObjectSpec.At(G + "AnimationFrame") },
             };
+            var confirms = ObjectSpec.Of("DetailPositionChange");
+            confirms.Fields["LessonConfPanel"] = ObjectSpec.At(area + "LessonConfirm/Panel");
+            confirms.Fields["RetakeConfPanel"] = ObjectSpec.At(area + "RetakeConfirm/Panel");
             var items = ObjectSpec.Of("DormItemManager");
             items.Fields["ItemIconPrefab"] = ObjectSpec.At(area + "Present/Templates/ItemIcon");
             items.Fields["PresentItemContent"] = ObjectSpec.At(area + "Present/ItemContent");
+            items.Fields["_ItemSortManager"] = ObjectSpec.At(G + "ItemSort");
+            items.Fields["_ItemOrderButton"] = ObjectSpec.At(G + "ItemOrderButton");
             return new[]
             {
                 new ObjectSpec("APIControllerInDorm", "APIControllerInDorm", "PlayerRankController"), items,
                 ObjectSpec.Of("DormBGMManager"), ObjectSpec.Of("SceneChangeImage"),
                 // The studio's manager is not in this scene: a closed one answers the unit cards' field of it.
                 Hidden("StudioAPIController", "StudioAPIController"), Footer(),
-                CardListCanvas(UnitEditor(true, area + "Unit/SelectFrame/OKButton"), new[] { list },
-                    Alerts(Hidden("Retake", "RetakeManager"), area + "Retake", "InRetakeConfirm", "CheckSR", "CheckRaised", "CheckBonus"),
+                CardListCanvas(unitEditor, new[] { list },
+                    Alerts(new ObjectSpec("Retake", "RetakeManager") { Active = false, Children = new[] { BackToTop("Retake") } }, area + "Retake", "InRetakeConfirm", "CheckSR", "CheckRaised", "CheckBonus"),
                     new ObjectSpec("RetakeConfirm") { Children = new[] { Hidden("Panel") } },
                     Alerts(lesson, area + "Lesson", "InLessonConfirm", "CheckSR", "CheckRaised", "CheckOver"),
                     new ObjectSpec("LessonConfirm") { Children = new[] { Hidden("Panel") } },
@@ -531,13 +589,25 @@ namespace Player
                             new ObjectSpec("UnitSelect", "UnitSelectButton")
                             {
                                 Fields = { ["SelectFrame"] = ObjectSpec.At(area + "Unit/SelectFrame"), ["SelectAllOKButton"] = ObjectSpec.At(area + "Unit/SelectFrame/OKButton"),
-                                    ["UnitNameInput"] = ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput") },
-                            } },
+                                    ["UnitNameInput"] = ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ["BackButton1"] = ObjectSpec.At(U + "BackToTop"),
+                                    ["BackButton3"] = ObjectSpec.At(U + "UnitBack") },
+                            },
+                            unitBack, BackToTop("Unit"), new ObjectSpec("autoButton", "UnityEngine.UI.Button", "UnitAutoButton"),
+                            new ObjectSpec("SkillListButton", "UnityEngine.UI.Button", "SkillListButton") },
                     },
-                    Hidden("CVLesson", "CVLessonManager"), present,
-                    ObjectSpec.Of("ImageChange"), ObjectSpec.Of("DetailPositionChange"), top,
+                    new ObjectSpec("CVLesson", "CVLessonManager") { Active = false, Children = new[] { BackToTop("CVLesson") } }, present,
+                    ObjectSpec.Of("ImageChange"), confirms, top,
                     // What the screens share: the help line, the curtain, the effects and the character.
                     ObjectSpec.Of("ExpTextChange"), ObjectSpec.Of("TmpCurtain"), ObjectSpec.Of("Effect.DormitoryEffectManager"), ObjectSpec.Of("CharaMove")),
+            };
+        }
+
+        // A dorm screen's way back to the top (BackToTopButton: the top's image, then the screen closed and the top open).
+        static ObjectSpec BackToTop(string screen)
+        {
+            return new ObjectSpec("BackToTop", "UnityEngine.UI.Button", "BackToTopButton")
+            {
+                Fields = { ["disappear"] = new[] { ObjectSpec.At("Canvas/SafeArea/" + screen) }, ["appear"] = new[] { ObjectSpec.At("Canvas/SafeArea/DormTop") } },
             };
         }
 
@@ -881,11 +951,16 @@ namespace Player
         }
 
         // NewDorm: the top's buttons (each opens its screen and shows the card list for it; the unit screen's reads the
-        // units' names); the card detail (lock, voice, close, an off-record story with voice), closed until a card is shown;
-        // the lesson (confirm, start; the partners' and the notes' tabs, a note's plus and max), the voice lesson (confirm,
-        // start, which closes the confirm), the retake (confirm, start), the alerts' check boxes of both, the gift (an item,
-        // start), the dorm expansion (open, ten more, expand; its windows closed until it opens one); the unit screen's
-        // select-all, auto, OK, clear (in the select-all frame), name and the name's edit button; the sort window.
+        // units' names) and each screen's way back to the top; the card detail (lock, voice, close, which closes it and
+        // reopens the confirm that it closed, an off-record story with voice), closed until a card is shown; the lesson
+        // (confirm, start; clear, auto, back to the card choice; the partners' and the notes' tabs, a note's plus, minus and
+        // max; the result's OK and again), the voice lesson (confirm, start, which closes the confirm; the result's OK,
+        // which shows the card again), the retake (confirm, start, clear), the alerts' check boxes of both, the gift (an
+        // item, its count's minus and clear; OK opens the confirmation, with its warning when the gift raises nothing, whose
+        // start gives it; the result's OK and again; the item list's sort window and order), the dorm expansion (open, ten
+        // more or fewer, expand, the shop where stars are too few; its windows closed until it opens one, each with its
+        // close, and the result's close); the unit screen's select-all, auto (its confirm: OK, cancel), OK, clear (in the
+        // select-all frame), its back, the link skills, name and the name's edit button; the sort window.
         static Wire[] DormWiring()
         {
             const string area = "Canvas/SafeArea/", C = "CardDetailManager", L = "LessonManager", V = "CVLessonManager", R = "RetakeManager";
@@ -897,38 +972,100 @@ namespace Player
                 wires.Add(new Wire(area + "DormTop/" + menu.Item1, "CardListDirector.CardListUpdate(" + menu.Item2 + ")"));
             }
             wires.Add(new Wire(area + "DormTop/UnitMenu", "UnitNameInput.GetUnitName"));
+            foreach (var screen in new[] { "CardList/List/LargeFrame", "Unit", "Lesson", "CVLesson", "Retake", "Present" })
+                wires.Add(new Wire(area + screen + "/BackToTop", "BackToTopButton.OnClick"));
             wires.Add(new Wire(C + ".LockButton", C + ".ChangeLockFlag", C + ".CardDetail"));
             wires.Add(new Wire("CloseDetail", C + ".CloseDetailWindow", C + ".CardDetail"));
+            wires.Add(new Wire(C + ".CardDetail/CloseDetail", C + ".CardDetail.SetActive(false)"));
+            wires.Add(new Wire(C + ".CardDetail/CloseDetail", "DetailPositionChange.MoveToOrigin"));
             wires.Add(new Wire(C + ".OffrecoButtons[0]", C + ".OnClickOffrecoButton(0)", C + ".CardDetail"));
             wires.Add(new Wire("OffrecoWithVoice", C + ".StartOffrecoStory(1)", C + ".CardDetail"));
             wires.Add(new Wire(C + ".VoiceButton", null, C + ".CardDetail"));
             wires.Add(new Wire(C + ".PridesText", null, C + ".CardDetail"));
+            foreach (var text in "CardNameText NameText ctText ExpText VoiceText ActText SenseText VoicePlusText ActPlusText SensePlusText LuckyText FeverText LSNameText LSExpText ASNameText ASExpText ASLevelText".Split(' '))
+                wires.Add(new Wire(C + "." + text, null, C + ".CardDetail"));   // the card's texts, inside the detail
             wires.Add(new Wire(C + ".CardDetail", null) { Inactive = true });
             wires.Add(new Wire(L + ".OKButton", L + ".LessonButtonOnClick"));
             wires.Add(new Wire(L + ".LessonButton", L + ".AlertOKButtonOnClick"));
             wires.Add(new Wire("LessonTab.PartnerButton", "LessonTab.ShowPartnerFrame"));
             wires.Add(new Wire("LessonTab.ItemButton", "LessonTab.ShowItemFrame"));
+            wires.Add(new Wire(L + ".ClearButton", "LessonClearButton.OnClick"));
+            wires.Add(new Wire(L + "/LessonAuto", "LessonAutoButton.OnClick"));
+            wires.Add(new Wire(L + "/LessonBack", "LessonBackButton.OnClick"));
             for (int i = 0; i < 3; i++)
             {
                 wires.Add(new Wire("PlusButton" + i, L + ".OnClickPlusButton(" + i + ")", L + "/ItemFrame"));
+                wires.Add(new Wire("MinusButton" + i, L + ".OnClickMinusButton(" + i + ")", L + "/ItemFrame"));
                 wires.Add(new Wire("MaxButton" + i, L + ".OnClickMaxButton(" + i + ")", L + "/ItemFrame"));
             }
+            wires.Add(new Wire("LessonResultOK", "LessonResultButton.ClickOK", L + ".AnimationFrame"));
+            wires.Add(new Wire(L + ".LessonAgainButton", "LessonResultButton.ClickAgain", L + ".AnimationFrame"));
+            // The results' texts and their count-ups, inside each result.
+            foreach (var part in "ctBeforeText ctAfterText SkillBeforeText SkillAfterText ExpText VoiceText VoiceAfterText ActText ActAfterText SenseText SenseAfterText NameText CardNameText FeverText FeverAfterText LuckyText LuckyAfterText".Split(' '))
+                wires.Add(new Wire(L + ".Result" + part, null, L + ".AnimationFrame"));
+            foreach (var part in "UpperctBeforeText UpperctAfterText SkillBeforeText SkillAfterText VoiceText VoiceAfterText ActText ActAfterText SenseText SenseAfterText NameText CardNameText".Split(' '))
+                wires.Add(new Wire(V + ".Result" + part, null, V + ".ResultFrame"));
+            foreach (var part in "resultVoiceBefore resultVoiceAfter resultActBefore resultActAfter resultSenseBefore resultSenseAfter resultName resultCardName".Split(' '))
+                wires.Add(new Wire(P + "." + part, null, P + ".AnimationFrame"));
+            wires.Add(new Wire(L + "._LessonResultAnimation", null, L + ".AnimationFrame"));
+            wires.Add(new Wire(V + "._CVLessonResultAnimation", null, V + ".ResultFrame"));
+            wires.Add(new Wire(P + "._PresentResultAnimation", null, P + ".AnimationFrame"));
             wires.Add(new Wire(V + ".OKButton", V + ".EndSelect"));
             wires.Add(new Wire("CVLessonStart", V + ".StartCVLesson", "ImageChange.CVLessonConfirm"));
             wires.Add(new Wire("ImageChange.CVLessonConfirm/CVLessonStart", "ImageChange.CVLessonConfirm.SetActive(false)"));
             wires.Add(new Wire("ImageChange.CVLessonConfirm", null) { Inactive = true });
+            wires.Add(new Wire("CVLessonResultOK", V + ".UpdateBaseCardInfo", V + ".ResultFrame"));
+            wires.Add(new Wire(V + ".ResultFrame/CVLessonResultOK", V + ".ResultFrame.SetActive(false)"));
+            wires.Add(new Wire(V + ".ResultFrame", null) { Inactive = true });
             wires.Add(new Wire(R + ".OKButton", R + ".RetakeButtonOnClick"));
             wires.Add(new Wire(R + ".RetakeButton", R + ".RetakeConfirmButtonOnClick"));
+            wires.Add(new Wire(R + ".ClearButton", R + ".RetakeClearButtonOnClick"));
             foreach (var alert in new[] { L + ".CheckSR", L + ".CheckRaised", L + ".CheckOver", R + ".CheckSR", R + ".CheckRaised", R + ".CheckBonus" })
                 wires.Add(new Wire(alert + "/CheckBox", "ConfirmCheckBox.OnClick"));
             wires.Add(new Wire(area + "Present/Templates/ItemIcon", "PresentItemIcon.OnClick"));
-            wires.Add(new Wire(P + ".OKButton", P + ".StartPresent"));
+            wires.Add(new Wire(P + ".ClearButton", P + ".ClearUseNum"));
+            wires.Add(new Wire("MinusButton", P + ".ReduceUseNum", P + ".UseFrame"));
+            wires.Add(new Wire(P + ".UseFrame", null) { Inactive = true });
+            foreach (var call in new[] { ".CheckAlert", ".Panel.SetActive(true)", ".ConfirmFrame.SetActive(true)" }) wires.Add(new Wire(P + ".OKButton", P + call));
+            wires.Add(new Wire("PresentStart", P + ".StartPresent", P + ".ConfirmFrame"));
+            wires.Add(new Wire(P + ".Alert", null, P + ".ConfirmFrame") { Inactive = true });
+            wires.Add(new Wire(P + ".Panel", null) { Inactive = true });
+            wires.Add(new Wire(P + ".ConfirmFrame", null) { Inactive = true });
+            wires.Add(new Wire("PresentResultOK", "PresentResultButton.ClickOK", P + ".AnimationFrame"));
+            wires.Add(new Wire("PresentAgain", "PresentResultButton.ClickAgain", P + ".AnimationFrame"));
+            const string S = "ItemSortManager/";
+            wires.Add(new Wire(S + "ItemSortOpen", "ItemSortManager.SortWindowOpen"));
+            wires.Add(new Wire(S + "ItemSortOpen", "ItemSortManager.SortWindow.SetActive(true)"));
+            for (int i = 1; i <= 8; i++) wires.Add(new Wire(S + "SortWindow/ItemSort" + i, "ItemSortButton.OnClick"));
+            wires.Add(new Wire(S + "SortWindow/ItemSortOK", "ItemSortManager.ChangeSort"));
+            wires.Add(new Wire(S + "SortWindow/ItemSortCancel", "ItemSortManager.SortCansel"));
+            wires.Add(new Wire(area + "Present/ItemOrderButton", "ItemOrderButton.OnClick"));
             wires.Add(new Wire("ExpandOpen", E + ".OpenWindow", area + "DormTop"));
             wires.Add(new Wire("ExpandPlus", E + ".Plus", E + ".ExpansionWindows[2]"));
+            wires.Add(new Wire("ExpandMinus", E + ".Minus", E + ".ExpansionWindows[2]"));
             wires.Add(new Wire("ExpandOK", E + ".Expand", E + ".ExpansionWindows[2]"));
-            for (int i = 0; i < 3; i++) wires.Add(new Wire(E + ".ExpansionWindows[" + i + "]", null) { Inactive = true });
+            wires.Add(new Wire("ExpandShop", E + ".OpenCSShop", E + ".ExpansionWindows[1]"));
+            for (int i = 0; i < 3; i++)
+            {
+                wires.Add(new Wire("ExpandClose", E + ".ExpansionWindows[" + i + "].SetActive(false)", E + ".ExpansionWindows[" + i + "]"));
+                wires.Add(new Wire(E + ".ExpansionWindows[" + i + "]", null) { Inactive = true });
+            }
+            foreach (var text in new[] { "upperBefore", "upperAfter", "csBefore", "csAfter", "PlusText" }) wires.Add(new Wire(E + "." + text, null, E + ".ExpansionWindows[2]"));
+            foreach (var text in new[] { "resultUpperBefore", "resultUpperAfter", "resultCsBefore", "resultCsAfter" }) wires.Add(new Wire(E + "." + text, null, E + ".ResultWindow"));
+            wires.Add(new Wire("ExpandResultClose", E + ".ResultWindow.SetActive(false)", E + ".ResultWindow"));
+            wires.Add(new Wire(E + ".ResultWindow", null) { Inactive = true });
             wires.Add(new Wire(U + ".selectAllButton", "UnitSelectButton.OnClick", area + "Unit"));
-            wires.Add(new Wire(U + ".autoButton", null, area + "Unit"));
+            wires.Add(new Wire(U + ".autoButton", "UnitAutoButton.OnClick", area + "Unit"));
+            wires.Add(new Wire("AutoOK", "UnitAutoButton.OKButtonOnClick", "UnitAutoButton.AutoConfirmFrame"));
+            wires.Add(new Wire("AutoCancel", "UnitAutoButton.CanselButtonOnClick", "UnitAutoButton.AutoConfirmFrame"));
+            wires.Add(new Wire("UnitAutoButton.AutoConfirmFrame", null) { Inactive = true });
+            wires.Add(new Wire(area + "Unit/UnitBack", "UnitBackController.CloseUnitPage"));
+            wires.Add(new Wire(area + "Unit/SkillListButton", "SkillListButton.OnClick"));
+            foreach (var part in new[] { "LeaderImage", "LeaderRarityImage", "LeaderSkillName", "LeaderSkillExp", "SkillLinkContent" })
+                wires.Add(new Wire(U + "." + part, null, "SkillListButton.SkillListFrame"));   // the leader's skill and the links, in the list
+            wires.Add(new Wire("SkillListButton.SkillListFrame", null, area + "Unit") { Inactive = true });
+            foreach (var total in new[] { "VoiceText", "ActText", "SenseText", "TotalText" }) wires.Add(new Wire("CardListDirector." + total, null, area + "Unit"));   // the unit's totals
+            for (int i = 0; i < 55; i++) wires.Add(new Wire(U + "._UnitCards[" + i + "]", null, area + "Unit"));
             wires.Add(new Wire(U + ".OKButton", "UnitSelectOKButton.OnClick"));
             wires.Add(new Wire(U + ".ClearButton", U + ".ClearAllButtonOnClick", area + "Unit/SelectFrame"));
             wires.Add(new Wire(U + "._UnitNameInput", "UnitNameInput.EndEdit", area + "Unit"));

@@ -426,6 +426,7 @@ namespace Tests
             Assert.False(UnityEngine.Object.FindObjectOfType<PresentManager>().OKButton.interactable);
             Tap("ItemIcon(Clone)");
             Tap("OKButton");
+            Tap("PresentStart");       // the confirmation's start
             Launcher.Wait(3);
 
             Assert.Equal(10, user.Cards[9].Intimacy);
@@ -500,6 +501,28 @@ namespace Tests
             Tap("StudioButton");
             Launcher.Wait(4);
             Assert.Equal(new[] { 1, 7 }, new[] { List.currentSort, List.showCount });
+        }
+
+        // A dorm screen is left by its back to the top, whose buttons then open another screen alone; the retake's clear
+        // lets its chosen cards go.
+        [Fact]
+        public void ARetakesClearLetsItsCardsGoAndItsBackReturnsToTheTop()
+        {
+            UserIn("NewDorm");
+            Tap("RetakeMenu");
+            Assert.Empty(Lines("button LessonMenu"));
+            Tap("ListCard0");
+            Tap("ListCard1");
+            Tap("ClearButton");
+            Assert.Empty(UnityEngine.Object.FindObjectOfType<RetakeManager>().SelectedCardNum);
+            Assert.Contains("button OKButton (not interactable)", Lines("OKButton"));
+
+            Tap("BackToTop");
+            Launcher.Wait(1);
+            Tap("LessonMenu");
+            Launcher.Wait(1);
+            Assert.Empty(Lines("button RetakeButton"));
+            Assert.Equal(2, List.contentID);
         }
     }
 }
