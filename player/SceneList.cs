@@ -498,6 +498,8 @@ namespace Player
             // closed until asked) and the link skills' list (closed until asked).
             var unitEditor = UnitEditor(true, U + "SelectFrame/OKButton");
             unitEditor.Fields["autoButton"] = ObjectSpec.At(U + "autoButton");
+            unitEditor.Fields["inputButton"] = ObjectSpec.At(U + "inputButton");
+            unitEditor.Fields["selectAllButton"] = ObjectSpec.At(U + "selectAllButton");
             unitEditor.Fields["BackButton1"] = ObjectSpec.At(U + "BackToTop");
             unitEditor.Fields["BackButton2"] = ObjectSpec.At(U + "UnitBack");
             var back = new[] { ObjectSpec.At(U + "UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ObjectSpec.At(U + "BackToTop") };
@@ -512,6 +514,39 @@ namespace Player
                     ["LargeFrame"] = ObjectSpec.At(area + "CardList/List/LargeFrame"), ["CardListDirector"] = ObjectSpec.At(area + "CardList/CardListDirector"),
                 },
             };
+            // The unit screen's pages (PageChange on its scroll view, a page a unit), turned by its arrows (ArrowButton) and
+            // its tabs (UnitTab2, a button a unit, each with its highlight); the unit types' tabs (UnitTab1, which branches
+            // on its button's name: Button1 studio, Button2 audition, Button3 favourite, each with its highlight, which the
+            // auto select reads).
+            var tab2 = Enumerable.Range(0, 5).Select(i => (object)ObjectSpec.At(U + "Tab2/UnitPage" + (i + 1) + "/Selected")).ToArray();
+            var pages = new ObjectSpec("UnitScrollView", "PageChange") { Fields = { ["contentType"] = 1 } };
+            var arrows = new ObjectSpec("ArrowButtons", "ArrowButton")
+            {
+                Children = new[] { new ObjectSpec("LeftArrow", "UnityEngine.UI.Button"), new ObjectSpec("RightArrow", "UnityEngine.UI.Button") },
+                Fields = { ["_pageChange"] = ObjectSpec.At(U + "UnitScrollView"), ["ButtonSelected"] = tab2 },
+            };
+            var pageTabs = new ObjectSpec("Tab2", "UnitTab2")
+            {
+                Children = Enumerable.Range(1, 5).Select(i => new ObjectSpec("UnitPage" + i, "UnityEngine.UI.Button") { Children = new[] { new ObjectSpec("Selected") } }).ToArray(),
+                Fields = { ["_pageChange"] = ObjectSpec.At(U + "UnitScrollView"), ["ButtonSelected"] = tab2, ["AutoButton"] = ObjectSpec.At(U + "autoButton") },
+            };
+            var types = new ObjectSpec("UnitTypes")
+            {
+                Children = Enumerable.Range(1, 3).Select(i => new ObjectSpec("Button" + i, "UnityEngine.UI.Button", "UnitTab1")
+                {
+                    Children = new[] { new ObjectSpec("Selected") },
+                    Fields = Enumerable.Range(1, 3).ToDictionary(b => "Button" + b + "Selected", b => (object)ObjectSpec.At(U + "UnitTypes/Button" + b + "/Selected")),
+                }).ToArray(),
+            };
+            foreach (var type in types.Children)
+            {
+                type.Fields["UnitScrollView"] = ObjectSpec.At(U + "UnitScrollView");
+                type.Fields["ArrowButtons"] = ObjectSpec.At(U + "ArrowButtons");
+                type.Fields["Tab2"] = ObjectSpec.At(U + "Tab2");
+                type.Fields["AutoButton"] = ObjectSpec.At(U + "autoButton");
+                type.Fields["InputButton"] = ObjectSpec.At(U + "inputButton");
+                type.Fields["SelectButton"] = ObjectSpec.At(U + "selectAllButton");
+            }
             var tab = new ObjectSpec("LessonTab", "LessonTab")
             {
                 Children = new[] { Hidden("PartnerButton", "UnityEngine.UI.Button"), Hidden("ItemButton", "UnityEngine.UI.Button") },
@@ -585,14 +620,19 @@ namespace Player
                     new ObjectSpec("Unit")
                     {
                         Active = false,
-                        Children = new[] { new ObjectSpec("UnitScrollView"), new ObjectSpec("SelectFrame") { Active = false, Children = new[] { dormOK } },
+                        Children = new[] { pages, new ObjectSpec("SelectFrame") { Active = false, Children = new[] { dormOK } },
                             new ObjectSpec("UnitSelect", "UnitSelectButton")
                             {
                                 Fields = { ["SelectFrame"] = ObjectSpec.At(area + "Unit/SelectFrame"), ["SelectAllOKButton"] = ObjectSpec.At(area + "Unit/SelectFrame/OKButton"),
                                     ["UnitNameInput"] = ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ["BackButton1"] = ObjectSpec.At(U + "BackToTop"),
                                     ["BackButton3"] = ObjectSpec.At(U + "UnitBack") },
                             },
-                            unitBack, BackToTop("Unit"), new ObjectSpec("autoButton", "UnityEngine.UI.Button", "UnitAutoButton"),
+                            unitBack, BackToTop("Unit"), arrows, pageTabs, types, new ObjectSpec("inputButton", "UnityEngine.UI.Button"),
+                            new ObjectSpec("selectAllButton", "UnityEngine.UI.Button"),
+                            new ObjectSpec("autoButton", "UnityEngine.UI.Button", "UnitAutoButton")
+                            {
+                                Fields = { ["T1B1Selected"] = ObjectSpec.At(U + "UnitTypes/Button1/Selected"), ["T1B2Selected"] = ObjectSpec.At(U + "UnitTypes/Button2/Selected") },
+                            },
                             new ObjectSpec("SkillListButton", "UnityEngine.UI.Button", "SkillListButton") },
                     },
                     new ObjectSpec("CVLesson", "CVLessonManager") { Active = false, Children = new[] { BackToTop("CVLesson") } }, present,
@@ -960,7 +1000,8 @@ namespace Player
         // start gives it; the result's OK and again; the item list's sort window and order), the dorm expansion (open, ten
         // more or fewer, expand, the shop where stars are too few; its windows closed until it opens one, each with its
         // close, and the result's close); the unit screen's select-all, auto (its confirm: OK, cancel), OK, clear (in the
-        // select-all frame), its back, the link skills, name and the name's edit button; the sort window.
+        // select-all frame), its back, the link skills, its pages' arrows and tabs, the unit types' tabs, name and the
+        // name's edit button; the sort window.
         static Wire[] DormWiring()
         {
             const string area = "Canvas/SafeArea/", C = "CardDetailManager", L = "LessonManager", V = "CVLessonManager", R = "RetakeManager";
@@ -1060,6 +1101,10 @@ namespace Player
             wires.Add(new Wire("AutoCancel", "UnitAutoButton.CanselButtonOnClick", "UnitAutoButton.AutoConfirmFrame"));
             wires.Add(new Wire("UnitAutoButton.AutoConfirmFrame", null) { Inactive = true });
             wires.Add(new Wire(area + "Unit/UnitBack", "UnitBackController.CloseUnitPage"));
+            wires.Add(new Wire(area + "Unit/ArrowButtons/LeftArrow", "ArrowButton.LeftClick"));
+            wires.Add(new Wire(area + "Unit/ArrowButtons/RightArrow", "ArrowButton.RightClick"));
+            for (int i = 0; i < 5; i++) wires.Add(new Wire(area + "Unit/Tab2/UnitPage" + (i + 1), "UnitTab2.OnClick(" + i + ")"));
+            for (int i = 1; i <= 3; i++) wires.Add(new Wire(area + "Unit/UnitTypes/Button" + i, "UnitTab1.OnClick"));
             wires.Add(new Wire(area + "Unit/SkillListButton", "SkillListButton.OnClick"));
             foreach (var part in new[] { "LeaderImage", "LeaderRarityImage", "LeaderSkillName", "LeaderSkillExp", "SkillLinkContent" })
                 wires.Add(new Wire(U + "." + part, null, "SkillListButton.SkillListFrame"));   // the leader's skill and the links, in the list
