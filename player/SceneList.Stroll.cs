@@ -99,6 +99,11 @@ namespace Player
             return wires.ToArray();
         }
 
+        // The lesson menu's auto settings, as the manager holds them: its field, the buttons' class, the number that each button
+        // holds (counted from First) and how many buttons.
+        static readonly (string Field, string Component, string Number, int Count, int First)[] AutoSettings =
+            { ("autoBtns", "ImproAutoBtn", "autoTypeNum", 6, 1), ("autoAcBtns", "ImproAutoACBtn", "autoAcTypeNum", 4, 1), ("autoAcChecks", "ImproAutoACCheck", "costType", 3, 0) };
+
         // Improvisation, in a canvas drawn by a camera (the windows' moves read its view): the lesson's manager, its card
         // table, its characters and its result window (found as singletons, so in the scene from the start; its pages, the
         // MVP and the footer windows of their own, closed until the result opens them); the adlib chance's window and its
@@ -123,13 +128,10 @@ namespace Player
             // costs it may pay (ImproAutoACCheck: pieces, rare pieces, IP).
             var menuWindow = new ObjectSpec("menuWindow", "ImproMenuWindow");
             manager.Fields["menuWindow"] = ObjectSpec.At("Canvas/ImproSceneManager/menuWindow");
-            ObjectSpec[] Settings(string field, string component, string number, int count, int first)
-            {
-                manager.Fields[field] = Enumerable.Range(0, count).Select(i => (object)ObjectSpec.At("Canvas/ImproSceneManager/menuWindow/" + field + i)).ToArray();
-                return Enumerable.Range(0, count).Select(i => new ObjectSpec(field + i, "UnityEngine.UI.Button", component) { Fields = { [number] = first + i } }).ToArray();
-            }
-            menuWindow.Children = Settings("autoBtns", "ImproAutoBtn", "autoTypeNum", 6, 1).Concat(Settings("autoAcBtns", "ImproAutoACBtn", "autoAcTypeNum", 4, 1))
-                .Concat(Settings("autoAcChecks", "ImproAutoACCheck", "costType", 3, 0)).ToArray();
+            foreach (var s in AutoSettings)
+                manager.Fields[s.Field] = Enumerable.Range(0, s.Count).Select(i => (object)ObjectSpec.At("Canvas/ImproSceneManager/menuWindow/" + s.Field + i)).ToArray();
+            menuWindow.Children = AutoSettings.SelectMany(s => Enumerable.Range(0, s.Count)
+                .Select(i => new ObjectSpec(s.Field + i, "UnityEngine.UI.Button", s.Component) { Fields = { [s.Number] = s.First + i } })).ToArray();
             manager.Children = new[] { popup, menuWindow };
             var confirmation = UIChild("ACConfirmation", "ImproACConfirmation");
             confirmation.Fields["okButton"] = ObjectSpec.At(confirm + "OK");
@@ -210,8 +212,7 @@ namespace Player
                 new Wire("ResultRetry", M + ".GoScene_Impro", "ImproResultWindow.sceneBtns"),
                 new Wire("ResultStudio", M + ".GoScene_Studio", "ImproResultWindow.sceneBtns"),
             }.Concat(new[] { "_ADSuccessRateText", "_ADChallengeCostAmount", "_ADChallengeCrystalCount" }.Select(text => new Wire(M + "." + text, null, M + ".ACWindow")))
-                .Concat(new[] { ("autoBtns", "ImproAutoBtn", 6), ("autoAcBtns", "ImproAutoACBtn", 4), ("autoAcChecks", "ImproAutoACCheck", 3) }
-                    .SelectMany(s => Enumerable.Range(0, s.Item3).Select(i => new Wire(M + "." + s.Item1 + "[" + i + "]", s.Item2 + ".OnBtnTouch"))))
+                .Concat(AutoSettings.SelectMany(s => Enumerable.Range(0, s.Count).Select(i => new Wire(M + "." + s.Field + "[" + i + "]", s.Component + ".OnBtnTouch"))))
                 .Concat(Enumerable.Range(0, 3).Select(i => new Wire(M + ".autoAcChecks[" + i + "]/objCheck", null) { Inactive = true }))
                 .Concat(RaceOfferWiring()).Concat(RefillWiring()).ToArray();
         }

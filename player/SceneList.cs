@@ -507,9 +507,11 @@ namespace Player
             // and the way back to the top open.
             const string U = area + "Unit/";
             var dormOK = UnitOKButton();
-            dormOK.Fields["disappear"] = new[] { ObjectSpec.At(U + "SelectFrame"), ObjectSpec.At(U + "UnitBack") };
+            var selectFrame = new[] { ObjectSpec.At(U + "SelectFrame"), ObjectSpec.At(U + "UnitBack") };
+            var back = new[] { ObjectSpec.At(U + "UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ObjectSpec.At(U + "BackToTop") };
+            dormOK.Fields["disappear"] = selectFrame;
             dormOK.Fields["disappearMax"] = 2;
-            dormOK.Fields["appear"] = new[] { ObjectSpec.At(U + "UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ObjectSpec.At(U + "BackToTop") };
+            dormOK.Fields["appear"] = back;
             dormOK.Fields["appearMax"] = 3;
             // The unit screen's back, shown with the select-all frame (UnitBackController: a layer a tap; the frame's back
             // clears the choice and sets the list's content 4), the way back to the top, the auto select (its confirm
@@ -520,13 +522,12 @@ namespace Player
             unitEditor.Fields["selectAllButton"] = ObjectSpec.At(U + "selectAllButton");
             unitEditor.Fields["BackButton1"] = ObjectSpec.At(U + "BackToTop");
             unitEditor.Fields["BackButton2"] = ObjectSpec.At(U + "UnitBack");
-            var back = new[] { ObjectSpec.At(U + "UnitScrollView"), ObjectSpec.At(area + "CardList/UnitEditor/UnitNameInput"), ObjectSpec.At(U + "BackToTop") };
             var unitBack = new ObjectSpec("UnitBack", "UnityEngine.UI.Button", "UnitBackController")
             {
                 Active = false,
                 Fields =
                 {
-                    ["UnitSelectAllDisappear"] = new[] { ObjectSpec.At(U + "SelectFrame"), ObjectSpec.At(U + "UnitBack") }, ["UnitSelectAllAppear"] = back,
+                    ["UnitSelectAllDisappear"] = selectFrame, ["UnitSelectAllAppear"] = back,
                     ["UnitSelectDisappear"] = new[] { ObjectSpec.At(area + "CardList/List/LargeFrame"), ObjectSpec.At(U + "UnitBack") }, ["UnitSelectAppear"] = back,
                     ["UnitEditor"] = ObjectSpec.At(area + "CardList/UnitEditor"), ["SelectFrame"] = ObjectSpec.At(U + "SelectFrame"), ["Unit"] = ObjectSpec.At(area + "Unit"),
                     ["LargeFrame"] = ObjectSpec.At(area + "CardList/List/LargeFrame"), ["CardListDirector"] = ObjectSpec.At(area + "CardList/CardListDirector"),
@@ -1067,6 +1068,9 @@ namespace Player
             return wires.Concat(SortWiring(L)).ToArray();
         }
 
+        // What a card's detail shows (CardDetailManager's texts), inside the detail in NewDorm and in Scout.
+        static readonly string[] CardDetailTexts = "CardNameText NameText ctText ExpText VoiceText ActText SenseText VoicePlusText ActPlusText SensePlusText LuckyText FeverText LSNameText LSExpText ASNameText ASExpText ASLevelText".Split(' ');
+
         // NewDorm: the top's buttons (each opens its screen and shows the card list for it; the unit screen's reads the
         // units' names) and each screen's way back to the top; the card detail (lock, voice, close, which closes it and
         // reopens the confirm that it closed, an off-record story with voice), closed until a card is shown; the lesson
@@ -1100,8 +1104,7 @@ namespace Player
             wires.Add(new Wire("OffrecoWithVoice", C + ".StartOffrecoStory(1)", C + ".CardDetail"));
             wires.Add(new Wire(C + ".VoiceButton", null, C + ".CardDetail"));
             wires.Add(new Wire(C + ".PridesText", null, C + ".CardDetail"));
-            foreach (var text in "CardNameText NameText ctText ExpText VoiceText ActText SenseText VoicePlusText ActPlusText SensePlusText LuckyText FeverText LSNameText LSExpText ASNameText ASExpText ASLevelText".Split(' '))
-                wires.Add(new Wire(C + "." + text, null, C + ".CardDetail"));   // the card's texts, inside the detail
+            foreach (var text in CardDetailTexts) wires.Add(new Wire(C + "." + text, null, C + ".CardDetail"));   // the card's texts, inside the detail
             wires.Add(new Wire(C + ".CardDetail", null) { Inactive = true });
             wires.Add(new Wire(L + ".OKButton", L + ".LessonButtonOnClick"));
             wires.Add(new Wire(L + ".LessonButton", L + ".AlertOKButtonOnClick"));
@@ -1263,8 +1266,7 @@ namespace Player
                     wires.Add(new Wire(holder + ".scout_gacha_buttons[" + i + "]/this_button", "ScoutButton.OnBtnTap"));
             for (int i = 0; i < 10; i++) wires.Add(new Wire(R + ".kyara_images[" + i + "]", R + ".TapKyara(" + i + ")"));
             // What the card's detail shows is inside it.
-            foreach (var part in ("CardNameText NameText ctText ExpText VoiceText ActText SenseText VoicePlusText ActPlusText SensePlusText LuckyText FeverText "
-                + "LSNameText LSExpText ASNameText ASExpText ASLevelText PridesText LockButton VoiceButton").Split(' '))
+            foreach (var part in CardDetailTexts.Concat(new[] { "PridesText", "LockButton", "VoiceButton" }))
                 wires.Add(new Wire(C + "." + part, null, C + ".CardDetail"));
             return wires.ToArray();
         }
