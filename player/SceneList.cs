@@ -1141,6 +1141,13 @@ namespace Player
             wires.Add(new Wire(R + ".OKButton", R + ".RetakeButtonOnClick"));
             wires.Add(new Wire(R + ".RetakeButton", R + ".RetakeConfirmButtonOnClick"));
             wires.Add(new Wire(R + ".ClearButton", R + ".RetakeClearButtonOnClick"));
+            // The retake's result (the rare pieces before and after), closed until a retake shows it: its OK closes it and the
+            // confirmation, whose image and button the retake hid show again for the next retake.
+            foreach (var text in new[] { "possessPieceText1", "possessPieceText2" }) wires.Add(new Wire(R + "." + text, null, R + ".RetakeResult"));
+            wires.Add(new Wire("RetakeResultOK", R + ".RetakeResult.SetActive(false)", R + ".RetakeResult"));
+            foreach (var call in new[] { "DetailPositionChange.RetakeConfPanel.SetActive(false)", R + ".Image.SetActive(true)", R + ".Button.SetActive(true)" })
+                wires.Add(new Wire(R + ".RetakeResult/RetakeResultOK", call));
+            wires.Add(new Wire(R + ".RetakeResult", null) { Inactive = true });
             foreach (var alert in new[] { L + ".CheckSR", L + ".CheckRaised", L + ".CheckOver", R + ".CheckSR", R + ".CheckRaised", R + ".CheckBonus" })
                 wires.Add(new Wire(alert + "/CheckBox", "ConfirmCheckBox.OnClick"));
             wires.Add(new Wire(area + "Present/Templates/ItemIcon", "PresentItemIcon.OnClick"));

@@ -259,6 +259,19 @@ namespace Tests
             Assert.Contains("remainingCount: 5", Launcher.Look());
         }
 
+        // Five situations are dealt, each a cast of the program: the fifth, picked and tapped again, plays its act.
+        [Fact]
+        public void ALessonsFifthSituationPlaysItsAct()
+        {
+            var p = InLesson(99);
+            Tap("prefab_situ(Clone)#4");
+            Launcher.Wait(2);
+            Tap("prefab_situ(Clone)#4");
+            Launcher.Wait(12);
+            Assert.Equal(1, p.G1ActCount);
+            Assert.Contains("remainingCount: 4", Launcher.Look());
+        }
+
         [Fact]
         public void TheLessonsFirstScreenHoldsTheWonChancesAndTheRewardsPopupsClosed()
         {
