@@ -213,10 +213,11 @@ namespace Tests
             return p;
         }
 
-        // The situation shown first (a tap on the one picked confirms it: g1ActAPI), and the act played out.
-        static void Act()
+        // The situation shown first, or the one named once picked (a tap on the one picked confirms it: g1ActAPI), and the
+        // act played out.
+        static void Act(string situation = "prefab_situ(Clone)")
         {
-            Tap("prefab_situ(Clone)");
+            Tap(situation);
             Launcher.Wait(12);
         }
 
@@ -266,8 +267,7 @@ namespace Tests
             var p = InLesson(99);
             Tap("prefab_situ(Clone)#4");
             Launcher.Wait(2);
-            Tap("prefab_situ(Clone)#4");
-            Launcher.Wait(12);
+            Act("prefab_situ(Clone)#4");
             Assert.Equal(1, p.G1ActCount);
             Assert.Contains("remainingCount: 4", Launcher.Look());
         }
