@@ -579,7 +579,10 @@ namespace Player
             {
                 Active = false,
                 Children = new[] { new ObjectSpec("LargeFrame", "LessonCardSelect") { Fields = { ["_LessonTab"] = ObjectSpec.At(L + "LessonTab") } }, Hidden("PartnerFrame"),
-                    new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") } }, tab, Hidden("ItemFrame"),
+                    // The button that a lesson card's choice turns off (ListCard finds it by this path): not the start, which
+                    // waits in the confirmation; its click held off, it is neither shown nor tapped.
+                    new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") { Fields = { ["enabled"] = false } } } },
+                    tab, Hidden("ItemFrame"),
                     new ObjectSpec("ClearButton", "UnityEngine.UI.Button", "LessonClearButton") { Fields = { ["PartnerFrame"] = ObjectSpec.At(L + "PartnerFrame") } },
                     new ObjectSpec("LessonAuto", "UnityEngine.UI.Button", "LessonAutoButton") { Fields = { ["PartnerFrame"] = ObjectSpec.At(L + "PartnerFrame") } },
                     new ObjectSpec("LessonBack", "UnityEngine.UI.Button", "LessonBackButton"), BackToTop("Lesson"),
@@ -589,7 +592,7 @@ namespace Player
                         Fields = { ["Panel"] = ObjectSpec.At(area + "LessonConfirm/Panel"), ["LessonLargeFrame"] = ObjectSpec.At(L + "LargeFrame"),
                             ["PartnerFrame"] = ObjectSpec.At(L + "PartnerFrame"), ["ItemFrame"] = ObjectSpec.At(L + "ItemFrame"), ["AnimationFrame"] = ObjectSpec.At(L + "AnimationFrame") },
                     } },
-                Fields = { ["LessonButton"] = ObjectSpec.At(L + "Button/LessonButton"), ["ItemTab"] = ObjectSpec.At(L + "LessonTab/ItemButton"),
+                Fields = { ["LessonButton"] = ObjectSpec.At(area + "LessonConfirm/Panel/Button/LessonButton"), ["ItemTab"] = ObjectSpec.At(L + "LessonTab/ItemButton"),
                     ["ClearButton"] = ObjectSpec.At(L + "ClearButton"), ["AnimationFrame"] = ObjectSpec.At(L + "AnimationFrame") },
             };
             // The gift's item list: its content, and the item icon that the list copies (a tap picking its item), kept
@@ -617,6 +620,18 @@ namespace Player
                     new ObjectSpec("AnimationFrame", "PresentResultButton") { Active = false, Fields = { ["disappears"] = new[] { ObjectSpec.At(G + "AnimationFrame") } } } },
                 Fields = { ["OKButton"] = ObjectSpec.At(G + "OKButton"), ["ClearButton"] = ObjectSpec.At(G + "ClearButton"), ["AnimationFrame"] = ObjectSpec.At(G + "AnimationFrame") },
             };
+            // The lesson's and the retake's confirmations, closed until their OK opens them: each start button in "Button"
+            // (the retake's result hides it, with the chosen cards' copies in "Image"), and the alerts.
+            var lessonConfirm = Hidden("Panel");
+            lessonConfirm.Children = new[] { new ObjectSpec("Button") { Children = new[] { new ObjectSpec("LessonButton", "UnityEngine.UI.Button") } } };
+            var retakeConfirm = Hidden("Panel");
+            retakeConfirm.Children = new[] { new ObjectSpec("Image"), new ObjectSpec("Button") { Children = new[] { new ObjectSpec("RetakeButton", "UnityEngine.UI.Button") } } };
+            const string RC = area + "RetakeConfirm/Panel/";
+            var retake = new ObjectSpec("Retake", "RetakeManager")
+            {
+                Active = false, Children = new[] { BackToTop("Retake") },
+                Fields = { ["Image"] = ObjectSpec.At(RC + "Image"), ["Button"] = ObjectSpec.At(RC + "Button"), ["RetakeButton"] = ObjectSpec.At(RC + "Button/RetakeButton") },
+            };
             var confirms = ObjectSpec.Of("DetailPositionChange");
             confirms.Fields["LessonConfPanel"] = ObjectSpec.At(area + "LessonConfirm/Panel");
             confirms.Fields["RetakeConfPanel"] = ObjectSpec.At(area + "RetakeConfirm/Panel");
@@ -632,10 +647,10 @@ namespace Player
                 // The studio's manager is not in this scene: a closed one answers the unit cards' field of it.
                 Hidden("StudioAPIController", "StudioAPIController"), Footer(),
                 CardListCanvas(unitEditor, new[] { list },
-                    Alerts(new ObjectSpec("Retake", "RetakeManager") { Active = false, Children = new[] { BackToTop("Retake") } }, area + "Retake", "InRetakeConfirm", "CheckSR", "CheckRaised", "CheckBonus"),
-                    new ObjectSpec("RetakeConfirm") { Children = new[] { Hidden("Panel") } },
-                    Alerts(lesson, area + "Lesson", "InLessonConfirm", "CheckSR", "CheckRaised", "CheckOver"),
-                    new ObjectSpec("LessonConfirm") { Children = new[] { Hidden("Panel") } },
+                    Alerts(retake, retakeConfirm, area + "RetakeConfirm/Panel", "InRetakeConfirm", "CheckSR", "CheckRaised", "CheckBonus"),
+                    new ObjectSpec("RetakeConfirm") { Children = new[] { retakeConfirm } },
+                    Alerts(lesson, lessonConfirm, area + "LessonConfirm/Panel", "InLessonConfirm", "CheckSR", "CheckRaised", "CheckOver"),
+                    new ObjectSpec("LessonConfirm") { Children = new[] { lessonConfirm } },
                     new ObjectSpec("Unit")
                     {
                         Active = false,
@@ -671,10 +686,10 @@ namespace Player
         }
 
         // A confirmation's alerts (an SR card, a raised card, then the retake's event bonus or the lesson's rate past 100 %),
-        // closed until it shows them, each with its check box that counts for the manager at path (flag: which one).
-        static ObjectSpec Alerts(ObjectSpec manager, string path, string flag, params string[] alerts)
+        // in its panel at path, closed until it shows them, each with its check box that counts for the manager (flag: which one).
+        static ObjectSpec Alerts(ObjectSpec manager, ObjectSpec panel, string path, string flag, params string[] alerts)
         {
-            manager.Children = manager.Children.Concat(alerts.Select(a => new ObjectSpec(a)
+            panel.Children = panel.Children.Concat(alerts.Select(a => new ObjectSpec(a)
             {
                 Active = false,
                 Children = new[] { new ObjectSpec("CheckBox", "UnityEngine.UI.Button", "ConfirmCheckBox") { Fields = { [flag] = true } } },
@@ -1106,7 +1121,18 @@ namespace Player
             wires.Add(new Wire(C + ".PridesText", null, C + ".CardDetail"));
             foreach (var text in CardDetailTexts) wires.Add(new Wire(C + "." + text, null, C + ".CardDetail"));   // the card's texts, inside the detail
             wires.Add(new Wire(C + ".CardDetail", null) { Inactive = true });
+            // The confirmations: OK builds and opens each, its cancel closes it (the choice kept), its copies, pieces and count inside it.
+            const string LC = "DetailPositionChange.LessonConfPanel", RC = "DetailPositionChange.RetakeConfPanel";
             wires.Add(new Wire(L + ".OKButton", L + ".LessonButtonOnClick"));
+            wires.Add(new Wire(L + ".OKButton", LC + ".SetActive(true)"));
+            wires.Add(new Wire("LessonCancel", LC + ".SetActive(false)", LC + "/Button"));
+            foreach (var frame in new[] { ".PartnerMiddleFrame", ".ItemMiddleFrame" }) wires.Add(new Wire(L + frame, null, LC));
+            wires.Add(new Wire(L + ".LessonConfirmContent", null, L + ".PartnerMiddleFrame"));
+            foreach (var size in "SML")
+            {
+                wires.Add(new Wire(L + "." + size + "Piece", null, L + ".ItemMiddleFrame"));
+                wires.Add(new Wire(L + ".use" + size + "Text", null, L + "." + size + "Piece"));
+            }
             wires.Add(new Wire(L + ".LessonButton", L + ".AlertOKButtonOnClick"));
             wires.Add(new Wire("LessonTab.PartnerButton", "LessonTab.ShowPartnerFrame"));
             wires.Add(new Wire("LessonTab.ItemButton", "LessonTab.ShowItemFrame"));
@@ -1139,15 +1165,19 @@ namespace Player
             wires.Add(new Wire(V + ".ResultFrame/CVLessonResultOK", V + ".ResultFrame.SetActive(false)"));
             wires.Add(new Wire(V + ".ResultFrame", null) { Inactive = true });
             wires.Add(new Wire(R + ".OKButton", R + ".RetakeButtonOnClick"));
+            wires.Add(new Wire(R + ".OKButton", RC + ".SetActive(true)"));
+            wires.Add(new Wire("RetakeCancel", RC + ".SetActive(false)", RC + "/Button"));
+            wires.Add(new Wire(R + ".RetakeConfirmContent", null, R + ".Image"));
+            wires.Add(new Wire(R + ".obtainRarePieceText2", null, RC));
             wires.Add(new Wire(R + ".RetakeButton", R + ".RetakeConfirmButtonOnClick"));
             wires.Add(new Wire(R + ".ClearButton", R + ".RetakeClearButtonOnClick"));
             // The retake's result (the rare pieces before and after), closed until a retake shows it: its OK closes it and the
             // confirmation, whose image and button the retake hid show again for the next retake.
             foreach (var text in new[] { "possessPieceText1", "possessPieceText2" }) wires.Add(new Wire(R + "." + text, null, R + ".RetakeResult"));
             wires.Add(new Wire("RetakeResultOK", R + ".RetakeResult.SetActive(false)", R + ".RetakeResult"));
-            foreach (var call in new[] { "DetailPositionChange.RetakeConfPanel.SetActive(false)", R + ".Image.SetActive(true)", R + ".Button.SetActive(true)" })
+            foreach (var call in new[] { RC + ".SetActive(false)", R + ".Image.SetActive(true)", R + ".Button.SetActive(true)" })
                 wires.Add(new Wire(R + ".RetakeResult/RetakeResultOK", call));
-            wires.Add(new Wire(R + ".RetakeResult", null) { Inactive = true });
+            wires.Add(new Wire(R + ".RetakeResult", null, RC) { Inactive = true });
             foreach (var alert in new[] { L + ".CheckSR", L + ".CheckRaised", L + ".CheckOver", R + ".CheckSR", R + ".CheckRaised", R + ".CheckBonus" })
                 wires.Add(new Wire(alert + "/CheckBox", "ConfirmCheckBox.OnClick"));
             wires.Add(new Wire(area + "Present/Templates/ItemIcon", "PresentItemIcon.OnClick"));
