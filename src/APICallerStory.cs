@@ -75,7 +75,7 @@ public class APICallerStory : MonoBehaviour
         {
             APIGetterStory StoryAPI = new APIGetterStory();
             StoryAPI = StoryAPIs[count].GetComponent<APIGetterStory>();
-            if (StoryAPI.IsTypeNew)
+            if (null != StoryAPI && StoryAPI.IsTypeNew)
             {
                 News[count].SetActiveIfExists(true);
             }
