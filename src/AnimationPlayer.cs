@@ -5,6 +5,7 @@ using DG.Tweening;
 using fentaNor;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
 {
 
@@ -232,7 +233,8 @@ public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
 
 
 
-        _leftCharacterAnimation = DOTween.Sequence();
+        if (_leftCharacterAnimation != null) _leftCharacterAnimation.Kill();
+        _leftCharacterAnimation = DOTween.Sequence().Pause();
 
         // Moves are built in list order, and some builders change shared state as they are built:
         // the spin facing and the walk position. So the order of moves in the data, not their
@@ -298,7 +300,8 @@ public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
 
         }
 
-        _rightCharacterAnimation = DOTween.Sequence();
+        if (_rightCharacterAnimation != null) _rightCharacterAnimation.Kill();
+        _rightCharacterAnimation = DOTween.Sequence().Pause();
 
         for (int i = 0; i < _animationRight.Count; i++)
         {
@@ -403,6 +406,13 @@ public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
         TextAsset FloraData = _csvAnimationData[_leftAnimationCode];
         TextAsset LunaData = _csvAnimationData[_rightAnimationCode];
 
+        _animationLeft.Clear();
+        _timeLeft.Clear();
+        _paramLeft.Clear();
+        _animationRight.Clear();
+        _timeRight.Clear();
+        _paramRight.Clear();
+
 
 
         // Only the last line of each text asset is kept. The loops below read every line and
@@ -479,9 +489,9 @@ public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
                     }
                 }
 
-                // float.Parse uses the current culture, so a decimal written as "0.5" depends on
-                // the device locale accepting '.'.
-                _timeLeft.Add(float.Parse(num));
+                // float.Parse uses the invariant culture, so a decimal is written as "0.5"
+                // regardless of the device locale.
+                _timeLeft.Add(float.Parse(num, CultureInfo.InvariantCulture));
 
             }
             num = string.Empty;
@@ -517,7 +527,7 @@ public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
 
             // A parameter value that is empty, such as from a trailing comma or doubled comma,
             // reaches float.Parse as an empty string and throws.
-            _paramLeft.Add(float.Parse(num2));
+            _paramLeft.Add(float.Parse(num2, CultureInfo.InvariantCulture));
             num2 = string.Empty;
         }
 
@@ -563,7 +573,7 @@ public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
                     }
                 }
 
-                _timeRight.Add(float.Parse(num));
+                _timeRight.Add(float.Parse(num, CultureInfo.InvariantCulture));
 
             }
             num = string.Empty;
@@ -595,7 +605,7 @@ public class AnimationPlayer : SingletonMonoBehaviour<AnimationPlayer>
 
             }
 
-            _paramRight.Add(float.Parse(num2));
+            _paramRight.Add(float.Parse(num2, CultureInfo.InvariantCulture));
             num2 = string.Empty;
         }
 
