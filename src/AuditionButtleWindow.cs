@@ -77,6 +77,9 @@ public class AuditionButtleWindow : MonoBehaviour {
     /// </summary>
     List<AudioSource> plaingSource = new List<AudioSource>();
 
+    private Coroutine upDownCo = null;
+    private Coroutine checkPointCo = null;
+
     /// <summary>
     /// ウィンドウの流れ
     /// </summary>
@@ -88,7 +91,7 @@ public class AuditionButtleWindow : MonoBehaviour {
 
         isSkipButtleWin = false;
         skipBtn.gameObject.SetActive(true);
-        StartCoroutine(Flow_Init());
+        Coroutine initCo = StartCoroutine(Flow_Init());
         // Flow_Init sets isSkipButtleWin itself when the voice finishes, so this wait ends either
         // on a skip press or on normal completion.
         yield return new WaitUntil(() => isSkipButtleWin);
@@ -96,20 +99,21 @@ public class AuditionButtleWindow : MonoBehaviour {
         // The flag is reset before each phase because both the skip button and the phase's own end
         // signal through it.
         isSkipButtleWin = false;
-        // StopCoroutine with a freshly created enumerator does not stop the instance started
-        // above; stopping depends on the coroutine having already ended.
-        StopCoroutine(Flow_Init());
+        // Stops the instance started above, whether it is still running or has already ended.
+        StopCoroutine(initCo);
         StopVoices();
 
-        StartCoroutine(SubFlow());
+        Coroutine subCo = StartCoroutine(SubFlow());
         yield return new WaitUntil(() => isSkipButtleWin);
 
         //スキップボタン押下によるskipも考慮するため完全終了のためここでも停止処理実行
         isSkipButtleWin = false;
-        StopCoroutine(SubFlow());
+        StopCoroutine(subCo);
         //イベント単位での終了はここで余計な要素も止める
-        StopCoroutine(Flow_UpDown());
-        StopCoroutine(Flow_CheckPoint());
+        if (upDownCo != null) StopCoroutine(upDownCo);
+        if (checkPointCo != null) StopCoroutine(checkPointCo);
+        upDownCo = null;
+        checkPointCo = null;
         // Forces the checkpoint animation to its end state so a skipped match leaves no
         // half-played jewels.
         cpAnimation.AnimComplete();
@@ -118,8 +122,10 @@ public class AuditionButtleWindow : MonoBehaviour {
     }
 
     private IEnumerator SubFlow() {
-        yield return StartCoroutine(Flow_UpDown());
-        yield return StartCoroutine(Flow_CheckPoint());
+        upDownCo = StartCoroutine(Flow_UpDown());
+        yield return upDownCo;
+        checkPointCo = StartCoroutine(Flow_CheckPoint());
+        yield return checkPointCo;
         // Signals WindowFlow that the match animations finished without a skip.
         isSkipButtleWin = true;
     }

@@ -61,11 +61,11 @@ namespace Tests
             Assert.Equal("Audition", Launcher.SceneName);
             Assert.Equal(1, p.G2Playing);
 
-            // The first match: each side's card; its skip cuts the cards' lines short and the match window goes on to the
-            // totals (7 s without it).
+            // The first match: each side's card; its skip cuts the cards' lines short and the match window goes on, through
+            // its up/down and check point, to the totals (7 s either way: the lines here have no length).
             WaitFor("text txtOurCardCharaName: [");
             Tap("skipBtn");
-            WaitFor("text ourTotalTxt: ", 5);
+            WaitFor("text ourTotalTxt: ", 10);
             // The option window's arrow opens its panel (the arrow is off while it is open); the panel's arrow closes it.
             Tap("dispChangeBtn");
             Assert.True(Shows("button dispChangeBtn (not interactable)"));
