@@ -387,7 +387,7 @@ public class AuditionButtlesPrefab : MonoBehaviour
         //OurVo→OurSeに向かって飛ばす
         Vector3 ourVoPos =  txtOurVo.transform.position;
         Vector3 ourSePos = txtOurSe.transform.position;
-        float ourPosRange = ourVoPos.x - ourSePos.x;
+        float ourPosRange = ourSePos.x;
         txtOurVo.transform.DOMoveX(ourPosRange, totalDuration);
 
         txtOurSe.transform.DOMoveX(ourPosRange, totalDuration)
@@ -406,7 +406,7 @@ public class AuditionButtlesPrefab : MonoBehaviour
         //RivVo→RivSeに向かって飛ばす
         Vector3 rivVoPos = txtRivVo.transform.position;
         Vector3 rivSePos = txtRivSe.transform.position;
-        float rivPosRange = rivSePos.x - rivVoPos.x;
+        float rivPosRange = rivSePos.x;
         txtRivVo.transform.DOMoveX(rivPosRange, totalDuration);
 
         txtRivSe.transform.DOMoveX(rivPosRange, totalDuration)
