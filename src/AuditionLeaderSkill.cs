@@ -39,7 +39,7 @@ public class AuditionLeaderSkill : MonoBehaviour
     public float linkSkillIconSpacing;
     #endregion
 
-    AuditionLeaderSkill()
+    void Awake()
     {
         if (Instance == null)
         {
@@ -69,9 +69,9 @@ public class AuditionLeaderSkill : MonoBehaviour
         // the same time rather than one after the other.
         leftToRightSlide.MoveFromLeft(leftToRightSlideTime_Open, Ease.OutCubic, 0, () =>
         {
-            // The base height is read from the world position but the shake moves the local
-            // position, so the panel comes to rest at that world value used as a local value.
-            var posY = our.position.y;
+            // The base height is read from the local position, which the shake also moves,
+            // so the panel comes to rest where it started.
+            var posY = our.localPosition.y;
             our.DOLocalMoveY(posY + shakeAmount, shakeTime)
                .OnComplete(() =>
                {
