@@ -16,7 +16,7 @@ public class AuditionOptionWindow : MonoBehaviour
     [SerializeField] float moveDuration;
     bool isDispOption;
 
-    AuditionOptionWindow()
+    void Awake()
     {
         if (Instance == null)
         {
