@@ -150,11 +150,12 @@ public class AuditionSkillWindow : MonoBehaviour
 				)
 		);
 
-		StartCoroutine( DispSkillObiPar() );
+		var obiCo = StartCoroutine( DispSkillObiPar() );
 
 		// Ends 2.8 s after the banner appears, when DispSkillObiPar sets the flag, or sooner if
 		// the flag is set elsewhere.
 		yield return new WaitUntil( ()=> isSkipSkillWin );
+		StopCoroutine( obiCo );
 		isSkipSkillWin = false;
 		// Completing the fade runs its OnComplete, so the background heads back to full alpha
 		// instead of staying transparent.
@@ -231,12 +232,15 @@ public class AuditionSkillWindow : MonoBehaviour
 		var ourCardId       = manager.ourMember [manager.matchNum].cardId;
 		var voiceOurFile = AudioManager.GetVoiceFileName( 520, ourCardId, 1 );
 		// The card stays up until its voice clip finishes, unless the flag is set earlier.
+		bool ourDone = false;
+		ourAudio = null;
 		SingletonMonoBehaviour<V2ResourceManager>.Instance.GetObject( voiceOurFile, ( obj ) =>
 		{
+			if( ourDone ) return;
 			ourAudio = SingletonMonoBehaviour<AudioManager>.Instance.PlayVoice
 				( ( AudioClip ) obj, () =>
 				{					
-					if( skipBtn.gameObject.activeSelf ){
+					if( !ourDone && skipBtn.gameObject.activeSelf ){
 						isSkipSkillWin = true;
 					}
 				} );
@@ -244,8 +248,10 @@ public class AuditionSkillWindow : MonoBehaviour
 
 		yield return new WaitUntil( () => isSkipSkillWin );
 		// Cleared so the next card waits for its own signal instead of passing straight through.
+		ourDone = true;
 		isSkipSkillWin = false;
-		SingletonMonoBehaviour<AudioManager>.Instance.StopVoice( ourAudio, false, null, false );
+		if( ourAudio != null )
+			SingletonMonoBehaviour<AudioManager>.Instance.StopVoice( ourAudio, false, null, false );
 		ourPar.SetActive( false );
 		ourCg.DOFade( 0, 0.2f );
 
