@@ -165,7 +165,7 @@ public class BannerSnapCtrlNew : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
         // Every page change resets StartChangeTime, so auto-advance counts from the last move,
         // drag or press and not from the last automatic step; zero or below turns it off.
-        if (ChangeByTime > 0){
+        if (ChangeByTime > 0 && !IsDragging){
             System.TimeSpan Diff = System.DateTime.UtcNow - StartChangeTime;
             if (Diff >= System.TimeSpan.FromSeconds(ChangeByTime))
             {
@@ -217,6 +217,7 @@ public class BannerSnapCtrlNew : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     {
         pageCount = Mathf.Clamp(pageCount, 0, ItemCount - 1);
         TargetPosition = PagePositions[pageCount];
+        Container.anchoredPosition = TargetPosition;
         NowPageCount = pageCount;
     }
 
@@ -417,8 +418,8 @@ public class BannerSnapCtrlNew : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     }
 
     /// <summary>
-    /// This has an effect only when ReturnFirst is false. At either end it hides just one arrow,
-    /// and both are shown again only on a middle page. With a single item, page 0 matches first, so
+    /// This has an effect only when ReturnFirst is false. At either end it hides just one arrow
+    /// and shows the other; both are shown on a middle page. With a single item, page 0 matches first, so
     /// Next stays visible.
     /// </summary>
     public void DoCheckButton()
@@ -427,10 +428,12 @@ public class BannerSnapCtrlNew : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 			if (NowPageCount == 0)
 			{
 			PublicMethodStory.SetActiveIfExists(PreviousButton,false);
+			if (ItemCount > 1) PublicMethodStory.SetActiveIfExists(NextButton,true);
 			}
 			else if (NowPageCount == ItemCount-1)
 			{
 			PublicMethodStory.SetActiveIfExists(NextButton,false);
+			PublicMethodStory.SetActiveIfExists(PreviousButton,true);
 			}
 			else
 			{
