@@ -382,7 +382,7 @@ public class BookPage : MonoBehaviour {
                 {
                     vertex.angleOffset -= turnSpeed * vertex.angleDiff / 180.0f;
                     vertex.angleOffset = Mathf.Clamp(vertex.angleOffset, 0, vertex.angleDiff);
-                    vertices[vertex.id] = Quaternion.AngleAxis(turnSpeed * vertex.angleOffset / 180.0f, Vector3.forward) * vertices[vertex.id];
+                    vertices[vertex.id] = Quaternion.AngleAxis(turnSpeed * -vertex.angleDiff / 180.0f, Vector3.forward) * vertices[vertex.id];
                 }
                 else if (vertices[vertex.id] != _leftside2InitVts[k].vertex)
                 {
@@ -582,7 +582,7 @@ public class BookPage : MonoBehaviour {
         {
             // The sign of leftPageOpenning chooses the direction: negative reopens, positive
             // closes.
-            leftPageOpenning = -(int)turnSpeed;
+            leftPageOpenning = -1;
             doLeftPage = true;
             doRightPage = false;
             leftPageClosed = false;
@@ -601,7 +601,7 @@ public class BookPage : MonoBehaviour {
             return;
         if (leftPageClosed || leftPageOpened || rightPageOpened)
         {
-            leftPageOpenning = (int)turnSpeed;
+            leftPageOpenning = 1;
             doLeftPage = true;
             doRightPage = false;
             leftPageClosed = false;
@@ -617,7 +617,7 @@ public class BookPage : MonoBehaviour {
         // call.
         if (leftPageOpened || rightPageClosed|| rightPageOpened)
         {
-            rightPageOpenning = -(int)turnSpeed;
+            rightPageOpenning = -1;
             doLeftPage = false;
             doRightPage = true;
             leftPageClosed = false;
@@ -633,7 +633,7 @@ public class BookPage : MonoBehaviour {
     {
         if (leftPageOpened || rightPageClosed || rightPageOpened)
         {
-            rightPageOpenning = (int)turnSpeed;
+            rightPageOpenning = 1;
             doLeftPage = false;
             doRightPage = true;
             leftPageClosed = false;
