@@ -482,6 +482,7 @@ public class CardDetailManager : MonoBehaviour
 				ASLevelText.text = "Lv. " + infos [8];
 
 				// Lock changes are allowed only when the caller passes enbl.
+				LockButton.gameObject.SetActive (true);
 				LockButton.interactable = enbl;
 
 				// CardDetail is activated inside CallScenarioAPI, so the panel stays hidden until
