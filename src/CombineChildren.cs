@@ -18,8 +18,8 @@ public class CombineChildren : MonoBehaviour {
         List<Material> matList = new List<Material>();
         while (i < filters.Length) {
             combiners[i].mesh = filters[i].sharedMesh;
-            combiners[i].transform = filters[i].transform.localToWorldMatrix;
-            filters[i].gameObject.active = false;
+            combiners[i].transform = transform.worldToLocalMatrix * filters[i].transform.localToWorldMatrix;
+            if (filters[i].gameObject != gameObject) filters[i].gameObject.active = false;
             // Every child needs a Renderer; a MeshFilter without one makes this throw.
             matList.Add(filters[i].GetComponent<Renderer>().material);
             i++;

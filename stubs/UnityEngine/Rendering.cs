@@ -165,7 +165,7 @@ namespace UnityEngine
                 var offset = verts.Count;
                 verts.AddRange(c.mesh.vertices.Select(v => c.transform.MultiplyPoint3x4(v)));
                 uvs.AddRange(c.mesh.uv);
-                norms.AddRange(c.mesh.normals.Select(n => c.transform.rotation * n));
+                norms.AddRange(c.mesh.normals.Select(n => c.transform.MultiplyVector(n).normalized));
                 for (int m = 0; m < c.mesh.subMeshCount; m++) parts.Add(c.mesh.submeshes[m].Select(i => i + offset).ToArray());
             }
             vertices = verts.ToArray();
@@ -182,15 +182,29 @@ namespace UnityEngine
         public Matrix4x4 transform { get; set; }
     }
 
-    // A transform's matrix, kept as its position, rotation and scale.
+    // A transform's matrix: the top three rows of an affine 4x4 matrix, row by row.
     public struct Matrix4x4
     {
-        internal Vector3 position, scale;
-        internal Quaternion rotation;
+        float[] m;
 
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) { return new Matrix4x4 { position = pos, rotation = q, scale = s }; }
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            Vector3 x = q * new Vector3(s.x, 0f, 0f), y = q * new Vector3(0f, s.y, 0f), z = q * new Vector3(0f, 0f, s.z);
+            return new Matrix4x4 { m = new[] { x.x, y.x, z.x, pos.x, x.y, y.y, z.y, pos.y, x.z, y.z, z.z, pos.z } };
+        }
 
-        public Vector3 MultiplyPoint3x4(Vector3 point) { return position + rotation * Vector3.Scale(scale, point); }
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            var r = new float[12];
+            for (int row = 0; row < 3; row++)
+                for (int col = 0; col < 4; col++)
+                    r[row * 4 + col] = a.m[row * 4] * b.m[col] + a.m[row * 4 + 1] * b.m[4 + col] + a.m[row * 4 + 2] * b.m[8 + col] + (col == 3 ? a.m[row * 4 + 3] : 0f);
+            return new Matrix4x4 { m = r };
+        }
+
+        public Vector3 MultiplyVector(Vector3 v) { return new Vector3(m[0] * v.x + m[1] * v.y + m[2] * v.z, m[4] * v.x + m[5] * v.y + m[6] * v.z, m[8] * v.x + m[9] * v.y + m[10] * v.z); }
+
+        public Vector3 MultiplyPoint3x4(Vector3 point) { return MultiplyVector(point) + new Vector3(m[3], m[7], m[11]); }
     }
 
     public sealed class MeshCollider : Component
