@@ -528,6 +528,7 @@ namespace Data
                         // Missions count toward the total for every stage, whatever its status, so
                         // unopened stages lower the mission percentage.
                         TotalMissionCount += TotalDataManager.Instance.Table_G1Missions.GetMissionCountByGroupID(MissionGroup);
+                        ClearCount = 0;
                         if (BaseData.GetStageStatus() == (int)EtudeStage.StageStatus.FIXED)
                         {
                             ClearCount = BaseData.GetClearCount();
