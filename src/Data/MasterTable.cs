@@ -42,13 +42,13 @@ namespace Data
             cachepath = SingletonMonoBehaviour<NetworkManager>.Instance.pathmanager.NetworkGetCachePath()
 						+ fileName;
             
-            callback = _callback;
-            // The parse step is appended after the caller's callback, so the caller runs before
-            // masters is rebuilt from the cache file.
-            callback += () =>
+            callback = () =>
             {
                 Parse(File.ReadAllText(cachepath));
             };
+            // The caller's callback is appended after the parse step, so the caller runs once
+            // masters is rebuilt from the cache file.
+            callback += _callback;
             // Parsing only happens when the resource manager invokes the callback, so AllData
             // stays null until then.
             SingletonMonoBehaviour<V2ResourceManager>.Instance
@@ -73,6 +73,7 @@ namespace Data
             allData = allData.Replace("\r", "<endl>");
             allData = allData.Replace("\"<endl>\"", "\n");
             allData = allData.Replace("\"<endl>\n", "\n");
+            if (allData.EndsWith("\"<endl>")) allData = allData.Substring(0, allData.Length - "<endl>".Length);
             // "(ダブルクオテーション)")で囲まれた文字列データの中の「,」(カンマ)は特別扱い。
             // 要素区切り ","フォーマット と混ざらないように回避(残して後で戻す)
             allData = allData.Replace("\",\"", "<temp>");
