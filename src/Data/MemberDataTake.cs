@@ -1290,7 +1290,7 @@ namespace Data
 					// Arg5.
 					SetTypeCode("SkillLevelTableData");
 
-					return Take(Arg1, cardData.GetLevelGroupID().ToString(), card.GetSkillLevel().ToString(), null, Arg5);
+					return Take(Arg1, cardData.GetSkillLevelGroupID().ToString(), card.GetSkillLevel().ToString(), null, Arg5);
 				}
 				case "PartyBasicInfo":
 				{
