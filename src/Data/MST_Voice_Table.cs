@@ -26,6 +26,11 @@ namespace Data
 
 		}
 
+		public int GetTotalCount()
+		{
+			return MST_Voice_TableData.Count;
+		}
+
 		public MST_Voice_TableLineData GetDataByID(int ID)
 		{
 			MST_Voice_TableLineData target;

@@ -90,7 +90,7 @@ namespace Data{
                 case "VoiceTableData":{
                     // As in the other tables, a count query returns here, before any ID is parsed.
                     if ( 0 == String.Compare ("TotalCount", Arg1) ){
-                        return SingletonMonoBehaviour<TotalDataManager>.Instance.Table_Player_Titles.GetTotalCount().ToString();
+                        return SingletonMonoBehaviour<TotalDataManager>.Instance.Table_Voices.GetTotalCount().ToString();
                     }
                     MST_Voice_TableLineData CurrentData = null;
 
