@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using System.Linq;
+using System.Globalization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Data
@@ -158,7 +159,7 @@ namespace Data
 				return int.TryParse(input, out ItemInteger) ? 0 : 1;
 
 			case TableDataType.Float:
-				return float.TryParse(input, out ItemFloat) ? 0 : 1;
+				return float.TryParse(input, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ItemFloat) ? 0 : 1;
 
 			case TableDataType.String:
 				if (string.IsNullOrEmpty(input))
