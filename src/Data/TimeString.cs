@@ -107,8 +107,8 @@ namespace Data
             RawString = Input;
             //开始解析字符串
             //1.分割
-            char[] splitSpan = new char[] { ',', '-', ' ', ':' };
-            // Each of ',', '-', ' ' and ':' splits. Repeated separators leave empty tokens, which
+            char[] splitSpan = new char[] { ',', '-', '/', ' ', ':' };
+            // Each of ',', '-', '/', ' ' and ':' splits. Repeated separators leave empty tokens, which
             // change the count or fail the int parse. "2018-9-30 7:15:00" gives exactly six
             // tokens.
             string[] tokens = RawString.Split(splitSpan);
