@@ -172,8 +172,9 @@ namespace Data
             tableList.Add(Table_Skill_Levels);
 
             // Each event table starts loading only from the previous one's callback, so they load
-            // in this fixed order. The chain is started here but never awaited, so the coroutine
-            // can end while these loads are still running.
+            // in this fixed order. The coroutine waits below until the last table in this chain
+            // has loaded.
+            bool events_end = false;
             Table_Events.Load(() =>
             {
                 Table_Event_Sp_Cards.Load(() =>
@@ -192,6 +193,7 @@ namespace Data
                                         {
                                             Table_Event_Pu_Re_2_Chara.Load(() =>
                                             {
+                                                events_end = true;
                                             });
                                         });
                                     });
@@ -218,6 +220,7 @@ namespace Data
             table_end = false;
             LoadOneByOneTables(0, tableList);
             while (!table_end) yield return null;
+            while (!events_end) yield return null;
 
         }
 
