@@ -46,9 +46,8 @@ namespace Data
 			int result;
 			string TMP = null;
 
-			// The default int.MinValue travels as the text "-2147483648", which parses as a valid
-			// int inside the setters.
-			TMP = Install(Category, Input.ToString(), Arg1, Arg2, Arg3);
+			// The default int.MinValue travels as null, the same as omitting Input in Install.
+			TMP = Install(Category, Input == int.MinValue ? null : Input.ToString(), Arg1, Arg2, Arg3);
 			if (TMP == null)
 			{
 				return -9;
