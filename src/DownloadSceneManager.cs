@@ -122,7 +122,7 @@ public class DownloadSceneManager : SingletonMonoBehaviour<DownloadSceneManager>
         
         download_list = V2ResourceManager.Instance.download_parse_list;
         newVer = V2ResourceManager.Instance.download_new_version;
-        Debug.LogWarning("download system ready, need to download " + V2ResourceManager.Instance.download_parse_list.Count + " files" + download_list.Count);
+        Debug.LogWarning("download system ready, need to download " + download_list?.Count + " files" + download_list?.Count);
 
         V2ResourceManager.Instance.ActiveLoadWin(true);
 
