@@ -426,12 +426,13 @@ namespace Effect
         /// </summary>
         void EndEffect()
         {
-            if (Callback != null)
-            {
-                Callback();
-            }
+            UnityAction done_callback = Callback;
             Callback = null;
             state = DormEffState.Ready;
+            if (done_callback != null)
+            {
+                done_callback();
+            }
         }
 
         private void TestShinka(bool is_n)
