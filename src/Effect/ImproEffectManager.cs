@@ -35,8 +35,8 @@ namespace Effect
         }
 
         /// <summary>
-        /// Assigned in Awake; a second manager destroys its own GameObject, but the field is still
-        /// overwritten with the newer instance afterward.
+        /// Assigned in Awake; a second manager destroys its own GameObject and leaves the field
+        /// pointing at the existing instance.
         /// </summary>
         public static ImproEffectManager instance; // 唯一のインスタンス
         public Material additive;
@@ -356,6 +356,7 @@ namespace Effect
             if (instance != null && instance != this)
             {
                 Destroy(this.gameObject);
+                return;
             }
             instance = this;
         }
@@ -516,6 +517,10 @@ namespace Effect
         {
             // Counts down in whole seconds. A fractional time such as 2.5 waits 3s, and 0 ends on
             // the first frame.
+            if (time <= 0f)
+            {
+                yield return null;
+            }
             while (time > 0f)
             {
                 yield return new WaitForSeconds(1.0f);
