@@ -14,9 +14,9 @@ public class EpisodeUnlockController : MonoBehaviour
     }
     private void Start()
     {
-        // Locks only when items are short and the level is above the need; every other case
+        // Locks when items are short or the level is below the need; every other case
         // unlocks and sets the label to opaque black.
-        if (ItemAmount < ItemNeed && LevelNow > LevelNeed)
+        if (ItemAmount < ItemNeed || LevelNow < LevelNeed)
         {
             this.ConfirmButton.interactable = false;
         }
