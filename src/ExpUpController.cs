@@ -44,9 +44,9 @@ public class ExpUpController : MonoBehaviour
                 }
                 else
                 {
-                    // Convert.ToInt32 throws on text that is not an integer, such as a minus sign
-                    // alone.
-                    TicketNumber[i] = Convert.ToInt32(PowerUpTicketText[i].text);
+                    // Text that is not an integer, such as a minus sign
+                    // alone, counts as zero.
+                    int.TryParse(PowerUpTicketText[i].text, out TicketNumber[i]);
                 }
                 if (TicketNumber[i] > 0)
                 {
