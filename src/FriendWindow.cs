@@ -1033,7 +1033,7 @@ public class FriendWindow : MonoBehaviour
 
 
         // The profile has slots Card1..Card5, so at most five cards are shown. Extra cards are
-        // ignored, and slots beyond the friend's card count keep their previous sprites.
+        // ignored, and slots beyond the friend's card count are hidden.
         int tempCardCount = tempElement.CardList.Count;
         if (tempCardCount > 5)
         {
@@ -1086,6 +1086,7 @@ public class FriendWindow : MonoBehaviour
             Image tempCardFrame = Characters.transform.Find("Card" + (i + 1) + "/Frame").GetComponent<Image>();
             Image tempCardStar = Characters.transform.Find("Card" + (i + 1) + "/Star").GetComponent<Image>();
             Image tempCardAttribute = Characters.transform.Find("Card" + (i + 1) + "/Attribute").GetComponent<Image>();
+            tempCard.gameObject.SetActive(true);
 
             if (tempCardElement.CardClassUpFlag == 1)
             {
@@ -1136,6 +1137,11 @@ public class FriendWindow : MonoBehaviour
                 },
                 false
             );
+        }
+
+        for (int i = tempCardCount; i < 5; i++)
+        {
+            Characters.transform.Find("Card" + (i + 1)).gameObject.SetActive(false);
         }
 
         GameObject ButtonInvite = ButtonListForProfile.transform.Find("Button1").gameObject;
