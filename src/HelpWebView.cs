@@ -119,7 +119,7 @@ public class HelpWebView : MonoBehaviour
             //レターボックス以外の箇所にwebviewを更に表示させる比率を算出
             int LetterBoxSize = (int)(Screen.width * 0.5625f);
             //9:16=1.7777778
-            int electricWindowHSize = (int)(Screen.height * 1.7777778f);
+            int electricWindowHSize = Mathf.Min((int)(Screen.height * 1.7777778f), Screen.width);
 
             //縦のマージンを算出（SafeArea以外）
             int OtherMargin = Screen.height - LetterBoxSize;
@@ -127,9 +127,9 @@ public class HelpWebView : MonoBehaviour
             //横のマージンを算出（SafeArea以外）
             int OtherLRMargin = Screen.width - electricWindowHSize;
             // Letterbox branch: OtherMargin is the height left over by a 16:9 box fitted to the
-            // width, and OtherLRMargin the width left over by one fitted to the height. On a 4:3
-            // screen such as 2048x1536, OtherMargin = 1536 - 1152 = 384 and OtherLRMargin = 2048 -
-            // 2730 = -682, so viewLRMargin starts negative.
+            // width, and OtherLRMargin the width left over by one fitted to the height, capped at
+            // the screen width. On a 4:3 screen such as 2048x1536, OtherMargin = 1536 - 1152 = 384
+            // and OtherLRMargin = 2048 - 2048 = 0.
             viewBottomMargin = OtherMargin / 2;
             viewTopMargin = OtherMargin / 2;
             viewLRMargin = OtherLRMargin / 2;
