@@ -173,7 +173,7 @@ public class ImproCharacter : SingletonMonoBehaviour<ImproCharacter>
             var stageCharaCardID = takeData.TakeInt("EtudeStageTableData", SingletonMonoBehaviour<ImproSceneManager>.Instance.stageID.ToString(), "StageCharaCardID");
             var stageCharaID = takeData.Take("CardTableData", "CharaID", stageCharaCardID.ToString());
 
-            charRarity = takeData.TakeInt("CardTableData", "Rarity", stageCharaID.ToString());
+            charRarity = takeData.TakeInt("CardTableData", "Rarity", stageCharaCardID.ToString());
         }
         else
         {
