@@ -91,7 +91,7 @@ public class ImproConditionController : MonoBehaviour
         ConditionIconChange();
         IsCondition = true;
         AfterConditionHappenEvent_Normal.Invoke();
-        // Invoked by name. ConditionEnd clears only IsCondition.
+        // Invoked by name. ConditionEnd clears IsCondition and IsExtremeCondition.
         Invoke("ConditionEnd", ConditionContinuousTime);
         ConditionProcessEnd();
     }
@@ -108,11 +108,12 @@ public class ImproConditionController : MonoBehaviour
 
     }
     /// <summary>
-    /// IsExtremeCondition is left set here.
+    /// IsExtremeCondition is cleared here as well.
     /// </summary>
     private void ConditionEnd()
     {
         IsCondition = false;
+        IsExtremeCondition = false;
     }
     private void ConditionProcessEnd()
     {
