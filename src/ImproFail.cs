@@ -45,9 +45,9 @@ public class ImproFail : MonoBehaviour
     {
         ImproSceneManager.Instance.SetCurtainState(false);
 
-        // Every button gets the same close handler, and a new one is added each time the pop-up is
+        // Every button gets the same close handler, added only the first time the pop-up is
         // enabled. Nothing in this class removes them.
-        for (int i = 0; i < m_activeButtons.Length; i++)
+        for (int i = 0; !m_listenersAdded && i < m_activeButtons.Length; i++)
         {
             m_activeButtons[i].onClick.AddListener(() =>
             {
@@ -65,8 +65,11 @@ public class ImproFail : MonoBehaviour
 
             });
         }
+        m_listenersAdded = true;
 
     }
+
+    bool m_listenersAdded;
 
     public void Init()
     {
