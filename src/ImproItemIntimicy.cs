@@ -85,7 +85,7 @@ public class ImproItemIntimicy : MonoBehaviour
     private void SetIntimacy(int _intimacy, bool _isUpdate)
     {
         // When updating, the gain adds to the stored total; otherwise it replaces it. SetGlow
-        // writes the same field, so the glow value is what CleanUp's update adds onto.
+        // leaves this field alone, so CleanUp's update adds onto the current intimacy.
         intimacy = _isUpdate ? intimacy + _intimacy : _intimacy;
         // Each heart holds 1000 points, so 2500 gives 2.5: the first two hearts fill, the third is
         // half full and the rest get zero or less.
@@ -140,8 +140,8 @@ public class ImproItemIntimicy : MonoBehaviour
     /// <param name="_isUpdate"></param>
     private void SetGlow(int _intimacy, bool _isUpdate)
     {
-        intimacy = _isUpdate ? intimacy + _intimacy : _intimacy;
-        float fillAmount = intimacy / k_heartValue;
+        int glowValue = _isUpdate ? intimacy + _intimacy : _intimacy;
+        float fillAmount = glowValue / k_heartValue;
         for (int i = 0; i < imgGlow.Length; i++)
         {
             if (_isUpdate)
@@ -200,8 +200,9 @@ public class ImproItemIntimicy : MonoBehaviour
             imgGlow[i].gameObject.SetActive(false);
         }
 
-        // Adds the session gain onto the total left by SetGlow, so Init must run before CleanUp.
-        SetIntimacy(ImproSceneManager.Instance.achieveIntimicy, true);
+        // achieveIntimicy is the total after the gain, so only what it adds onto the intimacy set
+        // by Init is added; Init must run before CleanUp.
+        SetIntimacy(ImproSceneManager.Instance.achieveIntimicy - intimacy, true);
     }
 
 }
