@@ -1319,13 +1319,12 @@ public class ImproResultWindow : fentaNor.SingletonMonoBehaviour<ImproResultWind
 
             int tempLength = takeData.TakeInt("PresentTableData", "SequenceNoCount", rewardID.ToString());
 
-            int dropTypeCode = takeData.TakeInt("PresentTableData", "DropTypeCode", rewardID.ToString(), i.ToString());
-            int targetID = takeData.TakeInt("PresentTableData", "TargetID", rewardID.ToString(), i.ToString());
-            int quantity = takeData.TakeInt("PresentTableData", "TargetCount", rewardID.ToString(), i.ToString());
-
-
             for (int j = 0; j < tempLength; j++)
             {
+                int dropTypeCode = takeData.TakeInt("PresentTableDataByGroupIDandNo", "DropTypeCode", rewardID.ToString(), (j + 1).ToString());
+                int targetID = takeData.TakeInt("PresentTableDataByGroupIDandNo", "TargetID", rewardID.ToString(), (j + 1).ToString());
+                int quantity = takeData.TakeInt("PresentTableDataByGroupIDandNo", "TargetCount", rewardID.ToString(), (j + 1).ToString());
+
                 if (isInitMission)
                 {
                     isInitMission = false;
@@ -1383,9 +1382,6 @@ public class ImproResultWindow : fentaNor.SingletonMonoBehaviour<ImproResultWind
             int evaluationCode = takeData.TakeInt("EtudeAchievementTableData", "EvaluationCode", achievementGroupID.ToString(), resultAddedAchievementNo.ToString());
             int rewardID = takeData.TakeInt("EtudeAchievementTableData", "RewardID", achievementGroupID.ToString(), resultAddedAchievementNo.ToString());
             int sequenceNoCount = takeData.TakeInt("PresentTableData", "SequenceNoCount", rewardID.ToString());
-            int dropTypeCode = takeData.TakeInt("PresentTableData", "DropTypeCode", rewardID.ToString(), i.ToString());
-            int targetID = takeData.TakeInt("PresentTableData", "TargetID", rewardID.ToString(), i.ToString());
-            int quantity = takeData.TakeInt("PresentTableData", "TargetCount", rewardID.ToString(), i.ToString());
             Debug.Log("rewardID :" + rewardID + " sequenceNoCount " + sequenceNoCount, this);
 
             // Achievements are split by evaluation code: above 6 goes into the proficiency popup,
@@ -1395,6 +1391,9 @@ public class ImproResultWindow : fentaNor.SingletonMonoBehaviour<ImproResultWind
             {
                 for (int j = 0; j < sequenceNoCount; j++)
                 {
+                    int dropTypeCode = takeData.TakeInt("PresentTableDataByGroupIDandNo", "DropTypeCode", rewardID.ToString(), (j + 1).ToString());
+                    int targetID = takeData.TakeInt("PresentTableDataByGroupIDandNo", "TargetID", rewardID.ToString(), (j + 1).ToString());
+                    int quantity = takeData.TakeInt("PresentTableDataByGroupIDandNo", "TargetCount", rewardID.ToString(), (j + 1).ToString());
                     // missionPopUp
                     isUpdateNeshin = true;
                     if (isInitNeshin)
@@ -1464,15 +1463,15 @@ public class ImproResultWindow : fentaNor.SingletonMonoBehaviour<ImproResultWind
             int evaluationCode = takeData.TakeInt("EtudeAchievementTableData", "EvaluationCode", achievementGroupID.ToString(), resultAddedAchievementNo.ToString());
             int rewardID = takeData.TakeInt("EtudeAchievementTableData", "RewardID", achievementGroupID.ToString(), resultAddedAchievementNo.ToString());
             int sequenceNoCount = takeData.TakeInt("PresentTableData", "SequenceNoCount", rewardID.ToString());
-            int dropTypeCode = takeData.TakeInt("PresentTableData", "DropTypeCode", rewardID.ToString(), i.ToString());
-            int targetID = takeData.TakeInt("PresentTableData", "TargetID", rewardID.ToString(), i.ToString());
-            int quantity = takeData.TakeInt("PresentTableData", "TargetCount", rewardID.ToString(), i.ToString());
             Debug.Log("rewardID :" + rewardID + " sequenceNoCount " + sequenceNoCount, this);
 
             if (evaluationCode <= 6)
             {
                 for (int j = 0; j < sequenceNoCount; j++)
                 {
+                    int dropTypeCode = takeData.TakeInt("PresentTableDataByGroupIDandNo", "DropTypeCode", rewardID.ToString(), (j + 1).ToString());
+                    int targetID = takeData.TakeInt("PresentTableDataByGroupIDandNo", "TargetID", rewardID.ToString(), (j + 1).ToString());
+                    int quantity = takeData.TakeInt("PresentTableDataByGroupIDandNo", "TargetCount", rewardID.ToString(), (j + 1).ToString());
                     // missionPopUp
                     isUpdateScore = true;
                     if (isInitScore)
