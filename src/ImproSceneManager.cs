@@ -1902,10 +1902,10 @@ public class ImproSceneManager : SingletonMonoBehaviour<ImproSceneManager> {
                         currentParam = 0;
                         int current = ImproCardDadaFrame.Instance.voPlusNow;
                         int maxV = ImproCardDadaFrame.Instance.voPlusMax;
-                        // The preview caps the displayed gain whenever the space left after adding
-                        // the reward is smaller than the reward itself. For example, max 100,
-                        // current 60 and reward 30: 100 − 90 = 10 < 30, so it shows 100 and +40.
-                        bool isExceed = maxV - (current + returnCount) < returnCount ? true : false;
+                        // The preview caps the displayed gain whenever adding the reward would go
+                        // past the max. For example, max 100, current 80 and reward 30: 110 > 100,
+                        // so it shows 100 and +20.
+                        bool isExceed = current + returnCount > maxV ? true : false;
 
                         string[] _textsDS_13 = new string[3];
                         _textsDS_13[0] = current.ToString();
@@ -1942,7 +1942,7 @@ public class ImproSceneManager : SingletonMonoBehaviour<ImproSceneManager> {
                         currentParam = 1;
                         int currentAc = ImproCardDadaFrame.Instance.acPlusNow;
                         int maxA = ImproCardDadaFrame.Instance.acPlusMax;
-                        bool isExceedA = maxA - (currentAc + returnCount) < returnCount ? true : false;
+                        bool isExceedA = currentAc + returnCount > maxA ? true : false;
 
                         string[] _textsDS_14 = new string[3];
                         _textsDS_14[0] = currentAc.ToString();
@@ -1979,7 +1979,7 @@ public class ImproSceneManager : SingletonMonoBehaviour<ImproSceneManager> {
 
                         int currentSense = ImproCardDadaFrame.Instance.sePlusNow;
                         int maxSe = ImproCardDadaFrame.Instance.sePlusMax;
-                        bool isParamUp = maxSe - (currentSense + returnCount) < returnCount ? true : false;
+                        bool isParamUp = currentSense + returnCount > maxSe ? true : false;
 
                         string[] _textsDS_15 = new string[3];
                         _textsDS_15[0] = currentSense.ToString();
@@ -2886,8 +2886,8 @@ public class ImproSceneManager : SingletonMonoBehaviour<ImproSceneManager> {
     {
         if (duration == 0)
         {
-            feverFrame.localPosition = isOpen ? pos_fever.position : pos_FeverStart;
-            happyFrame.localPosition = isOpen ? pos_happy.position : pos_HappyStart;
+            feverFrame.localPosition = isOpen ? pos_fever.localPosition : pos_FeverStart;
+            happyFrame.localPosition = isOpen ? pos_happy.localPosition : pos_HappyStart;
         }
         else
         {
