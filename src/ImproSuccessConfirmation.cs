@@ -21,6 +21,7 @@ public class ImproSuccessConfirmation: MonoBehaviour
     bool _isFever = false;
     GameObject _spawnResult;
     private bool isFinished = false;
+    private bool _listenersAdded = false;
 
     public ImproSuccessConfirmation()
     {
@@ -44,9 +45,10 @@ public class ImproSuccessConfirmation: MonoBehaviour
             gameObject.SetActive(false);
         }
 
-        // Listeners are added on every Init and never removed, so after n calls one tap runs the
-        // close logic n times.
-        for(int i = 0; i < _activeButtons.Length; i++)
+        // Listeners are added on the first Init only, so one tap runs the close logic once.
+        bool addListeners = !_listenersAdded;
+        _listenersAdded = true;
+        for(int i = 0; addListeners && i < _activeButtons.Length; i++)
         {
             _activeButtons[i].onClick.AddListener(() => {
                 SingletonMonoBehaviour<ImproSceneManager>.Instance.PlayTouchSEMenu();
