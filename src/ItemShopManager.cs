@@ -510,7 +510,7 @@ public class ItemShopManager : MonoBehaviour
         Debug.Log("shopStock " + stock);
 
         //所持金と比較して購入上限値を算出
-        int shopLimitCount = (int)_currentMoney / _itemPrice;
+        int shopLimitCount = _itemPrice > 0 ? (int)_currentMoney / _itemPrice : int.MaxValue;
 
         //商品ごとの上限がない場合
         if (itemPurchaseLimitCount == 0)
