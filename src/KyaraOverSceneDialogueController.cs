@@ -40,8 +40,8 @@ public class KyaraOverSceneDialogueController : SingletonMonoBehaviour<KyaraOver
     /// </summary>
     private bool close = true;
     /// <summary>
-    /// An empty or null list closes at once; because close is still true at that point, CloseWin
-    /// returns early and the callback is not invoked on that path.
+    /// An empty or null list closes at once; when no dialogue is running, CloseWin would return
+    /// early, so the callback is invoked directly on that path.
     /// </summary>
     public void Initialize( List<KyaraDialogueInfo> inf , UnityAction callback = null )
     {
@@ -52,6 +52,11 @@ public class KyaraOverSceneDialogueController : SingletonMonoBehaviour<KyaraOver
             index = 0;
             if ( inf == null || inf.Count == 0)
             {
+                if ( close )
+                {
+                    callback?.Invoke();
+                    return;
+                }
                 CloseWin();
                 return;
             }
@@ -97,7 +102,7 @@ public class KyaraOverSceneDialogueController : SingletonMonoBehaviour<KyaraOver
         V2Load.V2ResourceManager.Instance.GetSprite( "tuto_fukidashi" ,
                                                      ( Sprite spr ) =>
                                                      {
-                                                         Debug.LogWarning( "fuki fuki " + spr.name + " " + spr );
+                                                         Debug.LogWarning( "fuki fuki " + ( spr ? spr.name : "null" ) + " " + spr );
                                                          serifu_img.sprite = spr;
                                                          if( spr ) serifu_img.SetNativeSize();
                                                          serifu_canvas.DOFade( 1.0f , 0.45f );
