@@ -146,6 +146,7 @@ public class MapController : MonoBehaviour
             ISmove = true;
             GetMousePosition();
             StartPosition = MouseScreenToWorld;
+            LastChange = Vector3.zero;
         }
         else if (Input.GetMouseButtonUp(0))
         {
@@ -156,14 +157,14 @@ public class MapController : MonoBehaviour
         if (ISmove && Input.GetMouseButton(0) && Input.touchCount < 2)
         {
             GetMousePosition();
-            // Measured from the press point, not the last frame, and added to Movement on every
-            // frame it changes.
+            // Measured from the press point; only the change since the last frame is added to
+            // Movement.
             ChangePosition = MouseScreenToWorld - StartPosition;
 
             // Skips frames where the pointer has not moved.
             if (LastChange != ChangePosition)
             {
-                Movement = Movement + (ChangePosition * MouseSensity);
+                Movement = Movement + ((ChangePosition - LastChange) * MouseSensity);
 
                 Movement.x = Mathf.Clamp(Movement.x, -XMax, XMax);
                 Movement.y = Mathf.Clamp(Movement.y, -YMax, YMax);
