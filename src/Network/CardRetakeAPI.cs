@@ -42,7 +42,7 @@ namespace Network
 
 		public override void APICallback (LitJson.JsonData data)
 		{
-			if(data["player"]!=null ){
+			if(((System.Collections.IDictionary)data).Contains("player") && data["player"]!=null ){
 				UpdatePlayerData_PRM (data ["player"]);
 			}
 
