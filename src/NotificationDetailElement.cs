@@ -67,9 +67,8 @@ public class NotificationDetailElement : MonoBehaviour
                 {
                     if (layout == null) layout = GetComponent<LayoutElement>();
 
-                    // The row collapses to zero height when the image currently has no sprite or
-                    // the load returned none.
-                    if (BannerImageImg.sprite == null || Sprite == null)
+                    // The row collapses to zero height when the load returned no sprite.
+                    if (Sprite == null)
                     {
                         Title.gameObject.SetActive(false);
                         Meisai.gameObject.SetActive(false);
