@@ -280,7 +280,7 @@ public class NotificationListCtrl : MonoBehaviour
             {
                 NotificationList[i].SetActive(true);
             }
-            else if (type == InfoList[i].NoticeTypeCode)
+            else if (i < InfoList.Count && type == InfoList[i].NoticeTypeCode)
             {
                 NotificationList[i].SetActive(true);
             }
