@@ -29,6 +29,7 @@ public class PowerUpExpGageController : MonoBehaviour
             
             ExpFill.fillAmount = (float)tempExpNow / (float)ExpMax;
             ExpNeedText.text = (ExpMax - tempExpNow).ToString();
+            temp = ExpMax - tempExpNow;
         }
     }
 
@@ -42,6 +43,7 @@ public class PowerUpExpGageController : MonoBehaviour
             ExpFill.fillAmount = 0f;
             ExpNow -= ExpMax;
             ExpMax += 1000;
+            temp = ExpMax;
         }
         if (ExpFill.fillAmount < (float)ExpNow / (float)ExpMax)
         {
