@@ -85,7 +85,9 @@ public class PresentDOTween : MonoBehaviour{
 				seq.Append (Gage [intimacyDiv + i].GetComponent<Image> ().DOFillAmount (1f, 0.5f));
 			}
 			//余り分だけ増加量を少なくする
-			seq.Append(Gage [postIntimacyDiv].GetComponent<Image> ().DOFillAmount (postIntimacyRem / 1000f, postIntimacyRem / 2000f));
+			if (postIntimacyRem != 0) {
+				seq.Append(Gage [postIntimacyDiv].GetComponent<Image> ().DOFillAmount (postIntimacyRem / 1000f, postIntimacyRem / 2000f));
+			}
 		}
 	}
 	public void HeartMoveEnd(){
@@ -175,7 +177,9 @@ public class PresentDOTween : MonoBehaviour{
 					seq2.Append (Gage [intimacyDiv + i].GetComponent<Image> ().DOFillAmount (1f, 0.5f));
 				}
 				//余り分だけ増加量を少なくする
-				seq2.Append(Gage [postIntimacyDiv].GetComponent<Image> ().DOFillAmount (postIntimacyRem / 1000f, postIntimacyRem / 2000f));
+				if (postIntimacyRem != 0) {
+					seq2.Append(Gage [postIntimacyDiv].GetComponent<Image> ().DOFillAmount (postIntimacyRem / 1000f, postIntimacyRem / 2000f));
+				}
 			}
 			seq2.AppendCallback (()=>{
 				IntimacyUpdate();
