@@ -549,8 +549,9 @@ public class PresentListCtrl : MonoBehaviour
 
 		for (int i = 0; i < PresentCount; ++i)
 		{
-			// Existing pooled rows are reused as they are; only missing rows are instantiated.
+			// Existing pooled rows are reactivated and reused; only missing rows are instantiated.
 			if (i < PresentObjList.Count) {
+				PresentObjList [i].SetActive (true);
 				
 			}
 			else
@@ -721,6 +722,7 @@ public class PresentListCtrl : MonoBehaviour
 		for (int i = 0; i < IPCount; ++i)
 		{
 			if (i < IPObjList.Count) {
+				IPObjList [i].SetActive (true);
 			}
 			else
 			{
