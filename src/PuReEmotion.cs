@@ -102,23 +102,29 @@ public class PuReEmotion : MonoBehaviour
 	}
 	public void PlayShock()
 	{
-		// The target is read from the current position and nothing moves the icon back afterwards.
-		// Each call therefore starts 20 units lower than the last one.
-		var target = m_shock.localPosition.y - 20;
+		// The target is read from the starting position, and the icon is moved back there when the
+		// tween completes, so each call starts from the same place.
+		m_shock.DOKill(true);
+		var start = m_shock.localPosition;
+		var target = start.y - 20;
 		m_shock.gameObject.SetActive(true);
 		m_shock.DOLocalMoveY(target, 0.5f).OnComplete(() =>
 		{
+			m_shock.localPosition = start;
 			m_shock.gameObject.SetActive(false);
 		});
 	}
 	public void Playsigh()
 	{
+		// Moves 15 units left and down from the starting position, which is restored when the
+		// tween completes so the offset does not stack.
+		m_sigh.DOKill(true);
 		m_sigh.gameObject.SetActive(true);
-		// Moves 15 units left and down from wherever the icon is now. The offset stacks on every
-		// call because the position is never restored.
-		var target = new Vector2(m_sigh.localPosition.x - 15, m_sigh.localPosition.y - 15);
+		var start = m_sigh.localPosition;
+		var target = new Vector2(start.x - 15, start.y - 15);
 		m_sigh.DOLocalMove(target, 0.5f).OnComplete(() =>
 		{
+			m_sigh.localPosition = start;
 			m_sigh.gameObject.SetActive(false);
 		});
 	}
@@ -145,12 +151,15 @@ public class PuReEmotion : MonoBehaviour
 	}
 	public void PlaySweat()
 	{
+		// Like PlayShock, the icon drops 20 units from its starting position and is moved back
+		// when the tween completes, so repeated calls start from the same place.
+		m_sweat.DOKill(true);
 		m_sweat.gameObject.SetActive(true);
-		// Like PlayShock, the icon drops 20 units from its current position and stays there, so
-		// repeated calls keep lowering it.
-		var target = m_sweat.localPosition.y - 20;
+		var start = m_sweat.localPosition;
+		var target = start.y - 20;
 		m_sweat.DOLocalMoveY(target, 0.5f).OnComplete(() =>
 		{
+			m_sweat.localPosition = start;
 			m_sweat.gameObject.SetActive(false);
 		});
 	}
