@@ -35,6 +35,7 @@ public class PuReGuest :  MonoBehaviour
 
     private Sequence m_entranceSeq;
     private Sequence m_idleSeq;
+    private int m_blinkToken = 0;
 
     private const string charSDFilename = "chara_sd_";
     private const string m_maruSDFilename = "chara_sd_maru_icon_";
@@ -237,6 +238,7 @@ public class PuReGuest :  MonoBehaviour
     //blink while she is talking
     public IEnumerator PlayBlinkingAnimation(bool _canBlink)
     {
+        int token = ++m_blinkToken;
         // The sleep sprite at child 1 is used as the closed-eye frame.
         Transform blink = this.gameObject.transform.GetChild(1);
         Transform mainImg = this.gameObject.transform.GetChild(0);
@@ -252,9 +254,9 @@ public class PuReGuest :  MonoBehaviour
         // This is picked once, so every blink in this loop lasts the same 0.1 to 0.3 seconds.
         float _sec = Random.Range(0.1f, 0.3f);
 
-        // _canBlink is a local copy, so the loop runs until the coroutine is stopped or its object
-        // is disabled.
-        while (_canBlink) 
+        // The loop runs until the coroutine is stopped, its object is disabled, or another call to
+        // this method begins.
+        while (_canBlink && token == m_blinkToken) 
         {
             mainImg.gameObject.SetActive(false);
             blink.gameObject.SetActive(true);
@@ -307,7 +309,7 @@ public class PuReGuest :  MonoBehaviour
     /// </summary>
     public IEnumerator ChangeFacialResult(int _id)
     {
-        PlayBlinkingAnimation(false);
+        StartCoroutine(PlayBlinkingAnimation(false));
 
         int facialid = 0;
         int emotionid = 0;
@@ -321,7 +323,7 @@ public class PuReGuest :  MonoBehaviour
         this.gameObject.transform.GetChild(facialid).gameObject.SetActive(true);
         yield return new WaitForSeconds(1f);
         this.gameObject.transform.GetChild(facialid).gameObject.SetActive(false);
-        PlayBlinkingAnimation(true);
+        StartCoroutine(PlayBlinkingAnimation(true));
     }
 
     private IEnumerator changeFacialAnswer(int _id) 
@@ -329,7 +331,7 @@ public class PuReGuest :  MonoBehaviour
         // Codes 0 and 3 keep the current face. The other codes map to child indices: 1 to angry, 2
         // to cry, 4 to smile, 5 to star.
         if (_id == 0 || _id == 3) {yield break; }
-        PlayBlinkingAnimation(false);
+        StartCoroutine(PlayBlinkingAnimation(false));
 
         int facialid = 0;
         switch (_id)
@@ -343,7 +345,7 @@ public class PuReGuest :  MonoBehaviour
         this.gameObject.transform.GetChild(facialid).gameObject.SetActive(true);
         yield return new WaitForSeconds(2.3f);
         this.gameObject.transform.GetChild(facialid).gameObject.SetActive(false);
-        PlayBlinkingAnimation(true);
+        StartCoroutine(PlayBlinkingAnimation(true));
     }
 
     /// <summary>

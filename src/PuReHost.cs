@@ -39,6 +39,7 @@ public class PuReHost : MonoBehaviour
     [SerializeField]private Image m_tachiE;
     private Sequence m_entranceSeq;
     private Sequence m_idleSeq;
+    private int m_blinkToken = 0;
     private string m_tachiEFileNAme = string.Empty;
     /// <summary>
     /// These are shared across host instances and are separate from the guest vectors.
@@ -220,6 +221,7 @@ public class PuReHost : MonoBehaviour
     //blink while she is talking
     public IEnumerator PlayBlinkingAnimation(bool _canBlink)
     {
+        int token = ++m_blinkToken;
         // Child 1, the sleep sprite, doubles as the closed-eye frame.
         Transform blink = this.gameObject.transform.GetChild(1);
         Transform mainImg = this.gameObject.transform.GetChild(0);
@@ -233,8 +235,8 @@ public class PuReHost : MonoBehaviour
 
         float _sec = Random.Range(0.1f, 0.3f);
 
-        // This loops until the coroutine is stopped, because the local flag is never cleared.
-        while (_canBlink)
+        // This loops until the coroutine is stopped or another call to this method begins.
+        while (_canBlink && token == m_blinkToken)
         {
             mainImg.gameObject.SetActive(false);
             blink.gameObject.SetActive(true);
@@ -252,7 +254,7 @@ public class PuReHost : MonoBehaviour
 
     public IEnumerator ChangeFacialResult(int _id)
     {
-        PlayBlinkingAnimation(false);
+        StartCoroutine(PlayBlinkingAnimation(false));
 
         int facialid = 0;
         int emotionid = 0;
@@ -267,7 +269,7 @@ public class PuReHost : MonoBehaviour
         this.gameObject.transform.GetChild(facialid).gameObject.SetActive(true);
         yield return new WaitForSeconds(1f);
         this.gameObject.transform.GetChild(facialid).gameObject.SetActive(false);
-        PlayBlinkingAnimation(true);
+        StartCoroutine(PlayBlinkingAnimation(true));
     }
 
     private IEnumerator changeFacialAnswer(int _id)
@@ -275,7 +277,7 @@ public class PuReHost : MonoBehaviour
         // Codes 0 and 3 leave the face unchanged. The others map to child indices: 1 to 2, 2 to 3,
         // 4 to 4, 5 to 5.
         if (_id == 0 || _id == 3) { yield break; }
-        PlayBlinkingAnimation(false);
+        StartCoroutine(PlayBlinkingAnimation(false));
 
         int facialid = 0;
         switch (_id)
@@ -291,7 +293,7 @@ public class PuReHost : MonoBehaviour
         // reactions.
         yield return new WaitForSeconds(2.3f);
         this.gameObject.transform.GetChild(facialid).gameObject.SetActive(false);
-        PlayBlinkingAnimation(true);
+        StartCoroutine(PlayBlinkingAnimation(true));
     }
 
     public void PlaySwayAnimation()
