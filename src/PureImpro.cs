@@ -671,10 +671,12 @@ public class PureImpro : MonoBehaviour
         PlaySE("menu_open_se");
         m_popUp.DOScale(Vector2.one, 0.5f).OnComplete(() =>
         {
+            m_popupOK.onClick.RemoveListener(okPopUp);
             m_popupOK.onClick.AddListener(okPopUp);
 
             for (int i = 0; i < m_popupCancel.Length; i++)
             {
+                m_popupCancel[i].onClick.RemoveListener(cancelPopUp);
                 m_popupCancel[i].onClick.AddListener(cancelPopUp);
             }
         });
