@@ -52,6 +52,8 @@ public class RecoveryManager : MonoBehaviour
         } else
         {
             //割合選択画面を表示
+            SelectButton.SetActive(true);
+            EPErrorText.SetActive(false);
             OKButton.SetActive(false);
             CanselButton.SetActive(true);
         }
