@@ -36,6 +36,10 @@ public class ReverseNormals : MonoBehaviour {
         }
         // Gives the collider the flipped instance, so collision uses the same triangles as
         // rendering.
-        GetComponent<MeshCollider>().sharedMesh = filter.mesh;
+        MeshCollider meshCollider = GetComponent<MeshCollider>();
+        if (meshCollider != null)
+        {
+            meshCollider.sharedMesh = filter.mesh;
+        }
     }
 }
