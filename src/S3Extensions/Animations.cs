@@ -35,15 +35,21 @@ namespace S3Extensions
 
                 Vector3 worldVect = new Vector3(0.5f, 0.5f, 0.5f);
                 var cameraObj = DispCamera(rect);
-                // With no ScreenSpaceCamera canvas above the rect, nothing animates and the
-                // callback never runs. The rect also stays in the moving list, so
-                // IsExistMovingList keeps returning true for it.
-                if (cameraObj == null) return;  //カメラの情報が含まれていない場合はreturn
-                var tmp_cameraCenter = cameraObj.ViewportToWorldPoint(worldVect);
-                var tmp_cameraLeftUp = cameraObj.ViewportToWorldPoint(Vector3.one);         //カメラの表示領域の右上
-                var tmp_cameraLeftDown = cameraObj.ViewportToWorldPoint(Vector3.zero);      //カメラの表示領域の左下
-                var tmp_cameraRightDown = cameraObj.ViewportToWorldPoint(Vector3.zero);     //カメラの表示領域の下端                
-                var tmp_cameraRightTop = cameraObj.ViewportToWorldPoint(Vector3.one);      //カメラの表示領域の右端
+                // With no ScreenSpaceCamera canvas above the rect, types that need the camera do
+                // not animate; the rect is removed from the moving list and the callback runs.
+                // Other types animate as usual.
+                if (cameraObj == null && NeedsCamera(args.type))  //カメラの情報が含まれていない場合はreturn
+                {
+                    MovingList_TryDelete(rect);
+                    if (args.callback != null) args.callback.Invoke();
+                    return;
+                }
+                bool hasCamera = cameraObj != null;
+                var tmp_cameraCenter = hasCamera ? cameraObj.ViewportToWorldPoint(worldVect) : Vector3.zero;
+                var tmp_cameraLeftUp = hasCamera ? cameraObj.ViewportToWorldPoint(Vector3.one) : Vector3.zero;         //カメラの表示領域の右上
+                var tmp_cameraLeftDown = hasCamera ? cameraObj.ViewportToWorldPoint(Vector3.zero) : Vector3.zero;      //カメラの表示領域の左下
+                var tmp_cameraRightDown = hasCamera ? cameraObj.ViewportToWorldPoint(Vector3.zero) : Vector3.zero;     //カメラの表示領域の下端                
+                var tmp_cameraRightTop = hasCamera ? cameraObj.ViewportToWorldPoint(Vector3.one) : Vector3.zero;      //カメラの表示領域の右端
 
                 // Position, scale and size are captured when the delay ends, not when UiAnim is
                 // called. The "OFF" branches restore these values after hiding the rect, so it is
@@ -428,6 +434,26 @@ namespace S3Extensions
             }
             Debug.LogError(" RenderMode: ScreenSpaceCameraのキャンバスが見つかりません ");
             return null;
+        }
+
+        private static bool NeedsCamera(AnimType type)
+        {
+            switch (type)
+            {
+                case AnimType.PopUpCenter:
+                case AnimType.PopUpCenter_OFF:
+                case AnimType.MoveFromTop:
+                case AnimType.MoveToTop:
+                case AnimType.MoveFromUnder:
+                case AnimType.MoveToUnder:
+                case AnimType.MoveFromLeft:
+                case AnimType.MoveToLeft:
+                case AnimType.MoveFromRight:
+                case AnimType.MoveToRight:
+                    return true;
+                default:
+                    return false;
+            }
         }
 
         private static void Rect_AncorCheck(RectTransform rect)
