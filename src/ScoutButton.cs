@@ -168,8 +168,8 @@ public class ScoutButton : MonoBehaviour {
             {
                 top_num_img[0].gameObject.SetActive(true);
                 top_num_img[1].gameObject.SetActive(true);
-                top_num_img[1].sprite = purple_num[(int)char.GetNumericValue(str1[0])];
-                top_num_img[0].sprite = purple_num[(int)char.GetNumericValue(str1[1])];
+                top_num_img[0].sprite = purple_num[(int)char.GetNumericValue(str1[0])];
+                top_num_img[1].sprite = purple_num[(int)char.GetNumericValue(str1[1])];
             }
             else
             {
@@ -210,8 +210,8 @@ public class ScoutButton : MonoBehaviour {
             {
                 top_num_img[0].gameObject.SetActive(true);
                 top_num_img[1].gameObject.SetActive(true);
-                top_num_img[1].sprite = blue_num[(int)char.GetNumericValue(str1[0])];
-                top_num_img[0].sprite = blue_num[(int)char.GetNumericValue(str1[1])];
+                top_num_img[0].sprite = blue_num[(int)char.GetNumericValue(str1[0])];
+                top_num_img[1].sprite = blue_num[(int)char.GetNumericValue(str1[1])];
             }
             else
             {
