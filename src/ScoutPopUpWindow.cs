@@ -157,6 +157,8 @@ public class ScoutPopUpWindow : MonoBehaviour
         title.text = "不足";
         desk.text = "スカウトに必要な" + GetItemName( itemType ) + "が不足しています\nショップへ行きますか？";
 
+        money_text_name.text = GetItemName2(itemType);
+
         poss_value.text = beforeItemCount.ToString();
         remain_value.text = IFCode.ColorStartPink + (afterItemCount).ToString() + "</color>";
 
