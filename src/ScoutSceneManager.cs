@@ -145,7 +145,7 @@ public class ScoutSceneManager : MonoBehaviour
             var dummy = (TabButton[])null;
             // Buttons are passed to the result window only while the remembered tab still sits at
             // the same index with the same id.
-            if (!isTutorial && tab_info.Length > actual_tab_index && !reset_gacha_title && tab_info[actual_tab_index].id == actual_tab_id)
+            if (!isTutorial && tab_info != null && tab_info.Length > actual_tab_index && !reset_gacha_title && tab_info[actual_tab_index].id == actual_tab_id)
             {
                 dummy = tab_info[actual_tab_index].button;
             }
@@ -380,10 +380,9 @@ public class ScoutSceneManager : MonoBehaviour
                     if (t_id_status == 0)
                     {
                         t_info.isActive = false;
-                        // A disabled title stops filling its buttons and is dropped below because
-                        // isActive is false; break only leaves this title, the outer loop goes on
-                        // to the next one.
-                        break;
+                        // A disabled title stops filling its buttons and is not added to the list;
+                        // continue only leaves this title, the outer loop goes on to the next one.
+                        continue;
                     }
                     int gachaCountByTitleIDCount = takeData.TakeInt("GachaListTotalInfo", "GachaCountByTitleID", gacha_title);  //GachaTitleごとのガチャ回数
 
@@ -600,6 +599,11 @@ public class ScoutSceneManager : MonoBehaviour
         }
         if (tab_info == null)
         {
+            end_load = true;
+            if (!isDispResult)
+            {
+                LoadSceneDataManager.Instance.FadeCurtainOut();
+            }
             return;
         }
 
