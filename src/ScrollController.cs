@@ -130,12 +130,24 @@ public class ScrollController : MonoBehaviour {
                 for (int i = upperrowbefore; i < upperrowafter; i++)
                 {
                     ExpObjects[i % 6].transform.SetAsLastSibling();
-                    ExpObjects[i % 6].GetComponent<RectTransform>().sizeDelta = new Vector2(1200, Expobjs[i].ht);
+                    ExpObjects[i % 6].GetComponent<RectTransform>().sizeDelta = new Vector2(1200, Expobjs[i + 6].ht);
                     
                     
                 }
             }
             
+        }
+
+        if (!increased)
+        {
+            if (upperrowbefore <= upperrowafter + 6) //減少
+            {
+                for (int i = upperrowbefore - 1; i >= upperrowafter; i--)
+                {
+                    ExpObjects[i % 6].transform.SetAsFirstSibling();
+                    ExpObjects[i % 6].GetComponent<RectTransform>().sizeDelta = new Vector2(1200, Expobjs[i].ht);
+                }
+            }
         }
 
         //upperSpaceサイズ変更
