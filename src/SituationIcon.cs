@@ -276,7 +276,7 @@ public class SituationIcon : MonoBehaviour
 				getItemList.Add(getItem[i]);
 				// happyStartCounter marks the first slot left free for happy icons after the
 				// drops.
-				happyStartCounter++;
+				happyStartCounter = i + 1;
 			}
 
 			// アイテム
@@ -332,7 +332,7 @@ public class SituationIcon : MonoBehaviour
                 _silverCounter = 0;
                 _goldCounter = 0;
 				getItemList.Add(getItem[i]);
-				happyStartCounter++;
+				happyStartCounter = i + 1;
 			}
 		}
 
