@@ -40,9 +40,15 @@ public class SlideWinController : fentaNor.SingletonMonoBehaviour<SlideWinContro
 
         Callback = callback ;
 
-        // An empty or null list goes straight to CloseWin. That call returns early while close is
-        // still true, so the callback is not invoked in that case.
+        // An empty or null list goes straight to CloseWin. If the window is not open, the
+        // callback is invoked directly instead, because CloseWin would return early.
         if (slide_n == null || slide_n.Count == 0) {
+            if (close) {
+                if (Callback != null) {
+                    Callback.Invoke();
+                }
+                return;
+            }
             CloseWin();
             return;
         } else {
