@@ -11,10 +11,14 @@ public class SplashScreenManager : MonoBehaviour
 {
   public static SplashScreenManager Instance;
   /// <summary>
-  /// The instance is registered from the constructor; a second one removes only this component, not
+  /// The instance is registered from Awake; a second one removes only this component, not
   /// its GameObject.
   /// </summary>
   SplashScreenManager()
+  {
+  }
+
+  void Awake()
   {
     if (Instance == null)
     {
