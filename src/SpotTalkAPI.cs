@@ -178,7 +178,7 @@ public class SpotTalkAPI : SingletonMonoBehaviour<SpotTalkAPI>
             CharaIDList1.Add(CharaID1);
 
             // Only talks with table status 1 are placed on the map; others are still added to the
-            // lists, so voice lookups and SetSpotTalkID can still match them by area code.
+            // lists, so voice lookups can still match them by area code.
             if(StatusCode == 1){
                 SDChara[AreaCode - 1].transform.Find("Character/Left").gameObject.SetActive(true);
                 SDChara[AreaCode - 1].transform.Find("Image").gameObject.SetActive(true);
@@ -503,16 +503,20 @@ public class SpotTalkAPI : SingletonMonoBehaviour<SpotTalkAPI>
     }
 
     /// <summary>
-    /// Index is an area code; every talk in that area starts a story, so more than one match starts
-    /// more than one scene load.
+    /// Index is an area code; only the talk shown in that area (the last one with status 1)
+    /// starts a story, with a single scene load.
     /// </summary>
     public void SetSpotTalkID(int index){
+        bool IfFound = false;
         for(int i = 0; i < SpotTalkCount; i++){
-            if(AreaCodeList[i] == index){
+            if(AreaCodeList[i] == index && StatusCodeList[i] == 1){
                 CurrentSpotID = SpotTalkIDList[i];
-                
-                DetectStoryDelay(0);
+                IfFound = true;
             }
+        }
+
+        if(IfFound){
+            DetectStoryDelay(0);
         }
 
         
@@ -561,7 +565,7 @@ public class SpotTalkAPI : SingletonMonoBehaviour<SpotTalkAPI>
 
                     // A wrap drops any overshoot past 100, so the bar can fall a little behind the
                     // exact total.
-                    if(CurrentStatus >= 100){
+                    if(LevelCount < UpSize && CurrentStatus >= 100){
                         CurrentStatus = 0;
 
                         LevelCount++;
@@ -572,6 +576,10 @@ public class SpotTalkAPI : SingletonMonoBehaviour<SpotTalkAPI>
                         }else{
                             SetUnitRelease(NowLevel + LevelCount,UnitID);
                         }
+                    }
+
+                    if(LevelCount == UpSize && CurrentStatus > AfterStatus){
+                        CurrentStatus = AfterStatus;
                     }
 
                     Percent.text = Mathf.RoundToInt((float)CurrentStatus) + "%";
