@@ -18,7 +18,7 @@ public class StorePhysical : MonoBehaviour
 	private GameObject importantStuff_obj;
 
 	/// <summary>
-	/// Listeners are added on each enable and never removed, so repeated enables stack handlers.
+	/// Listeners are added on each enable and removed again on disable.
 	/// </summary>
 	private void OnEnable()
 	{
@@ -40,6 +40,10 @@ public class StorePhysical : MonoBehaviour
 	private void OnDisable()
 	{
 		SingletonMonoBehaviour<ShopManager>.Instance._nothingLeftWarning.SetActive(false);
+		for (int i = 0; i < _activeButtons.Length; i++)
+		{
+			_activeButtons[i].onClick.RemoveListener(ButtonEvent);
+		}
 	}
 
 	private void ButtonEvent()
