@@ -45,6 +45,16 @@ namespace Story
 				}
 				CharaNameList.Add (TableCharacter.CharaName);
 			}
+			else if (string.Compare("HightLight",command.Arg[0])==0)
+			{
+				for (int i = 1; i < 6 ; i++)
+				{
+					if (master.Tables.Characters.TryGetValue(command.Arg[i], out TableCharacter))
+					{
+						CharaNameList.Add (TableCharacter.CharaName);
+					}
+				}
+			}
 			else if (string.Compare("Off",command.Arg[0])!=0 && string.Compare("MultiOff",command.Arg[0])!=0 && string.Compare("OffExcept",command.Arg[0])!=0)
 			{
 				if (!master.Tables.Characters.TryGetValue(command.Arg[2], out TableCharacter))
