@@ -910,14 +910,15 @@ namespace Story{
 			}else{
 				PresentCount = TakeData.TakeInt("PresentTableData", "SequenceNoCount", StoryTableData.GetReadRewardID().ToString(), null, null, null);
 			}
-			// With no presents the next-story check runs, but the method still goes on to the
-			// status checks below and can open the reward window with zero items.
+			// With no presents only the next-story check runs; the status checks below are
+			// skipped.
 			if( 0 >= PresentCount )
 			{
 				if(Util.isDebug){
 					Debug.Log("<color=\"red\">EndScenario_Bonus_Check ERROR: Wrong PresentGroupID=" + StoryTableData.GetReadRewardID() + " </color>");
 				}
 				yield return StartCoroutine( EndScenario_Next_Check( StorySideFlag ) );
+				yield break;
 			}
 
 
