@@ -222,6 +222,8 @@ namespace Story
 
                 Debug.Log("<color=Green>Check ReadStoryFromExcelV2 Flag_FromOnline 1</color>");
 
+                path = Network.NetworkManager.Instance.pathmanager.NetworkGetCachePath() + ExcelName + ".xls";
+
             }
 
             Flag_Read_File_Exit = 1;
@@ -663,6 +665,9 @@ namespace Story
                     // The END_OF_FILE marker in the first column stops reading this page, so any
                     // lines after it are ignored.
                     if (string.Compare("END_OF_FILE", tokens[0]) == 0) break;
+
+                    // Lines with an empty first column are skipped, as in the .xls reader.
+                    if (string.IsNullOrEmpty(tokens[0])) continue;
 
                     int xx;
 
