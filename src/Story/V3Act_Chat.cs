@@ -163,10 +163,10 @@ namespace Story
 
                 Token += Input[(int)startPoint];
 
-                for (j = 0; j < temp_tag_list.Count; j++)
+                for (j = temp_tag_list.Count - 1; j >= 0; j--)
                 {
-                    // Closing tags are added in the same order the tags were opened, not in
-                    // reverse, and colour and size tags close by their bare name.
+                    // Closing tags are added in reverse of the order the tags were opened, and
+                    // colour and size tags close by their bare name.
                     Token += (temp_tag_list[j].IsColor == 1) ? "</color>" : ((temp_tag_list[j].IsSize == 1) ? "</size>" : ("</" + temp_tag_list[j].TagName + ">"));
                 }
 
