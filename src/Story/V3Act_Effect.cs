@@ -149,8 +149,8 @@ namespace Story
             for (int i = 0; i < 6; i++)
             {
                 yield return
-                    master.StartCoroutine(master.Effect_Rotate(master.Objects.GlobalEffect_Spotlights[0].rt,
-                        -master.Objects.GlobalEffect_Spotlights_Angle[0], 0));
+                    master.StartCoroutine(master.Effect_Rotate(master.Objects.GlobalEffect_Spotlights[i].rt,
+                        -master.Objects.GlobalEffect_Spotlights_Angle[i], 0));
                 master.Objects.GlobalEffect_Spotlights[i].SetTrans(0.0f, false);
 
             }
