@@ -79,13 +79,13 @@ namespace Story
                         string SelectText = string.Empty;
                         if (false == string.IsNullOrEmpty(command.Arg[i + 2]))
                         {
-                            // Each "<endl>" marker is removed by splitting on it and joining the
-                            // parts with nothing between them. For example, "Go<endl>home" becomes
-                            // "Gohome".
+                            // Each "<endl>" marker becomes a line break by splitting on it and joining the
+                            // parts with a newline between them. For example, "Go<endl>home" becomes
+                            // "Go" and "home" on two lines.
                             string[] TextList = command.Arg[i + 2].Split(new System.String[] { "<endl>" }, System.StringSplitOptions.None);
                             for (int j = 0; j < TextList.Length; j++)
                             {
-                                SelectText = SelectText + TextList[j];
+                                SelectText = SelectText + (j > 0 ? "\n" : string.Empty) + TextList[j];
                             }
                         }
                         // Name placeholders are filled from the player data when the choice is
