@@ -270,6 +270,7 @@ namespace Story
 		/// </summary>
 		public IEnumerator ShowCharacter(string CharacterNameID, string PositionID, float MoveTime, float ColorChangeTime, int FlagMoveTimeControl = 0, int FlagContinue = 0, int Direction = 0)
 		{
+			Flag_Status = 1;
 			S3StoryV3TableDef_Characters TableCharacter;
 			if (!master.Tables.Characters.TryGetValue(CharacterNameID, out TableCharacter))
 				{
@@ -286,6 +287,7 @@ namespace Story
 				}
 			yield return master.StartCoroutine(RebuildAllCharacterLayout());
 			yield return master.StartCoroutine(master.Objects.ShowCharacterUnitByNameAndPosition(TableCharacter.CharaName, TablePos.PositionName, Direction, master.StoryTimingRate * MoveTime, master.StoryTimingRate * ColorChangeTime, FlagContinue, FlagMoveTimeControl));
+			Flag_Status = 0;
 		}
 		/// <summary>
 		/// Shows, swaps or closes one background layer. A null LabelNameID fades Background out and
@@ -344,8 +346,8 @@ namespace Story
 						}
 					yield break;
 				}
-			// Set to 1 here and never reset within this method, so callers that check it after a
-			// successful load still see it as nonzero.
+			// Set to 1 here and cleared to 0 once the new picture is in place, so callers that
+			// check it after a successful load see zero.
 			Flag_Status = 1;
 			if (Background.Flag_Used == 0)
 				{
@@ -378,6 +380,7 @@ namespace Story
 							master.Objects.Background_CGFront.Object_Total.SetActive(false);
 						}
 				}
+			Flag_Status = 0;
 			yield break;
 		}
 		public IEnumerator ShowFrontCharacter(string CharacterNameID)
