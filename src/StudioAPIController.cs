@@ -393,13 +393,13 @@ public class StudioAPIController : MonoBehaviour
         Debug.Log("LeagueID : " + LeagueID);
         Debug.Log("EpisodeCount1 is :" + EpisodeCount1);
 
+        int[] baseEpisodeID = (int[])EpisodeID.Clone();
         for(int i = 0; i < EpisodeCount1; i++){
             EpisodeIDList[i] = TakeData.TakeInt("EtudeListStatusInfo", "EpisodeIDWithTypeCode", "" + i, "1");
-            // Each slot i is overwritten with the value the table held at position
-            // EpisodeIDList[i]-1, so a later slot can read a value an earlier pass already
-            // replaced. The result depends on the server's order, and an index above 8 leaves the
-            // array.
-            EpisodeID[i] = EpisodeID[EpisodeIDList[i] - 1];
+            // Each slot i takes the value the original table held at position
+            // EpisodeIDList[i]-1, so the result does not depend on the server's order. An index
+            // above 8 leaves the array.
+            EpisodeID[i] = baseEpisodeID[EpisodeIDList[i] - 1];
             Debug.Log("EpisodeID is " + EpisodeID[i]);
             Debug.Log("EpisodeName is : " + TakeData.Take("EtudeEpisodeTableData","" + EpisodeID[i],"EpisodeName"));
             string Compelete = TakeData.Take("EtudeEpisodeInfo",EpisodeID[i].ToString(),"Progress");
@@ -420,9 +420,8 @@ public class StudioAPIController : MonoBehaviour
             WeekCode = TakeData.TakeInt("EtudeEpisodeTableData",WeekID.ToString(),"WeekCode");
             Debug.Log("WeekID  is " + WeekID);
             Debug.Log("WeekCode is " + WeekCode);
-            // Every weekly entry shows EpisodeID[6]'s progress, not the progress of the WeekID
-            // just read.
-            string WeekCompelete = TakeData.Take("EtudeEpisodeInfo",EpisodeID[6].ToString(),"Progress");
+            // Each weekly entry shows the progress of the WeekID just read.
+            string WeekCompelete = TakeData.Take("EtudeEpisodeInfo",WeekID.ToString(),"Progress");
             // WeekCode is used as an index, so it must stay within 0..6 for the seven WeekEpisode
             // and WeekButton slots.
             WeekEpisode[WeekCode].GetComponentInChildren<Text>().text = WeekCompelete + "%";
@@ -472,9 +471,10 @@ public class StudioAPIController : MonoBehaviour
             StaminaDown = TakeData.TakeInt("EtudeStageTableData",StageID.ToString(),"StaminaDown");
             ElementCode = TakeData.TakeInt("CardTableData","Element",CharaCardID.ToString());
             EtudeList1.transform.Find("Main/ScrollView/Viewport/Content/Stage" + (i+1).ToString() + "/Chara/Icon").GetComponent<Image>().sprite = Attribute[ElementCode-1];
-            // HostName is set only by StageDetailSet, so this shows the last detailed host, or
-            // nothing before a detail has been opened.
-            EtudeList1.transform.Find("Main/ScrollView/Viewport/Content/Stage" + (i+1).ToString() + "/Chara/Text").GetComponent<Text>().text = HostName;
+            // Each row shows the host of its own stage.
+            int RowCharaID = TakeData.TakeInt("CardTableData","CharaID",CharaCardID.ToString());
+            string RowHostName = TakeData.Take("CharaTableData","CharacterName",null,RowCharaID.ToString());
+            EtudeList1.transform.Find("Main/ScrollView/Viewport/Content/Stage" + (i+1).ToString() + "/Chara/Text").GetComponent<Text>().text = RowHostName;
             switch(HighScoreEvaluation){
                 case "A":
                     EtudeList1.transform.Find("Main/ScrollView/Viewport/Content/Stage" + (i+1).ToString() + "/Detail/BestScore/Image").GetComponent<Image>().sprite = BestScore[0];
