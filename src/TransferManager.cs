@@ -37,7 +37,6 @@ public partial class TransferManager : MonoBehaviour
             Message += "  >>";
             // Each period bonus is read by its position, passed as a string key.
             int TitleID= TakeData.TakeInt("LoginBonusInfo","PeriodBonus","PeriodBonusTitleID", i.ToString() );
-            TitleID = 3;
             Message += "タイトルID[" + TitleID + "],";
             int LogFlag= TakeData.TakeInt("LoginBonusInfo","PeriodBonus","PeriodBonusFlag", i.ToString() );
             Message += "受取フラグ[" + LogFlag + "],";
