@@ -54,8 +54,8 @@ public class Util {
 				DownloadURL = "https://storage.example/prototype/S3_DEV/AssetBundles/";
 			}
 
-			// "Android/All/" is appended in every environment and on every platform.
-			DownloadURL += "Android/All/";
+			// "iOS/All/" is appended on iOS and "Android/All/" everywhere else, in every environment.
+			DownloadURL += Util.isiOS ? "iOS/All/" : "Android/All/";
 
 			return DownloadURL;
 		}
