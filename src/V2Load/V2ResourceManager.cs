@@ -338,6 +338,7 @@ namespace V2Load
 
         public void UnloadSprite(string filename)
         {
+            filename = filename.ToLower();
             if (ActualSceneSprite.ContainsKey(filename))
             {
                 var sp = ActualSceneSprite[filename];
@@ -377,11 +378,10 @@ namespace V2Load
             try
             {
                 // A permanent entry takes priority over a scene entry with the same name.
-                if (!PermSprite.TryGetValue(filename, out cached) && !ActualSceneSprite.TryGetValue(filename, out cached))
+                if (!PermSprite.TryGetValue(filename.ToLower(), out cached) && !ActualSceneSprite.TryGetValue(filename.ToLower(), out cached))
                 {
                     // The name is passed through unchanged, but AddSpriteToDictionary stores keys
-                    // in lower case. A name with upper-case letters is therefore never found in
-                    // the cache and is loaded again on every request.
+                    // in lower case, so the cache lookup above uses the lower-case name.
                     var lowerFileName = filename;
                     if (!loadingfiles.ContainsKey(filename))
                     {
