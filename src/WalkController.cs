@@ -488,9 +488,9 @@ public class WalkController : MonoBehaviour
         // then floors to 2 boxes.
         PerTime = (TotalTime / (G3ResultDropNoCount + 1));
         int ValueNow;
-        // Past the total, the value is clamped to the full drop count instead of dividing, so the
+        // At or past the total, the value is clamped to the full drop count instead of dividing, so the
         // index stays inside the G3ResultDropNo list.
-        if (PassedTime > TotalTime)
+        if (PassedTime >= TotalTime)
         {
             ValueNow = G3ResultDropNoCount;
         }
@@ -567,8 +567,8 @@ public class WalkController : MonoBehaviour
             int GetTargetID = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "TargetID", G3DropNo.ToString());
             Rarity = RarityDetect(GetTypeCode, GetTargetID);
             Debug.Log("<color=Cyan>Rarity is : " + Rarity + "</color>");
-            CloseBoxImage[i].sprite = CloseBoxSprite[Rarity - 1];
-            OpenBoxImage[i].sprite = OpenBoxSprite[Rarity - 1];
+            CloseBoxImage[i].sprite = CloseBoxSprite[Mathf.Min(Rarity, CloseBoxSprite.Length) - 1];
+            OpenBoxImage[i].sprite = OpenBoxSprite[Mathf.Min(Rarity, OpenBoxSprite.Length) - 1];
         }
     }
     /// <summary>
@@ -701,11 +701,32 @@ public class WalkController : MonoBehaviour
 
     public void SetBoxImage(int BoxIndex)
     {
-        Drop.transform.Find("Box").GetComponent<Image>().sprite = CloseBoxSprite[BoxIndex];
+        Drop.transform.Find("Box").GetComponent<Image>().sprite = CloseBoxSprite[Mathf.Min(BoxIndex, CloseBoxSprite.Length - 1)];
     }
     public void SetEffectOn(int EffectIndex)
     {
-        BoxEffect[EffectIndex].SetActive(true);
+        BoxEffect[Mathf.Min(EffectIndex, BoxEffect.Length - 1)].SetActive(true);
+    }
+    private void CountBox(int DropNo)
+    {
+        int TypeCode = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "DropTypeCode", DropNo.ToString());
+        int TargetID = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "TargetID", DropNo.ToString());
+        switch (RarityDetect(TypeCode, TargetID))
+        {
+            case 1:
+                CopperCount++;
+                Menu.transform.Find("TabBase/Stage/Main/FoundBox/Copper").GetComponentInChildren<Text>().text = CopperCount.ToString();
+                break;
+            case 2:
+                SilverCount++;
+                Menu.transform.Find("TabBase/Stage/Main/FoundBox/Silver").GetComponentInChildren<Text>().text = SilverCount.ToString();
+                break;
+            case 3:
+            case 4:
+                GoldCount++;
+                Menu.transform.Find("TabBase/Stage/Main/FoundBox/Gold").GetComponentInChildren<Text>().text = GoldCount.ToString();
+                break;
+        }
     }
     /// <summary>
     /// Reveals a newly due box when the time-based count differs from DropNow. The guard drops any
@@ -720,6 +741,7 @@ public class WalkController : MonoBehaviour
             {
                 // DropNow is updated before the first yield so the next frame's call does not
                 // start a second reveal of the same box.
+                int PreviousDropNow = DropNow;
                 DropNow = value;
                 Drop.SetActive(true);
                 StrollAudioController.Instance.PlayGetItem();
@@ -748,6 +770,10 @@ public class WalkController : MonoBehaviour
                 // value counts boxes, and the drop list is zero-based, so the box just reached is
                 // value - 1.
                 G3DropNo = TakeData.TakeInt("PlayerGameInfo", "G3ResultDropNo", (value - 1).ToString());//取得產生的物件DropNo
+                for (int j = PreviousDropNow; j < value - 1; j++)
+                {
+                    CountBox(TakeData.TakeInt("PlayerGameInfo", "G3ResultDropNo", j.ToString()));
+                }
                 SetBox(G3DropNo);
                 yield return new WaitForSeconds(DropWait);
                 StrollAudioController.Instance.PlayAltVoice(FileName2);
@@ -1178,7 +1204,7 @@ public class WalkController : MonoBehaviour
 
     public IEnumerator SetMoneyUp()
     {
-        if (CurrentMoney <= Money1)
+        if (CurrentMoney <= Money1 && Money1Up > 0)
         {
             CurrentMoney += Money1Up / FPS;
             ResultPage.transform.Find("Frame/Coin/Text").GetComponent<Text>().text = Mathf.FloorToInt(CurrentMoney).ToString();
