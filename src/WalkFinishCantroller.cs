@@ -39,6 +39,7 @@ public class WalkFinishCantroller : MonoBehaviour
                 {
                     fentaNor.SingletonMonoBehaviour<Data.LoadSceneDataManager>.Instance.LoadScene("Stroll");
                 }); ;
+                IsReady = false;
             }
         }
         
