@@ -103,9 +103,9 @@ public class WalkGameController : MonoBehaviour
             if (IsEndNormal == false)
             {
                 Debug.Log("if WalkFinished????????????");
-                IsEndNormal = true;
                 if (PlusTime >= TotalTime)
                 {
+                    IsEndNormal = true;
                     Debug.Log("*************NormalEndAPI");
                     yield return StartCoroutine(SetWalkFinish());
                 }
@@ -301,10 +301,9 @@ public class WalkGameController : MonoBehaviour
     public IEnumerator GetNowTime()
     {
         Debug.Log("*********Itemkinds : " + ItemKinds);
-        // Yielding the assignment delays IsGetTimeOver by one frame; logging GetTime[1] needs
-        // ItemKinds of at least 2.
+        // Yielding the assignment delays IsGetTimeOver by one frame.
         yield return GetTime = ItemList(ItemKinds);
-        Debug.Log("**********GetTime : " + GetTime[0] + GetTime[1]);
+        Debug.Log("**********GetTime : " + string.Join(", ", System.Array.ConvertAll(GetTime, t => t.ToString())));
         IsGetTimeOver = true;
         Debug.Log("*************************TotalTime :" + TotalTime);
         Debug.Log("*************************PlusTime :" + PlusTime);
