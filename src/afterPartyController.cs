@@ -1148,8 +1148,8 @@ public class afterPartyController : MonoBehaviour
 
                 addToResultList(i);
 
-                // This extra decrement pairs with the loop's own --i, so one single jump uses up
-                // one slot. After this, getJumpResult and the remaining-count label see the next
+                // This extra decrement is undone before the loop's own --i, so one single jump uses
+                // up one slot. After this, getJumpResult and the remaining-count label see the next
                 // index.
                 --i;
                 ++m_remainingAllForOneAmount;
@@ -1169,6 +1169,7 @@ public class afterPartyController : MonoBehaviour
             {
                 resetEffectAnimation();
                 StartCoroutine(resetToInit());
+                ++i;
             }
             yield return new WaitForEndOfFrame();
 
