@@ -102,6 +102,28 @@ namespace Tests
             Assert.Null(UnityEngine.Object.FindObjectOfType<ScoutGachaResultDisplayer>());
         }
 
+        // The scout titles close while the effect plays: back in Scout, gachaListAPI lists none, and the result still shows.
+        [Fact]
+        public void TheResultShowsBackInScoutWhenNoScoutIsOpenAnyMore()
+        {
+            AtScout();
+            DrawTen();
+            Assert.True(Host.RunUntil(() => Launcher.SceneName == "GachaEffect", 30f));
+            var clock = Server.Api.Clock;
+            try
+            {
+                Server.Api.Clock = () => new DateTime(2100, 1, 1);
+                WatchTheEffect("Scout");
+            }
+            finally
+            {
+                Server.Api.Clock = clock;
+            }
+
+            Assert.Null(ScoutSceneManager.Instance.tab_info);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<ScoutGachaResultDisplayer>());
+        }
+
         [Fact]
         public void TooFewStarsOfferTheShopInsteadOfADraw()
         {
