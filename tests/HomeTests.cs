@@ -138,6 +138,52 @@ namespace Tests
             Assert.Equal(4, Launcher.Look().Split('\n').Count(l => l.StartsWith("text ItemEndDate:")));
         }
 
+        // The box emptied, then a new present: the reopened box lists it.
+        [Fact]
+        public void APresentThatComesAfterTheBoxWasEmptiedIsListed()
+        {
+            AtHome();
+            Tap("PresentButton");
+            Launcher.Wait(3f);
+            Tap("ButtonPresents");
+            Launcher.Wait(3f);
+            Tap("OK");
+            Launcher.Wait(1f);
+            Tap("PresentClose");
+            Launcher.Wait(1f);
+
+            Server.Rules.AddPresentGroup(Account(), 2, null, DateTime.Now);   // a rank up's ten crown stars
+            Tap("PresentButton");
+            Launcher.Wait(3f);
+            Assert.Contains("text ItemName: クラウンスター × 10", Launcher.Look());
+        }
+
+        // No notice open yet: the notices' type tabs show an empty list.
+        [Fact]
+        public void WithNoNoticeOpenTheNoticesTypeTabsShowAnEmptyList()
+        {
+            var clock = Server.Api.Clock;
+            var thrown = new List<string>();
+            Action<string, string> log = (level, text) => { if (level == "Exception" && text.Contains("NotificationListCtrl")) thrown.Add(text); };
+            try
+            {
+                Server.Api.Clock = () => new DateTime(2019, 12, 31, 12, 0, 0);
+                AtHome();
+                Debug.Logged += log;
+                Tap("NewsButton");
+                Launcher.Wait(2f);
+                Tap("Tab1");
+                Launcher.Wait(1f);
+            }
+            finally
+            {
+                Debug.Logged -= log;
+                Server.Api.Clock = clock;
+            }
+            Assert.Empty(thrown);
+            Assert.DoesNotContain("text Title: ", Launcher.Look());
+        }
+
         [Fact]
         public void AFriendsIpGiftRaisesTheIpByWhatThePopupSays()
         {
