@@ -381,6 +381,49 @@ namespace Tests
         }
 
         [Fact]
+        public void AFriendsProfileShowsOnlyThatFriendsCards()
+        {
+            AtHome();
+            var few = Other("ひとり");
+            var many = Other("いつつ");
+            Server.Rules.NewCard(few, 1002, DateTime.Now);                      // the favourite unit: one card
+            for (int id = 1001; id <= 1005; id++) Server.Rules.NewCard(many, id, DateTime.Now);   // five
+            var me = Account();
+            foreach (var friend in new[] { few, many })
+            {
+                me.Friends[friend.FriendId] = new Server.FriendLink { Status = 3 };
+                friend.Friends[me.FriendId] = new Server.FriendLink { Status = 3 };
+            }
+            me.G1.Value = 10;
+            Go("HomeButton", "Home");
+
+            // The five cards' profile, closed by a gift (its popup's OK), then the one card's: only its slot shows. A row's
+            // profile button comes after its name.
+            Func<string, string> profile = name =>
+            {
+                var lines = Launcher.Look().Split('\n');
+                return "Button3#" + lines.Take(Array.FindIndex(lines, l => l.Contains("text UserName: " + name))).Count(l => l.TrimEnd() == "button Button3");
+            };
+            Tap("FriendButton");
+            Launcher.Wait(3f);
+            Tap(profile("いつつ"));
+            Launcher.Wait(3f);
+            var cards = UnityEngine.Object.FindObjectOfType<FriendWindow>().Characters.transform;
+            Assert.True(cards.Find("Card5").gameObject.activeSelf);
+            Tap("Button2");
+            Launcher.Wait(1f);
+            Tap("WindowSmallOK");
+            Launcher.Wait(3f);
+            Tap("WindowMiddleOK");
+            Launcher.Wait(2f);
+            Tap(profile("ひとり"));
+            Launcher.Wait(3f);
+            Assert.Contains("text UserName: ひとり", Launcher.Look());
+            Assert.True(cards.Find("Card1").gameObject.activeSelf);
+            for (int i = 2; i <= 5; i++) Assert.False(cards.Find("Card" + i).gameObject.activeSelf, "Card" + i);
+        }
+
+        [Fact]
         public void ASpotOfTheAreaMapTellsItsTalkInTheStoryPlayerAndHomeComesBack()
         {
             AtHome();
