@@ -96,6 +96,16 @@ namespace Tests
                 .Select(u => (string)u.GetType().GetField("CharaNameID").GetValue(u)).ToArray();
         }
 
+        // Whether the body picture of each character slot in use is on the screen (its image's object active).
+        static bool[] BodiesShown()
+        {
+            var manager = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().FullName == "Story.S3StoryV3Manager");
+            var objects = manager.GetType().GetField("Objects").GetValue(manager);
+            var slots = (System.Collections.IEnumerable)objects.GetType().GetField("Characters").GetValue(objects);
+            return slots.Cast<object>().Where(u => (int)u.GetType().GetField("Flag_Used").GetValue(u) == 1)
+                .Select(u => ((ImageController)u.GetType().GetField("Chara_Image_Body").GetValue(u)).img.gameObject.activeInHierarchy).ToArray();
+        }
+
         static void TapThrough(string name, int times)
         {
             for (int i = 0; i < times; i++) Tap(name);
@@ -275,6 +285,7 @@ namespace Tests
             Assert.Contains("text ChatBox_Title: 新田", Launcher.Look());
             // The character and the music that the first lines bring on.
             Assert.Equal(new[] { "arata" }, CharactersShown());
+            Assert.Equal(new[] { true }, BodiesShown());
             Assert.NotNull(GameObject.Find("Music_Slot_BGM").GetComponent<AudioSource>().clip);
 
             // A choice, and the line of the branch chosen.
