@@ -545,29 +545,36 @@ namespace Tests
             Assert.Equal("Studio", Launcher.SceneName);
         }
 
-        // The emotion mark that a guest judged bad by the stamps shows: it drops 20 further each time.
-        static float Shock() { return UnityEngine.Object.FindObjectOfType<PuReController>().transform.root.GetComponentsInChildren<Transform>(true).First(t => t.name == "m_shock").localPosition.y; }
+        // The emotion mark that a guest judged bad by the stamps shows: it drops 20 while shown, and is back in its place
+        // when it hides.
+        static Transform Shock() { return UnityEngine.Object.FindObjectOfType<PuReController>().transform.root.GetComponentsInChildren<Transform>(true).First(t => t.name == "m_shock"); }
 
         [Fact]
         public void TheStampsJudgeEachAnswerMoreBadThanGoodAsBad()
         {
             AtRecording(1000);
+            var shock = Shock();
             // The first answer: three bad stamps and one good.
             Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button m_badButton\n"), 60));
             Tap("m_badButton");
             Tap("m_goodButton");
             Tap("m_badButton");
             Tap("m_badButton");
-            Assert.True(EngineStandIn.Host.RunUntil(() => Shock() == -20f, 10));
+            Assert.True(EngineStandIn.Host.RunUntil(() => shock.gameObject.activeSelf && shock.localPosition.y < 0f, 10));
+            Assert.True(EngineStandIn.Host.RunUntil(() => !shock.gameObject.activeSelf, 10));
+            Assert.Equal(0f, shock.localPosition.y);
 
-            // The next ones: none (a tie counts as good), then more good than bad.
-            Assert.True(EngineStandIn.Host.RunUntil(() => !Shows("button m_badButton\n"), 10));
-            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("button m_badButton\n"), 60));
+            // The next ones: none (a tie counts as good), then more good than bad; the mark is not shown again.
+            bool shown = false;
+            Func<Func<bool>, Func<bool>> watching = until => () => { shown |= shock.gameObject.activeSelf; return until(); };
+            Assert.True(EngineStandIn.Host.RunUntil(watching(() => !Shows("button m_badButton\n")), 10));
+            Assert.True(EngineStandIn.Host.RunUntil(watching(() => Shows("button m_badButton\n")), 60));
             Tap("m_goodButton");
             Tap("m_goodButton");
             Tap("m_badButton");
-            Assert.True(EngineStandIn.Host.RunUntil(() => Shows("m_total:"), 120));
-            Assert.Equal(-20f, Shock());
+            Assert.True(EngineStandIn.Host.RunUntil(watching(() => Shows("m_total:")), 120));
+            Assert.False(shown);
+            Assert.Equal(0f, shock.localPosition.y);
         }
 
         [Fact]
