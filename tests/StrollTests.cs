@@ -260,6 +260,24 @@ namespace Tests
             Assert.Contains("remainingCount: 5", Launcher.Look());
         }
 
+        // The result's reward popups show each reward's own presents (every mission and achievement here gives present
+        // group 3: 50 pieces): the three missions achieved, then the five score ranks.
+        [Fact]
+        public void TheResultsRewardPopupsShowEachRewardsPresents()
+        {
+            InLesson(99);
+            for (int i = 0; i < 5; i++) Act();
+            Launcher.Wait(20);
+            Assert.Contains("m_title: ミッション達成報酬", Launcher.Look());
+            Assert.Equal(new[] { "50", "50", "50" }, Counters());
+            Tap("m_missionPopUp(Clone)/m_activeButtons0");
+            Launcher.Wait(4);
+            Assert.Contains("m_title: スコアランク達成報酬", Launcher.Look());
+            Assert.Equal(Enumerable.Repeat("50", 5), Counters());
+        }
+
+        static IEnumerable<string> Counters() { return Launcher.Look().Split('\n').Where(l => l.StartsWith("text m_counter: ")).Select(l => l.Substring(16)).ToList(); }
+
         // Five situations are dealt, each a cast of the program: the fifth, picked and tapped again, plays its act.
         [Fact]
         public void ALessonsFifthSituationPlaysItsAct()
