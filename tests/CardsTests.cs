@@ -117,6 +117,17 @@ namespace Tests
             Assert.Equal(new[] { 1, 601, 1 }, new[] { user.G1Playing, user.G1Stage, user.G1Party });
         }
 
+        // A place's stage list names each stage's host (its card's character) on the stage's row, before any detail opens.
+        [Fact]
+        public void EachStageRowOfAPlaceNamesItsOwnHost()
+        {
+            UserIn("Studio");
+            Tap("Studio4");   // episode 1: its first stage, 101
+            var card = Server.Tables.ById("mst_character_card", Server.Tables.ById("mst_g1_stage", 101).Int("stage_chara_card_id"));
+            var row = UnityEngine.Object.FindObjectOfType<StudioAPIController>().EtudeList1.transform.Find("Main/ScrollView/Viewport/Content/Stage1/Chara/Text");
+            Assert.Equal(Server.Tables.ById("mst_character", card.Int("character_id")).Str("character_name"), row.GetComponent<UnityEngine.UI.Text>().text);
+        }
+
         [Fact]
         public void TheAuditionPanelDrawsNewRivalsAndOnceOneIsChosenStartsTheAuditionOfItsPlace()
         {
