@@ -102,6 +102,29 @@ namespace Tests
             }
         }
 
+        // A table file that ends with a line break, as editors save one: its last row's last cell is read without it.
+        [Fact]
+        public void ATableThatEndsWithALineBreakKeepsNoBreakInItsLastCell()
+        {
+            var served = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
+            var copy = Path.Combine(Path.GetTempPath(), "serverdata-" + Guid.NewGuid().ToString("N"));
+            CopyFolder(Server.StubServer.DataFolder, copy);
+            File.AppendAllText(Path.Combine(copy, "S3_DEV", "Tables", "mst_event_pu_re_com.csv"), "\n");
+            Environment.SetEnvironmentVariable("GAME_SERVER_DATA", copy);
+            try
+            {
+                Phone.BootNew("Title");
+                Assert.True(LoadTables());
+                Assert.Equal(Server.Tables.ById("mst_event_pu_re_com", 1).Str("q_display_text_10"),
+                    TotalDataManager.Instance.Table_Event_Pu_Re_Com.AllData[0].q_display_text_10);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_DATA", served);
+                Directory.Delete(copy, true);
+            }
+        }
+
         static void CopyFolder(string from, string to)
         {
             foreach (var dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
