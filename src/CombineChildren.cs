@@ -26,8 +26,8 @@ public class CombineChildren : MonoBehaviour {
         }
 
 
-		if (!(gameObject.GetComponent<MeshFilter>() as MeshFilter)) {gameObject.AddComponent<MeshFilter>();}
-		if (!(gameObject.GetComponent<MeshRenderer>() as MeshRenderer)) {gameObject.AddComponent<MeshRenderer>();}
+		if (!gameObject.GetComponent<MeshFilter>()) {gameObject.AddComponent<MeshFilter>();}
+		if (!gameObject.GetComponent<MeshRenderer>()) {gameObject.AddComponent<MeshRenderer>();}
 		transform.GetComponent<MeshFilter>().mesh = new Mesh();
 		// mergeSubMeshes false keeps the submeshes apart, matching the materials array.
 		transform.GetComponent<MeshFilter>().mesh.CombineMeshes(combiners, false);

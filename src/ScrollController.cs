@@ -35,7 +35,7 @@ public class ScrollController : MonoBehaviour {
         _expObjects = new ExpObject[6];
         for (int i = 0; i < 6; i++) //表示する要素区画数
         {
-            ExpObjects[i] = (GameObject)Instantiate(ExpObjectPrefab, MiddleSpace);
+            ExpObjects[i] = Instantiate(ExpObjectPrefab, MiddleSpace);
             _expObjects[i] = ExpObjects[i].GetComponent<ExpObject>();
             _expObjects[i].SetInfo(i);
         }

@@ -1200,7 +1200,7 @@ namespace Story{
 				Debug.Log("create Present :" + index );
 
 				S3StoryV3PresentRow singleRow;
-				GameObject go_item = (GameObject)Instantiate(SinglePresentItem);
+				GameObject go_item = Instantiate(SinglePresentItem);
 				go_item.transform.SetParent(PresentContent, false);
 
 				singleRow = go_item.GetComponent<S3StoryV3PresentRow>();
@@ -1263,7 +1263,7 @@ namespace Story{
 			}
 			for (int index = 1; index <= CharaCount; index++)
 			{
-				GameObject go_item = (GameObject)Instantiate(SingleCharaSearchItem);
+				GameObject go_item = Instantiate(SingleCharaSearchItem);
 				go_item.transform.SetParent(CharaSearchContent, false);
 
 				singleRow = go_item.GetComponent<S3StoryV3BasicRow>();
@@ -1321,7 +1321,7 @@ namespace Story{
 			}
 			for (int index = 1; index <= AreaCount; index++)
 			{
-				GameObject go_item = (GameObject)Instantiate(SingleMapSearchItem);
+				GameObject go_item = Instantiate(SingleMapSearchItem);
 				go_item.transform.SetParent(MapSearchContent, false);
 
 				singleRow = go_item.GetComponent<S3StoryV3BasicRow>();
@@ -1426,7 +1426,7 @@ namespace Story{
 			}
 			for (int index = 0; index < tempFileNames.Count; index++)
 			{
-				GameObject go_item = (GameObject)Instantiate(SingleFileNameItem);
+				GameObject go_item = Instantiate(SingleFileNameItem);
 				go_item.transform.SetParent(FileNameContent, false);
 
 				singleRow = go_item.GetComponent<S3StoryV3BasicRow>();
@@ -2245,7 +2245,7 @@ Objects.MenuBox_Button_Log.SetImage(Resources.Load<Sprite>("Scenario/3_MANU/butt
 			}
 			foreach (S3StoryV3TableDef_Logs log in Tables.Logs)
 			{
-				GameObject go_item = (GameObject)Instantiate(SingleLogItem);
+				GameObject go_item = Instantiate(SingleLogItem);
 				go_item.transform.SetParent(LogContent, false);
 
 				singleRow = go_item.GetComponent<S3StoryV3LogRow>();
