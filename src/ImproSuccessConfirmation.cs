@@ -46,9 +46,7 @@ public class ImproSuccessConfirmation: MonoBehaviour
         }
 
         // Listeners are added on the first Init only, so one tap runs the close logic once.
-        bool addListeners = !_listenersAdded;
-        _listenersAdded = true;
-        for(int i = 0; addListeners && i < _activeButtons.Length; i++)
+        for(int i = 0; !_listenersAdded && i < _activeButtons.Length; i++)
         {
             _activeButtons[i].onClick.AddListener(() => {
                 SingletonMonoBehaviour<ImproSceneManager>.Instance.PlayTouchSEMenu();
@@ -82,6 +80,7 @@ public class ImproSuccessConfirmation: MonoBehaviour
                 return;
             });
         }
+        _listenersAdded = true;
 
         switch(_luckyID)
         {

@@ -532,27 +532,7 @@ public class WalkController : MonoBehaviour
             int DropTypeCode = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "DropTypeCode", Code.ToString());
             int TargetID = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "TargetID", Code.ToString());
             Rarity = RarityDetect(DropTypeCode, TargetID);
-            // Rarity 4 is counted as gold as well. Any other value is not counted.
-            switch (Rarity)
-            {
-                case 1:
-                    CopperCount++;
-                    Menu.transform.Find("TabBase/Stage/Main/FoundBox/Copper").GetComponentInChildren<Text>().text = CopperCount.ToString();
-                    break;
-                case 2:
-                    SilverCount++;
-                    Menu.transform.Find("TabBase/Stage/Main/FoundBox/Silver").GetComponentInChildren<Text>().text = SilverCount.ToString();
-                    break;
-                case 3:
-                    GoldCount++;
-                    Menu.transform.Find("TabBase/Stage/Main/FoundBox/Gold").GetComponentInChildren<Text>().text = GoldCount.ToString();
-                    break;
-                case 4:
-                    GoldCount++;
-                    Menu.transform.Find("TabBase/Stage/Main/FoundBox/Gold").GetComponentInChildren<Text>().text = GoldCount.ToString();
-                    break;
-
-            }
+            CountBox(Rarity);
 
         }
         // Every box of the outing gets an icon up front, including ones not yet found. Rarity 1 to
@@ -676,27 +656,7 @@ public class WalkController : MonoBehaviour
         SetEffectOn(Rarity - 1);
         Chara1.GetComponent<Image>().sprite = WalkAPI.SDSprite1[Rarity - 1];
         Chara2.GetComponent<Image>().sprite = WalkAPI.SDSprite2[Rarity - 1];
-        switch (Rarity)
-        {
-            case 1:
-                CopperCount++;
-                Menu.transform.Find("TabBase/Stage/Main/FoundBox/Copper").GetComponentInChildren<Text>().text = CopperCount.ToString();
-                break;
-            case 2:
-                SilverCount++;
-                Menu.transform.Find("TabBase/Stage/Main/FoundBox/Silver").GetComponentInChildren<Text>().text = SilverCount.ToString();
-                break;
-            case 3:
-                GoldCount++;
-                Menu.transform.Find("TabBase/Stage/Main/FoundBox/Gold").GetComponentInChildren<Text>().text = GoldCount.ToString();
-                break;
-            case 4:
-                GoldCount++;
-                Menu.transform.Find("TabBase/Stage/Main/FoundBox/Gold").GetComponentInChildren<Text>().text = GoldCount.ToString();
-                break;
-            default:
-                break;
-        }
+        CountBox(Rarity);
     }
 
     public void SetBoxImage(int BoxIndex)
@@ -707,11 +667,10 @@ public class WalkController : MonoBehaviour
     {
         BoxEffect[Mathf.Min(EffectIndex, BoxEffect.Length - 1)].SetActive(true);
     }
-    private void CountBox(int DropNo)
+    // Rarity 4 is counted as gold as well. Any other value is not counted.
+    private void CountBox(int Rarity)
     {
-        int TypeCode = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "DropTypeCode", DropNo.ToString());
-        int TargetID = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "TargetID", DropNo.ToString());
-        switch (RarityDetect(TypeCode, TargetID))
+        switch (Rarity)
         {
             case 1:
                 CopperCount++;
@@ -772,7 +731,10 @@ public class WalkController : MonoBehaviour
                 G3DropNo = TakeData.TakeInt("PlayerGameInfo", "G3ResultDropNo", (value - 1).ToString());//取得產生的物件DropNo
                 for (int j = PreviousDropNow; j < value - 1; j++)
                 {
-                    CountBox(TakeData.TakeInt("PlayerGameInfo", "G3ResultDropNo", j.ToString()));
+                    int SkippedDropNo = TakeData.TakeInt("PlayerGameInfo", "G3ResultDropNo", j.ToString());
+                    int SkippedTypeCode = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "DropTypeCode", SkippedDropNo.ToString());
+                    int SkippedTargetID = TakeData.TakeInt("WalkStage", "WalkStageDropInfo", CurrentStage.ToString(), "TargetID", SkippedDropNo.ToString());
+                    CountBox(RarityDetect(SkippedTypeCode, SkippedTargetID));
                 }
                 SetBox(G3DropNo);
                 yield return new WaitForSeconds(DropWait);
