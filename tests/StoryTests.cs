@@ -1,6 +1,7 @@
 // The story part's jobs, through the start's joining: the Story scene (its tabs, lists and tutorial), a story of each
 // kind started into the story player, the player itself (lines, choice, log, skip, the read reward, the way back), the
 // prologues' tutorial steps, and the Story_PrologueX mock.
+using System.Collections.Generic;
 using System.Linq;
 using EngineStandIn;
 using Player;
@@ -86,24 +87,25 @@ namespace Tests
             Assert.Equal("StoryV3", Launcher.SceneName);
         }
 
-        // The story player's character slots in use (S3StoryV3Manager.Objects.Characters): their characters' names.
-        static string[] CharactersShown()
+        // The story player's character slots in use (S3StoryV3Manager.Objects.Characters).
+        static IEnumerable<object> SlotsInUse()
         {
             var manager = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().FullName == "Story.S3StoryV3Manager");
             var objects = manager.GetType().GetField("Objects").GetValue(manager);
             var slots = (System.Collections.IEnumerable)objects.GetType().GetField("Characters").GetValue(objects);
-            return slots.Cast<object>().Where(u => (int)u.GetType().GetField("Flag_Used").GetValue(u) == 1)
-                .Select(u => (string)u.GetType().GetField("CharaNameID").GetValue(u)).ToArray();
+            return slots.Cast<object>().Where(u => (int)u.GetType().GetField("Flag_Used").GetValue(u) == 1);
         }
 
-        // Whether the body picture of each character slot in use is on the screen (its image's object active).
+        // Their characters' names.
+        static string[] CharactersShown()
+        {
+            return SlotsInUse().Select(u => (string)u.GetType().GetField("CharaNameID").GetValue(u)).ToArray();
+        }
+
+        // Whether each one's body picture is on the screen (its image's object active).
         static bool[] BodiesShown()
         {
-            var manager = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().FullName == "Story.S3StoryV3Manager");
-            var objects = manager.GetType().GetField("Objects").GetValue(manager);
-            var slots = (System.Collections.IEnumerable)objects.GetType().GetField("Characters").GetValue(objects);
-            return slots.Cast<object>().Where(u => (int)u.GetType().GetField("Flag_Used").GetValue(u) == 1)
-                .Select(u => ((ImageController)u.GetType().GetField("Chara_Image_Body").GetValue(u)).img.gameObject.activeInHierarchy).ToArray();
+            return SlotsInUse().Select(u => ((ImageController)u.GetType().GetField("Chara_Image_Body").GetValue(u)).img.gameObject.activeInHierarchy).ToArray();
         }
 
         static void TapThrough(string name, int times)
