@@ -52,9 +52,9 @@ public class SimpleXlsxParser
         }
         String entryFileName = zipEntry.Name;
 
-        // The entry is joined to outFolder and not to baseFolder. A null or empty outFolder
-        // therefore resolves against the current directory, which is the same place "." points to.
-        String fullZipToPath = Path.GetFullPath(Path.Combine(outFolder, entryFileName));
+        // The entry is joined to baseFolder, so a null or empty outFolder resolves against the
+        // current directory, as "." does.
+        String fullZipToPath = Path.GetFullPath(Path.Combine(baseFolder, entryFileName));
         if (!fullZipToPath.StartsWith(baseFolder, StringComparison.Ordinal))
         {
           continue;           // Ignore entries that resolve outside the output folder
