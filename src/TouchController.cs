@@ -19,7 +19,6 @@ public class TouchController : BaseObjectController {
 
     // Use this for initialization
     void Start () {
-        // Flag_Is_Moving is never set to 1 in this class, only cleared.
         Flag_Is_Moving = 0;
         Delta_Movement_X = 0;
         Delta_Movement_Y = 0;
@@ -39,7 +38,8 @@ public class TouchController : BaseObjectController {
             TouchWorldPosition = Camera.main.ScreenToWorldPoint(touch.position);
             Physics2D.Raycast(TouchWorldPosition, Camera.main.transform.forward);
 
-            // Any move restarts the idle count.
+            // Any move sets the flag and restarts the idle count.
+            Flag_Is_Moving = 1;
             count = 0;
         } else if (Flag_Is_Moving == 1) {
             if (count < DelayMargin) {
