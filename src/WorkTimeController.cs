@@ -40,8 +40,8 @@ public class WorkTimeController : MonoBehaviour {
 	void Update () {
         if (minute == 0 && second == 0)
             Init();
-        // Ticks every 0.01 seconds rather than every second, at most once per frame.
-        if (Time.time - now >= 0.01f)
+        // Ticks once a second, at most once per frame.
+        if (Time.time - now >= 1f)
         {
             now = Time.time;
             second--;
