@@ -10,8 +10,9 @@ namespace AuditionSceneExtensions
 {
     /// <summary>
     /// Extension tweens for UI panels. Each one waits waitTime, then works from the panel's current
-    /// local position and scale, which it takes to be the resting layout, so a second call on a
-    /// panel that is still moving picks up a mid-tween pose as its target.
+    /// local position and scale, which it takes to be the resting layout. A closing effect first
+    /// completes the tweens still running on the panel, so it starts from the end of an opening
+    /// one; an opening effect started on a panel still moving picks up a mid-tween pose.
     /// </summary>
     public static class AuditionEffectExtensions
     {
@@ -66,6 +67,7 @@ namespace AuditionSceneExtensions
         {
             DOVirtual.DelayedCall(waitTime, () =>
             {
+                rect.DOKill(true);
                 MovingList_TryAdd(rect);
                 Camera dispCamera = DispCamera(rect);//画面端基準を求める為のカメラ
 
@@ -120,17 +122,15 @@ namespace AuditionSceneExtensions
         }
 
         /// <summary>
-        /// Shrinks toward moveEndPos and then restores the original pose. It fails on a missing
-        /// camera just like the others, although it never uses the camera.
+        /// Shrinks toward moveEndPos and then restores the original pose. Like PopUpFromObj, it uses
+        /// no camera.
         /// </summary>
         public static void PopUpFromObj_OFF(this RectTransform rect, Transform moveEndPos, float duration = 0.5f, Ease ease = Ease.InBack, float waitTime = 0, UnityAction callback = null)
         {
             DOVirtual.DelayedCall(waitTime, () =>
             {
+                rect.DOKill(true);
                 MovingList_TryAdd(rect);
-                Camera dispCamera = DispCamera(rect);//画面端基準を求める為のカメラ
-
-                if (dispCamera == null) return;
 
                 Vector3 startLocalPos = rect.localPosition;
                 Vector3 startLocalScale = rect.localScale;
@@ -194,6 +194,7 @@ namespace AuditionSceneExtensions
         {
             DOVirtual.DelayedCall(waitTime, () =>
             {
+                rect.DOKill(true);
                 MovingList_TryAdd(rect);
                 Camera dispCamera = DispCamera(rect);//画面端基準を求める為のカメラ
 
@@ -264,6 +265,7 @@ namespace AuditionSceneExtensions
         {
             DOVirtual.DelayedCall(waitTime, () =>
             {
+                rect.DOKill(true);
                 MovingList_TryAdd(rect);
                 Camera dispCamera = DispCamera(rect);//画面端基準を求める為のカメラ
 
@@ -335,6 +337,7 @@ namespace AuditionSceneExtensions
         {
             DOVirtual.DelayedCall(waitTime, () =>
             {
+                rect.DOKill(true);
                 MovingList_TryAdd(rect);
                 Camera dispCamera = DispCamera(rect);//画面端基準を求める為のカメラ
 
@@ -404,6 +407,7 @@ namespace AuditionSceneExtensions
         {
             DOVirtual.DelayedCall(waitTime, () =>
             {
+                rect.DOKill(true);
                 MovingList_TryAdd(rect);
                 Camera dispCamera = DispCamera(rect);//画面端基準を求める為のカメラ
 
