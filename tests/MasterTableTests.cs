@@ -125,6 +125,16 @@ namespace Tests
             }
         }
 
+        // A column the client does not know, before the known ones: it is passed over and the rows still load.
+        [Fact]
+        public void AnUnknownColumnBeforeTheKnownOnesIsPassedOver()
+        {
+            var bgm = new MST_Bgm_Table(null);
+            bgm.RowData = new[] { "\"memo\",\"row_id\",\"status_code\",\"name\",\"jpn_name\"", "\"x\",\"2\",\"1\",\"home_bgm_2\",\"放課後\"" };
+            bgm.ParseAllLines();
+            Assert.Equal("home_bgm_2", bgm.GetDataByID(2).GetFileName());
+        }
+
         static void CopyFolder(string from, string to)
         {
             foreach (var dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))

@@ -47,13 +47,14 @@ public class MST_Bgm_Table : BaseTableData
 		for (int i = 0; i < header.Length; i++)
 		{
 			// Matches headers by name, so the columns can be in any order. Unrecognised headers
-			// get no primitive.
+			// get a String "Unknown" primitive, so cells stay in step with the header.
 			switch (header[i])
 			{
 				case "row_id":		AddPrimitive(TableDataType.Integer, "BgmID"); break;
 				case "status_code":	AddPrimitive(TableDataType.Integer, "Status"); break;
 				case "name":		AddPrimitive(TableDataType.String, "FileName"); break;
 				case "jpn_name":	AddPrimitive(TableDataType.String, "JPNName"); break;
+				default:			AddPrimitive(TableDataType.String, "Unknown"); break;
 			}
 		}
 	}
