@@ -129,6 +129,9 @@ namespace Data {
 				case "tgt_rate":
 					AddPrimitive(TableDataType.Integer , "TargetRate");
 					break;	
+				default:
+					AddPrimitive(TableDataType.String , "Unknown");
+					break;
 
 				}
 			}
