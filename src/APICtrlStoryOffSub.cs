@@ -99,8 +99,8 @@ public class APICtrlStoryOffSub : MonoBehaviour
         Sort2 = setButtons[3].GetComponent<Button>();
         Sort3 = setButtons[4].GetComponent<Button>();
         Sort4 = setButtons[5].GetComponent<Button>();
-        // Listeners are added on every OnEnable with no removal, so after the screen reopens a
-        // single click can fire SetSort more than once.
+        // OnEnable runs on every reopen: the listeners added last time are removed first.
+        foreach (var sort in new[] { Sort1, Sort2, Sort3, Sort4 }) sort.onClick.RemoveAllListeners();
         Sort1.onClick.AddListener(() => SetSort(1));
         Sort2.onClick.AddListener(() => SetSort(2));
         Sort3.onClick.AddListener(() => SetSort(3));

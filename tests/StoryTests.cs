@@ -276,6 +276,20 @@ namespace Tests
             Assert.Contains("星空を見に行こう。", Launcher.Look());
         }
 
+        // A character's cards opened a second time: a sort button's tap plays its sound once (SetSort runs once).
+        [Fact]
+        public void TheOffRecordCardsSortOncePerTapAfterTheScreenReopens()
+        {
+            NewUserAtHome();
+            LoadScene("Story");
+            Open("OffRecordStoryButton", "Chara4", "Back", "Chara4");
+            var audio = AudioSystem.AudioManager.Instance;
+            var plays = typeof(AudioSystem.AudioManager).GetField("playCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            int before = (int)plays.GetValue(audio);
+            Tap("Sort4");
+            Assert.Equal(before + 1, (int)plays.GetValue(audio));
+        }
+
         [Fact]
         public void TheStoryPlayerShowsTheLinesTheChoiceTheLogAndTheSettingsThenGivesTheReadReward()
         {
