@@ -83,8 +83,8 @@ public class APICtrlStoryOffSub : MonoBehaviour
 
 	void SetButtons()
 	{
-        // Buttons must have at least six children. Indexes 0–3 toggle the date sort and 4–5 toggle
-        // the rarity sort, with 1, 3, 4 and 5 being clickable.
+        // Buttons must have at least six children. Indexes 0–3 choose date or rarity and 4–5 toggle
+        // the order, with 1, 3, 4 and 5 being clickable.
         setButtons = PublicMethodStory.GetNextOnly(Buttons);
         // 初期設定
         PublicMethodStory.SetActiveIfExists(setButtons[0], true);
