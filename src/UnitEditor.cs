@@ -277,21 +277,21 @@ public class UnitEditor : MonoBehaviour
                 _CardListDirector.LockAllCards();   //オデュレカードドラッグアップの場合,UpdateForFrameの直後にLockAllしているので、選択時に動かないようにここでの処理を行う。
             }
 
+            // The sprite may arrive frames later, after more cards were added, so the callback
+            // keeps the slot of this card rather than reading selectCount when it runs.
+            int slot = selectCount - 1;
             if (_CardListDirector.cardInfo[thisCard].CuFlag == 1)
             {
-                // The sprite arrives through a callback, and the callback reads selectCount when
-                // it runs. A later change to selectCount before it completes would retarget the
-                // image.
                 SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + _CardListDirector.CIDini[thisCard] + "_class_up", (obj) =>
                     {
-                        SelectedCardImages[selectCount - 1].GetComponent<Image>().sprite = obj;
+                        SelectedCardImages[slot].GetComponent<Image>().sprite = obj;
                     });
             }
             else
             {
                 SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + _CardListDirector.CIDini[thisCard], (obj) =>
                 {
-                    SelectedCardImages[selectCount - 1].GetComponent<Image>().sprite = obj;
+                    SelectedCardImages[slot].GetComponent<Image>().sprite = obj;
                 });
             }
 
@@ -329,13 +329,14 @@ public class UnitEditor : MonoBehaviour
             _SelectedCardIcon[i].thiscard = _SelectedCardIcon[i + 1].thiscard;
 
             // SelectedCardNum has already lost the removed card here, so SelectedCardNum[i] is the
-            // card that moves into slot i.
+            // card that moves into slot i. The sprite may arrive after the loop has moved on, so
+            // the callback keeps its own copy of the slot.
+            int slot = i;
             if(_CardListDirector.cardInfo[SelectedCardNum[i]].CuFlag == 1)
             {
                 SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + _CardListDirector.CIDini[SelectedCardNum[i]] + "_class_up", (obj) =>
                 {
-                    // As in ShowSubUnit, the callback captures the for-loop variable i.
-                    SelectedCardImages[i].GetComponent<Image>().sprite = obj;
+                    SelectedCardImages[slot].GetComponent<Image>().sprite = obj;
                 });
 
             }
@@ -343,7 +344,7 @@ public class UnitEditor : MonoBehaviour
             {
                 SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + _CardListDirector.CIDini[SelectedCardNum[i]], (obj) =>
                 {
-                    SelectedCardImages[i].GetComponent<Image>().sprite = obj;
+                    SelectedCardImages[slot].GetComponent<Image>().sprite = obj;
                 });
             }
 
@@ -902,16 +903,15 @@ public class UnitEditor : MonoBehaviour
             asum += TakeData.TakeInt("CardStatusInfo", "Param2Prac", suid.ToString());
             ssum += TakeData.TakeInt("CardStatusInfo", "Param3Prac", suid.ToString());
 
+            // A callback may run after the loop has moved on, so it keeps its own copy of the slot.
+            int slot = i;
             if (_CardListDirector.cardInfo[_CardListDirector.UIDini.IndexOf(suid)].CuFlag == 1)
             {
-                // The callback captures the loop variable i. This is a for loop, so all callbacks
-                // share one variable, and a callback that runs after the loop has moved on sees a
-                // later i.
-                SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + scid + "_class_up", (obj) => { SubUnitImages[i].GetComponent<Image>().sprite = obj; });
+                SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + scid + "_class_up", (obj) => { SubUnitImages[slot].GetComponent<Image>().sprite = obj; });
             }
             else
             {
-                SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + scid , (obj) => { SubUnitImages[i].GetComponent<Image>().sprite = obj; });
+                SingletonMonoBehaviour<V2ResourceManager>.Instance.GetSprite("card_icon_" + scid , (obj) => { SubUnitImages[slot].GetComponent<Image>().sprite = obj; });
             }
             
 
