@@ -306,6 +306,25 @@ namespace Tests
             Assert.Equal("二つ目の名前", party.Name);
         }
 
+        // Each chosen slot shows its own card's icon (a sprite stand-in is named after its bundle), also when the icons
+        // arrive frames after the taps: the scene's sprites released, as a scene change releases them, before the five
+        // are chosen at once and before the first of them is removed.
+        [Fact]
+        public void EachChosenSlotShowsItsOwnCardsIconThoughTheIconsLoadLate()
+        {
+            UserIn("NewDorm");
+            Tap("UnitMenu");
+            var editor = UnityEngine.Object.FindObjectOfType<UnitEditor>();
+            foreach (var tap in new[] { "selectAllButton", "ListCard6" })   // ListCard6: uid 3, the first slot's
+            {
+                SingletonMonoBehaviour<V2Load.V2ResourceManager>.Instance.UnloadSceneResources();
+                Tap(tap);
+                Launcher.Wait(2);
+                Assert.Equal(editor.SelectedCardNum.Select(c => "card_icon_" + List.CIDini[c]),
+                    editor.SelectedCardNum.Select((c, i) => editor.SelectedCardImages[i].GetComponent<UnityEngine.UI.Image>().sprite?.name));
+            }
+        }
+
         [Fact]
         public void ACardsDetailLocksItAndOpensItsOffRecordStory()
         {
