@@ -65,7 +65,7 @@ namespace Data
                     case "status_code": AddPrimitive(TableDataType.Integer, "Status"); break;
                     case "program_id": AddPrimitive(TableDataType.Integer, "ProgramID"); break;
                     case "appearance_rate": AddPrimitive(TableDataType.Integer, "AppearanceRate"); break;
-                    default: break;
+                    default: AddPrimitive(TableDataType.String, "Unknown"); break;
                 }
             }
         }
