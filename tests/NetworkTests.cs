@@ -93,6 +93,43 @@ namespace Tests
         }
 
         [Fact]
+        public void AReplyThatIsNotJsonOpensTheErrorWindowAndRetries()
+        {
+            Phone.BootNew("Title");
+            Login();
+
+            // A page at another address answers the first post with HTML (status 200), not JSON.
+            var server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            var page = new System.Net.HttpListener();
+            var url = "http://127.0.0.1:" + Server.StubServer.FreePort() + "/";
+            page.Prefixes.Add(url);
+            page.Start();
+            page.GetContextAsync().ContinueWith(t =>
+            {
+                var html = System.Text.Encoding.UTF8.GetBytes("<html><body>503 Service Unavailable</body></html>");
+                t.Result.Response.OutputStream.Write(html, 0, html.Length);
+                t.Result.Response.Close();
+            });
+            bool done = false;
+            try
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+                TotalDataManager.Instance.StartCoroutine(Then(new Probe("cardListAPI").CallAPIProcess(), () => done = true));
+                Host.RunSeconds(3f);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server);
+                page.Close();
+            }
+            Assert.Contains("エラーコード: 00006", Launcher.Look());
+
+            // Its button (リトライ) posts again, now to the server, and the call ends.
+            Phone.Tap("buttons0");
+            Assert.True(Host.RunUntil(() => done, 10f));
+        }
+
+        [Fact]
         public void LoadingHomeRunsItsPreloadCallsAndSwitchesTheScene()
         {
             Phone.BootNew("Title");

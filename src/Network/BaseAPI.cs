@@ -1733,7 +1733,16 @@ namespace Network
                     {
                         if (sasaApi[i] == APIName)
                         {
-                            jsonDataLit = LitJson.JsonMapper.ToObject(request.downloadHandler.text);
+                            // A body that is not JSON (an error page, say) leaves the result null, as
+                            // SimpleJSON does, so it gets the no-JSON error dialog below and the retry.
+                            try
+                            {
+                                jsonDataLit = LitJson.JsonMapper.ToObject(request.downloadHandler.text);
+                            }
+                            catch (JsonException)
+                            {
+                                jsonDataLit = null;
+                            }
                             sasacheck = true;
                             break;
                         }
@@ -1761,7 +1770,7 @@ namespace Network
                 }
 
                 // ErrorManager gets the status even when it is -1, meaning there was no response
-                // body or no status field.
+                // body, a body that is not JSON, or no status field.
                 ErrorManager.Instance.APIErrorCode = StatusCheck;
 
                 string error = request.error;
