@@ -109,7 +109,7 @@ namespace Player
             offRecordSub.Fields["OffRecordStorySubScene"] = ObjectSpec.At("SafeArea/OffRecordStorySub");
             offRecordSub.Fields["OffRecordStorySubStorySelectScene"] = ObjectSpec.At("SafeArea/OffRecordStorySubStory");
             offRecordSub.Fields["OffRecordStoryAPI"] = api[2];
-            // The sort buttons: newest and oldest first (two images each), then rarity down and up.
+            // The sort buttons: date or rarity (each a chosen face and a button), then the order's two faces.
             offRecordSub.Children = new[] { new ObjectSpec("Buttons") { Children = Enumerable.Range(1, 6).Select(i => Obj("Sort" + i, "UnityEngine.UI.Button")).ToArray() } };
             offRecordSub.Fields["Buttons"] = ObjectSpec.At("SafeArea/OffRecordStorySub/Buttons");
 
